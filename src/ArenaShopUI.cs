@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Arena shop screen; all behaviour comes from ShopUI.
+/// </summary>
+public class ArenaShopUI : ShopUI {
+	public ArenaShopUI()
+	{
+	}
+}

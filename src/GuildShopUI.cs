@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Guild shop screen; all behaviour comes from ShopUI.
+/// </summary>
+public class GuildShopUI : ShopUI {
+	public GuildShopUI()
+	{
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class IAPTempData
+{
+	public int TID;
+	public string productID;
+}

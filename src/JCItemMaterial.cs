@@ -1,0 +1,5 @@
+/*  JCItemMaterial.cs */
+public class JCItemMaterial {
+    public int m_TID;
+    public int m_Count;
+};

@@ -1,0 +1,29 @@
+/// <summary>
+/// Conquest start reply. It carries nothing beyond the base packet.
+/// </summary>
+public class JPPacketConquestStartAck : JPPacket
+{
+    public const short g_Type = 17131;
+    public JPPacketConquestStartAck()
+    {
+    }
+    public override int Write(byte[] Write, int iOffset)
+    {
+        iOffset += base.Write(Write, iOffset);
+        return iOffset;
+    }
+    public void Set(JPPacketConquestStartAck pIn)
+    {
+        base.Set(pIn);
+    }
+    public override int Read(byte[] Read, int iOffset)
+    {
+        iOffset += base.Read(Read, iOffset);
+        return iOffset;
+    }
+    public override int Size()
+    {
+        int num = base.Size();
+        return num;
+    }
+}

@@ -1,0 +1,48 @@
+using System;
+
+/// <summary>
+/// Gift request to the friend with this 8-byte account id. The body is 8 bytes.
+/// </summary>
+public class JPPacketFriendGiveReq : JPPacket
+{
+	public const short g_Type = (short)18340;
+	public long m_FriendAccountUID;
+	
+	public JPPacketFriendGiveReq ()
+	{
+	}
+	
+	public override int Write (byte[] Write, int iOffset)
+	{
+		iOffset += base.Write (Write, iOffset);
+		
+		MUtil.Write (Write, m_FriendAccountUID, iOffset);
+		iOffset += sizeof(Int64);
+		
+		return iOffset;
+	}
+	
+	public void Set (JPPacketFriendGiveReq pIn)
+	{
+		base.Set (pIn);
+		m_FriendAccountUID = pIn.m_FriendAccountUID;
+	}
+	
+	public override int Read (byte[] Read, int iOffset)
+	{
+		iOffset += base.Read (Read, iOffset);
+		
+		m_FriendAccountUID = BitConverter.ToInt64(Read, iOffset);
+		iOffset += sizeof(Int64);
+		
+		return iOffset;
+	}
+	
+    public override Int32 Size()
+	{
+		Int32 iSize = base.Size();
+		iSize += sizeof(Int64);
+		
+		return iSize;
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Raid shop screen; all behaviour comes from ShopUI.
+/// </summary>
+public class RaidShopUI : ShopUI  
+{
+	public RaidShopUI()
+	{
+	}
+}

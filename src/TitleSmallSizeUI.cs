@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Keeps all title behaviour unchanged; the separate type exists only under its own name.
+/// </summary>
+class TitleSmallSizeUI : TitleUI {
+
+}
