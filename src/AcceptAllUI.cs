@@ -2,10 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-using NPacket;
-using NProtocol.NClient.NMap;
-using NProtocol.NClient.NStatus;
-using NProtocol.NClient.NItem;
 
 /// <summary>
 /// Reward popup that fills from a queue (m_lstAddItem) one entry per Update tick into the shown
@@ -235,7 +231,7 @@ public class AcceptAllUI : UIBase
 		}
 	}
 
-	public void SetRewardAllCount( int iAllItemCount, string pTitleLabel, string pAcceptInfoLabel, string pEffectName )
+	public void SetRewardAllCount( int iAllItemCount, string pTitleLabel, string pAcceptInfoLabel = null, string pEffectName = null )
 	{
 		m_iNowItemCount = 0;
 		m_iAllItemCount = iAllItemCount;

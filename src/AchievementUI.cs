@@ -472,7 +472,7 @@ public class AchievementUI : UIBase
                     {
                         fBarWidth = iCurrentCount * 426 / iCurrentMax;
                     }
-                    m_pPanelMission.SetInfo( iCount, info, m_AchievementMainType, iCurrentCount, iCurrentMax );
+                    m_pPanelMission.SetInfo( iCount, info, m_AchievementMainType, iCurrentCount, iCurrentMax, false );
                     
                     // Maps row index to TID. OnClick and the Go button resolve the tapped row
                     // through this, so rows must be filled in panel order.
@@ -773,7 +773,7 @@ public class AchievementUI : UIBase
 
         if( UserLevelUpUI.m_nDefaultLevel < JCNetworkManager.Instance.GetLV() )
         {
-            USER_EXP_DATA pData = DataManager.Instance().GetUserExpData( JCNetworkManager.Instance.GetLV() );
+            UserExpData pData = DataManager.Instance().GetUserExpData( JCNetworkManager.Instance.GetLV() );
             
             if( pData != null )
             {
@@ -1622,7 +1622,7 @@ public class AchievementUI : UIBase
         // name exists, so it opens once while the level is above m_nDefaultLevel.
         if( TutorialManager.IsVisible() == false && UserLevelUpUI.m_nDefaultLevel < JCNetworkManager.Instance.GetLV() )
         {
-            USER_EXP_DATA pData = DataManager.Instance().GetUserExpData( JCNetworkManager.Instance.GetLV() );
+            UserExpData pData = DataManager.Instance().GetUserExpData( JCNetworkManager.Instance.GetLV() );
             
             if( pData != null )
             {

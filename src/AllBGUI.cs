@@ -1,5 +1,4 @@
 using UnityEngine;
-using papaya;
 
 public class AllBGUI : UIBase
 {
@@ -747,7 +746,7 @@ public class AllBGUI : UIBase
 		return bOk;
 	}
 	
-	public void SetTopMenuMove(UIMover.eNowMoveUIType eType)
+	public void SetTopMenuMove(eNowMoveUIType eType)
 	{
 		UIMover[] aUIMover = null;
 		
@@ -1268,7 +1267,7 @@ public class AllBGUI : UIBase
 	
 	public void OnEnterShop(short sError)
 	{
-		if(sError != (short)NetworkManager.NET_RESULT.NET_ERR_SUCCESS)
+		if(sError != (short)ENetResult.Success)
 			return;
 		
 		m_bRecvShopPacket = true;

@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// Arena view state. The array sizes are fixed at 4 recommended opponents, 8 records and 5 top

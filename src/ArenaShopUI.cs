@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// Arena shop screen; all behaviour comes from ShopUI.

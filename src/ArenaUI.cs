@@ -713,7 +713,7 @@ public class ArenaUI: UIBase
 		}	
 	}
 	
-	protected ARENA_USER_DATA m_VisitUser = null ;
+	protected ARENA_USER_DATA m_VisitUser ;
 	public ARENA_USER_DATA GetVisitUser() { return m_VisitUser ; }
 	public void SetVisitUser( ARENA_USER_DATA data ) { m_VisitUser = data ; }
 	public void OnRefreshTime( short sError )

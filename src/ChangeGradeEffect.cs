@@ -1,4 +1,3 @@
-using UnityEngine;
 /// <summary>
 /// Timing and scale settings for a grade-change effect.
 /// </summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using vnxBlowFish;
 
 public class CharacterPopupUI : UIBase {
     protected JCItemCharacter m_pServerUnit;

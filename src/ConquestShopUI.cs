@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// Conquest shop screen; all behaviour comes from ShopUI.

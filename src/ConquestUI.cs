@@ -1090,7 +1090,7 @@ public class ConquestUI : UIBase {
 				break;
 			}
 		}
-		JCItemCharacter pSlot = JCNetworkManager.Instance.FindSlotCharacter(EPlaySlotType.EPlaySlotType_Leader);
+		JCItemCharacter pSlot = JCNetworkManager.Instance.FindSlotCharacter(EPlaySlotType.EPlaySlotType_Leader, 0);
 		if(pSlot != null) {
 			if(pSlot.IsSlotUnit(EPlaySlotType.EPlaySlotType_Leader)) {
 				m_pClientData = DataManager.Instance().GetCharacterData(pSlot.m_TID);

@@ -1,4 +1,3 @@
-using U3D_Render;
 using UnityEngine;
 
 /// <summary>
@@ -482,23 +481,23 @@ public class ContinueUI : UIBase
 			switch (eAtb)
 			{
 			case EContinueAttribute.UserLevelUp:
-				UIManager.Instance().OpenPopup(new PopupCallBack(this.PopupCallBack_ExitContinue), null, DataManager.Instance().GetGameText("Auto_Hunt_End_Popup_Text_LevelUp"), ePopupType.ePopup_Basic, ePopupButtonType.eOK, 0u, 0u, string.Empty);
+				UIManager.Instance().OpenPopup(new PopupCallBack(this.PopupCallBack_ExitContinue), null, DataManager.Instance().GetGameText("Auto_Hunt_End_Popup_Text_LevelUp"), ePopupType.ePopup_Basic, ePopupButtonType.eOK, 0, 0, string.Empty);
 				break;
 			case EContinueAttribute.BattleDefeat:
-				UIManager.Instance().OpenPopup(new PopupCallBack(this.PopupCallBack_ExitContinue), null, DataManager.Instance().GetGameText("Auto_Hunt_End_Popup_Text_Fail"), ePopupType.ePopup_Basic, ePopupButtonType.eOK, 0u, 0u, string.Empty);
+				UIManager.Instance().OpenPopup(new PopupCallBack(this.PopupCallBack_ExitContinue), null, DataManager.Instance().GetGameText("Auto_Hunt_End_Popup_Text_Fail"), ePopupType.ePopup_Basic, ePopupButtonType.eOK, 0, 0, string.Empty);
 				break;
 			case EContinueAttribute.BagFull:
-				UIManager.Instance().OpenPopup(new PopupCallBack(this.PopupCallBack_ExitContinue), null, DataManager.Instance().GetGameText("Auto_Hunt_End_Popup_Text_Inven"), ePopupType.ePopup_Basic, ePopupButtonType.eOK, 0u, 0u, string.Empty);
+				UIManager.Instance().OpenPopup(new PopupCallBack(this.PopupCallBack_ExitContinue), null, DataManager.Instance().GetGameText("Auto_Hunt_End_Popup_Text_Inven"), ePopupType.ePopup_Basic, ePopupButtonType.eOK, 0, 0, string.Empty);
 				break;
 			case EContinueAttribute.BattleCount:
-				UIManager.Instance().OpenPopup(new PopupCallBack(this.PopupCallBack_ExitContinue), null, DataManager.Instance().GetGameText("Auto_Hunt_End_Popup_Text_Number"), ePopupType.ePopup_Basic, ePopupButtonType.eOK, 0u, 0u, string.Empty);
+				UIManager.Instance().OpenPopup(new PopupCallBack(this.PopupCallBack_ExitContinue), null, DataManager.Instance().GetGameText("Auto_Hunt_End_Popup_Text_Number"), ePopupType.ePopup_Basic, ePopupButtonType.eOK, 0, 0, string.Empty);
 				break;
 			case EContinueAttribute.GetItemCount:
 				// An item-target stop shows the result popup instead of a message; the item and
 				// count are passed in its callback.
 				if (UIManager.Instance().GetUI("ContinueResultPopupUI") == null)
 				{
-					UIManager.Instance().AddUI("ContinueResultPopupUI", new UICallback(this.UICallback_ContinueResultPopupUI), 0u);
+					UIManager.Instance().AddUI("ContinueResultPopupUI", new UICallback(this.UICallback_ContinueResultPopupUI), 0);
 				}
 				break;
 			case EContinueAttribute.NONE:
@@ -515,7 +514,7 @@ public class ContinueUI : UIBase
 						break;
 					}
 				}
-				UIManager.Instance().OpenPopup(null, null, pPopupMsg, ePopupType.ePopup_Basic, ePopupButtonType.eOK, 0u, 0u, string.Empty);
+				UIManager.Instance().OpenPopup(null, null, pPopupMsg, ePopupType.ePopup_Basic, ePopupButtonType.eOK, 0, 0, string.Empty);
 				break;
 			}
 		}
@@ -524,7 +523,7 @@ public class ContinueUI : UIBase
 			UserLevelUpUI userLevelUpUI = (UserLevelUpUI)UIManager.Instance().GetUI("UserLevelUpUI");
 			if (userLevelUpUI == null && !TutorialManager.IsVisible())
 			{
-				UIManager.Instance().AddUI("UserLevelUpUI", null, 0u);
+				UIManager.Instance().AddUI("UserLevelUpUI", null, 0);
 			}
 		}
 	}
@@ -539,7 +538,7 @@ public class ContinueUI : UIBase
 			UserLevelUpUI userLevelUpUI = (UserLevelUpUI)UIManager.Instance().GetUI("UserLevelUpUI");
 			if (userLevelUpUI == null && !TutorialManager.IsVisible())
 			{
-				UIManager.Instance().AddUI("UserLevelUpUI", null, 0u);
+				UIManager.Instance().AddUI("UserLevelUpUI", null, 0);
 			}
 		}
 	}
@@ -1161,7 +1160,7 @@ public class ContinueUI : UIBase
 			}
 			break;
 		case "ChatBtn":
-			UIManager.Instance().AddUI("ChatUI", null, 0u);
+			UIManager.Instance().AddUI("ChatUI", null, 0);
 			break;
 		}
 		base.OnClick(gs);

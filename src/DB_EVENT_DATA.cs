@@ -1,5 +1,3 @@
-using UnityEngine;
-using MsgPacket;
 
 // 게임서버 소켓 및 데이터 패킷 관련 헤더
 

@@ -209,7 +209,7 @@ public class DungeonUI : UIBase
         }
 
         m_pLevelDragPanel.ResetUICount(m_pLstDungeonInfo.Count);
-        m_pLevelDragPanel.Reposition();
+        m_pLevelDragPanel.Reposition(true);
 
         // RefreshUIPanel
         for (int i = 0; i < m_pLevelDragPanel.GetPanelCount(); ++i)

@@ -46,7 +46,7 @@ public class GameSkillEvent
 	{
 		if(pElement == null)
 		{
-			pElement = EffectManager.Instance().PlayEffect(pSkillDmgInfo.pSkill.pProjectileName, vPos);
+			pElement = EffectManager.Instance().PlayEffect(pSkillDmgInfo.pSkill.pProjectileName, vPos, 0f);
 		}
 
 		if (pElement == null || pElement.m_pEffectLink == null)
@@ -86,7 +86,7 @@ public class GameSkillEvent
 				}
 				else
 				{
-					targetObject.SetTarget(pSkillDmgInfo.pActor.m_pControlGameUnit.GetPosition(), pTarget.GetDraw().GetOwnwerModel());
+					targetObject.SetTarget(pSkillDmgInfo.pActor.m_pControlGameUnit.GetPosition(), pTarget.GetDraw().GetOwnwerModel(), false);
 				}
 
 				targetObject.SetArriveTime(pSkillDmgInfo.pSkill.fProjectileMoveTime);
@@ -209,7 +209,7 @@ public class GameSkillEvent
 	{
 		if(pElement == null)
 		{
-			pElement = EffectManager.Instance().PlayEffect(pSkillDmgInfo.pSkill.pProjectileName, vPos);
+			pElement = EffectManager.Instance().PlayEffect(pSkillDmgInfo.pSkill.pProjectileName, vPos, 0f);
 		}
 
 		if (pElement == null)

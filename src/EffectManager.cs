@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 
 using UnityEngine;
-using UnityEngine.UI;
 using LitJson;
 using System.Xml;
 

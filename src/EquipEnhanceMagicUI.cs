@@ -528,7 +528,7 @@ public class EquipEnhanceMagicUI : UIBase {
 			}
 		}
 	}
-	public void SetMainItem(int iItemID, bool bEquipedItem, JCItemCharacter pServer) {
+	public void SetMainItem(int iItemID, bool bEquipedItem = false, JCItemCharacter pServer = null) {
 		// bInit is cleared for items with iRare of 17 or more, but it is not read after that in
 		// this method.
 		bool bInit = true;
@@ -711,7 +711,7 @@ public class EquipEnhanceMagicUI : UIBase {
 					string strPop = string.Empty;
 					if(str != null)
 						strPop = string.Format(str, iOpenLevel);
-					UIManager.Instance().OpenPopup(null, UICallback_NotOpenBenefitPopup, strPop);
+					UIManager.Instance().OpenPopup(null, UICallback_NotOpenBenefitPopup, strPop, ePopupType.ePopup_Basic, ePopupButtonType.eOK);
 				}
 			}
 		}
@@ -731,7 +731,7 @@ public class EquipEnhanceMagicUI : UIBase {
 					string strPop = string.Empty;
 					if(str != null)
 						strPop = string.Format(str, iOpenLevel);
-					UIManager.Instance().OpenPopup(null, UICallback_NotOpenBenefitPopup, strPop);
+					UIManager.Instance().OpenPopup(null, UICallback_NotOpenBenefitPopup, strPop, ePopupType.ePopup_Basic, ePopupButtonType.eOK);
 				}
 			}
 		}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
 
@@ -139,7 +138,7 @@ public class EquipEnhanceTranscendUI : UIBase
 
     //==================================================================//
     //==================================================================//
-    public void SetMainItem(int iItem, bool bEquipedItem, JCItemCharacter pServer)
+    public void SetMainItem(int iItem, bool bEquipedItem = false, JCItemCharacter pServer = null)
     {
         m_iItem = iItem;
 

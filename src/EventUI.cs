@@ -1,4 +1,3 @@
-using Mp;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using UnityEngine;
 
 public class MyShipData
 {
@@ -13,6 +12,9 @@ public class MyShipData
     public int m_RewardQuantity;
     public int m_PlunderQuantity;
     public short m_PlaySlotType;
+
+    // m_ShipState: 0 locked, 1 free to send (ExploreUI, ExplorePopupUI), then sailing, then done
+    public enum eShipState { None, Wait, Sail, WaitEnd }
 };
 
 public class ExploreMyData

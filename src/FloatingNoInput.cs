@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// Overlay that blocks input; Update always returns true, so it stays until removed from outside.

@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// Per-row friend list data with per-column icon arrays.

@@ -660,7 +660,8 @@ public enum EGuildNone
 	E_SortAccept,
 	E_GuildNoneCnt,
 	E_OTHER_GuildMasterPanel,
-	E_OTHER_GuildMemberPanel
+	E_OTHER_GuildMemberPanel,
+	eNoneMax = E_GuildNoneCnt
 }
 public enum EGUILDMEMBER_ARRAYAL
 {
@@ -803,7 +804,8 @@ public enum EExploreReward
 {
 	E_NONE,
 	E_Search,
-	E_EndReward
+	E_EndReward,
+	E_continue
 }
 /// <summary>
 /// The gaps are spaced by three: E is 1, D is 2, then C 5, B 8, A 11, S 14, R 17, SR 20. Values
@@ -829,4 +831,1114 @@ public enum EIOState
 	None,
 	Work,
 	Complete
+}
+public enum ePopupType
+{
+	ePopup_Basic,
+	ePopup_EnoughMoney,
+	ePopup_Payment,
+	ePopup_EquipFull,
+	EPopup_ServerShutdown,
+	ePopup_DataUpdate,
+	/// <summary>
+	/// Count of popup kinds; PopupUI keeps seven-entry tables per kind and ignores a kind at or
+	/// past End.
+	/// </summary>
+	EPopup_End,
+	// Screen names (ToString) that some screens look up beside their popups; not popup kinds.
+	ePopup_ForgeUI,
+	ePopup_CharacterInfoUI,
+	ePopup_InvenUI
+}
+public enum ePopupButtonType
+{
+	eOK,
+	eOKCancel,
+	eNONE
+}
+public enum SceneType
+{
+	EScene_Login,
+	EScene_Loading,
+	EScene_Lobby,
+	EScene_Game,
+	EScene_Story
+}
+/// <summary>
+/// Animation event kinds, in the order of AniEventManager.EventNames; Max is their count.
+/// </summary>
+public enum eAniEventType
+{
+	eEvent_None,
+	eEvent_Action,
+	eEvent_Effect,
+	eEvent_Sound,
+	eEvent_Camera,
+	eEvent_Trail,
+	eEvent_Stiff,
+	eEvent_Skill,
+	eEvent_ShowWeapon,
+	eEvent_FixedRotation,
+	eEvent_ChangeShader,
+	eEvent_Bunshin,
+	eEvent_BgmMute,
+	eEvent_SummonSkillBack,
+	eEVent_HideEnemy,
+	eEvent_Max
+}
+/// <summary>
+/// Stage difficulty; StageInfo.m_World holds it, so the real ones run from 1 and max (4) sizes
+/// the per-difficulty arrays.
+/// </summary>
+public enum Differ
+{
+	NONE,
+	Normal,
+	Hard,
+	NightMare,
+	max
+}
+/// <summary>
+/// Steps of the patch sequence, in the order they run.
+/// </summary>
+public enum ePatchStep
+{
+	ePatchStepNone,
+	eReadClientConnectConfig,
+	eReadClientFileVersion,
+	eReadServerFileVersion,
+	eReadClientZipVersion,
+	eReadServerZipVersion,
+	eReadPatchCleaner,
+	eDownLoadClientFile,
+	eZipFilePatch,
+	eFilePatch,
+	ePatchEnd
+}
+/// <summary>
+/// What PurchaseUI sells; it travels as the int of a UI callback.
+/// </summary>
+public enum PurchaseUIType
+{
+	ENERGY,
+	GAMEPOINT,
+	SKILLREFRESH,
+	RAIDPOINT,
+	RAIDDELAYRESET,
+	VSPOINT,
+	VSDELAYRESET,
+	BOSSATTACK,
+	EXPLOREPOINT,
+	SHOPREFRESH,
+	MINEPOINT,
+	WORLDARENAPOINT,
+
+	EUT_POINT_ENERGEY = ENERGY
+}
+/// <summary>
+/// Stop conditions of repeated play; 0 to 4 index the five counters and limits of ContinueUI and
+/// ContinueManager, and NONE (a stop with no condition) lies outside them.
+/// </summary>
+public enum EContinueAttribute
+{
+	NONE = -1,
+	BattleDefeat,
+	UserLevelUp,
+	BagFull,
+	BattleCount,
+	GetItemCount
+}
+/// <summary>
+/// Kinds of repeated play; 0 to 4 index ContinueManager's five rows, MaxCnt is their count and
+/// NONE lies outside.
+/// </summary>
+public enum eContinueType
+{
+	NONE = -1,
+	CONTINUE_MAP,
+	CONTINUE_DUNGEON,
+	CONTINUE_MINE,
+	CONTINUE_EXPLORE_GOLD_SEA,
+	CONTINUE_EXPLORE_TIME_MIND,
+	MaxCnt
+}
+public enum ESKILLUSEWARNING
+{
+	E_USE,
+	E_NOTUSE,
+	E_RESERVED,
+	E_GLOBAL,
+	E_MES,
+	E_RESOURCE,
+	E_STARTSKILL,
+	E_PHASEMOVE,
+	E_PHASESKILL
+}
+/// <summary>
+/// SkillData.byTriggerType of trigger skills. None (0) is no trigger; Inferiority stays last,
+/// since SkillTrigger sizes its tables Inferiority + 1.
+/// </summary>
+public enum SkillTriggerType
+{
+	ESkillTrigger_None,
+	ESkillTrigger_Attack,
+	ESkillTrigger_Hit,
+	ESkillTrigger_Miss,
+	ESkillTrigger_Kill,
+	ESkillTrigger_Dead,
+	ESkillTrigger_HPLow,
+	ESkillTrigger_Recovery_Use,
+	ESkillTrigger_Recovery_Get,
+	ESkillTrigger_Move_Dist,
+	ESkillTrigger_Inferiority
+}
+/// <summary>
+/// Kind of the stage being played. Only the first three are ever set; the other names are the
+/// normal (story) stage as some screens call it.
+/// </summary>
+public enum eSelStageType
+{
+	NormalStage,
+	MineStage,
+	EventStage,
+
+	Normal = NormalStage,
+	BaseStage = NormalStage,
+	MainStage = NormalStage
+}
+/// <summary>
+/// Random box kinds as the box table (RandomboxMain) holds them.
+/// </summary>
+public enum ERandomBoxType
+{
+	ERandomBoxType_None,
+	ERandomBoxType_Normal,
+	ERandomBoxType_Premium,
+	ERandomBoxType_Character,
+	ERandomBoxType_Equipment,
+	ERandomBoxType_Event_1,
+	ERandomBoxType_Event_2,
+	ERandomBoxType_Event_3,
+	ERandomBoxType_Event_4,
+	ERandomBoxType_Event_5,
+	ERandomBoxType_Mileage,
+
+	RandomBoxType_Normal = ERandomBoxType_Normal,
+	RandomBoxType_Premium = ERandomBoxType_Premium,
+	RandomBoxType_Character = ERandomBoxType_Character,
+	RandomBoxType_Equipment = ERandomBoxType_Equipment
+}
+/// <summary>
+/// Battle result as the server sends it (m_BattleResult).
+/// </summary>
+public enum EBattleResultType
+{
+	EBattleResultType_None,
+	EBattleResultType_Win,
+	EBattleResultType_Lose
+}
+public enum EErrorCode
+{
+	ERR_SUCCESS_PROTOCOL = EErrorType.EErrorType_None
+}
+public enum SeasonMapType
+{
+	SeasonOneMap,
+	SeasonTwoMap
+}
+/// <summary>
+/// Achievement groups as the achievement table and the server hold them (UIManager tests day 0,
+/// total 1 and guild 3 by number). Daily is the day group under the name the achievement
+/// screens use.
+/// </summary>
+public enum EAchievementMainType
+{
+	EAchievementMainType_Day,
+	EAchievementMainType_Total,
+	EAchievementMainType_Event,
+	EAchievementMainType_Guild,
+	Quest,
+
+	EAchievementMainType_Daily = EAchievementMainType_Day
+}
+/// <summary>
+/// Which play coin the top bar shows. The energy coin is the normal one, and its value is also
+/// passed to AllBGUI.ChangePoint as the point slot, so it equals AllBGUI.ePointType.PLAYCOIN.
+/// </summary>
+public enum E_PLAYCOINKIND
+{
+	E_PLAYCOIN_NORMAL = AllBGUI.ePointType.PLAYCOIN,
+	E_PLAYCOIN_EXPLORE,
+	E_PLAYCOIN_MINE,
+	E_PLAYCOIN_WORLDARENA,
+	E_PLAYCOIN_MINIGAME,
+	E_PLAYCOIN_THANKSGIVING,
+
+	E_PLAYCOIN_ENERGY = E_PLAYCOIN_NORMAL
+}
+/// <summary>
+/// Daily reward kinds; the value keys the daily reward table and indexes the reward state arrays
+/// (Max is their count).
+/// </summary>
+public enum EDailyRewardType
+{
+	EDailyRewardType_Energy,
+	EDailyRewardType_MonthlyCard,
+	EDailyRewardType_PremiumMonthlyCard,
+	EDailyRewardType_EnergyMonthlyCard,
+	EDailyRewardType_Max
+}
+/// <summary>
+/// Screen a banner or package links to (banner m_LinkType, billing table).
+/// </summary>
+public enum EUIName
+{
+	EUIName_None,
+	EUIName_PurchaseGemUI_Cash,
+	EUIName_PurchaseGemUI_Energy,
+	EUIName_PackageShopUI,
+	EUIName_HaienBlessUI,
+	EUIName_HaienBlessUI_Bless,
+	EUIName_HaienBlessUI_Grow,
+	EUIName_HaienBlessUI_Transcend
+}
+/// <summary>
+/// Move target of a unit (ReserveInfo.m_iTarget, MakeUnit) and path kind of a moving effect.
+/// </summary>
+public enum eMoveTargetType
+{
+	MOVETARGET_NONE,
+	MOVETARGET_ATTACKPOSITION,
+	eMove_Direct,
+	eMove_Directly,
+	eMove_Bezier,
+	eMove_Parabola
+}
+/// <summary>
+/// Tabs of PurchaseGemUI; the value is the tab index (0 gems, 1 gold, 2 energy).
+/// </summary>
+public enum EPurchasePanel
+{
+	E_Cash,
+	E_GamePoint,
+	E_Energy
+}
+public enum ePatchFileKind
+{
+	eMainPatch,
+	eCVPatch,
+	eVersionPatch
+}
+public enum eSoundType
+{
+	BGM,
+	SE,
+	CV,
+	NPC,
+	ADD,
+	STORY
+}
+public enum E_SYNTHESIS_SORT
+{
+	E_SCROLL,
+	E_EVOLVE
+}
+public enum eFileDownLoadState
+{
+	READY,
+	PROGRESS,
+	DOWNSUCCESS,
+	DOWNFAIL
+}
+/// <summary>
+/// Account kind sent as one byte at login.
+/// </summary>
+public enum EServiceType
+{
+	EServiceType_None,
+	EServiceType_Guest,
+	EServiceType_AccountID,
+	EServiceType_Google,
+	EServiceType_Facebook,
+	EServiceType_Twitter,
+	EServiceType_iOSGameCenter
+}
+/// <summary>
+/// Mail-box answers; the codes are the server's (EErrorType). A mail that is no longer there
+/// (nothing selected) is the post error.
+/// </summary>
+public enum ENetResult
+{
+	Success = EErrorType.EErrorType_None,
+	Error_Mail_NoSelect = EErrorType.EErrorType_Post
+}
+/// <summary>
+/// Model parts, in the order of GameModelDraw.PartNames; the name lookup walks 7 names, so Max
+/// is 7. Only the biped (0) is named by the code.
+/// </summary>
+public enum eModelPartType
+{
+	eModelPartBiped,
+	eModelPart_Max = 7,
+
+	eModelPartType_MAX = eModelPart_Max
+}
+/// <summary>
+/// Attach bones for effects; SkillData.byBuffEffectPosition and byHitEffectPosition hold it.
+/// </summary>
+public enum BoneType
+{
+	TopBone,
+	MiddleBone,
+	BottomBone
+}
+/// <summary>
+/// SkillData.byUseType as the battle screen and the summon placement name it. The numbers are
+/// DataDefine.SkillUseType_* (one field, one set of codes).
+/// </summary>
+public enum SKILL_USE_TYPE
+{
+	SKILL_USE_USER = DataDefine.SkillUseType_MeTarget,
+	SKILL_USE_TARGET = DataDefine.SkillUseType_Article,
+	SKILL_USE_ANYWHERE = DataDefine.SkillUseType_TargetArea,
+	SKILL_USE_SURROUNDING = DataDefine.SkillUseType_Direction,
+	SKILL_USE_ANYWHERE_SURROUNDING = DataDefine.SkillUseType_Object,
+	SKILL_USER_UTILITY1 = DataDefine.SkillUseType_ObjectFixed,
+	SKILL_USE_ANYWHERE_SURROUNDING_RECTANGLE = DataDefine.SkillUseType_TargetAreaFixed,
+	SKILL_USE_ALL = DataDefine.SkillUseType_Scope,
+
+	SKILLUSETYPE_SINGLE = SKILL_USE_USER,
+	SKILLUSETYPE_TARGET = SKILL_USE_TARGET,
+	SKILLUSETYPE_POSITION = SKILL_USE_ANYWHERE,
+	SKILLUSETYPE_FRONT_TARGET = SKILL_USE_SURROUNDING,
+	SKILLUSETYPE_ALL_AROUND = SKILL_USE_ALL
+}
+/// <summary>
+/// Animation groups, in the order of GameModelDraw.AniGroupNames; the lookup walks one name.
+/// </summary>
+public enum eAniGroupType
+{
+	eAni_GroupBasic,
+	eAni_GroupMax,
+
+	eAniGroup_Max = eAni_GroupMax,
+	eAniGroupType_MAX = eAni_GroupMax
+}
+/// <summary>
+/// Chat and material answers; the codes are the server's (EErrorType). The one-day chat limit is
+/// the chat block.
+/// </summary>
+public enum EServerError
+{
+	Success = EErrorType.EErrorType_None,
+	LimitTime1Day = EErrorType.EErrorType_ChatBlock
+}
+public enum HSceneUI
+{
+	HEROUI,
+	CHARSELUI
+}
+/// <summary>
+/// Chat line kinds; the server sends the value (m_ChatType).
+/// </summary>
+public enum EChatType
+{
+	EChatType_Talk,
+	EChatType_Notice,
+	EChatType_System,
+	EChatType_GetItem,
+	EChatType_Guild_Notice,
+	EChatType_Guild_Login,
+	EChatType_Guild_Logout
+}
+/// <summary>
+/// Chat channel tab.
+/// </summary>
+public enum ECHARTUI
+{
+	ENORMAL,
+	EGUiLD
+}
+public enum eNowMoveUIType
+{
+	None,
+	Target,
+	Back
+}
+/// <summary>
+/// What a model load brings (ModelManager.GetModelData).
+/// </summary>
+public enum eLoadType
+{
+	eLoadModel,
+	eLoadBiped,
+	eLoadAni,
+	eLoadWeapon,
+	eLoadSkillCamera
+}
+public enum eNowPlayStyle
+{
+	eNone,
+	eNewFile,
+	eOpenFile,
+	eOpenPartFile,
+	eOpenAniFile,
+	eOpenMainWeapon,
+	eOpenSubWeapon
+}
+/// <summary>
+/// Story kind; the server's story answer sends it as a byte and its four clear flags are indexed
+/// by it. Invalid is "none chosen yet" on the screen.
+/// </summary>
+public enum eStoryType
+{
+	None,
+	Normal,
+	Comedy,
+	Sexy,
+	Invalid
+}
+public enum BOSSATTACKType
+{
+	E_INIT,
+	E_REFRESH,
+	E_CHAGE
+}
+public enum ESocketState
+{
+	None,
+	Connect,
+	Update,
+	Close
+}
+/// <summary>
+/// Currencies as item table IDs (the pay type of a price or a shortage popup).
+/// </summary>
+public enum ECurrencyType
+{
+	eGold = 2004,
+	eCash = 2005,
+	eEnergy = 2011,
+	eCompass = 2012,
+	eCASH_OWN = 2279,
+	eJOINT_POSSESSION = 3799,
+	ePOWERUP_POINT = 20172
+}
+public enum eWeaponType
+{
+	eWeaponRightHandWeapon,
+	eWeaponLeftHandWeapon
+}
+/// <summary>
+/// The nine character stats as the stat tables and DataManager.SetOriginStat lay them out
+/// (0-based). A battle unit takes them 1-based (ServiceStatData, MeState): battle stat =
+/// ECharStat + 1, so the rate buffs that GameUnitInfo adds to battle stats 6, 8 and 9 raise hit,
+/// critical and block. Index 6 is the dodge stat, which no screen names.
+/// </summary>
+public enum ECharStat
+{
+	HP,
+	PATK,
+	PDEF,
+	MATK,
+	MDEF,
+	HIT,
+	CRI = 7,
+	Block,
+	MAX
+}
+/// <summary>
+/// The same stat array under the names of the power sum: flat and rate attack are the physical
+/// and magical attack, likewise defense.
+/// </summary>
+public enum EStat
+{
+	HP = ECharStat.HP,
+	Attack = ECharStat.PATK,
+	Defense = ECharStat.PDEF,
+	Attack_Rate = ECharStat.MATK,
+	Defense_Rate = ECharStat.MDEF,
+	MAX = ECharStat.MAX
+}
+public enum SCErrorType
+{
+	E_Success = EErrorType.EErrorType_None
+}
+/// <summary>
+/// GameUnit.m_UnitState and GameUnitInfo.m_iUnitState, as GameUnit sets them: 1 idle, 2 move,
+/// 3 casting, 4 skill (attacks are skills), 5 dead.
+/// </summary>
+public enum UNITSTATE
+{
+	UNITSTATE_IDLE = 1,
+	UNITSTATE_MOVE = 2,
+	UNITSTATE_CASTING = 3,
+	UNITSTATE_SKILL = 4,
+	UNITSTATE_DEAD = 5,
+
+	UNITSTATE_ATTACK = UNITSTATE_SKILL
+}
+/// <summary>
+/// Button slots of a guild list row.
+/// </summary>
+public enum EGuildNoneButtonIdx
+{
+	E_INFO,
+	E_JOIN,
+	E_JOIN_DELETE
+}
+/// <summary>
+/// Hit kind of a damage number; the values are DataDefine's.
+/// </summary>
+public enum DAMAGE_TYPE
+{
+	DAMAGE_CRITICAL = DataDefine.DAMAGETYPE_CRITICAL,
+	DAMAGE_MISS = DataDefine.DAMAGETYPE_MISS
+}
+public enum ESoundStep
+{
+	Loading,
+	Load,
+	Play,
+	End
+}
+public enum eLoginState
+{
+	ePatch,
+	eLogin,
+	eLoginWait,
+	eRegisterNickName
+}
+/// <summary>
+/// Raid state as the server sends it (m_OpenType); the raid screens test the same numbers: 0
+/// locked, 1 playable, 2 ended, 3 timed out.
+/// </summary>
+public enum PROTOCOL_RAID_OPEN_TYPE
+{
+	OPEN_TYPE_WAIT,
+	OPEN_TYPE_RUN,
+	OPEN_TYPE_CLOSE,
+	OPEN_TYPE_CLOSE_TIME_OVER
+}
+/// <summary>
+/// Item groups (ItemBase.iItemGroup) under the attendance screen's names.
+/// </summary>
+public enum ei_ItemType
+{
+	TYPE_ITEM_CHARACTER = EItemGroup.EItemGroup_Character,
+	TYPE_ITEM_ETC = EItemGroup.EItemGroup_Consumable,
+	TYPE_ITEM_EQUIP = EItemGroup.EItemGroup_Equipment,
+	TYPE_ITEM_SOURCE = EItemGroup.EItemGroup_UpradeRequirement
+}
+public enum EDRAGEFF_GAMESPEED
+{
+	GAMESPEED_NORMAL,
+	GAMESPEED_DOWN
+}
+/// <summary>
+/// Equipment part (ItemEquipData.iItemType) as the screens test it: 1 weapon, 2 sub weapon,
+/// 3 armor, 4 accessory.
+/// </summary>
+public enum EEquipType
+{
+	EQUIP_TYPE_WEAPON = 1,
+	EQUIP_TYPE_SUBWEAPON,
+	EQUIP_TYPE_ARMOR,
+	EQUIP_TYPE_ACCESSORY
+}
+/// <summary>
+/// Which clips a model load carries: 0 the base (casting and attack), 1 the basic animations,
+/// 2 the rest; higher reference counts are extra model parts.
+/// </summary>
+public enum ASSET_REFTYPE
+{
+	BASE,
+	BASICMODEL,
+	BASICANIMODEL
+}
+/// <summary>
+/// Where the stage map scrolls to on opening; None (0) keeps the current position.
+/// </summary>
+public enum ChapterPos
+{
+	None,
+	Last,
+	Boss
+}
+public enum ERaidRewardType
+{
+	ERaidRewardType_Ranking,
+	ERaidRewardType_Damage
+}
+public enum EGameSpeedType
+{
+	EGameSpeedType_1,
+	EGameSpeedType_2
+}
+public enum SaveHaveListType
+{
+	UNIT,
+	SKILL,
+	ITEM,
+	FRIEND,
+	DAILYMISSION,
+	TOTALMISSION
+}
+/// <summary>
+/// Server list groups; ServerSelUI keeps one list per value (three).
+/// </summary>
+public enum ServerGroupType
+{
+	EGroup_Korea,
+	EGroup_English,
+	EGroup_World
+}
+/// <summary>
+/// Entries of the character's 60-byte play-slot array that are not parties: conquest HP and SP
+/// at 35 and 48 (read there when the character list arrives), and the guild maze parties.
+/// </summary>
+public enum ECharacterPlaySlot
+{
+	GUILD_MAZE_CHARACTER_SLOT = EPlaySlotType.EPlaySlotType_GuildMaze,
+	GUILD_MAZE_HELPER_SLOT = EPlaySlotType.EPlaySlotType_GuildMazeHelper,
+	CONQUEST_HP = 35,
+	CONQUEST_SP = 48,
+	MAX = 60
+}
+public enum EGuildCreatePanelButtonIdx
+{
+	E_LIST1,
+	E_LIST2,
+	E_LIST3,
+	E_LIST4,
+	E_LIST5
+}
+/// <summary>
+/// Stage answers. The two shortages are also handed to the shortage popup as its pay type, so
+/// they carry the item IDs of cash and energy.
+/// </summary>
+public enum EServerErrorCode
+{
+	EErrorCode_OK = EErrorType.EErrorType_None,
+	EErrorCode_PLAYER_CASH_NOT_ENOUGH = ECurrencyType.eCash,
+	EErrorCode_PLAYER_ENERGY_NOT_ENOUGH = ECurrencyType.eEnergy
+}
+/// <summary>
+/// Join request kind sent to the server.
+/// </summary>
+public enum EGuildJoinReqType
+{
+	EGuildJoinReqType_JoinReq,
+	EGuildJoinReqType_Reject
+}
+public enum ENetError
+{
+	NO_ERROR = EErrorType.EErrorType_None
+}
+/// <summary>
+/// Guild war party tab: 0 attack, 1 defence (ModeStart passes the numbers).
+/// </summary>
+public enum EPARTYTAB
+{
+	ATTACK,
+	DEFENCE
+}
+/// <summary>
+/// Guild war team size (the request's slot array).
+/// </summary>
+public enum ETEAMSIZE
+{
+	MAX = 5
+}
+/// <summary>
+/// Package view kind (m_byViewType of the package table).
+/// </summary>
+public enum LIMITED_VIEW_TYPE
+{
+	TYPE_NORMAL,
+	TYPE_OPENBOX
+}
+public enum NET_ERROR_CODE
+{
+	NO_ERROR = EErrorType.EErrorType_None
+}
+/// <summary>
+/// SkillData.byAbnormalType under the names of the raid, summon, trigger and item screens; one
+/// field with DataDefine.AbnormalType_*, so the shared effects take DataDefine's numbers and the
+/// two not listed there follow them.
+/// </summary>
+public enum SKILL_ABNORMAL_TYPE
+{
+	SKILL_ABNORMAL_RAID_RAGE_ATTACK = DataDefine.AbnormalType_Rage_Gage_Increase,
+	SKILL_ABNORMAL_RAID_RAGE_COOLTIMEUP = DataDefine.AbnormalType_Skill_Cooltime_Decrease,
+	EABNORMAL_TYPE_REVIVE = DataDefine.AbnormalType_Revival,
+	SKILLABNORMALTYPE_SUMMONSERVANT = DataDefine.AbnormalType_Barrier + 1,
+	ABNORMAL_STATE_NEXT_EXP,
+
+	AT_SUMMON_CHARACTER = SKILLABNORMALTYPE_SUMMONSERVANT
+}
+public enum TextureLoadState
+{
+	Wait,
+	Complete
+}
+public enum eActiveSkillTarget
+{
+	ACTIVESKILL_FRIEND,
+	ACTIVESKILL_ENEMY
+}
+public enum eAttackTargetType
+{
+	ATTACKTARGET_NONE,
+	ATTACKTARGET_SINGLE
+}
+public enum eChainElementType
+{
+	ePartical
+}
+/// <summary>
+/// Item table IDs of gold and ruby (gem).
+/// </summary>
+public enum eJCItem
+{
+	eJCItem_Gold = 2004,
+	eJCItem_Ruby = 2005
+}
+/// <summary>
+/// Benefit slot of the user level table under the alliance name; the inventory size.
+/// </summary>
+public enum EAllianceEffectType
+{
+	EAllianceEffectType_ItemInvenPlus = EUserBenefitType.EUserBenefitType_InventoryMax
+}
+/// <summary>
+/// Reset marks of the guild list paging: the page cursor and the page count both read -1 while
+/// no page is loaded, as the answer handlers write them on failure.
+/// </summary>
+public enum EDATAPAGE
+{
+	E_FIRST = -1,
+	E_MAX = -1
+}
+/// <summary>
+/// Lists of JCNetworkManager.m_lstGuildUserData: the members of a searched guild, which the guild
+/// search answer fills (the EGUILDMEMBER.E_SERCHUSER list).
+/// </summary>
+public enum EGUILDMEMBERLIST
+{
+	E_JOIN_INFO = EGUILDMEMBER.E_SERCHUSER
+}
+/// <summary>
+/// Lobby "new" marks (LobbyUI.CheckNewUI) of the mail and friend buttons. The marks share one
+/// index: 0 is the special mission mark (JCNetworkManager.NEW_UI), then these, then ENewType and
+/// PANEL_INDEX.
+/// </summary>
+public enum EMainButton
+{
+	EMainButton_Mail = 1,
+	EMainButton_Friend
+}
+/// <summary>
+/// Ranking kind the server sends (m_RankType).
+/// </summary>
+public enum ERankType
+{
+	ERankType_ArenaWin
+}
+/// <summary>
+/// Screen opened beside the limited-offer window (its plug value).
+/// </summary>
+public enum LIMITEDADDUIID
+{
+	E_NONE,
+	E_PACKAGESHOP
+}
+/// <summary>
+/// Battle stats as GameUnitInfo indexes them (1-based, see ServiceStatData).
+/// </summary>
+public enum MeState
+{
+	MESTATE_HP = ECharStat.HP + 1
+}
+public enum PACKET_ERROR
+{
+	PACKET_NO_ERROR = EErrorType.EErrorType_None
+}
+public enum eJC_NetError
+{
+	eJC_InvalidPacket_Success = EErrorType.EErrorType_None
+}
+public enum eRemoveSortType
+{
+	Amount,
+	Grade,
+	Exp
+}
+/// <summary>
+/// Battle team IDs under the battle scene's names; the values are ETeamType's.
+/// </summary>
+public enum eUnitType
+{
+	UNITTYPE_FRIEND = ETeamType.ETeamType_Friend
+}
+/// <summary>
+/// Package mission state (m_State of the mission list).
+/// </summary>
+public enum EMissionState
+{
+	EMissionState_Ing,
+	EMissionState_Clear
+}
+/// <summary>
+/// Lobby "new" marks (LobbyUI.CheckNewUI); the package mission follows the two buttons of
+/// EMainButton.
+/// </summary>
+public enum ENewType
+{
+	ENewType_PackageMission = EMainButton.EMainButton_Friend + 1
+}
+/// <summary>
+/// Client platform byte sent at login.
+/// </summary>
+public enum EPlatformType
+{
+	EPlatformType_E
+}
+/// <summary>
+/// Raid kinds; MAX is the length of the raid list (JCNetworkManager.m_pRaidInfos, five).
+/// </summary>
+public enum ERAIDTYPE
+{
+	MAX = 5
+}
+/// <summary>
+/// Entries of a unit's stat array in the battle start info (BATTLEINFO.m_Stat, nine ints): the
+/// nine character stats.
+/// </summary>
+public enum ETotalStat
+{
+	ETotalStat_End = ECharStat.MAX
+}
+/// <summary>
+/// A price's second currency; NONE (0) means it has none.
+/// </summary>
+public enum E_RES_TYPE
+{
+	NONE
+}
+public enum JCNetworkErrorCode
+{
+	eNetResult_OK = EErrorType.EErrorType_None
+}
+public enum NetErrorCheck
+{
+	ERROR_SUCCESS = EErrorType.EErrorType_None
+}
+/// <summary>
+/// Lobby "new" mark of the reward panel; it follows ENewType.
+/// </summary>
+public enum PANEL_INDEX
+{
+	EPANEL_REWARD = ENewType.ENewType_PackageMission + 1
+}
+public enum SANCTION_TYPE
+{
+	NONE,
+	SYSTEM
+}
+/// <summary>
+/// SkillData.byUseType of trigger skills cast on friends; the values are DataDefine's.
+/// </summary>
+public enum SkillUseTargetType
+{
+	EUSETARGET_ALLIES = DataDefine.SkillUseType_MeTarget,
+	EUSETARGET_PARTY = DataDefine.SkillUseType_Scope
+}
+/// <summary>
+/// Battle team IDs: the player's side is team 1 (GameUnit and ResultUI test 1), the enemy 2.
+/// </summary>
+public enum ETeamType
+{
+	ETeamType_Friend = 1,
+	ETeamType_Enemy = 2
+}
+public enum eJCResult
+{
+	JC_OK = EErrorType.EErrorType_None
+}
+/// <summary>
+/// Whether the zip patch still has to be loaded; saved in PlayerPrefs as its number.
+/// </summary>
+public enum eLoadZipPatchFile
+{
+	LoadNeed,
+	LoadComplete
+}
+/// <summary>
+/// Screens that MapStartUI closes when it closes.
+/// </summary>
+public enum CloseUICount
+{
+	CloseUICount_MapStart = 1
+}
+public enum EBooleanType
+{
+	EBooleanType_NO,
+	EBooleanType_YES
+}
+/// <summary>
+/// Upgrade requirement slots of a character (m_Requirement, six bytes).
+/// </summary>
+public enum ECharacterRequirement
+{
+	MAX = 6
+}
+/// <summary>
+/// Device filter of a banner (m_DeviceType): all, Android, iOS.
+/// </summary>
+public enum EDeviceType
+{
+	EDeviceType_All,
+	EDeviceType_Android,
+	EDeviceType_iOS
+}
+/// <summary>
+/// Equipment slots of a character (m_Equipment, four).
+/// </summary>
+public enum EPartsType
+{
+	MAX = 4
+}
+/// <summary>
+/// Play-slot entry of the stage party.
+/// </summary>
+public enum EPositionSlot
+{
+	EPositionSlot_Stage = EPlaySlotType.EPlaySlotType_Stage
+}
+/// <summary>
+/// Item table ID of the mine coin.
+/// </summary>
+public enum EProductType
+{
+	EProductType_Mine_Coin = ECurrencyType.eJOINT_POSSESSION
+}
+/// <summary>
+/// Stat of an equipment option (DB_EQUIPMENT_OPTION_DATA.m_Type); 0 is no stat.
+/// </summary>
+public enum EQUIP_ADD_STAT
+{
+	EQUIP_STAT_NONE
+}
+/// <summary>
+/// Skill kinds (SkillData.bySkillType): 1 to 6 are DataDefine.SkillType_*, then the trigger
+/// skill. MAX (8) is also the size of a character's skill-level array.
+/// </summary>
+public enum ESkillType
+{
+	ESkill_Trigger = DataDefine.SkillType_Trap + 1,
+	MAX
+}
+/// <summary>
+/// Guild raid stage; the first stage is 0.
+/// </summary>
+public enum ETEAMSTAGE
+{
+	E_FIRST
+}
+/// <summary>
+/// Benefit slot of the user level table under the conquest screen's name.
+/// </summary>
+public enum E_USER_EXP_BENEFIT
+{
+	eUEB_CONQUEST_COUNT = EUserBenefitType.EUserBenefitType_ConquestResetCount
+}
+public enum GameErrorCode
+{
+	Success = EErrorType.EErrorType_None
+}
+/// <summary>
+/// Icon kinds of UIBase.SetIconUI.
+/// </summary>
+public enum SetIconUIType
+{
+	EIT_Normal,
+	EIT_ConquestReward
+}
+/// <summary>
+/// Tab visibility of a random box (RandomboxMain.GetTabShow).
+/// </summary>
+public enum TabShowInfo
+{
+	Hide,
+	Show
+}
+/// <summary>
+/// Character table IDs of the mini game board's pieces; the knight stands in for a player with
+/// no leader.
+/// </summary>
+public enum eGameCharacter
+{
+	Knight = 1001
+}
+/// <summary>
+/// Team of a guild maze unit in the battle start info; the values are ETeamType's.
+/// </summary>
+public enum eGuildMazeSelectTeam
+{
+	ENEMY = ETeamType.ETeamType_Enemy
+}
+/// <summary>
+/// Item table ID of the mini game event point.
+/// </summary>
+public enum eMATERIAL_TYPE
+{
+	eMATERIAL_ARIRANG_POINT = 3798
+}
+/// <summary>
+/// Which base parameter of a skill is read; the summon skill keeps the summon table ID in the
+/// first.
+/// </summary>
+public enum eSkillParam
+{
+	eSkillParam1 = 1
+}
+/// <summary>
+/// Item table IDs of the stage boosters; the time scroll is item 2000 (the shortage popup's time
+/// scroll). Each booster kind has one item per difficulty.
+/// </summary>
+public enum ETEMID
+{
+	eTEMID_TimeAcc = 2000,
+	eTEMID_EXPUP_LV1 = 2022,
+	eTEMID_EXPUP_LV2 = 2023,
+	eTEMID_EXPUP_LV3 = 2024,
+	eTEMID_ITEMUP_LV1 = 2025,
+	eTEMID_ITEMUP_LV2 = 2026,
+	eTEMID_ITEMUP_LV3 = 2027
+}
+/// <summary>
+/// Item table IDs of the mine carts; bronze to black are consecutive, since a reward is a cart
+/// when its ID lies between them.
+/// </summary>
+public enum ECartType
+{
+	EG_CART_BRONZE = 3790,
+	EG_CART_SILVER = 3791,
+	EG_CART_GOLD = 3792,
+	EG_CART_BLACK = 3793
+}
+/// <summary>
+/// Item table ID of the upgrade stone.
+/// </summary>
+public enum EItem
+{
+	EItem_UpgradeStone = 2010
+}
+/// <summary>
+/// Item table ID of the colour ticket (the colour ticket of the material list, 3799).
+/// </summary>
+public enum EMaterial
+{
+	EMaterial_Color_Ticket = 3799
 }

@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// Holds no state or behaviour.

@@ -435,7 +435,7 @@ public class GameScene : SceneBase
 
         //서버에서 게임 끝났다고 알려줬는데.. 혹시몰라서.. 버틀맵 강제로 종료 할땐 다 승리 호출이 없어서..
         //튜토리얼 버틀맵 강제 종료시.
-        if ((int)m_pBattleMgr.m_eResult == (int)define.BATTLETYPE.BATTLETYPE_LOSE && m_pBattleMgr.m_bRecvLeavePacket)
+        if ((int)m_pBattleMgr.m_eResult == (int)Define.BATTLETYPE.BATTLETYPE_LOSE && m_pBattleMgr.m_bRecvLeavePacket)
         {
             return;
         }
@@ -1015,7 +1015,7 @@ public class GameScene : SceneBase
 
         Transform pActorTransform = pDmgInfo.pActor.m_pControlGameUnit.GetDraw().GetOwnwerModel().transform;
 
-        if (pDmgInfo.pSkill.byAbnormalType == (byte)SKILLABNORMALTYPE.SKILLABNORMALTYPE_SUMMONSERVANT)
+        if (pDmgInfo.pSkill.byAbnormalType == (byte)SKILL_ABNORMAL_TYPE.SKILLABNORMALTYPE_SUMMONSERVANT)
         {
             GameUnitInfo[] pChildUnits = pActor.m_lstChildUnit.ToArray();
             if (pChildUnits != null)
@@ -1034,8 +1034,8 @@ public class GameScene : SceneBase
             GameUnitInfo pSummonUnitInfo = null;
 
             //스킬 사용자 중심  O 방체크.
-            if (pDmgInfo.pSkill.byUseType == (byte)SKILLUSETYPE.SKILLUSETYPE_ALL_AROUND
-                || pDmgInfo.pSkill.byUseType == (byte)SKILLUSETYPE.SKILLUSETYPE_SINGLE)
+            if (pDmgInfo.pSkill.byUseType == (byte)SKILL_USE_TYPE.SKILLUSETYPE_ALL_AROUND
+                || pDmgInfo.pSkill.byUseType == (byte)SKILL_USE_TYPE.SKILLUSETYPE_SINGLE)
             {
                 // Servants are spaced evenly around the target, starting half a step in. Example:
                 // iMaxTarget 4 gives 90-degree steps at 45, 135, 225 and 315 degrees, rotated by
@@ -1058,14 +1058,14 @@ public class GameScene : SceneBase
                 // skips the shared setup below.
                 return;
             }
-            else if (pDmgInfo.pSkill.byUseType == (byte)SKILLUSETYPE.SKILLUSETYPE_POSITION)
+            else if (pDmgInfo.pSkill.byUseType == (byte)SKILL_USE_TYPE.SKILLUSETYPE_POSITION)
             {
                 //대상의 앞쪽 O 
                 pSummonUnitInfo = m_pBattleMgr.MakeUnit(pTarget.m_pUnitInfo.m_iTeamID, pDmgInfo.SkillTargetX + pTarget.GetDraw().GetOwnwerModel().transform.forward.x * pTarget.GetDraw().GetScale() * 1.5f, pDmgInfo.SkillTargetZ + pTarget.GetDraw().GetOwnwerModel().transform.forward.z * pTarget.GetDraw().GetScale() * 1.5f, pDmgInfo.pSkill.pSummonChar,
                                                             pActor, (int)eMoveTargetType.MOVETARGET_NONE, (int)eAttackTargetType.ATTACKTARGET_NONE, null, (int)eActiveSkillTarget.ACTIVESKILL_FRIEND, null, 1, 1.0f, pDmgInfo.pSkill.pSummonData.GetATK(pDmgInfo.iSkillLevel), pDmgInfo.pSkill.pSummonData.GetDEF(pDmgInfo.iSkillLevel), pDmgInfo.pSkill.pSummonData.GetHP(pDmgInfo.iSkillLevel), null);
 
             }
-            else if (pDmgInfo.pSkill.byUseType == (byte)SKILLUSETYPE.SKILLUSETYPE_FRONT_TARGET)
+            else if (pDmgInfo.pSkill.byUseType == (byte)SKILL_USE_TYPE.SKILLUSETYPE_FRONT_TARGET)
             {
                 //카메라 정면 O
                 Vector3 vWorldPos = ScreenToWorld(m_pMainCamera, new Vector2(Screen.width / 2, Screen.height / 2), true);
@@ -1073,7 +1073,7 @@ public class GameScene : SceneBase
                 pSummonUnitInfo = m_pBattleMgr.MakeUnit(pTarget.m_pUnitInfo.m_iTeamID, vWorldPos.x, vWorldPos.z, pDmgInfo.pSkill.pSummonChar,
                                                             pActor, (int)eMoveTargetType.MOVETARGET_NONE, (int)eAttackTargetType.ATTACKTARGET_NONE, null, (int)eActiveSkillTarget.ACTIVESKILL_FRIEND, null, 1, 1.0f, pDmgInfo.pSkill.pSummonData.GetATK(pDmgInfo.iSkillLevel), pDmgInfo.pSkill.pSummonData.GetDEF(pDmgInfo.iSkillLevel), pDmgInfo.pSkill.pSummonData.GetHP(pDmgInfo.iSkillLevel), null);
             }
-            else if (pDmgInfo.pSkill.byUseType == (byte)SKILLUSETYPE.SKILLUSETYPE_TARGET)
+            else if (pDmgInfo.pSkill.byUseType == (byte)SKILL_USE_TYPE.SKILLUSETYPE_TARGET)
             {
                 //타겟의 등뒤 O
                 pSummonUnitInfo = m_pBattleMgr.MakeUnit(pTarget.m_pUnitInfo.m_iTeamID, pDmgInfo.SkillTargetX + pTarget.GetDraw().GetOwnwerModel().transform.forward.x * pTarget.GetDraw().GetScale() * 1.5f, pDmgInfo.SkillTargetZ + pTarget.GetDraw().GetOwnwerModel().transform.forward.z * pTarget.GetDraw().GetScale() * 1.5f, pDmgInfo.pSkill.pSummonChar,
@@ -1310,7 +1310,7 @@ public class GameScene : SceneBase
     {     
         int iCount = 0;
 
-        Light[] pLights = (Light[])FindObjectsOfType(typeof(Light));
+        Light[] pLights = (Light[])UnityEngine.Object.FindObjectsOfType(typeof(Light));
         if (pLights != null && pLights.Length > 0)
         {
             m_pLight = pLights[0];
@@ -1349,7 +1349,7 @@ public class GameScene : SceneBase
         m_bIsSummonerSkillUse = false;
         m_pSummonerSkillUnit = null;
 
-        Camera[] pCams = (Camera[])FindObjectsOfType(typeof(Camera));
+        Camera[] pCams = (Camera[])UnityEngine.Object.FindObjectsOfType(typeof(Camera));
 
         m_NowStageType = JCNetworkManager.Instance.m_PlayStageType;
         m_iNowSlotCount = JCNetworkManager.Instance.GetSlotCount(m_NowStageType);
@@ -2749,7 +2749,7 @@ public class GameScene : SceneBase
             m_pMapObj.SetActive(false);
         }
 
-        WEffect[] pWeffects = (WEffect[])FindObjectsOfType(typeof(WEffect));
+        WEffect[] pWeffects = (WEffect[])UnityEngine.Object.FindObjectsOfType(typeof(WEffect));
 
         for (int i = 0; i < pWeffects.Length; i++)
         {
@@ -2969,11 +2969,11 @@ public class GameScene : SceneBase
 
             if (DataManager.Instance().IsRaidType(m_NowStageType))
             {
-                m_pRaidSkillEffect = EffectManager.Instance().PlayEffect("RAID_DRAGON_RAGE_MODE", vPos);
+                m_pRaidSkillEffect = EffectManager.Instance().PlayEffect("RAID_DRAGON_RAGE_MODE", vPos, 0f);
             }
             else if (m_NowStageType == EPlaySlotType.EPlaySlotType_ConquestRaid)
             {
-                m_pRaidSkillEffect = EffectManager.Instance().PlayEffect("RAID_SKY_ENTITY_MODE", vPos);
+                m_pRaidSkillEffect = EffectManager.Instance().PlayEffect("RAID_SKY_ENTITY_MODE", vPos, 0f);
             }
         }
 

@@ -1,4 +1,3 @@
-using UnityEngine;
 
 using System.Collections.Generic;
 
@@ -69,7 +68,7 @@ public class GameTeamInfo
         // 여기서 이미 사용중인애니 예약중인애 체크
         for(i = 0; i < m_UnitInfos.Count; ++i)
         {
-            if (m_UnitInfos[i].m_iUnitState == GameUnitState.UNITSTATE_DIE)
+            if (m_UnitInfos[i].m_iUnitState == (int)UNITSTATE.UNITSTATE_DEAD)
             {
                 continue;
             }

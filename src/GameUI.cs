@@ -1245,7 +1245,7 @@ public class GameUI : UIBase
 			return;
 		}
 		// Dead units hide their bar and stop here, so their position is never updated again.
-		if (pUnit.m_UnitState == (int)EUNITSTATE.EUNITSTATE_DEAD) {
+		if (pUnit.m_UnitState == (int)UNITSTATE.UNITSTATE_DEAD) {
 			if (pView.pHPUI.gameObject.activeSelf) {
 				pView.pHPUI.gameObject.SetActive (false);
 			}
@@ -2245,7 +2245,7 @@ public class GameUI : UIBase
 		for (int _ = 0; _ < m_iNowSlotCount; _++) {
 			if (m_pSkillUIs [_].pCardUnit == null ||
 					m_pSkillUIs [_].pCardUnit.m_pUnitInfo == null ||
-					m_pSkillUIs [_].pCardUnit.m_pUnitInfo.m_iUnitState == (int)EUNITSTATE.EUNITSTATE_DEAD) {
+					m_pSkillUIs [_].pCardUnit.m_pUnitInfo.m_iUnitState == (int)UNITSTATE.UNITSTATE_DEAD) {
 				continue;
 			}
 			if (m_pSkillUIs [_].pCardUnit.m_pUnitInfo.m_ReserveInfos [ReserveInfo.RESERVESUMMONSKILL].bActive) {
@@ -2267,7 +2267,7 @@ public class GameUI : UIBase
 				if (m_pSkillUIs [key] == null ||
 					m_pSkillUIs [key].pCardUnit == null ||
 					m_pSkillUIs [key].pCardUnit.m_pUnitInfo == null ||
-					m_pSkillUIs [key].pCardUnit.m_pUnitInfo.m_iUnitState == (int)EUNITSTATE.EUNITSTATE_DEAD) {
+					m_pSkillUIs [key].pCardUnit.m_pUnitInfo.m_iUnitState == (int)UNITSTATE.UNITSTATE_DEAD) {
 					m_lstReserveSkillData.RemoveAt (_);
 					_ = 0;
 				}
@@ -2374,7 +2374,7 @@ public class GameUI : UIBase
 		for (int _ = 0; _ < m_iNowSlotCount; _++) {
 			if (m_pSkillUIs [_].pCardUnit == null ||
 					m_pSkillUIs [_].pCardUnit.m_pUnitInfo == null ||
-					m_pSkillUIs [_].pCardUnit.m_pUnitInfo.m_iUnitState == (int)EUNITSTATE.EUNITSTATE_DEAD) {
+					m_pSkillUIs [_].pCardUnit.m_pUnitInfo.m_iUnitState == (int)UNITSTATE.UNITSTATE_DEAD) {
 				continue;
 			}
 			if (m_pSkillUIs [_].pCardUnit.m_pUnitInfo.m_ReserveInfos [ReserveInfo.RESERVESUMMONSKILL].bActive) {
@@ -3078,7 +3078,7 @@ public class GameUI : UIBase
 	}
 	
 	public void SetConquestHpBar(GameTeamInfo pTeam){
-		if (pTeam.m_iTeamID == (int)TEAM_TYPE.TEAM_FRIEND) {
+		if (pTeam.m_iTeamID == (int)ETeamType.ETeamType_Friend) {
 			return;
 		}
 		// Adds 0.0049 before truncating so values just below a whole percent round up. Example:
@@ -3099,7 +3099,7 @@ public class GameUI : UIBase
 	{
 		UISprite pSprite;
 		
-		if (pTeam.m_iTeamID == (int)TEAM_TYPE.TEAM_FRIEND) {
+		if (pTeam.m_iTeamID == (int)ETeamType.ETeamType_Friend) {
 			pSprite = m_pArenaPanel.pArenaMyHp;
 		} else {
 			pSprite = m_pArenaPanel.pArenaEnemyHp;

@@ -2417,7 +2417,7 @@ public class GameUnit
     /// Negative iDmg is treated as a hit that plays the damage animation. The reaction is skipped
     /// while moving, or during a skill animation unless the second copy is shown.
     /// </summary>
-    public void PlayDmg(int iDmg, SkillData pSkill, byte byDmgType, bool bHitEffectEnable = true)
+    public void PlayDmg(int iDmg, SkillData pSkill = null, byte byDmgType = 0, bool bHitEffectEnable = true)
     {
         if (m_pUnitInfo == null)
         {
@@ -3050,7 +3050,7 @@ public class GameUnit
     /// applies damage per target. A loop effect under strLinkEffect is taken over as the
     /// projectile's visual and removed from tracking.
     /// </summary>
-    public void ProcSkill(SkillDmgInfo pNowDmgInfo, string strLinkEffect, string bone = "", int iNowAction = 0, int iActionCount = 0)
+    public void ProcSkill(SkillDmgInfo pNowDmgInfo, string strLinkEffect = "", string bone = "", int iNowAction = 0, int iActionCount = 0)
     {
         LoopEffectInfo pLoopEffectInfo = null;
         EffectElement pElement = null;

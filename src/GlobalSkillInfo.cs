@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// Shared skill entry; bFriend and bEnemy select which sides it affects.

@@ -1,4 +1,3 @@
-using UnityEngine;
 
 class GotchRollingBanner : RollingBanner
 {

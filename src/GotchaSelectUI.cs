@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// This class only supplies UIBase's default behaviour under its own type.

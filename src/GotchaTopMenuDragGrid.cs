@@ -18,7 +18,7 @@ internal class GotchaTopMenuDragGrid : DragGridUI
 
 		SetInfo();
 
-        Reposition();
+        Reposition(true);
     }
 
     //===================================================
@@ -151,7 +151,7 @@ internal class GotchaTopMenuDragGrid : DragGridUI
 
 		// Maps the selection to a 0..1 scroll position, so with 5 banners index 2 gives 2 / 4 =
 		// 0.5 and the last banner gives 1.
-		Reposition((float)m_SelectIndex / (float)(ObjectList.Count - 1));
+		Reposition(true, false, (float)m_SelectIndex / (float)(ObjectList.Count - 1));
 	}
 
 	public void PrevSelectState()
@@ -169,7 +169,7 @@ internal class GotchaTopMenuDragGrid : DragGridUI
 			SelectState(m_SelectIndex - 1);
 		}
 
-		Reposition((float)m_SelectIndex / (float)(ObjectList.Count - 1));
+		Reposition(true, false, (float)m_SelectIndex / (float)(ObjectList.Count - 1));
 	}
 
 	public void SelectState(int Index)

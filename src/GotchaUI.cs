@@ -696,7 +696,7 @@ public class GotchaUI : UIBase
 		// sent only for a single character pull while that bit is unset.
 		if (m_pNowGotchaData.m_eERandomBoxType == ERandomBoxType.ERandomBoxType_Character && m_pNowGotchaData.m_iItemCnt == 1 && (JCNetworkManager.Instance.m_Tutorial & 2) == 0)
 		{
-			JCNetworkManager.Instance.SendTutorialClearReq(ETutorialType.ETutorialType_FirstRandomBox);
+			JCNetworkManager.Instance.SendTutorialClearReq(ETutorialType.ETutorialType_FirstRandomBox, null);
 		}
 	}
 

@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// Holds one guild's state, filled from several server packets; each Set overload writes only the

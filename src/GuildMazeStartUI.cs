@@ -7,13 +7,8 @@ using GooglePlayGames.BasicApi;
 #endif
 #endregion
 
-using Mariana;
 using UnityEngine;
-using UnityEngine.UI;
 
-using JsonFx;
-using Facebook.Unity;
-using LitJson;
 using System.IO;
 using System.Xml.Serialization;
 

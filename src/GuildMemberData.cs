@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// One guild member's data as sent by the server in member, summary and detail packets.

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Mariana;
-using UI;
 
 /// <summary>
 /// Popup of actions on the guild member currently selected in GuildUI; assumes that selection is

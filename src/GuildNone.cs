@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Datas.HiveObject;
 
 /// <summary>
 /// Panel shown to a player with no guild. It holds three tabs (recommended, ranking, invitations),
@@ -22,12 +21,12 @@ public class GuildNone
     /// <summary>
     /// Indexed by EGUILDSUMMARY, not by the tab enum. This is the last page loaded for each list.
     /// </summary>
-    private int[] m_nPage = new int[(int)EGUILDSUMMARY.E_MAX];
+    private int[] m_nPage = new int[(int)EGUILDSUMMARY.E_MAXCNT];
     /// <summary>
     /// Set when an invitation is removed, so the next update rebuilds the rows to match the shorter
     /// list.
     /// </summary>
-    private bool[] m_bDelSel = new bool[(int)EGUILDSUMMARY.E_MAX];
+    private bool[] m_bDelSel = new bool[(int)EGUILDSUMMARY.E_MAXCNT];
     private bool[] m_bReposition = new bool[(int)(EGuildNone.eNoneMax)];
  
     /// <summary>
@@ -171,7 +170,7 @@ public class GuildNone
 
             if (m_pSerchGuildName != null && m_pSerchGuildName.Length > 0)
             {
-                m_pDragPanel[(int)m_eActivateSel].ResetUICount();
+                m_pDragPanel[(int)m_eActivateSel].ResetUICount(0);
                 m_bReposition[(int)m_eActivateSel] = true;
 
                 GuildUI.Instance().SeachGuildInfo(m_pSerchGuildName);

@@ -5,13 +5,8 @@ using GooglePlayGames.BasicApi;
 #endif
 #endregion
 
-using Mariana;
 using UnityEngine;
-using UnityEngine.UI;
 
-using JsonFx;
-using Facebook.Unity;
-using LitJson;
 using System.IO;
 using System.Xml.Serialization;
 
@@ -237,7 +232,7 @@ public class GuildOptionUI : UIBase
                 if( !PopUpGuilNoticeOver(m_pGuildNoticeButton.text))
 				{
 					m_bChange = true;
-					JCNetworkManager.Instance.SendManageGuildReq( ( int )EGuildManageType.EGuildManageType_ChangeNotice, m_pGuildNoticeButton.text, new JCCallbackFunc( JCRecvFunc_GuildNoticeChange ) );
+					JCNetworkManager.Instance.SendManageGuildReq( ( int )EGuildManageType.EGuildManageType_UpdateNotice, m_pGuildNoticeButton.text, new JCCallbackFunc( JCRecvFunc_GuildNoticeChange ) );
 				}
 			}
 			// 문구 저장
@@ -246,7 +241,7 @@ public class GuildOptionUI : UIBase
                 if( !PopUpGuildIntroduceButton( m_pGuildIntroduceButton.text ))
                 {
                     m_bChange = true;
-				    JCNetworkManager.Instance.SendManageGuildReq( ( int )EGuildManageType.EGuildManageType_ChangeGreeting, m_pGuildIntroduceButton.text, new JCCallbackFunc( JCRecvFunc_GuildNoticeChange ) );
+				    JCNetworkManager.Instance.SendManageGuildReq( ( int )EGuildManageType.EGuildManageType_UpdateGreetings, m_pGuildIntroduceButton.text, new JCCallbackFunc( JCRecvFunc_GuildNoticeChange ) );
 				}
 			}			
 			else
@@ -268,7 +263,7 @@ public class GuildOptionUI : UIBase
             if (!PopUpGuildIntroduceButton(m_pGuildIntroduceButton.text))
             {
                 m_bChange = true;
-			    JCNetworkManager.Instance.SendManageGuildReq( ( int )EGuildManageType.EGuildManageType_ChangeGreeting, m_pGuildIntroduceButton.text, new JCCallbackFunc( JCRecvFunc_GuildIntroduceChange ) );
+			    JCNetworkManager.Instance.SendManageGuildReq( ( int )EGuildManageType.EGuildManageType_UpdateGreetings, m_pGuildIntroduceButton.text, new JCCallbackFunc( JCRecvFunc_GuildIntroduceChange ) );
 			}
 		}
 		else

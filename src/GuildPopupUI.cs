@@ -638,12 +638,12 @@ public class GuildJoinListPanel
 		{
 			m_pGuildInfoUI_Info = null;
 		}
-		if(m_pGuildInfoUI_Info == null || JCNetworkManager.Instance.m_lstGuildUserData[(int)EGUILDMEMBER.E_SEARCHUSER].Count <= 0)
+		if(m_pGuildInfoUI_Info == null || JCNetworkManager.Instance.m_lstGuildUserData[(int)EGUILDMEMBER.E_SERCHUSER].Count <= 0)
 		{
 			pUi.SetActive(false);
 			return;
 		}
-		((GuildInfoUI)pUi).Init(EGuildNone.E_GuildNoneCnt, m_pGuildInfoUI_Info, JCNetworkManager.Instance.m_lstGuildUserData[(int)EGUILDMEMBER.E_SEARCHUSER]);
+		((GuildInfoUI)pUi).Init(EGuildNone.E_GuildNoneCnt, m_pGuildInfoUI_Info, JCNetworkManager.Instance.m_lstGuildUserData[(int)EGUILDMEMBER.E_SERCHUSER]);
 	}
 	public void JCCallbackFunc_SendSearchGuildReq(short sError)
 	{
@@ -673,7 +673,7 @@ public class GuildJoinListPanel
 			if(m_pGuildInfoUI_Info != null)
 			{
 				pUi.SetActive(true);
-				pUi.Init(EGuildNone.E_GuildNoneCnt, m_pGuildInfoUI_Info, JCNetworkManager.Instance.m_lstGuildUserData[(int)EGUILDMEMBER.E_SEARCHUSER]);
+				pUi.Init(EGuildNone.E_GuildNoneCnt, m_pGuildInfoUI_Info, JCNetworkManager.Instance.m_lstGuildUserData[(int)EGUILDMEMBER.E_SERCHUSER]);
 			}
 		}
 	}

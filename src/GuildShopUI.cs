@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// Guild shop screen; all behaviour comes from ShopUI.

@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// Current guild-war season, step and remaining time, copied from the guild-war main packet.

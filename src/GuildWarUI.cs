@@ -1,7 +1,6 @@
 using UnityEngine;
 
 // 유니티용 UI 헤더파일 추가
-using UnityEngine.UI;
 using System.IO;
 
 /// <summary>

@@ -399,7 +399,7 @@ public class HaienBlessUI : UIBase
     /// </summary>
     public void OnGetMission(short sError)
     {
-        if(sError != (short)EErrorType.EErrorType_Success)
+        if(sError != (short)EErrorType.EErrorType_None)
         {
             return;
         }
@@ -956,7 +956,7 @@ public class HaienBlessUI : UIBase
                 }
                 // Count-group items with 999 or more are shown as x 1. Upgrade stones show the
                 // bare number, and all other items show x and the count.
-                if ((pItemBase.iItemGroup == (int)eItemGroup.ITEM_GROUP_COUNT) && (iCount >= 999))
+                if ((pItemBase.iItemGroup == (int)EItemGroup.EItemGroup_Character) && (iCount >= 999))
                 {
                     CntLabel.text = string.Format("x {0}", 1);
                 }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.IO;
 using System.Collections.Generic;
-using DataTable; 
 
 /// <summary>
 /// Potion screen: taps and holds send level requests, and server replies drive gauge animations per

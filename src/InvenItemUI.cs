@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.IO;
-using DataTable; 
 
 public class InvenItemUI : UIBase
 {

@@ -1625,6 +1625,7 @@ public class InvenPopupUI : UIBase
 		if(m_pParent == null)
 			return;
 		
+		UILabel[] pLabels;
 		Transform[] pTransforms = m_pParent.GetComponentsInChildren<Transform>(true);
 		for(int i = 0; i < pTransforms.Length; i++)
 		{
@@ -1654,7 +1655,7 @@ public class InvenPopupUI : UIBase
 			}
 			else if(pTransforms[i].name == "TotalPriceBox")
 			{
-				UILabel[] pLabels = pTransforms[i].gameObject.GetComponentsInChildren<UILabel>(true);
+				pLabels = pTransforms[i].gameObject.GetComponentsInChildren<UILabel>(true);
 				for(int j = 0; j < pLabels.Length; j++)
 				{
 					if(pLabels[j].name == "PriceLabel")
@@ -1673,7 +1674,7 @@ public class InvenPopupUI : UIBase
 				m_pPanelTipInfo = pTransforms[i].gameObject;
 				m_pPanelTipInfo.SetActive(true);
 				
-				UILabel[] pLabels = m_pPanelTipInfo.GetComponentsInChildren<UILabel>(true);
+				pLabels = m_pPanelTipInfo.GetComponentsInChildren<UILabel>(true);
 				for(int j = 0; j < pLabels.Length; j++)
 				{
 					if(pLabels[j].name == "EquipSellLabel")
@@ -1724,7 +1725,7 @@ public class InvenPopupUI : UIBase
 			}
 		}
 
-		UILabel[] pLabels = m_pParent.GetComponentsInChildren<UILabel>(true);
+		pLabels = m_pParent.GetComponentsInChildren<UILabel>(true);
 		for(int i = 0; i < pLabels.Length; i++)
 		{
 			if(pLabels[i].name == "TitleLabel")

@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// Per-row slot data, one array element per icon column.

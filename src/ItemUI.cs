@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using LitJson;
 
 /// <summary>
 /// Item detail popup. In the owned-item path it shows two panels: "OriginItemPanel" for the piece
@@ -390,7 +389,7 @@ public class ItemUI : UIBase
                     }                    
 
                     //악세서리 스킬 표시
-                    if (DiffItemData.iItemType == (int)EQUIP_TYPE.EQUIP_TYPE_ACCESSORY)
+                    if (DiffItemData.iItemType == (int)EEquipType.EQUIP_TYPE_ACCESSORY)
                     {
                         SkillData pOrigin = DataManager.Instance().GetSkillData(ItemData.iAddtiveSkill);
                         SkillData pDiff = DataManager.Instance().GetSkillData(DiffItemData.iAddtiveSkill);
@@ -481,7 +480,7 @@ public class ItemUI : UIBase
 
         // For the next-exp effect a lower value is the better outcome, so the colours are swapped:
         // a decrease shows green and an increase red.
-        if (pSkillData.byAbnormalType == (int)STATE.ABNORMAL_STATE_NEXT_EXP )
+        if (pSkillData.byAbnormalType == (int)SKILL_ABNORMAL_TYPE.ABNORMAL_STATE_NEXT_EXP )
         {
             if (Base < 0f)
             {
@@ -743,19 +742,19 @@ public class ItemUI : UIBase
                     }
                     else if (Texts[j].name == "EquipPartsLabel")
                     {
-                        if (pData.iItemType == (int)EQUIP_TYPE.EQUIP_TYPE_WEAPON)
+                        if (pData.iItemType == (int)EEquipType.EQUIP_TYPE_WEAPON)
                         {
                             Texts[j].text = DataManager.Instance().GetGameText("Weapon");
                         }
-                        else if (pData.iItemType == (int)EQUIP_TYPE.EQUIP_TYPE_ARMOR)
+                        else if (pData.iItemType == (int)EEquipType.EQUIP_TYPE_ARMOR)
                         {
                             Texts[j].text = DataManager.Instance().GetGameText("Armor");
                         }
-                        else if (pData.iItemType == (int)EQUIP_TYPE.EQUIP_TYPE_SUBWEAPON)
+                        else if (pData.iItemType == (int)EEquipType.EQUIP_TYPE_SUBWEAPON)
                         {
                             Texts[j].text = DataManager.Instance().GetGameText("SubWeapon");
                         }
-                        else if (pData.iItemType == (int)EQUIP_TYPE.EQUIP_TYPE_ACCESSORY)
+                        else if (pData.iItemType == (int)EEquipType.EQUIP_TYPE_ACCESSORY)
                         {
                             Texts[j].text = DataManager.Instance().GetGameText("Accessory");
                         }
@@ -861,7 +860,7 @@ public class ItemUI : UIBase
                 // Accessories show their attached skill instead of enchant slots. The skill uses
                 // level + 1, and the second skill label goes below the stats when stats are
                 // present.
-                if (pData.iItemType == (int)EQUIP_TYPE.EQUIP_TYPE_ACCESSORY)
+                if (pData.iItemType == (int)EEquipType.EQUIP_TYPE_ACCESSORY)
                 {
                     //악세서리 스킬 표시                    
                     UILabel pLabel = m_pLabelAccSkill[0];
@@ -1122,7 +1121,7 @@ public class ItemUI : UIBase
         {
             if (pButtons[i].name == "EnchantButton")
             {
-                if (pData.iItemType == (int)EQUIP_TYPE.EQUIP_TYPE_ACCESSORY)
+                if (pData.iItemType == (int)EEquipType.EQUIP_TYPE_ACCESSORY)
                 {
                     SetActive(pButtons[i].gameObject, false);
                 }
@@ -1804,7 +1803,7 @@ public class ItemUI : UIBase
     //  효과를 얻을 수 있는 직업군에 현재 캐릭터가 포함 되지 않은 아이템이면 패널티 표시
     private bool CheckPenalty(int ItemType, int Rare)
     {
-        if (ItemType != (int)EQUIP_TYPE.EQUIP_TYPE_ACCESSORY && Rare > m_pEquipUnit.m_Grade)
+        if (ItemType != (int)EEquipType.EQUIP_TYPE_ACCESSORY && Rare > m_pEquipUnit.m_Grade)
         {
             return true;
         }

@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// Conquest and raid state. The enemy HP and SP arrays each hold 10 bytes.

@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /*  JCItemEquip.cs */
 public class JCItemEquip

@@ -1,5 +1,3 @@
-using UnityEngine;
-using UnityEngine.SceneManagement;
 
 public partial class JCNetworkManager : JCNetworkSocket
 {

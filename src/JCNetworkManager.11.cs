@@ -1,11 +1,15 @@
 using System;
 using System.Net.Sockets;
-using AssemblyCSharp;
 using UnityEngine;
 
 public partial class JCNetworkManager : JCNetworkSocket
 {
+	/// <summary>
+	/// Exposed through Instance; ResetNetwork replaces it.
+	/// </summary>
 	private static JCNetworkManager		m_Instance = new JCNetworkManager();
+	// Lobby new-icon index of the special mission reward (LobbyUI.CheckNewUI)
+	public enum NEW_UI { NEW_SMISSION_REWARD }
 	public static int					KoreaUtcOff = 9*3600;		// Time.timeZone를 한국 시간으로 변경하기 위한 offset
 
 	public void OnRecvSpecialMissionReward(UIBase pUI, int iSel)
@@ -97,7 +101,7 @@ public partial class JCNetworkManager : JCNetworkSocket
 	{
 		JPPacketSetGuildMazeHelperSlotAck info = (JPPacketSetGuildMazeHelperSlotAck)Packet;
 		
-		if (info.m_Error != (short)EErrorType.NONE)
+		if (info.m_Error != (short)EErrorType.EErrorType_None)
 		{
 			return;
 		}
@@ -211,7 +215,7 @@ public partial class JCNetworkManager : JCNetworkSocket
 	{
 		JPPacketGuildMazeCharacterSlotAck info = (JPPacketGuildMazeCharacterSlotAck)Packet;
 		
-		if (info.m_Error != (short)EErrorType.NONE)
+		if (info.m_Error != (short)EErrorType.EErrorType_None)
 		{
 			return;
 		}

@@ -3,7 +3,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Collections.Generic;
 using System.Net.Sockets;
 using System.Timers;
-using UnityEngine;
 
 // 네트워크 패킷 처리 Manager
 public partial class JCNetworkManager : JCNetworkSocket
@@ -14,11 +13,6 @@ public partial class JCNetworkManager : JCNetworkSocket
 	/// </summary>
 	public bool m_bFirst = true;
 	
-	 /// <summary>
-	 /// Exposed through Instance. Stays null until the first JCNetworkManager is built, and
-	 /// ResetNetwork replaces it.
-	 /// </summary>
-	 static JCNetworkManager m_Instance;	
 	 static public JCNetworkManager Instance
 	 {
 		get { return m_Instance; }

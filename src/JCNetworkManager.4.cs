@@ -183,7 +183,7 @@ public partial class JCNetworkManager : JCNetworkSocket
         }
         catch (System.Exception e)
         {
-            print("JCNetworkManager.RecvPlayerLoginAck() Kochava.Tracker.SetIdentityLink Error : " + e.Message);
+            MonoBehaviour.print("JCNetworkManager.RecvPlayerLoginAck() Kochava.Tracker.SetIdentityLink Error : " + e.Message);
         }
     }
 
@@ -208,7 +208,7 @@ public partial class JCNetworkManager : JCNetworkSocket
         }
         catch (System.Exception e)
         {
-            print("JCNetworkManager.RecvPlayerLoginAck() Kochava.Tracker.SendEvent Error : " + e.Message);
+            MonoBehaviour.print("JCNetworkManager.RecvPlayerLoginAck() Kochava.Tracker.SendEvent Error : " + e.Message);
         }
     }
 
@@ -313,7 +313,7 @@ public partial class JCNetworkManager : JCNetworkSocket
             }
             catch (System.Exception e)
             {
-                print("JCNetworkManager.RecvTutorialDataAck() Kochava.Tracker.SendEvent Error : " + e.Message);
+                MonoBehaviour.print("JCNetworkManager.RecvTutorialDataAck() Kochava.Tracker.SendEvent Error : " + e.Message);
             }
         }
 
@@ -466,7 +466,7 @@ public partial class JCNetworkManager : JCNetworkSocket
         {
             // During the tutorial, up to and including the level-up step, the old EXP is kept, so
             // the level-up shown by the tutorial is not overwritten early.
-            if (TutorialManager.m_iStep <= TutorialManager.STEP.LV_UP)
+            if (TutorialManager.m_iStep <= ETutorialType.ETutorialType_Stage1)
             {
                 
             }

@@ -1,5 +1,3 @@
-using UnityEngine;
-using UnityEngine.Purchasing;
 using System;
 using System.Net.Sockets;
 using System.Collections.Generic;

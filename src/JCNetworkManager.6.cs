@@ -1,7 +1,6 @@
 using System;
 using System.Net.Sockets;
 
-using UnityEngine;
 using System.Collections.Generic;
 
 // Global Guid
@@ -741,7 +740,7 @@ public partial class JCNetworkManager : JCNetworkSocket
 
 		// For the player's own guild, only the first entry is used. A guild UID of 0 leaves the
 		// existing state untouched.
-		if(m_eGuildSummary == EGUILDSUMMARY.E_MYGULID) {
+		if(m_eGuildSummary == EGUILDSUMMARY.E_MYGUILD) {
 			if( pg.m_Data[0].m_GuildUID != 0 ) {
 				if( m_pMyGuild == null )  {
 					m_pMyGuild = new GuildData();

@@ -1,7 +1,5 @@
-using UnityEngine;
 using System;
 using System.Collections.Generic;
-using LitJson;
 
 public partial class JCNetworkManager : JCNetworkSocket
 {
@@ -106,11 +104,11 @@ public partial class JCNetworkManager : JCNetworkSocket
             {
                 // Attack and defence placements are read from separate play-slot entries on each
                 // character.
-                iSlot = ItemChar.m_PlaySlot[(int)PLAYSLOT_TYPE.PLAYSLOT_TYPE_RAID_GUILDWAR];
+                iSlot = ItemChar.m_PlaySlot[(int)EPlaySlotType.EPlaySlotType_GuildWar1];
             }
             else if(iParty == (int)EPARTYTAB.DEFENCE)
             {
-                iSlot = ItemChar.m_PlaySlot[(int)PLAYSLOT_TYPE.PLAYSLOT_TYPE_RAID_GUILDWAR_DEFENCE];
+                iSlot = ItemChar.m_PlaySlot[(int)EPlaySlotType.EPlaySlotType_GuildWar2];
             }
                 
             // A slot value of 0 means the character is not placed in this party. Values are

@@ -1,5 +1,4 @@
 using UnityEngine;
-using JDefine;
 
 public partial class JCNetworkManager : JCNetworkSocket
 {
@@ -942,7 +941,7 @@ public partial class JCNetworkManager : JCNetworkSocket
             return;
     }
 
-    public void SendArenaEndBattleReq(JCCallbackFunc Func, short byWin, long iBattleTime)
+    public void SendArenaEndBattleReq(JCCallbackFunc Func, short byWin = 0, long iBattleTime = 0)
     {
         JPPacketArenaEndBattleReq Packet = new JPPacketArenaEndBattleReq();
 

@@ -1,4 +1,3 @@
-using UnityEngine;
 using System.Collections.Generic;
 
 public partial class JCNetworkManager : JCNetworkSocket

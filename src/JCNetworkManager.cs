@@ -1,10 +1,5 @@
 using System.Net.Sockets;
 using System.Security.Cryptography;
-using GameDataConstants;
-using GooglePlayGames;
-using UnityEngine;
-using UnityEngine.UI;
-using UserData;
 
 public partial class JCNetworkManager : JCNetworkSocket
 {

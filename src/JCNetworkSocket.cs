@@ -5,7 +5,6 @@ using System.Net.Sockets;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
-using AssemblyCSharp;
 
 public class JCParserInfo
 {
@@ -297,12 +296,14 @@ public class JCNetworkSocket
 		m_SocketState = ESocketState.Close;
 	}
 
+	public static string m_strCheckInternetURL = "http://clients3.google.com/generate_204";
+
 	public static bool CheckForInternetConnection()
 	{
 	    try
 	    {
 	        using (var client = new WebClient())
-	        using (var stream = client.OpenRead("http://clients3.google.com/generate_204"))
+	        using (var stream = client.OpenRead(m_strCheckInternetURL))
 	        {
                 DataManager.Log(Time.realtimeSinceStartup + "] Internet linking");
 	            return true;

@@ -1,5 +1,4 @@
 //***|Code Access v2.0|***
-using UnityEngine;
 
 /// <summary>
 /// Request with an empty body. The client sends only the base header to ask for the owned character

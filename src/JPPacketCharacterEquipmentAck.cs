@@ -1,5 +1,4 @@
 //***|Code Access v2.0|***
-using UnityEngine;
 
 /// <summary>
 /// Equip-change reply with no payload beyond the base header.

@@ -1,5 +1,4 @@
 //***|Code Access v2.0|***
-using UnityEngine;
 using System;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// Login request. Its body is always 366 bytes after the base header (64 + 40 + 1 + 1 + 257 + 3),

@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 /// <summary>
 /// Raid player result: the damage is sent as 8 bytes, and the raid id and both rank values as 4

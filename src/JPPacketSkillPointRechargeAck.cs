@@ -1,5 +1,4 @@
 //***|Code Access v2.0|***
-using UnityEngine;
 
 /// <summary>
 /// Reply with no payload beyond the base header. Any success or failure detail has to come from

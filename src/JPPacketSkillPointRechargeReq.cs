@@ -1,5 +1,4 @@
 //***|Code Access v2.0|***
-using UnityEngine;
 
 /// <summary>
 /// Request with no payload beyond the base header, so Size, Write and Read all defer to JPPacket

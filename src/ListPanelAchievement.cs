@@ -520,7 +520,7 @@ public class ListPanelAchievement : DragPanel
                         }
                         else if (pButton[k].name == "GoButton")
                         {
-                            if (m_pItemInfo[i].pAchievementData.AchievementMainType == EAchievementMainType.Quest)
+                            if (m_pItemInfo[i].pAchievementData.AchievementMainType == (int)EAchievementMainType.Quest)
                             {
                                 // Only an exact match hides the Go button here, while the complete
                                 // checks above use >=. Overshooting progress still reaches the sub

@@ -157,7 +157,7 @@ public class ListPanelArenaRanking : DragPanel
                 {
                     //Slot이 변동된 경우에 모든 Slot개수를 체크하여 다시 SettingPanelInfo해야함.
                     SettingPanelInfo(m_Panels[i], i + 1);
-                    Reposition();
+                    Reposition(false);
                 }
 
                 break;

@@ -274,7 +274,7 @@ public class ListPanelAttend : DragPanel
                 {
                     //Slot이 변동된 경우에 모든 Slot개수를 체크하여 다시 SettingPanelInfo해야함.
                     SettingPanelInfo(m_Panels[i], i + 1);
-                    Reposition();
+                    Reposition(false);
 
                     // A newly built panel is shown only if it is the requested week. Its icon
                     // flags are cleared so its icons are loaded on a later pass.

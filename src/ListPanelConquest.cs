@@ -2,24 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Per-row data for the conquest list: one conquest stage and its friend, plus per-column icon
-/// arrays sized to the column count.
-/// </summary>
-public class ConquestItemInfo
-{
-    public ConquestInfo pConquestInfo;
-    public JCFriend pFriendInfo;
-
-    public ItemBase[] pItemBase;
-    public string[] sIconPath;
-    public string[] sName;
-    public int[] iLevel;
-    public int[] iRare;
-    public int[] iGrade;
-    public int[] iNumber;
-}
-
-/// <summary>
 /// Conquest stage list; each row is one stage, and rows scrolled off screen have their contents
 /// hidden and their icons unloaded.
 /// </summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using UnityEngine.SceneManagement;
 
 public class LoadingScene : SceneBase
 {
@@ -950,7 +949,7 @@ public class LoadingScene : SceneBase
 			AddEffectList(pSkillData.pBuffEffectName);
 		}
 
-		if(pSkillData.byAbnormalType == (int)eSkillAbnormalType.AT_SUMMON_CHARACTER)
+		if(pSkillData.byAbnormalType == (int)SKILL_ABNORMAL_TYPE.AT_SUMMON_CHARACTER)
 		{
 			// 소환수 모델...
 			SummonCharacterData pSummon = DataManager.Instance().GetSummonCharacterData( (int)pSkillData.GetActionBaseParam(eSkillParam.eSkillParam1) );

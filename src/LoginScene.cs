@@ -31,9 +31,9 @@ public class LoginScene : SceneBase
 			// loaded before checking patch progress.
 			if (m_pTitleUI != null && m_pTitleUI.GetActive() && m_pTitleUI.m_fOpenTime <= 0f && FilePatchManager.Instance().IsAssetLoadEnd())
 			{
-				// The version patch runs first; the component is destroyed and re-added so a fresh
+				// The main patch runs first; the component is destroyed and re-added so a fresh
 				// FilePatchManager runs the second patch kind from its first step.
-				if (FilePatchManager.m_ePatchFileKind == ePatchFileKind.eVersionPatch)
+				if (FilePatchManager.m_ePatchFileKind == ePatchFileKind.eMainPatch)
 				{
 					UnityEngine.Object.Destroy(FilePatchManager.Instance());
 					FilePatchManager.m_ePatchFileKind = ePatchFileKind.eCVPatch;

@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using Common.Define;
-using NLOAD;
 
 public class LoginUI : UIBase
 {

@@ -1,8 +1,6 @@
-using UnityEngine;
 using System;
 
 // 게임서버 소켓 및 데이터 패킷 관련 헤더
-using MsgPacket;
 
 /// <summary>
 /// Fixed-layout arena profile: a leader slot, exactly five defense slots and a run of ints. Write,

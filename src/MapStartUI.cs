@@ -261,7 +261,7 @@ public class MapStartUI : UIBase
 
         // m_World indexes the per-difficulty booster flag arrays in DataManager. It reaches that
         // index only after GetBoosterItemID has checked it is 1 to 3.
-        EDifficultyType eDifficulty = (EDifficultyType)stageData.m_World;
+        Differ eDifficulty = (Differ)stageData.m_World;
         int iBoosterItemID = GetBoosterItemID(eBooster);
         if (iBoosterItemID < 0)
         {
@@ -442,7 +442,7 @@ public class MapStartUI : UIBase
             stageData = DataManager.Instance().GetStageInfo(JCNetworkManager.Instance.GetSelStage());
         }
         
-        EDifficultyType eDifficulty = (EDifficultyType)stageData.m_World;
+        Differ eDifficulty = (Differ)stageData.m_World;
         
         int iItemCnt = 0;
         bool bSet = false;
@@ -1025,7 +1025,7 @@ public class MapStartUI : UIBase
             StageInfo pStageData = null;
 
             pStageData = DataManager.Instance().GetStageInfo(JCNetworkManager.Instance.GetSelStage());
-            EDifficultyType eDifficulty = (EDifficultyType)pStageData.m_World;
+            Differ eDifficulty = (Differ)pStageData.m_World;
 
             if (JCNetworkManager.Instance.IsSeaonType(pStageData , SeasonMapType.SeasonTwoMap))
             {
@@ -1209,7 +1209,7 @@ public class MapStartUI : UIBase
             StageInfo pStageData = null;
 
             pStageData = DataManager.Instance().GetStageInfo(JCNetworkManager.Instance.GetSelStage());
-            EDifficultyType eDifficulty = (EDifficultyType)pStageData.m_World;
+            Differ eDifficulty = (Differ)pStageData.m_World;
 
 
             // Season-two maps always send false for both boosters, whatever is stored for the
@@ -1448,7 +1448,7 @@ public class MapStartUI : UIBase
             pInfo = DataManager.Instance().GetStageInfo(JCNetworkManager.Instance.GetSelStage());
         }
 
-        EDifficultyType eDifficulty = (EDifficultyType)pInfo.m_World;
+        Differ eDifficulty = (Differ)pInfo.m_World;
 
         bool bBoss = false;
         for (int i = 0; i < pInfo.m_SpawnList.Count; ++i)

@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 using System.Net.Sockets;
 using Debug = UnityEngine.Debug;
 

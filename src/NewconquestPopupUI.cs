@@ -270,7 +270,7 @@ public class NewconquestPopupUI : UIBase
 	public void OnDiceResult(short Error)
 	{
 		// On a server error the popup stays as it is, and the buttons remain usable.
-		if (Error != (short)NetError.NET_OK)
+		if (Error != (short)ENetError.NO_ERROR)
 		{
 			return;
 		}

@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// Reward summary shown after a package purchase; behaviour comes from AcceptAllUI.

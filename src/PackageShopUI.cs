@@ -1344,20 +1344,20 @@ public class PackageShopUI : UIBase
 		}
 
 		UISprite[] pChildList =  pItem.pPanelRootObj.GetComponentsInChildren<UISprite>(true);
-		foreach(UISprite pChild in pChildList)
+		foreach(UISprite pChildSprite in pChildList)
 		{
-			switch(pChild.name)
+			switch(pChildSprite.name)
 			{
 			case "SoldOUtSprite":
 				// Also reads m_pLimitData without a null check whenever the card holds this
 				// sprite.
 				if(pPackageItem.m_pLimitData.m_iDayBuyCount >= pPackageItem.m_pLimitData.m_iMaxBuyCount && pPackageItem.m_pLimitData.m_iMaxBuyCount != 0)
 				{					
-					pChild.gameObject.SetActive(true);
+					pChildSprite.gameObject.SetActive(true);
 				}
 				else
 				{
-					pChild.gameObject.SetActive(false);
+					pChildSprite.gameObject.SetActive(false);
 				}
 				break;
 			}

@@ -1,6 +1,4 @@
 using System;
-using ZFSynPacket;
-using DataCenter;
 using System.Net.Sockets;
 
 //------------------------------------------------------------------------------------------

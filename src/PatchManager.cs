@@ -1,9 +1,6 @@
 using System;
 
-using UnityEngine;
-using UnityEngine.UI;
 
-using LitJson;
 
 public class PatchFileInfo
 {

@@ -39,7 +39,7 @@ class PayManager
 		if( m_pBillingInfo == null )
 			return false;
 
-		GameObject pUIObj = UIManager.Instance().GetUI( "PopupUI" );
+		UIBase pUIObj = UIManager.Instance().GetUI( "PopupUI" );
 		if( pUIObj != null )
 			return false;
 

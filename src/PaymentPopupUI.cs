@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// Confirms a paid action and sends the matching server request when OK is pressed.

@@ -299,7 +299,7 @@ public class PhaseModelLoad
             if (pPrepareModel == null || pPrepareModel.pModelInfo == null)
                 continue;
 
-            ModelLoadData pLinkData = pModelInstance.GetModelData(pPrepareModel.pModelInfo.GetBasicModel(), pPrepareModel.pModelInfo.GetFolder(), eLoadType.eLoadBiped, false, pPrepareModel.pModelInfo);
+            ModelLoadData pLinkData = pModelInstance.GetModelData(pPrepareModel.pModelInfo.GetBasicModel(), pPrepareModel.pModelInfo.GetFolder(), eLoadType.eLoadBiped, false, pPrepareModel.pModelInfo, 0);
             if (pLinkData != null)
             {
                 int iRefAni = 0;

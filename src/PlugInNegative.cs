@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
-using LitJson;
 using System.Net.Sockets;
-using Beebyte.Obfuscator;
 
 
 public class PlugInNegative : MonoBehaviour

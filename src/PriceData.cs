@@ -1,4 +1,3 @@
-using UnityEngine;
 using System.Xml.Serialization ;
 
 public class PriceData

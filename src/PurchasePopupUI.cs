@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// Confirms a point recharge paid in gems or tickets. It swaps icons and amounts for explore, mine

@@ -804,7 +804,7 @@ public class PurchaseUI : UIBase
     /// </summary>
     public void OnBuyItem(short sError)
     {
-        if (sError != (short)NET_RESULT.SUCCESS)
+        if (sError != (short)ENetResult.Success)
         {
             if( sError == 201 )
             {
@@ -862,7 +862,7 @@ public class PurchaseUI : UIBase
     }
     public void OnBuySkillPoint(short sError)
     {
-        if (sError != (short)NET_RESULT.SUCCESS)
+        if (sError != (short)ENetResult.Success)
         {
             if (sError == 201)
             {
@@ -883,7 +883,7 @@ public class PurchaseUI : UIBase
     }
     public void OnStageReset(short sError)
     {
-        if (sError != (short)NET_RESULT.SUCCESS)
+        if (sError != (short)ENetResult.Success)
         {
             if (sError == 201)
             {
@@ -908,7 +908,7 @@ public class PurchaseUI : UIBase
     }
     public void OnRefreshTime(short sError)
     {
-        if (sError != (short)NET_RESULT.SUCCESS)
+        if (sError != (short)ENetResult.Success)
         {
             if (sError == 201) // 젬이 부족합니다.
             {
@@ -931,7 +931,7 @@ public class PurchaseUI : UIBase
     }
     public void OnRefreshCount(short sError)
     {
-        if (sError != (short)NET_RESULT.SUCCESS)
+        if (sError != (short)ENetResult.Success)
         {
             if (sError == 201) // 젬이 부족합니다.
             {

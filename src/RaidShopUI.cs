@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// Raid shop screen; all behaviour comes from ShopUI.

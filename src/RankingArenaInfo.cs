@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// Data for one arena ranking row; each array holds one value per column of that row.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using tsv;
 
 /// <summary>
 /// Screen with two timed rewards: slot 0 refills energy on a timer, slot 1 pays out as daily

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using UnityEngine.SceneManagement;
 using UnityEngine;
 
 public class SceneManager

@@ -1,9 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using EnumDefine;
-using JsonClassDefine;
-using UnityEngine.Purchasing;
-using Obnenix.Asset;
 using System;
 
 using UnityEngine.Analytics;

@@ -68,7 +68,7 @@ public class SkillTrigger
 				continue;
 			// Zero (None) and values past Inferiority are skipped, so only in-range trigger types
 			// reach the arrays.
-			if(SkillList.bySkillType == (byte)SkillType.ESkill_Trigger && 
+			if(SkillList.bySkillType == (byte)ESkillType.ESkill_Trigger && 
 				SkillList.byTriggerType > (int)SkillTriggerType.ESkillTrigger_None &&
 				SkillList.byTriggerType < (int)SkillTriggerType.ESkillTrigger_Inferiority+1)
 			{
@@ -107,7 +107,7 @@ public class SkillTrigger
 		
 		List<int>	UseSkillIdList = m_nTriggerSkillIdx[nSkillTriggerType];
 		
-		if(SeltSkill.byAbnormalType == (byte)AbnormalType.EABNORMAL_TYPE_REVIVE && m_bAbnormalType_Revive == true)
+		if(SeltSkill.byAbnormalType == (byte)SKILL_ABNORMAL_TYPE.EABNORMAL_TYPE_REVIVE && m_bAbnormalType_Revive == true)
 			return;
 		
 		// A skill with no cooldown never blocks here, even if its timer is still running.
@@ -159,7 +159,7 @@ public class SkillTrigger
 		pSkillInfo.SkillTargetX = vecTagetPos.x;
 		pSkillInfo.SkillTargetZ = vecTagetPos.z;
 		
-		if(SeltSkill.byAbnormalType == (byte)AbnormalType.EABNORMAL_TYPE_REVIVE)
+		if(SeltSkill.byAbnormalType == (byte)SKILL_ABNORMAL_TYPE.EABNORMAL_TYPE_REVIVE)
 		{
 			// Set only after a target was found, so a failed attempt can still revive later.
 			m_bAbnormalType_Revive = true;

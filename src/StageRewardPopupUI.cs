@@ -170,7 +170,7 @@ public class StageRewardPopupUI : UIBase
 			itemInfo.m_TID = iTID;
 			itemInfo.m_Count = iCount;
 			pScript.SetRewardTitle(DataManager.Instance().GetGameText("ClaimReward"));
-			pScript.AddItem(itemInfo);
+			pScript.AddItem(itemInfo, false);
 		});
 	}
 }

@@ -301,8 +301,8 @@ public class SummonCharacterUI : UIBase
 		if (pInfo != null)
 		{
 			pInfo.PrepareLoadAniData(true);
-			pInfo.PrepareLoadData();
-			pInfo.PrepareDataDefAni();
+			pInfo.PrepareLoadData(m_pClientData.iDisplayID);
+			pInfo.PrepareDataDefAni(m_pClientData.iDisplayID);
 		
 			m_pUnit = new GameUnit();
 			m_pUnit.Create();

@@ -1,12 +1,7 @@
 using UnityEngine;
 using System;
-using LitJson;
-using Security;
 using Assets.SimpleAndroidNotifications;
 
-using Holoville.HOTween;
-using Holoville.HOTween.Plugins;
-using Holoville.HOTween.Plugins.Core;
 
 /// <summary>
 /// Character preview tool that orbits the main camera around m_vCenterPos with mouse drag and

@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// Keeps all title behaviour unchanged; the separate type exists only under its own name.

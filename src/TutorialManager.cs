@@ -1117,8 +1117,8 @@ public class TutorialManager
 				pNetwork.m_eStagePlayType = eSelStageType.NormalStage;
 				pNetwork.SetSelStage( pStageInfo.m_Index);
 				
-				int iNowTheme = (12 + pStageInfo.m_Theme);
-				int iNowStage = (( pStageInfo.m_Index - 1) % 10) + 1;
+				iNowTheme = (12 + pStageInfo.m_Theme);
+				iNowStage = (( pStageInfo.m_Index - 1) % 10) + 1;
 				if( ExecuteIntroTalk(iNowTheme,iNowStage) == true)
 				{
 					return true;

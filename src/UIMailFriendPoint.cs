@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// One friend point gift entry. m_sLoveType 0 is given points and 1 is help points.

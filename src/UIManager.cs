@@ -445,7 +445,7 @@ public class UIManager : MonoBehaviour
 		return true;
 	}
 	
-	public void OpenBuyPopup(EUserActionType ActionType, int ActionIndex)
+	public void OpenBuyPopup(EUserActionType ActionType, int ActionIndex = 0)
 	{
 		OpenBuyPopup("PaymentPopupUI", ActionType, ActionIndex, 0, null, null, null, true);
 	}
@@ -463,7 +463,7 @@ public class UIManager : MonoBehaviour
 	/// The check is skipped while the tutorial is shown. When the popup already exists, AddUI
 	/// returns null and the new price info is never set.
 	/// </summary>
-	public void OpenBuyPopup(string ClassName,EUserActionType ActionType, int ActionIndex, int EtcValue1 = 0, PopupCallBack pCall = null, UICallback pAssetCall = null, JCCallbackFunc pNetCall= null, bool BuyCheck = true)
+	public void OpenBuyPopup(string ClassName,EUserActionType ActionType, int ActionIndex = 0, int EtcValue1 = 0, PopupCallBack pCall = null, UICallback pAssetCall = null, JCCallbackFunc pNetCall= null, bool BuyCheck = true)
 	{
 		PriceData price = DataManager.Instance().GetUserActionPrice(ActionType, ActionIndex);
 		List<BillingInfo> BillingInfos = DataManager.Instance().GetBillingInfo(ActionType);
@@ -568,7 +568,7 @@ public class UIManager : MonoBehaviour
 	public void OpenPopup(PopupCallBack pCall,
 		UICallback pAssetCall,
 		string sText, 
-		ePopupType eType, 
+		ePopupType eType = ePopupType.ePopup_Basic, 
 		ePopupButtonType eButtonType = ePopupButtonType.eOKCancel,
 		int iPayType = 0, 
 		int iPay = 0, 
@@ -838,6 +838,13 @@ public class UIManager : MonoBehaviour
         case "InvenUI":
             {
                 InvenUI pClass = new InvenUI();
+                return pClass;
+            }
+
+        case "InvenItemUI":
+        case "InveItemUI":
+            {
+                InvenItemUI pClass = new InvenItemUI();
                 return pClass;
             }
 
@@ -1202,6 +1209,12 @@ public class UIManager : MonoBehaviour
                 return pClass;
             }
 
+        case "ShopRefreshUI":
+            {
+                ShopRefreshUI pClass = new ShopRefreshUI();
+                return pClass;
+            }
+
         case "ConquestShopUI":
             {
                 ConquestShopUI pClass = new ConquestShopUI();
@@ -1399,6 +1412,12 @@ public class UIManager : MonoBehaviour
 				return pClass;
 			}
 
+		case "ExploreCoinBuyUI":
+			{
+				ExploreCoinBuyUI pClass = new ExploreCoinBuyUI();
+				return pClass;
+			}
+
 		case "ExploreStartUI":
 			{
 				ExploreStartUI pClass = new ExploreStartUI();
@@ -1571,6 +1590,12 @@ public class UIManager : MonoBehaviour
                 return pClass;
             }
 
+		case "ConquestUI":
+            {
+                ConquestUI pClass = new ConquestUI();
+                return pClass;
+            }
+
 		case "ConquestRaidStartUI":
 			{
 				NewconquestRaidStartUI pClass = new NewconquestRaidStartUI();
@@ -1653,6 +1678,12 @@ public class UIManager : MonoBehaviour
 		case "EventNewYearDiceUI":
 			{
 				EventNewYearDiceUI pClass = new EventNewYearDiceUI();
+				return pClass;
+			}
+
+		case "WonderMarbleUI":
+			{
+				WonderMarbleUI pClass = new WonderMarbleUI();
 				return pClass;
 			}
 
@@ -1841,7 +1872,7 @@ public class UIManager : MonoBehaviour
 		return null;
 	}
 
-	public UIAssetNode AddUI( string strPanelName, UICallback pCallback, int nSel = 0 )
+	public UIAssetNode AddUI( string strPanelName, UICallback pCallback = null, int nSel = 0 )
 	{
 		return AddUI(strPanelName, pCallback, strPanelName, nSel);
 	}

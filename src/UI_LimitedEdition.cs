@@ -1,8 +1,6 @@
 using UnityEngine;
-using UnityEngine.Purchasing;
 using System;
 using System.Collections.Generic;
-using UnityEngine.UI;
 using System.Linq;
 
 /// <summary>

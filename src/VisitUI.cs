@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 
-using GAME;
 
 public class VisitUI : UIBase
 {
@@ -506,7 +505,7 @@ public class VisitUI : UIBase
                     else
                     {
                         eAniType eAni = eAniType.eAni_Idle1;
-                        if (m_pSlotUnits[i].GetDraw().GetAnimType() == EAniType.EAni_None)
+                        if (m_pSlotUnits[i].GetDraw().GetAnimType() == eAniType.eAni_None)
                         {
                             if (UnityEngine.Random.Range(0, 100) < 20)
                             {
@@ -640,7 +639,7 @@ public class VisitUI : UIBase
             JCNetworkManager.Instance.SendFriendInviteReq(JCNetworkManager.Instance.m_sVisitNickName,
                 (short sError) =>
                 {
-                    if (sError == (short)eRESULT.SUCC)
+                    if (sError == (short)ENetResult.Success)
                     {
                         FriendUI pFriendUI = UIManager.Instance().GetUI("FriendUI") as FriendUI;
                         if(pFriendUI != null)
@@ -702,7 +701,7 @@ public class VisitUI : UIBase
         {
             for (int i = 0; i < pSlotData.Length; ++i)
             {
-                if (pSlotData[i].m_PlaySlot[(int)ePLAYSLOT_TYPE.EPST_MAIN] != 0)
+                if (pSlotData[i].m_PlaySlot[(int)EPlaySlotType.EPlaySlotType_Leader] != 0)
                 {
                     m_Leader.Set(pSlotData[i]);
                     break;
@@ -759,7 +758,7 @@ public class VisitUI : UIBase
             for (int i = 0; i < m_pSlotData.Length; i++)
             {
                 DB_CHARACTER_DATA pItem = m_pSlotData[i];
-                if (pItem.m_PlaySlot[(int)ePLAYSLOT_TYPE.EPST_EQUIP] != 0)
+                if (pItem.m_PlaySlot[(int)EPlaySlotType.EPlaySlotType_Stage] != 0)
                 {
                     pIdxList.Add(i);
                 }

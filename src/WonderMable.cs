@@ -377,8 +377,8 @@ public class WonderMable {
 			
 			if (DataManager.bLoadAssetBundle == false)
 			{
-				ModelLoadData pLoad = ModelManager.Instance().GetModelData(pModel.GetBasicModel(), pModel.GetFolder(), eLoadType.eLoadBiped, false, pModel);
-				pModel.GenerateBasicModel(pLoad.GetLinkObj());
+				ModelLoadData pLoad = ModelManager.Instance().GetModelData(pModel.GetBasicModel(), pModel.GetFolder(), eLoadType.eLoadBiped, false, pModel, 0);
+				pModel.GenerateBasicModel(pLoad.GetLinkObj(), EGenModelMode.EGenModel_Image);
 			}
 			
 			

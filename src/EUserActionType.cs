@@ -1,0 +1,83 @@
+namespace GameDefine
+{
+	/// <summary>
+	/// Paid or counted user actions. The value keys the action price table
+	/// (DataManager.GetUserActionPrice) and the billing list, and travels as one byte
+	/// (m_UserActionType), so it must stay below 256 and keep its number once used.
+	/// </summary>
+	public enum EUserActionType
+	{
+		EUserActionType_None,
+		EUserActionType_EnergyRecharge,
+		EUserActionType_GamePointRecharge,
+		EUserActionType_SkillPointRecharge,
+		EUserActionType_ArenaPointRecharge,
+		EUserActionType_RaidRecharge,
+		EUserActionType_RaidCountReset,
+		EUserActionType_RaidTimeReset,
+		EUserActionType_DelayReset,
+		EUserActionType_BossChallenge,
+		EUserActionType_StageBossCountReset,
+		EUserActionType_StageImmediately,
+		EUserActionType_ExplorePoint,
+		EUserActionType_RechargeExplorePoint,
+		EUserActionType_MineRecharge,
+		EUserActionType_WorldArenaCoinRecharge,
+		EUserActionType_ShopLobbyRefresh,
+		EUserActionType_ShopArenaRefresh,
+		EUserActionType_ShopRaidRefresh,
+		EUserActionType_ShopConquestRefresh,
+		EUserActionType_ShopGuildRefresh,
+		EUserActionType_CreateGuild,
+		EUserActionType_GuildNameChange,
+		EUserActionType_GuildLevelUp,
+		EUserActionType_GuildSkillLevelUp,
+		EUserActionType_InitGuildSkill,
+		EUserActionType_UnEquipment,
+		EUserActionType_EquipmentCancel,
+		EUserActionType_EquipmentLevel,
+		EUserActionType_EquipmentUpgrade_S,
+		EUserActionType_EquipmentUpgrade_R,
+		EUserActionType_EquipmentOptionChange_S,
+		EUserActionType_EquipmentOptionChange_R,
+		EUserActionType_CharacterRare,
+		EUserActionType_CharacterSummon,
+		EUserActionType_RetrySummon,
+		EUserActionType_RandomBoxNormalOne,
+		EUserActionType_RandomBoxNormalTen,
+		EUserActionType_RandomBoxPremiumOne,
+		EUserActionType_RandomBoxPremiumTen,
+		EUserActionType_RandomBoxCharacterOne,
+		EUserActionType_RandomBoxCharacterTen,
+		EUserActionType_RandomBoxEquipmentOne,
+		EUserActionType_RandomBoxEquipmentTen,
+		EUserActionType_RandomBoxEvent1One,
+		EUserActionType_RandomBoxEvent1Ten,
+		EUserActionType_RandomBoxEvent2One,
+		EUserActionType_RandomBoxEvent2Ten,
+		EUserActionType_RandomBoxEvent3One,
+		EUserActionType_RandomBoxEvent3Ten,
+		EUserActionType_RandomBoxEvent4One,
+		EUserActionType_RandomBoxEvent4Ten,
+		EUserActionType_RandomBoxEvent5One,
+		EUserActionType_RandomBoxEvent5Ten,
+		EUserActionType_RandomBoxMileageCharacter,
+		EUserActionType_RandomBoxMileageEquipment,
+		// Billing (real money) products.
+		EUserActionType_Jewel,
+		EUserActionType_BuyGamePoint,
+		EUserActionType_BuyEnergy,
+		EUserActionType_Monthly,
+		EUserActionType_MonthlyEnergy,
+		EUserActionType_Package,
+		EUserActionType_Popup,
+		EUserActionType_Popup_Energy,
+		EUserActionType_Popup_Gotcha,
+		EUserActionType_CharacterPopUp,
+
+		// Other spellings the callers use for the same actions.
+		NONE = EUserActionType_None,
+		EUserActionType_SkillpointRecharge = EUserActionType_SkillPointRecharge,
+		EUserActionType_WorldArenaRecharge = EUserActionType_WorldArenaCoinRecharge
+	}
+}

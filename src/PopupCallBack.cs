@@ -1,0 +1,4 @@
+/// <summary>
+/// Answer of a popup: true for OK, false for cancel.
+/// </summary>
+public delegate void PopupCallBack(bool bOK);

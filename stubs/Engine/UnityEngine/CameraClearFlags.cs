@@ -1,0 +1,12 @@
+// Engine stand-in: how a camera clears the screen (held only).
+namespace UnityEngine
+{
+	public enum CameraClearFlags
+	{
+		Skybox = 1,
+		Color = 2,
+		SolidColor = 2,
+		Depth = 3,
+		Nothing = 4,
+	}
+}

@@ -1,0 +1,16 @@
+// Engine stand-in: editor flags of an object (held only).
+namespace UnityEngine
+{
+	public enum HideFlags
+	{
+		None = 0,
+		HideInHierarchy = 1,
+		HideInInspector = 2,
+		DontSaveInEditor = 4,
+		NotEditable = 8,
+		DontSaveInBuild = 16,
+		DontUnloadUnusedAsset = 32,
+		DontSave = 52,
+		HideAndDontSave = 61,
+	}
+}

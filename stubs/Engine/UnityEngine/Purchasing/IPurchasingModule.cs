@@ -1,0 +1,7 @@
+// Billing stand-in (Unity IAP): a store module.
+namespace UnityEngine.Purchasing
+{
+	public interface IPurchasingModule
+	{
+	}
+}

@@ -1,0 +1,9 @@
+// Billing stand-in (Unity IAP): whether the game has finished with a purchase.
+namespace UnityEngine.Purchasing
+{
+	public enum PurchaseProcessingResult
+	{
+		Complete,
+		Pending,
+	}
+}

@@ -1,0 +1,12 @@
+// Engine stand-in: a camera's rendering path (held only).
+namespace UnityEngine
+{
+	public enum RenderingPath
+	{
+		UsePlayerSettings = -1,
+		VertexLit = 0,
+		Forward = 1,
+		DeferredLighting = 2,
+		DeferredShading = 3,
+	}
+}

@@ -1,0 +1,9 @@
+// Engine stand-in: whether a message must find a receiver.
+namespace UnityEngine
+{
+	public enum SendMessageOptions
+	{
+		RequireReceiver = 0,
+		DontRequireReceiver = 1,
+	}
+}

@@ -1,0 +1,7 @@
+// Engine stand-in: a SkinnedMeshRenderer (a Renderer; held state).
+namespace UnityEngine
+{
+	public class SkinnedMeshRenderer : Renderer
+	{
+	}
+}

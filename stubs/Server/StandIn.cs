@@ -1,0 +1,144 @@
+// Stand-in for the login, game and file servers on 127.0.0.1: the entry that starts and stops them.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using LitJson;
+
+namespace Server
+{
+	/// <summary>
+	/// Start(...) runs the three servers on loopback and loads the account from data/account.json.
+	/// PointClient(...) writes the settings that send the client here. Port 0 picks a free port;
+	/// the ports in use are in m_iLoginPort, m_iGamePort and m_iHttpPort.
+	/// </summary>
+	public class StandIn
+	{
+		public const int DEFAULT_LOGIN_PORT = 22784;
+		public const int DEFAULT_GAME_PORT = 22785;
+		public const int DEFAULT_HTTP_PORT = 22786;
+
+		public string m_strDataDir;
+		/// <summary>The lowest app version the patch answer accepts; an older app is sent to update.</summary>
+		public string m_strMinAppVersion = "1.0.0";
+		public int m_iLoginPort;
+		public int m_iGamePort;
+		public int m_iHttpPort;
+
+		/// <summary>The account, changed by nickname registration; lock the StandIn to touch it.</summary>
+		public JsonData m_Account;
+		/// <summary>Every request the login and game servers received, in order; lock the StandIn to read it.</summary>
+		public List<JPPacket> m_lstReceived = new List<JPPacket>();
+
+		public FileServer m_pFileServer;
+		ProtocolServer m_pLoginServer;
+		ProtocolServer m_pGameServer;
+
+		public static StandIn Start(string strDataDir, int iLoginPort, int iGamePort, int iHttpPort)
+		{
+			StandIn pStandIn = new StandIn();
+			pStandIn.m_strDataDir = Path.GetFullPath(strDataDir);
+			pStandIn.m_Account = JsonMapper.ToObject(File.ReadAllText(Path.Combine(pStandIn.m_strDataDir, "account.json")));
+			pStandIn.m_iLoginPort = iLoginPort != 0 ? iLoginPort : FreePort();
+			pStandIn.m_iGamePort = iGamePort != 0 ? iGamePort : FreePort();
+			pStandIn.m_iHttpPort = iHttpPort != 0 ? iHttpPort : FreePort();
+			pStandIn.m_pFileServer = new FileServer(pStandIn.m_strDataDir, pStandIn.m_iHttpPort);
+			pStandIn.m_pLoginServer = new ProtocolServer(pStandIn, "login", pStandIn.m_iLoginPort);
+			pStandIn.m_pGameServer = new ProtocolServer(pStandIn, "game", pStandIn.m_iGamePort);
+			Log(string.Format("login 127.0.0.1:{0}, game 127.0.0.1:{1}, http 127.0.0.1:{2}, data {3}", pStandIn.m_iLoginPort, pStandIn.m_iGamePort, pStandIn.m_iHttpPort, pStandIn.m_strDataDir));
+			return pStandIn;
+		}
+
+		public void Stop()
+		{
+			m_pLoginServer.Stop();
+			m_pGameServer.Stop();
+			m_pFileServer.Stop();
+		}
+
+		/// <summary>
+		/// The config line of the patch answer, read by DataManager.ReadServerConfig: "A" (or "I" on
+		/// iPhone) is the lowest app version, AppPath the file server root.
+		/// </summary>
+		public string BuildServerConfig()
+		{
+			return "{\"A\":\"" + m_strMinAppVersion + "\",\"I\":\"" + m_strMinAppVersion + "\",\"Market\":\"\",\"AppPath\":\"http://127.0.0.1:" + m_iHttpPort + "/\",\"Tally\":\"0\"}\n";
+		}
+
+		/// <summary>
+		/// The certify answer, read by DataManager.SetServerInfo: two servers, both this game
+		/// server, the first the default.
+		/// </summary>
+		public string BuildServerList()
+		{
+			string strLine = "{{\"Code\":\"{0}\",\"Name\":\"Stand-in {0}\",\"IP\":\"127.0.0.1\",\"Port\":\"{1}\",\"Stat\":\"3\",\"Default\":\"{2}\",\"New\":\"0\",\"CharLV\":\"0\",\"Icon\":\"0\",\"Group\":\"\",\"ServerGroup\":\"2\",\"NO\":\"{0}\",\"OS\":\"\"}}\n";
+			return string.Format(strLine, 1, m_iGamePort, 1) + string.Format(strLine, 2, m_iGamePort, 0);
+		}
+
+		/// <summary>
+		/// True when the billing table (data/ds/BillingInfo.txt) prices this TID in money
+		/// (m_PriceItemID 2281). Its columns are named by the "//" line just before "#columns".
+		/// </summary>
+		public bool IsRealMoneyItem(int iTID)
+		{
+			string strFile = Path.Combine(m_strDataDir, "ds", "BillingInfo.txt");
+			if (!File.Exists(strFile))
+				return false;
+			string[] pNames = new string[0];
+			string strComment = string.Empty;
+			foreach (string strLine in File.ReadAllLines(strFile))
+			{
+				if (strLine.StartsWith("//"))
+					strComment = strLine.Substring(2);
+				else if (strLine.StartsWith("#columns"))
+					pNames = strComment.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+				else if (!strLine.StartsWith("#"))
+				{
+					string[] pFields = strLine.Split('\t');
+					int iTIDCol = Array.IndexOf(pNames, "m_TID");
+					int iPriceCol = Array.IndexOf(pNames, "m_PriceItemID");
+					if (iTIDCol >= 0 && iPriceCol >= 0 && iPriceCol < pFields.Length && pFields[iTIDCol] == iTID.ToString())
+						return pFields[iPriceCol] == "2281";
+				}
+			}
+			return false;
+		}
+
+		public string GetCheckURL()
+		{
+			return "http://127.0.0.1:" + m_iHttpPort + "/generate_204";
+		}
+
+		/// <summary>
+		/// Points the client here: IPConfig.txt in its persistent data folder (marker line, host,
+		/// port; read once when JCLoginNetworkManager is first used, so call this before) and the
+		/// connectivity-check URL.
+		/// </summary>
+		public void PointClient(string strPersistentDataPath)
+		{
+			WriteIPConfig(strPersistentDataPath, m_iLoginPort);
+			JCNetworkSocket.m_strCheckInternetURL = GetCheckURL();
+		}
+
+		public static void WriteIPConfig(string strPersistentDataPath, int iLoginPort)
+		{
+			Directory.CreateDirectory(strPersistentDataPath);
+			File.WriteAllText(Path.Combine(strPersistentDataPath, "IPConfig.txt"), "w5mr_jpn\n127.0.0.1\n" + iLoginPort + "\n");
+		}
+
+		public static void Log(string strText)
+		{
+			Console.WriteLine("[server] " + strText);
+		}
+
+		static int FreePort()
+		{
+			TcpListener pListener = new TcpListener(IPAddress.Loopback, 0);
+			pListener.Start();
+			int iPort = ((IPEndPoint)pListener.LocalEndpoint).Port;
+			pListener.Stop();
+			return iPort;
+		}
+	}
+}
