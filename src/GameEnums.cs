@@ -1397,8 +1397,8 @@ public enum DAMAGE_TYPE
 }
 public enum ESoundStep
 {
-	Loading,
 	Load,
+	Loading,
 	Play,
 	End
 }

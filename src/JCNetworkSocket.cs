@@ -240,7 +240,7 @@ public class JCNetworkSocket
 			m_SendEventArgs.Completed += new System.EventHandler<SocketAsyncEventArgs>(Process);
 			m_SendEventArgs.UserToken = EIOState.Work;
 			m_SendEventArgs.RemoteEndPoint = new IPEndPoint(addr, ServerPort);
-			m_Socket.ConnectAsync(m_SendEventArgs);
+			if(!m_Socket.ConnectAsync(m_SendEventArgs)) Process(m_Socket, m_SendEventArgs);	// done at once: no Completed event
 			
 			m_RecvTime = Time.realtimeSinceStartup + 45.0f;
 			m_SendTime = Time.realtimeSinceStartup + 20.0f;
@@ -432,7 +432,7 @@ public class JCNetworkSocket
 		
 		try
 		{			
-			m_Socket.SendAsync(m_SendEventArgs);
+			if(!m_Socket.SendAsync(m_SendEventArgs)) Process(m_Socket, m_SendEventArgs);	// done at once: no Completed event
 			m_SendTime = Time.realtimeSinceStartup + 20.0f;
 		}
 		catch (System.Exception e)
@@ -467,7 +467,7 @@ public class JCNetworkSocket
 		
 		try
 		{
-			m_Socket.ReceiveAsync(m_RecvEventArgs);
+			if(!m_Socket.ReceiveAsync(m_RecvEventArgs)) Process(m_Socket, m_RecvEventArgs);	// done at once: no Completed event
 			m_RecvTime = Time.realtimeSinceStartup + 45.0f;
 		}
 		catch (System.Exception e)

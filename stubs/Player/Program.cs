@@ -163,7 +163,7 @@ namespace Player
 			StringBuilder sb = new StringBuilder("#screen\n");
 			List<Transform> lstRoots = new List<Transform>();
 			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-				if (t.parent == null && t.GetComponentsInChildren<UIWidget>(false).Length > 0) lstRoots.Add(t);
+				if (t.parent == null && t.name != "Loop") lstRoots.Add(t);
 			lstRoots.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
 			foreach (Transform t in lstRoots) Print(sb, t, t.name);
 			sb.Append("#end\n");
@@ -183,7 +183,7 @@ namespace Player
 			if (pInput != null) sbLine.Append(" <input \"" + pInput.text + "\">");
 			if (pCheck != null) sbLine.Append(pCheck.isChecked ? " (x)" : " ( )");
 			if (Has<UIButton>(t.gameObject) != null) sbLine.Append(" <button>");
-			if (sbLine.Length > 0) sb.Append(strPath).Append(sbLine).Append('\n');
+			if (sbLine.Length > 0 || t.parent == null) sb.Append(strPath).Append(sbLine).Append('\n');
 			for (int i = 0; i < t.childCount; i++)
 				Print(sb, t.GetChild(i), strPath + "/" + t.GetChild(i).name);
 		}

@@ -79,6 +79,11 @@ namespace Server
 			{
 				pAccount["m_NickName"] = ((JPPacketPlayerRegisterReq)pReq).m_NickName;
 			}
+			else if (pReq is JPPacketStorySetReq)
+			{
+				// the chosen story is the one in progress
+				pAccount["JPPacketStorySetAck"]["m_InProgress"] = (int)((JPPacketStorySetReq)pReq).m_Story;
+			}
 			else if (pReq is JPPacketNickNameChangeReq)
 			{
 				JPPacketNickNameChangeAck pAck = new JPPacketNickNameChangeAck();

@@ -1,5 +1,5 @@
 // Engine stand-in: assets by path. A file under the resources folder gives a TextAsset (a sound or picture file
-// gives a blank AudioClip or Texture2D); with no file, a typed request gives a blank placeholder named after the path's last
+// gives a blank AudioClip or Texture2D, a ".prefab" view its object tree, see PrefabView); with no file, a typed request gives a blank placeholder named after the path's last
 // part: a GameObject (marked blank: Find and GetComponent make what is asked under its copies), that object with
 // a blank component for a component type, or a blank Texture2D, AudioClip, Material... An untyped request with no
 // file gives null, as does a TextAsset request.
@@ -74,6 +74,11 @@ namespace UnityEngine
 		{
 			string strName = Path.GetFileNameWithoutExtension(strFile);
 			string strExt = Path.GetExtension(strFile).ToLowerInvariant();
+			if (strExt == ".prefab" && (type == null || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)))
+			{
+				GameObject go = PrefabView.Build(strFile);
+				return type == null || type == typeof(GameObject) ? go : (Object)go.GetComponent(type);
+			}
 			if (type == null && Array.IndexOf(AUDIO_EXTS, strExt) >= 0) type = typeof(AudioClip);
 			if (type == null && Array.IndexOf(IMAGE_EXTS, strExt) >= 0) type = typeof(Texture2D);
 			if (type == null || type == typeof(TextAsset))
