@@ -1063,14 +1063,14 @@ public partial class DataManager : MonoBehaviour
 	#endregion
 
 	#region Time
-	static readonly DateTime UNIX_EPOCH = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
 	/// <summary>
-	/// Seconds from now until a server time (Unix seconds); negative once it has passed.
+	/// Seconds from now until a time kept as JCNetworkManager.GetNowTicks() plus the server's
+	/// remaining seconds; negative once it has passed.
 	/// </summary>
 	public long GetRemainTime(long lTime)
 	{
-		return lTime - (long)(DateTime.UtcNow - UNIX_EPOCH).TotalSeconds;
+		return lTime - JCNetworkManager.Instance.GetNowTicks();
 	}
 
 	/// <summary>

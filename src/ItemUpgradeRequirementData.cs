@@ -9,10 +9,10 @@ public class ItemUpgradeRequirementData : ItemBase
 	public int iMoney;
 	public int iEXP;
 	public int iUpgradeType;
-	public int[] iStatType = new int[3];
-	public int[] iStatBaseValue = new int[3];
-	public int[] iReqItemID = new int[3];
-	public int[] iReqItemCount = new int[3];
+	public int[] iStatType = new int[6];
+	public int[] iStatBaseValue = new int[6];
+	public int[] iReqItemID = new int[6];
+	public int[] iReqItemCount = new int[6];
 
 	public ItemUpgradeRequirementData()
 	{

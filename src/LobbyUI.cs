@@ -249,6 +249,10 @@ public class LobbyUI : UIBase
 
 		RefreshInfo();
 
+		// The summon screen opens hidden and takes over from the lobby once its model has loaded.
+		if (m_pGotchaUI != null)
+			m_pGotchaUI.CheckLoadModelPossible();
+
 		// Limited offers asked for (AttendUI) are shown once the attendance flow is over.
 		if (m_bShowLimitedUICall && m_bFristLimitedItemManagerShow && m_bLimitedUIShowing == false)
 		{
@@ -879,7 +883,17 @@ public class LobbyUI : UIBase
 			pUI.SetActive(true);
 			return;
 		}
-		UIManager.Instance().AddUI(strName);
+		UIManager.Instance().AddUI(strName, OnSubUI);
+	}
+
+	/// <summary>
+	/// The dungeon menu picks its window layout before it is shown or refreshed.
+	/// </summary>
+	static void OnSubUI(UIBase pUI, int iValue)
+	{
+		MaterialDungeonselUI pMaterial = pUI as MaterialDungeonselUI;
+		if (pMaterial != null)
+			pMaterial.SettingWindow();
 	}
 
 	/// <summary>
@@ -916,6 +930,15 @@ public class LobbyUI : UIBase
 			if (UIManager.Instance().GetUI(pNames[i]) != null)
 				UIManager.Instance().RemoveUI(pNames[i]);
 		}
+	}
+
+	/// <summary>
+	/// A screen that fills itself in InitUI is filled once it has opened.
+	/// </summary>
+	static void OnInitUI(UIBase pUI, int iValue)
+	{
+		if (pUI != null)
+			pUI.InitUI();
 	}
 
 	static bool IsSuccess(short sError)
@@ -980,7 +1003,7 @@ public class LobbyUI : UIBase
 		JCNetworkManager.Instance.SendArenaMainReq(delegate(short sError)
 		{
 			if (IsSuccess(sError))
-				OpenFullUI("ArenaUI", null);
+				OpenFullUI("ArenaUI", OnInitUI);
 		});
 	}
 
@@ -993,7 +1016,7 @@ public class LobbyUI : UIBase
 		JCNetworkManager.Instance.SendWorldArenaEnterReq(delegate(short sError)
 		{
 			if (IsSuccess(sError))
-				OpenFullUI("CombineArenaLobbyUI", null);
+				OpenFullUI("CombineArenaLobbyUI", OnInitUI);
 		});
 	}
 
@@ -1006,7 +1029,7 @@ public class LobbyUI : UIBase
 		JCNetworkManager.Instance.SendDungeonEnterReq(delegate(short sError)
 		{
 			if (IsSuccess(sError))
-				OpenFullUI("DungeonUI", null);
+				OpenFullUI("DungeonUI", OnInitUI);
 		});
 	}
 
@@ -1019,7 +1042,7 @@ public class LobbyUI : UIBase
 		JCNetworkManager.Instance.SendDailyDungeonEnterReq(delegate(short sError)
 		{
 			if (IsSuccess(sError))
-				OpenFullUI("DailyDungeonUI", null);
+				OpenFullUI("DailyDungeonUI", OnInitUI);
 		});
 	}
 
@@ -1046,7 +1069,7 @@ public class LobbyUI : UIBase
 		JCNetworkManager.Instance.SendConquestEnterReq(delegate(short sError)
 		{
 			if (IsSuccess(sError))
-				OpenFullUI("NewconquestUI", null);
+				OpenFullUI("NewconquestUI", OnInitUI);
 		});
 	}
 
@@ -1054,7 +1077,7 @@ public class LobbyUI : UIBase
 	{
 		if (CheckLockState(ELobbyOpenUIType.EXPLORE) <= 0)
 			return;
-		OpenFullUI("ExploreUI", null);
+		OpenFullUI("ExploreUI", OnInitUI);
 	}
 
 	public void OnClickGuild()

@@ -951,6 +951,9 @@ public class PopupUI : UIBase
 
     public delegate void ShutdownMessageCallBack(string pText);
 
+    // Folder of the notice files; the host points it at its file server.
+    public static string m_strNoticeURL = "http://download.example/Wonder5Masters/Dev/";
+
     /// <summary>
     /// Builds the notice file URL as base + name + "_" + language + ".txt". For example,
     /// "error_servercheck" with language "ja" gives ".../error_servercheck_ja.txt". bEnglish takes
@@ -958,7 +961,7 @@ public class PopupUI : UIBase
     /// </summary>
     protected string GetNoticeURL(string sFileName, bool bSettingLanguage, bool bEnglish)
     {
-        string sBasicURL = "http://download.example/Wonder5Masters/Dev/";
+        string sBasicURL = m_strNoticeURL;
 
         if (bEnglish == true)
         {

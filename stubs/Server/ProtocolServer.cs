@@ -78,11 +78,13 @@ namespace Server
 			else if (pReq is JPPacketPlayerRegisterReq)
 			{
 				pAccount["m_NickName"] = ((JPPacketPlayerRegisterReq)pReq).m_NickName;
+				StandIn.Log(m_strName + " register " + (string)pAccount["m_NickName"] + ", tutorial skip " + ((JPPacketPlayerRegisterReq)pReq).m_TutorialSkip);
 			}
 			else if (pReq is JPPacketStorySetReq)
 			{
 				// the chosen story is the one in progress
 				pAccount["JPPacketStorySetAck"]["m_InProgress"] = (int)((JPPacketStorySetReq)pReq).m_Story;
+				StandIn.Log(m_strName + " story " + ((JPPacketStorySetReq)pReq).m_Story);
 			}
 			else if (pReq is JPPacketNickNameChangeReq)
 			{
@@ -111,6 +113,29 @@ namespace Server
 					Send(pStream, new JPPacketBillingVerifyAck(), JPPacketBillingVerifyAck.g_Type, pReq.m_CallbackID, (short)EErrorType.EErrorType_BillingFailed);
 					return;
 				}
+			}
+			// guild lists go out before the answer, as the client reads them
+			foreach (JPPacket pPush in GuildAnswers.Before(pReq, pAccount, m_pOwner.m_strDataDir))
+				Send(pStream, pPush, PacketTypes.GetType(pPush.GetType()), 0, 0);
+			// social claims and changes are recorded; their pushes go first, and some answers are built there
+			List<JPPacket> lstSocial = new List<JPPacket>();
+			JPPacket pSocial = SocialAnswers.Answer(pReq, pAccount, lstSocial);
+			foreach (JPPacket pPush in lstSocial)
+				Send(pStream, pPush, PacketTypes.GetType(pPush.GetType()), 0, 0);
+			if (pSocial != null)
+			{
+				Send(pStream, pSocial, PacketTypes.GetType(pSocial.GetType()), pReq.m_CallbackID, 0);
+				return;
+			}
+			// purchases are recorded (price spent, goods given); their pushes go first
+			List<JPPacket> lstShop = new List<JPPacket>();
+			JPPacket pShop = ShopAnswers.Answer(pReq, m_pOwner, lstShop);
+			foreach (JPPacket pPush in lstShop)
+				Send(pStream, pPush, PacketTypes.GetType(pPush.GetType()), 0, 0);
+			if (pShop != null)
+			{
+				Send(pStream, pShop, PacketTypes.GetType(pShop.GetType()), pReq.m_CallbackID, 0);
+				return;
 			}
 			Answer(pStream, pReq);
 		}

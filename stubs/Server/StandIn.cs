@@ -31,6 +31,8 @@ namespace Server
 		/// <summary>Every request the login and game servers received, in order; lock the StandIn to read it.</summary>
 		public List<JPPacket> m_lstReceived = new List<JPPacket>();
 
+		/// <summary>A port held bound but not listening: the down server of the list refuses there.</summary>
+		Socket m_pDownPort;
 		public FileServer m_pFileServer;
 		ProtocolServer m_pLoginServer;
 		ProtocolServer m_pGameServer;
@@ -43,6 +45,8 @@ namespace Server
 			pStandIn.m_iLoginPort = iLoginPort != 0 ? iLoginPort : FreePort();
 			pStandIn.m_iGamePort = iGamePort != 0 ? iGamePort : FreePort();
 			pStandIn.m_iHttpPort = iHttpPort != 0 ? iHttpPort : FreePort();
+			pStandIn.m_pDownPort = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+			pStandIn.m_pDownPort.Bind(new IPEndPoint(IPAddress.Loopback, 0));
 			pStandIn.m_pFileServer = new FileServer(pStandIn.m_strDataDir, pStandIn.m_iHttpPort);
 			pStandIn.m_pLoginServer = new ProtocolServer(pStandIn, "login", pStandIn.m_iLoginPort);
 			pStandIn.m_pGameServer = new ProtocolServer(pStandIn, "game", pStandIn.m_iGamePort);
@@ -55,6 +59,7 @@ namespace Server
 			m_pLoginServer.Stop();
 			m_pGameServer.Stop();
 			m_pFileServer.Stop();
+			m_pDownPort.Close();
 		}
 
 		/// <summary>
@@ -68,41 +73,77 @@ namespace Server
 
 		/// <summary>
 		/// The certify answer, read by DataManager.SetServerInfo: two servers, both this game
-		/// server, the first the default.
+		/// server, the first the default, and a third that is down (its port refuses).
 		/// </summary>
 		public string BuildServerList()
 		{
 			string strLine = "{{\"Code\":\"{0}\",\"Name\":\"Stand-in {0}\",\"IP\":\"127.0.0.1\",\"Port\":\"{1}\",\"Stat\":\"3\",\"Default\":\"{2}\",\"New\":\"0\",\"CharLV\":\"0\",\"Icon\":\"0\",\"Group\":\"\",\"ServerGroup\":\"2\",\"NO\":\"{0}\",\"OS\":\"\"}}\n";
-			return string.Format(strLine, 1, m_iGamePort, 1) + string.Format(strLine, 2, m_iGamePort, 0);
+			return string.Format(strLine, 1, m_iGamePort, 1) + string.Format(strLine, 2, m_iGamePort, 0)
+				+ string.Format(strLine, 3, ((IPEndPoint)m_pDownPort.LocalEndPoint).Port, 0);
 		}
 
 		/// <summary>
 		/// True when the billing table (data/ds/BillingInfo.txt) prices this TID in money
-		/// (m_PriceItemID 2281). Its columns are named by the "//" line just before "#columns".
+		/// (m_PriceItemID 2281).
 		/// </summary>
 		public bool IsRealMoneyItem(int iTID)
 		{
-			string strFile = Path.Combine(m_strDataDir, "ds", "BillingInfo.txt");
+			return Int(FindRow("BillingInfo", "m_TID", iTID), "m_PriceItemID") == 2281;
+		}
+
+		/// <summary>
+		/// The first row of data/ds/strTable.txt whose field strColumn is iValue (and, given,
+		/// strColumn2 is iValue2), as column name to field; null when there is none.
+		/// </summary>
+		public Dictionary<string, string> FindRow(string strTable, string strColumn, int iValue, string strColumn2 = null, int iValue2 = 0)
+		{
+			foreach (Dictionary<string, string> pRow in ReadTable(strTable))
+				if (Int(pRow, strColumn) == iValue && (strColumn2 == null || Int(pRow, strColumn2) == iValue2))
+					return pRow;
+			return null;
+		}
+
+		/// <summary>
+		/// The rows of data/ds/strTable.txt. Columns are named by the "//" line just before a
+		/// "#columns" line; a name starting with "." takes the stem of the one before it
+		/// ("m_ContainItem[0].TID  .Count" gives "m_ContainItem[0].Count").
+		/// </summary>
+		public List<Dictionary<string, string>> ReadTable(string strTable)
+		{
+			List<Dictionary<string, string>> lstRows = new List<Dictionary<string, string>>();
+			string strFile = Path.Combine(m_strDataDir, "ds", strTable + ".txt");
 			if (!File.Exists(strFile))
-				return false;
+				return lstRows;
 			string[] pNames = new string[0];
-			string strComment = string.Empty;
+			string strPrev = string.Empty;
 			foreach (string strLine in File.ReadAllLines(strFile))
 			{
-				if (strLine.StartsWith("//"))
-					strComment = strLine.Substring(2);
-				else if (strLine.StartsWith("#columns"))
-					pNames = strComment.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-				else if (!strLine.StartsWith("#"))
+				if (strLine.StartsWith("#columns"))
+				{
+					pNames = strPrev.StartsWith("//") ? strPrev.Substring(2).Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries) : new string[0];
+					for (int i = 1; i < pNames.Length; ++i)
+						if (pNames[i].StartsWith(".") && pNames[i - 1].Contains("."))
+							pNames[i] = pNames[i - 1].Substring(0, pNames[i - 1].LastIndexOf('.')) + pNames[i];
+				}
+				else if (!strLine.StartsWith("#") && !strLine.StartsWith("//") && pNames.Length > 0)
 				{
 					string[] pFields = strLine.Split('\t');
-					int iTIDCol = Array.IndexOf(pNames, "m_TID");
-					int iPriceCol = Array.IndexOf(pNames, "m_PriceItemID");
-					if (iTIDCol >= 0 && iPriceCol >= 0 && iPriceCol < pFields.Length && pFields[iTIDCol] == iTID.ToString())
-						return pFields[iPriceCol] == "2281";
+					Dictionary<string, string> pRow = new Dictionary<string, string>();
+					for (int i = 0; i < pNames.Length && i < pFields.Length; ++i)
+						pRow[pNames[i]] = pFields[i];
+					lstRows.Add(pRow);
 				}
+				strPrev = strLine;
 			}
-			return false;
+			return lstRows;
+		}
+
+		/// <summary>A whole-number field of a row; 0 when the row or field is missing.</summary>
+		public static int Int(Dictionary<string, string> pRow, string strColumn)
+		{
+			string strValue;
+			int iValue;
+			return pRow != null && pRow.TryGetValue(strColumn, out strValue) && int.TryParse(strValue, out iValue) ? iValue : 0;
 		}
 
 		public string GetCheckURL()

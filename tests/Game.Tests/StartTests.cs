@@ -1,4 +1,8 @@
+using System;
 using System.IO;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -18,6 +22,456 @@ namespace Game.Tests
 				Assert.Contains("LobbyUI(Clone)/GemLabel \"300\"", strScreen);
 				Assert.True(File.Exists(Path.Combine(p.m_strPersistent, "ds", "CharacterData.bytes")));
 			}
+		}
+
+		// ---- jobs
+
+		/// <summary>J01: the main patch, then the voice-pack pass, then the tables; a second start with the same storage downloads nothing.</summary>
+		[Fact]
+		public void SecondStartWithTheSameFilesDownloadsNothing()
+		{
+			using (PlayerSession p = new PlayerSession())
+			{
+				Assert.Contains("New game data is available", p.WaitFor("popupUI(Clone)/TwoButtons/PopupOKButton"));
+				p.Tap("popupUI(Clone)/TwoButtons/PopupOKButton");
+				p.WaitFor("LoginUI(Clone)/LoginPanel/LoginButton");
+				string strLog = Log(p);
+				int iTable = strLog.IndexOf("[server] http patch/ds/CharacterData.bytes 200");
+				int iVoice = strLog.IndexOf("[server] http cvzip/version.json 200");
+				Assert.True(iTable >= 0 && iVoice > iTable, "the voice pass follows the main patch");
+
+				using (PlayerSession p2 = new PlayerSession())
+				{
+					// the same storage: what the first start wrote (its own IPConfig.txt stays)
+					foreach (string strFile in Directory.GetFiles(p.m_strPersistent, "*", SearchOption.AllDirectories))
+					{
+						string strTo = Path.Combine(p2.m_strPersistent, Path.GetRelativePath(p.m_strPersistent, strFile));
+						if (Path.GetFileName(strFile) == "IPConfig.txt" || Path.GetFileName(strFile) == "PlayerPrefs.json") continue;
+						Directory.CreateDirectory(Path.GetDirectoryName(strTo));
+						File.Copy(strFile, strTo, true);
+					}
+					p2.WaitFor("LoginUI(Clone)/LoginPanel/LoginButton");
+					string strLog2 = Log(p2);
+					Assert.DoesNotContain("[server] http patch/", strLog2);
+					Assert.DoesNotContain("New game data is available", strLog2);
+					Assert.Contains("[server] http cvzip/version.json 200", strLog2);
+				}
+			}
+		}
+
+		/// <summary>J01: the menu's sound download runs the voice pass in FileUpdateUI; OK closes it and the menu comes back.</summary>
+		[Fact]
+		public void SoundDownloadFromTheMenuRunsTheVoicePass()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				OpenMenu(p);
+				int iFrom = Log(p).Length;
+				p.Tap("MenuPopupUI(Clone)/SoundDownloadButton");
+				string strScreen = p.WaitFor("FileUpdateUI(Clone)/OneButton/PopupOKButton");
+				Assert.Contains("FileUpdateUI(Clone)/Text \"Update complete.\"", strScreen);
+				Assert.DoesNotContain("MenuPopupUI(Clone)/OptionButton", strScreen);
+				Assert.Contains("[server] http version_cv.json 200", Log(p).Substring(iFrom));
+				p.Tap("FileUpdateUI(Clone)/OneButton/PopupOKButton");
+				p.WaitFor("MenuPopupUI(Clone)/OptionButton");
+				p.Frames(2);
+				Assert.DoesNotContain("FileUpdateUI(Clone)", p.Screen());
+			}
+		}
+
+		/// <summary>J02: the server list shows the servers; picking the one that is down and starting ends in the reconnect popup.</summary>
+		[Fact]
+		public void StartingOnADownServerOpensTheReconnectPopup()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				ToServerStart(p);
+				p.Tap("LoginUI(Clone)/StartPanel/ServerButton");
+				string strScreen = p.WaitFor("ServerSelUI(Clone)/ListPanel/Scroll/Grid/Item2/Element");
+				Assert.Contains("Item0/Element/ServerNameLabel \"Stand-in 1\"", strScreen);
+				Assert.Contains("Item2/Element/ServerNameLabel \"Stand-in 3\"", strScreen);
+				Assert.Contains("ServerSelUI(Clone)/LastLoginButton/ServerNameLabel \"Stand-in 1\"", strScreen);
+				p.Tap("ServerSelUI(Clone)/ListPanel/Scroll/Grid/Item2/Element");
+				p.WaitFor("ServerButton/ServerLabel \"Stand-in 3\"");
+				p.Frames(2);
+				Assert.DoesNotContain("ServerSelUI(Clone)", p.Screen());
+				p.Tap("LoginUI(Clone)/StartPanel/StartButton");
+				strScreen = p.WaitFor("serverreconnectui(Clone)/Text");
+				Assert.Contains("serverreconnectui(Clone)/Text \"The connection to the game server was lost.\"", strScreen);
+				Assert.Contains("serverreconnectui(Clone)/OneButton/PopupOKButton/Label \"Retry\"", strScreen);
+				Assert.DoesNotContain("JPPacketPlayerLoginReq", Log(p));
+			}
+		}
+
+		/// <summary>J03: a nickname under two letters or with a sign is turned away before anything is sent.</summary>
+		[Fact]
+		public void ShortOrSignedNicknameShowsTheErrorPopup()
+		{
+			using (PlayerSession p = new PlayerSession())
+			{
+				ToNickname(p);
+				p.Type("NickRegisterUI(Clone)/NickInput", "A");
+				p.Tap("NickRegisterUI(Clone)/PopupOKButton");
+				Assert.Contains("popupUI(Clone)/Text \"The nickname must be 2 to 12 characters long.\"", p.WaitFor("popupUI(Clone)/OneButton/PopupOKButton"));
+				p.Tap("popupUI(Clone)/OneButton/PopupOKButton");
+				p.Type("NickRegisterUI(Clone)/NickInput", "b!");
+				p.Tap("NickRegisterUI(Clone)/PopupOKButton");
+				string strScreen = p.WaitFor("popupUI(Clone)/Text \"This nickname cannot be used.\"");
+				Assert.Contains("NickRegisterUI(Clone)/NickInput <input \"Ab!\">", strScreen);
+				Assert.DoesNotContain("JPPacketPlayerRegisterReq", Log(p));
+			}
+		}
+
+		/// <summary>J03: a new player registers a nickname, picks the normal story and watches the intro until it hands over to the first battle.</summary>
+		[Fact]
+		public void NewPlayerRegistersPicksAStoryAndWatchesTheIntro()
+		{
+			using (PlayerSession p = new PlayerSession())
+			{
+				ToNickname(p);
+				p.Type("NickRegisterUI(Clone)/NickInput", "Hero");
+				p.Tap("NickRegisterUI(Clone)/PopupOKButton");
+				p.WaitFor("StorySelPopupUI(Clone)/Normal");
+				Assert.Contains("[server] game register Hero, tutorial skip 0", Log(p));
+				p.Tap("StorySelPopupUI(Clone)/Normal");
+				Assert.Contains("popupUI(Clone)/Text \"Play the normal story?\"", p.WaitFor("popupUI(Clone)/TwoButtons/PopupOKButton"));
+				p.Tap("popupUI(Clone)/TwoButtons/PopupOKButton");
+				string strScreen = p.WaitFor("IntroUI(Clone)/Intor1/IntroLabel1 \"Now the seal is breaking.\"");
+				Assert.Contains("[server] game story 1", Log(p));
+				Assert.DoesNotContain("LoginUI(Clone)", strScreen);
+				p.Tap("IntroUI(Clone)/Panel/SkipButton");
+				WaitForLog(p, "Load map_tutorial Scene");
+				Assert.DoesNotContain("IntroUI(Clone)", p.Screen());
+			}
+		}
+
+		/// <summary>J05: linking the guest account to a sign-in service: the service answers "not signed in", so nothing is sent and the account stays a guest.</summary>
+		[Fact]
+		public void GuestLinkWithoutASignInShowsTheGuestPopup()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				OpenMenu(p);
+				p.Tap("MenuPopupUI(Clone)/AccountInfoButton");
+				string strScreen = p.WaitFor("OptionUI(Clone)/AccountPanel/AccountLinkButton");
+				Assert.Contains("OptionUI(Clone)/AccountPanel/NickNameLabel \"Hero\"", strScreen);
+				p.Tap("OptionUI(Clone)/AccountPanel/AccountLinkButton");
+				p.WaitFor("GuestPopupUI(Clone)/GoogleButton");
+				p.Tap("GuestPopupUI(Clone)/GoogleButton");
+				strScreen = p.WaitFor("popupUI(Clone)/Text");
+				Assert.Contains("popupUI(Clone)/Text \"Signing in to the service failed. The account is still a guest account.\"", strScreen);
+				Assert.Contains("GuestPopupUI(Clone)/GoogleButton", strScreen);
+				Assert.DoesNotContain("JPPacketAccountSynchronizeReq", Log(p));
+				Assert.Contains("\"LoginType\":\"s:Guest\"", File.ReadAllText(Path.Combine(p.m_strPersistent, "PlayerPrefs.json")));
+			}
+		}
+
+		/// <summary>J40: an empty code is turned away; a typed code, entered, reaches the server and the popup confirms it.</summary>
+		[Fact(Skip = "needs the Enter key in the Player's type command (CouponUI keeps the code only on submit)")]
+		public void CouponCodeReachesTheServer()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				OpenMenu(p);
+				p.Tap("MenuPopupUI(Clone)/CouponButton");
+				p.WaitFor("CouponUI(Clone)/CouponInput");
+				p.Tap("CouponUI(Clone)/PopupOKButton");
+				Assert.Contains("popupUI(Clone)/Text \"Enter a coupon code.\"", p.WaitFor("popupUI(Clone)/OneButton/PopupOKButton"));
+				p.Tap("popupUI(Clone)/OneButton/PopupOKButton");
+				p.Type("CouponUI(Clone)/CouponInput", "SPRING2024\\n");
+				p.Tap("CouponUI(Clone)/PopupOKButton");
+				Assert.Contains("popupUI(Clone)/Text \"The coupon was registered.\"", p.WaitFor("popupUI(Clone)/Text \"The coupon"));
+				Assert.Contains("JPPacketCouponUseReq", Log(p));
+				p.Tap("popupUI(Clone)/OneButton/PopupOKButton");
+				Assert.Contains("MenuPopupUI(Clone)/CouponButton", p.WaitFor("MenuPopupUI(Clone)/CouponButton"));
+			}
+		}
+
+		/// <summary>J41: the menu's options: a changed option is saved and sent, the language list, the credits roll, and the web page notice.</summary>
+		[Fact]
+		public void OptionChangeIsSavedAndTheMenuPagesOpen()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				OpenMenu(p);
+				p.Tap("MenuPopupUI(Clone)/OptionButton");
+				string strScreen = p.WaitFor("OptionUI(Clone)/GamePanel/FrameCheck");
+				Assert.Contains("OptionUI(Clone)/GamePanel/FrameCheck ( )", strScreen);
+				Assert.Contains("OptionUI(Clone)/GamePanel/PushCheck (x)", strScreen);
+				p.Tap("OptionUI(Clone)/GamePanel/FrameCheck");
+				p.Tap("OptionUI(Clone)/GamePanel/PushCheck");
+				p.Frames(10);
+				Assert.Contains("\"Frame\":\"i:2\"", File.ReadAllText(Path.Combine(p.m_strPersistent, "PlayerPrefs.json")));
+				Assert.Contains("JPPacketGameOptionReq", Log(p));
+
+				p.Tap("OptionUI(Clone)/GamePanel/LanguageButton");
+				strScreen = p.WaitFor("LanguageUI(Clone)/CloseButton");
+				Assert.Contains("LanguageUI(Clone)/Jpn/Jpn (x)", strScreen);
+				Assert.Contains("LanguageUI(Clone)/Eng/Eng ( )", strScreen);
+				p.Tap("LanguageUI(Clone)/CloseButton");
+				p.Frames(10);
+
+				p.Tap("OptionUI(Clone)/GamePanel/CreditButton");
+				Assert.Contains("CreditUI(Clone)/CreditPanel/WORD1 \"Credits\"", p.WaitFor("CreditUI(Clone)/CreditPanel/WORD1"));
+				p.Frames(200);
+				Assert.DoesNotContain("CreditUI(Clone)", p.Screen());
+
+				p.Tap("OptionUI(Clone)/CloseButton");
+				p.WaitFor("MenuPopupUI(Clone)/WebSiteButton");
+				p.Tap("MenuPopupUI(Clone)/WebSiteButton");
+				strScreen = p.WaitFor("noticeui(Clone)/TitleLabel");
+				Assert.Contains("noticeui(Clone)/TitleLabel \"Notice\"", strScreen);
+				Assert.Contains("\nWebViewObject\n", strScreen);
+				p.Tap("noticeui(Clone)/CloseButton");
+				p.Frames(10);
+				Assert.DoesNotContain("WebViewObject", p.Screen());
+			}
+		}
+
+		// ---- rules these jobs rest on (in-process)
+
+		/// <summary>The packets of these jobs read back what was written, and Crypt leaves the header and undoes itself.</summary>
+		[Fact]
+		public void PacketsRoundTripAndCryptUndoesItself()
+		{
+			JPPacketPlayerRegisterReq pReg = new JPPacketPlayerRegisterReq();
+			pReg.m_NickName = "ヒーロー12";
+			pReg.m_TutorialSkip = 1;
+			JPPacketPlayerRegisterReq pReg2 = RoundTrip(pReg, 12 + 64 + 1);
+			Assert.Equal("ヒーロー12", pReg2.m_NickName);
+			Assert.Equal(1, pReg2.m_TutorialSkip);
+
+			JPPacketStorySetReq pStory = new JPPacketStorySetReq();
+			pStory.m_Story = (byte)eStoryType.Comedy;
+			Assert.Equal((byte)2, RoundTrip(pStory, 13).m_Story);
+
+			JPPacketCouponUseReq pCoupon = new JPPacketCouponUseReq();
+			pCoupon.m_CouponCode = "ABCDEFGH12345678";
+			Assert.Equal("ABCDEFGH12345678", RoundTrip(pCoupon, 12 + 49).m_CouponCode);
+
+			JPPacketNickNameChangeReq pNick = new JPPacketNickNameChangeReq();
+			pNick.m_NickName = "NewName";
+			Assert.Equal("NewName", RoundTrip(pNick, pNick.Size()).m_NickName);
+
+			// a patch answer piece: the text at its offset in the whole
+			JPPacketPatchAck pPatch = new JPPacketPatchAck();
+			byte[] pText = Encoding.UTF8.GetBytes("{\"P\":\"version\",\"V\":\"3\"}");
+			pPatch.m_TotalSize = 9000;
+			pPatch.m_ResponseOffset = 8192;
+			pPatch.m_ResponseSize = pText.Length;
+			Buffer.BlockCopy(pText, 0, pPatch.m_Response, 0, pText.Length);
+			JPPacketPatchAck pPatch2 = RoundTrip(pPatch, 12 + 12 + 8192);
+			Assert.Equal(9000, pPatch2.m_TotalSize);
+			Assert.Equal(8192, pPatch2.m_ResponseOffset);
+			Assert.Equal("{\"P\":\"version\",\"V\":\"3\"}", Encoding.UTF8.GetString(pPatch2.m_Response, 0, pPatch2.m_ResponseSize));
+
+			// Crypt: the 12-byte header stays, the body changes, and a second pass gives it back
+			byte[] pData = new byte[pReg.Size()];
+			pReg.m_Size = (short)pData.Length;
+			pReg.m_Type = JPPacketPlayerRegisterReq.g_Type;
+			pReg.Write(pData, 0);
+			byte[] pSent = new byte[pData.Length];
+			JCNetworkSocket pSocket = new JCNetworkSocket();
+			pSocket.Crypt(pSent, 0, pData, 0, pData.Length);
+			Assert.Equal(pData[..12], pSent[..12]);
+			Assert.NotEqual(pData[12..20], pSent[12..20]);
+			byte[] pBack = new byte[pData.Length];
+			pSocket.Crypt(pBack, 0, pSent, 0, pSent.Length);
+			Assert.Equal(pData, pBack);
+		}
+
+		/// <summary>DSDataFile: the 8-byte header, then numbers and strings in order; a short or long file fails CheckLoadComplete.</summary>
+		[Fact]
+		public void DataFileReadsInOrderAndChecksItsLength()
+		{
+			MemoryStream pStream = new MemoryStream();
+			BinaryWriter pWriter = new BinaryWriter(pStream);
+			pWriter.Write(7L);
+			pWriter.Write(1001);
+			pWriter.Write(123456789012L);
+			byte[] pName = Encoding.UTF8.GetBytes("剣士\0\0");
+			pWriter.Write((short)pName.Length);
+			pWriter.Write(pName);
+			pWriter.Write((short)0);
+			byte[] pFile = pStream.ToArray();
+
+			DSDataFile pDS = new DSDataFile();
+			pDS.SetData(pFile);
+			int iID;
+			long lValue;
+			string strName, strEmpty;
+			pDS.ReadNumber(out iID);
+			pDS.ReadNumber(out lValue);
+			pDS.ReadString(out strName);
+			pDS.ReadString(out strEmpty);
+			Assert.Equal(7L, pDS.lHeader);
+			Assert.Equal(1001, iID);
+			Assert.Equal(123456789012L, lValue);
+			Assert.Equal("剣士", strName);
+			Assert.Equal(string.Empty, strEmpty);
+			Assert.True(pDS.m_ReadSuccess);
+			Assert.True(pDS.CheckLoadComplete());
+
+			// one byte short: the string fails, later reads give defaults, the check fails
+			DSDataFile pShort = new DSDataFile();
+			pShort.SetData(pFile[..(pFile.Length - 3)]);
+			pShort.ReadNumber(out iID);
+			pShort.ReadNumber(out lValue);
+			pShort.ReadString(out strName);
+			pShort.ReadNumber(out iID);
+			Assert.False(pShort.m_ReadSuccess);
+			Assert.Equal(string.Empty, strName);
+			Assert.Equal(0, iID);
+			Assert.False(pShort.CheckLoadComplete());
+
+			// bytes left over fail too
+			DSDataFile pLong = new DSDataFile();
+			pLong.SetData(pFile);
+			pLong.ReadNumber(out iID);
+			Assert.True(pLong.m_ReadSuccess);
+			Assert.False(pLong.CheckLoadComplete());
+		}
+
+		/// <summary>DataManager: the patch answer's config line, the server list and its picks, the built-in connection config, the nickname rules.</summary>
+		[Fact]
+		public void DataManagerReadsTheServerConfigAndList()
+		{
+			DataManager pData = InProcessDataManager();
+
+			pData.ReadServerConfig("{\"P\":\"ds/A.bytes\",\"V\":\"2\",\"S\":\"10\"}\n{\"A\":\"1.2.0\",\"I\":\"1.0.0\",\"Market\":\"market://x\",\"AppPath\":\"http://127.0.0.1:9/\",\"Tally\":\"1\"}\n");
+			Assert.Equal("http://127.0.0.1:9/", pData.m_ServerAppPath);
+			Assert.Equal("market://x", pData.m_ServerMarketPath);
+			Assert.True(pData.m_bIsServerTally);
+			Assert.True(pData.m_bAppUpdate);		// the app is 1.1.1, the server takes 1.2.0 and up
+			pData.ReadServerConfig("{\"A\":\"1.1.1\",\"AppPath\":\"http://127.0.0.1:9/\",\"Tally\":\"0\"}");
+			Assert.False(pData.m_bAppUpdate);
+			Assert.False(pData.m_bIsServerTally);
+			Assert.Equal("http://127.0.0.1:9/jpn/ds/A.bytes", FilePatchManager.GetFileServerPath("ds/A.bytes"));
+
+			pData.SetServerInfo(
+				"{\"Code\":\"1\",\"Name\":\"One\",\"IP\":\"127.0.0.1\",\"Port\":\"10\",\"Stat\":\"0\",\"Default\":\"0\",\"ServerGroup\":\"2\",\"NO\":\"1\"}\n" +
+				"{\"Code\":\"2\",\"Name\":\"Two\",\"IP\":\"127.0.0.1\",\"Port\":\"20\",\"Stat\":\"3\",\"Default\":\"0\",\"ServerGroup\":\"2\",\"NO\":\"2\"}\n" +
+				"{\"Code\":\"3\",\"Name\":\"Three\",\"IP\":\"127.0.0.1\",\"Port\":\"30\",\"Stat\":\"2\",\"Default\":\"1\",\"ServerGroup\":\"1\",\"NO\":\"3\",\"Icon\":\"7\"}\n");
+			Assert.Equal(2, pData.GetServerListCount(ServerGroupType.EGroup_World));
+			Assert.Equal("Two", pData.GetServerList(ServerGroupType.EGroup_World, 1).strName);
+			Assert.Null(pData.GetServerList(ServerGroupType.EGroup_World, 2));
+			Assert.Equal("Three", pData.GetDefSelectServer().strName);
+			Assert.Equal(7, pData.FindServerByCode("3").iIconIdx);
+			Assert.Null(pData.FindServerByCode("9"));
+			pData.SetServerInfo("{\"Code\":\"1\",\"Name\":\"One\",\"Stat\":\"0\"}\n{\"Code\":\"2\",\"Name\":\"Two\",\"Stat\":\"3\"}");
+			Assert.Equal("Two", pData.GetDefSelectServer().strName);	// no default: the first one shown
+
+			pData.ReadClientConnectionInfo("{\"GameId\":\"5\",\"PlatformId\":\"6\",\"MarketID\":\"2\",\"LoginServer\":\"127.0.0.1:1, 127.0.0.1:2\"}");
+			Assert.Equal(5, pData.m_GameId);
+			Assert.Equal(2, pData.m_MarketID);
+
+			int iMajor, iMinor, iBuild;
+			pData.GetBuildVersion("2.10.x", out iMajor, out iMinor, out iBuild);
+			Assert.Equal(new[] { 2, 10, 0 }, new[] { iMajor, iMinor, iBuild });
+
+			// nickname rules: letters and digits of any script; no signs, spaces or emoji
+			Assert.False(pData.CheckingSpecialText("Hero12"));
+			Assert.False(pData.CheckingSpecialText("勇者"));
+			Assert.True(pData.CheckingSpecialText("He ro"));
+			Assert.True(pData.CheckingSpecialText("b!"));
+			Assert.True(pData.IsInEmojiString("Hero\U0001F600", false));
+			Assert.True(pData.IsInEmojiString("Hero\u2764", true));
+			Assert.False(pData.IsInEmojiString("Hero\u2764", false));
+		}
+
+		/// <summary>The patch lists: one JSON record a line, the app-version line skipped, a later line for a path wins; a table whose version differs from the server's needs the download.</summary>
+		[Fact]
+		public void PatchListsAreReadAndVersionsCompared()
+		{
+			InProcessDataManager();
+			FilePatchManager pPatch = new GameObject("patch").AddComponent<FilePatchManager>();
+			MethodInfo pRead = typeof(FilePatchManager).GetMethod("ReadPatchList", BindingFlags.NonPublic | BindingFlags.Instance);
+			pRead.Invoke(pPatch, new object[] { true,
+				"{\"A\":\"1.0.0\",\"AppPath\":\"http://127.0.0.1:9/\"}\n" +
+				"{\"P\":\"version\",\"V\":\"4\",\"S\":\"0\"}\r" +
+				"{\"P\":\"ds/StageInfo.bytes\",\"V\":\"2\",\"S\":\"442\"}\n" +
+				"{\"P\":\"ds/ItemEtcData.bytes\",\"V\":\"1\",\"S\":\"596\"}\n" +
+				"{\"P\":\"ds/ItemEtcData.bytes\",\"V\":\"3\",\"S\":\"600\"}\n" +
+				"{\"P\":\"ds/Bad.bytes\",\"V\":\"x\",\"S\":\"1\"}\n" });
+			Assert.True(pPatch.CheckDSFileVersion("ds/StageInfo.bytes", 2));
+			Assert.True(pPatch.CheckDSFileVersion("ds/Bad.bytes", 5));		// a version that is no number is not listed
+			Assert.True(pPatch.CheckDSFileVersion("ds/NotListed.bytes", 1));
+			Assert.False(pPatch.IsRetryPatch());
+			Assert.True(pPatch.CheckDSFileVersion("ds/ItemEtcData.bytes", 3));
+			Assert.False(pPatch.CheckDSFileVersion("ds/ItemEtcData.bytes", 1));
+
+			// the client list holding the file marks the patch for a retry of that file
+			pRead.Invoke(pPatch, new object[] { false, "{ \"P\" : \"ds/StageInfo.bytes\", \"V\" : \"2\", \"S\" : \"442\" }\r" });
+			Assert.False(pPatch.CheckDSFileVersion("ds/StageInfo.bytes", 1));
+			Assert.True(pPatch.IsRetryPatch());
+
+			// the version check reads the "version" record of a list
+			MethodInfo pVersion = typeof(PatchVersionCheck).GetMethod("ReadPatchList", BindingFlags.NonPublic | BindingFlags.Instance);
+			PatchVersionCheck pCheck = (PatchVersionCheck)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(PatchVersionCheck));
+			Assert.Equal(12L, pVersion.Invoke(pCheck, new object[] { "{ \"P\" : \"ds/A.bytes\", \"V\" : \"3\" }\r{ \"P\" : \"version\", \"V\" : \"12\", \"S\" : \"0\" }\r" }));
+			Assert.Equal(0L, pVersion.Invoke(pCheck, new object[] { "{ \"P\" : \"ds/A.bytes\", \"V\" : \"3\" }" }));
+		}
+
+		// ---- helpers
+
+		static string Log(PlayerSession p)
+		{
+			lock (p.m_Log) return p.m_Log.ToString();
+		}
+
+		static void WaitForLog(PlayerSession p, string strText)
+		{
+			for (int i = 0; i < 50 && !Log(p).Contains(strText); i++)
+				p.Frames(30);
+			Assert.Contains(strText, Log(p));
+		}
+
+		static T RoundTrip<T>(T pPacket, int iSize) where T : JPPacket, new()
+		{
+			Assert.Equal(iSize, pPacket.Size());
+			byte[] pData = new byte[iSize];
+			Assert.Equal(iSize, pPacket.Write(pData, 0));
+			T pRead = new T();
+			Assert.Equal(iSize, pRead.Read(pData, 0));
+			return pRead;
+		}
+
+		static DataManager InProcessDataManager()
+		{
+			if (DataManager.Instance() != null) return DataManager.Instance();
+			EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "game-test-start-" + Guid.NewGuid().ToString("N"));
+			GameObject pLoop = new GameObject("Loop");
+			pLoop.AddComponent<PlugInNegative>();
+			return pLoop.AddComponent<DataManager>();
+		}
+
+		// data download, terms and the login to the start button
+		static void ToServerStart(PlayerSession p)
+		{
+			p.WaitFor("popupUI(Clone)/TwoButtons/PopupOKButton");
+			p.Tap("popupUI(Clone)/TwoButtons/PopupOKButton");
+			p.WaitFor("GameAgreementUI(Clone)/ConfirmButton");
+			p.Tap("GameAgreementUI(Clone)/MobileServiceAgreeBtn/CheckBox");
+			p.Tap("GameAgreementUI(Clone)/PersonalInfoAgreeBtn/CheckBox");
+			p.Tap("GameAgreementUI(Clone)/ConfirmButton");
+			p.WaitFor("LoginUI(Clone)/LoginPanel/GuestButton");
+			p.Type("LoginUI(Clone)/LoginPanel/NickInput", "player1");
+			p.Tap("LoginUI(Clone)/LoginPanel/GuestButton");
+			p.WaitFor("LoginUI(Clone)/StartPanel/StartButton");
+		}
+
+		static void ToNickname(PlayerSession p)
+		{
+			ToServerStart(p);
+			p.Tap("LoginUI(Clone)/StartPanel/StartButton");
+			p.WaitFor("NickRegisterUI(Clone)/PopupOKButton");
+		}
+
+		static void OpenMenu(PlayerSession p)
+		{
+			p.LoginToLobby();
+			p.Tap("LobbyUI(Clone)/OptionButton");
+			p.WaitFor("MenuPopupUI(Clone)/CouponButton");
 		}
 	}
 }

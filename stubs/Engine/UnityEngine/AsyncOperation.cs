@@ -4,6 +4,7 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		bool m_bDone;
+		internal string m_strScene;	// the level a scene load puts in
 
 		public bool isDone { get { return m_bDone; } }
 		public float progress { get { return m_bDone ? 1f : 0f; } }

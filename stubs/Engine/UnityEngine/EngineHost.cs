@@ -252,7 +252,7 @@ namespace UnityEngine
 			}
 		}
 
-		// ---- scene loads (no scene is written here: a load only ends the old scene's objects)
+		// ---- scene loads (a load ends the old scene's objects and puts in its level's view, if any)
 
 		internal static void AddLoad(AsyncOperation op) { s_lstLoads.Add(new KeyValuePair<AsyncOperation, int>(op, Time.frameCount)); }
 
@@ -261,9 +261,13 @@ namespace UnityEngine
 			KeyValuePair<AsyncOperation, int>[] arr = s_lstLoads.FindAll(kv => kv.Value < Time.frameCount).ToArray();
 			if (arr.Length == 0) return;
 			s_lstLoads.RemoveAll(kv => kv.Value < Time.frameCount);
-			foreach (GameObject go in GameObject.SceneObjects())
-				if (go.m_pTransform.m_pParent == null && !go.m_bDontDestroy && !go.m_bDestroyed) DestroyNow(go);
-			foreach (KeyValuePair<AsyncOperation, int> kv in arr) kv.Key.Finish();
+			foreach (KeyValuePair<AsyncOperation, int> kv in arr)
+			{
+				foreach (GameObject go in GameObject.SceneObjects())
+					if (go.m_pTransform.m_pParent == null && !go.m_bDontDestroy && !go.m_bDestroyed) DestroyNow(go);
+				PrefabView.Level(kv.Key.m_strScene);
+				kv.Key.Finish();
+			}
 		}
 	}
 }

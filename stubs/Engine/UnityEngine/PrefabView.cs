@@ -1,7 +1,7 @@
 // Engine stand-in: a prefab's view in its plainest form, a text file "<name>.prefab" under the resources folder.
 // Each line is one child object: tabs for its depth under the root, its name, then the types of its components
-// (a word "inactive" makes it start inactive); "//" lines are comments. Its copies behave as in Unity: what the
-// file doesn't list isn't there.
+// (a word "inactive" makes it start inactive, "tag=X" gives it tag X); "//" lines are comments. Its copies behave
+// as in Unity: what the file doesn't list isn't there. A level is viewed the same way: levels/<name>.prefab, see Level.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -19,18 +19,32 @@ namespace UnityEngine
 				string strLine = strRaw.TrimEnd();
 				if (strLine.Trim().Length == 0 || strLine.TrimStart().StartsWith("//")) continue;
 				int iDepth = strLine.Length - strLine.TrimStart('\t').Length;
-				string[] arr = strLine.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-				GameObject go = new GameObject(arr[0], true);
+				// a name with spaces is written in quotes: "Panel(Clipped View)" UIDraggablePanel
+				string strName = strLine.Trim();
+				int iEnd = strName.StartsWith("\"") ? strName.IndexOf('"', 1) : -1;
+				string[] arr = (iEnd > 0 ? "_" + strName.Substring(iEnd + 1) : strName).Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+				GameObject go = new GameObject(iEnd > 0 ? strName.Substring(1, iEnd - 1) : arr[0], true);
 				go.transform.SetParent(lstDepth[Math.Min(iDepth, lstDepth.Count - 1)], false);
 				for (int i = 1; i < arr.Length; i++)
 				{
 					if (arr[i] == "inactive") go.SetActive(false);
+					else if (arr[i].StartsWith("tag=")) go.tag = arr[i].Substring(4);
 					else go.AddComponent(FindType(arr[i], strFile));
 				}
 				lstDepth.RemoveRange(Math.Min(iDepth + 1, lstDepth.Count), lstDepth.Count - Math.Min(iDepth + 1, lstDepth.Count));
 				lstDepth.Add(go.transform);
 			}
 			return pRoot;
+		}
+
+		// a level's objects (the children of levels/<name>.prefab) put into the scene as root objects; none without a file
+		internal static void Level(string strName)
+		{
+			string strFile = strName == null ? null : Resources.FindFile(Resources.s_strFolder, "levels/" + strName);
+			if (strFile == null) return;
+			GameObject pCopy = (GameObject)Object.Instantiate(Build(strFile));
+			foreach (Transform t in pCopy.transform.m_lstChildren.ToArray()) t.SetParent(null, false);
+			EngineHost.DestroyNow(pCopy);
 		}
 
 		static Type FindType(string strName, string strFile)

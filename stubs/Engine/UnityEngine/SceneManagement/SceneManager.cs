@@ -1,5 +1,6 @@
-// Engine stand-in: scene loading. No scene is written here: a load ends the objects of the old scene
-// (all roots not marked DontDestroyOnLoad) on the next frame and then reports done.
+// Engine stand-in: scene loading. A load ends the objects of the old scene (all roots not marked DontDestroyOnLoad)
+// on the next frame, puts in the level's objects if its view data/Resources/levels/<name>.prefab exists (levels are
+// not written here otherwise), and then reports done.
 namespace UnityEngine.SceneManagement
 {
 	public static class SceneManager
@@ -7,6 +8,7 @@ namespace UnityEngine.SceneManagement
 		public static AsyncOperation LoadSceneAsync(string sceneName)
 		{
 			AsyncOperation op = new AsyncOperation();
+			op.m_strScene = sceneName;
 			EngineHost.AddLoad(op);
 			return op;
 		}
