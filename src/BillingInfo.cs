@@ -27,7 +27,7 @@ public class BillingInfo
 	public ITEM_BASE_DATA[] m_ContainItem = new ITEM_BASE_DATA[CONTAIN_COUNT];
 	public string[] m_ItemSpriteName = new string[CONTAIN_COUNT];
 	/// <summary>
-	/// Purchase limit and group of a limited offer; null for an unlimited one.
+	/// Purchase limit and group of the offer (main group 0 and buy count 0 for an unlimited one).
 	/// </summary>
 	public LimitItemInfo m_pLimitData;
 

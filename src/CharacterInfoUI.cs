@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// The hero screen, opened from the hero list for one hero (ChangeUnit): name, level, exp, power,
@@ -24,6 +25,18 @@ public class CharacterInfoUI : UIBase
 	JCItemCharacter m_pServerUnit = null;
 	CharacterData m_pClientData = null;
 	UI2DEffect m_pEquipEffect = null;
+	// the player's equipment on the items tab (ItemPanel), in shown order
+	ListPanelInven m_pDragPanel = new ListPanelInven();
+	List<JCItemEquip> m_lstEquip = new List<JCItemEquip>();
+
+	public override void Create()
+	{
+		base.Create();
+		m_pDragPanel.Create(FindChild("ItemPanel"));
+		m_pDragPanel.SettingIconCnt(EQUIPCOUNT, "ItemCard");
+		m_pDragPanel.SettingButtonCnt(EQUIPCOUNT);
+		for (int i = 0; i < EQUIPCOUNT; i++) m_pDragPanel.SettingButtonInfo(i, "ItemButton" + (i + 1));
+	}
 
 	/// <summary>
 	/// A hero shows the level up mark while exp potions are held and it is below its top level.
@@ -165,6 +178,10 @@ public class CharacterInfoUI : UIBase
 	{
 		m_iEquipSortType = iSortType;
 		SetLabel("EquipCountLabel", JCNetworkManager.Instance.GetEquipItemCount().ToString());
+		m_lstEquip.Clear();
+		m_lstEquip.AddRange(JCNetworkManager.Instance.GetEquipItemMaterialDic().Values);
+		m_pDragPanel.SortEquipItem(m_lstEquip, null, iSortType, bReposition);
+		m_pDragPanel.SetSelectSlot(m_lstEquip.IndexOf(pSelect));
 		RefreshItemInfo();
 	}
 
@@ -250,6 +267,7 @@ public class CharacterInfoUI : UIBase
 				return false;
 			}
 		}
+		m_pDragPanel.Update(this);
 		return true;
 	}
 
@@ -353,6 +371,14 @@ public class CharacterInfoUI : UIBase
 				UIManager.Instance().AddUI("ItemUI", delegate(UIBase pUI, int iSel) { ((ItemUI)pUI).SetMyItem(iSlot, true, m_pServerUnit, false); });
 				return;
 			}
+		}
+
+		// a piece of the list: its detail, to wear it on this hero
+		int iRow, iCol;
+		if (m_pDragPanel.GetButtonByGO(gs, out iRow, out iCol) && iRow * EQUIPCOUNT + iCol < m_lstEquip.Count)
+		{
+			int iUID = m_lstEquip[iRow * EQUIPCOUNT + iCol].m_UID;
+			UIManager.Instance().AddUI("ItemUI", delegate(UIBase pUI, int iSel) { ((ItemUI)pUI).SetMyItem(iUID, false, m_pServerUnit, false); });
 		}
 	}
 

@@ -601,9 +601,9 @@ public partial class DataManager
 	}
 
 	/// <summary>
-	/// A billing row is the offer, its package tab (-1 for none), then its limit (main group 0 for
-	/// an unlimited offer). Limited offers of one main group form a bundle; a group of one is a
-	/// single offer.
+	/// A billing row is the offer, its package tab (-1 for none), then its limit (main group 0 and
+	/// no buy count for an unlimited offer). Limited offers of one main group form a bundle; a group
+	/// of one is a single offer.
 	/// </summary>
 	void ReadBillingInfo(DSDataFile pFile)
 	{
@@ -630,10 +630,10 @@ public partial class DataManager
 			if (iProductType >= 0 && iProductType < m_PackageItemInfo.Length)
 				m_PackageItemInfo[iProductType].Add(p);
 
+			pLimit.m_pBillingInfo = p;
+			p.m_pLimitData = pLimit;
 			if (pLimit.m_pMainID > 0)
 			{
-				pLimit.m_pBillingInfo = p;
-				p.m_pLimitData = pLimit;
 				if (!pGroupDic.ContainsKey(pLimit.m_pMainID))
 				{
 					pGroupDic[pLimit.m_pMainID] = new List<LimitItemInfo>();

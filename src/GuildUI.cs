@@ -489,17 +489,31 @@ public class GuildUI : UIBase
 			SetBuffPanel(true);
 			break;
 		case "GuildWarButton":
-			UIManager.Instance().AddUI("GuildWarLobbyUI", delegate(UIBase pUI, int iSel) { SetActive(false); });
+			// the season and the two guilds at war come first; the lobby shows them as it opens
+			if (JCNetworkManager.Instance.m_pMyGuild != null)
+				JCNetworkManager.Instance.SendGetGuildWarMainReq(JCNetworkManager.Instance.m_pMyGuild.m_GuildUID, OnGuildWarMain);
 			break;
 		case "GuildMazeButton":
-			JCNetworkManager.Instance.SendGetGuildMazeLobbyInfoReq(null);
-			UIManager.Instance().AddUI("GuildMazeLobbyUI", delegate(UIBase pUI, int iSel) { SetActive(false); });
+			// the lobby reads the floor's state from its first frame on
+			JCNetworkManager.Instance.SendGetGuildMazeLobbyInfoReq(OnGuildMazeLobby);
 			break;
 		case "GuildShopButton":
 			AllBGUI pBG = UIManager.Instance().GetUI("ALLBG") as AllBGUI;
 			if (pBG != null) pBG.OpenShopUI(EShopType.EShopType_Guild);
 			break;
 		}
+	}
+
+	public void OnGuildWarMain(short sError)
+	{
+		if (sError != 0) return;
+		UIManager.Instance().AddUI("GuildWarLobbyUI", delegate(UIBase pUI, int iSel) { pUI.SetActive(true); SetActive(false); });
+	}
+
+	public void OnGuildMazeLobby(short sError)
+	{
+		if (sError != 0) return;
+		UIManager.Instance().AddUI("GuildMazeLobbyUI", delegate(UIBase pUI, int iSel) { SetActive(false); });
 	}
 
 	/// <summary>

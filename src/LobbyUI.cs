@@ -1077,7 +1077,12 @@ public class LobbyUI : UIBase
 	{
 		if (CheckLockState(ELobbyOpenUIType.EXPLORE) <= 0)
 			return;
-		OpenFullUI("ExploreUI", OnInitUI);
+		// the ships come first: the explore screen draws them from its first frame
+		JCNetworkManager.Instance.SendExploreStatusReq(delegate(short sError)
+		{
+			if (IsSuccess(sError))
+				OpenFullUI("ExploreUI", OnInitUI);
+		});
 	}
 
 	public void OnClickGuild()

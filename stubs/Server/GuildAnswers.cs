@@ -169,7 +169,111 @@ namespace Server
 				pAccount["JPPacketGuildInfoUpdateAck"] = pMine;
 				pMine["m_MemberCount"] = pMine["m_CurrentMemberCount"];
 			}
+			else if (pReq is JPPacketGetGuildWarMainReq && pMine != null)
+			{
+				// the war is between the player's guild and the first other guild; the war standings sit with the guilds
+				Section(pAccount, "JPPacketGetGuildWarMainAck")["m_Data"] = List(new JsonData[] { pMine, Enemy(pGuilds, pMine) })["m_Data"];
+			}
+			else if (pReq is JPPacketGetGuildWarBattleFieldReq && pMine != null)
+			{
+				// m_MyTeam 0 asks for the player's guild, 1 for the enemy's
+				JsonData pGuild = ((JPPacketGetGuildWarBattleFieldReq)pReq).m_MyTeam == 0 ? pMine : Enemy(pGuilds, pMine);
+				Section(pAccount, "JPPacketGetGuildWarBattleFieldAck")["m_Data"] = WarField(pMembers, pGuild);
+			}
+			else if (pReq is JPPacketGetGuildWarBattleProfileReq && pMine != null)
+			{
+				// the member at that place of the field; the parties are the account's
+				JPPacketGetGuildWarBattleProfileReq pProfile = (JPPacketGetGuildWarBattleProfileReq)pReq;
+				JsonData pField = WarField(pMembers, pProfile.m_MyTeam == 0 ? pMine : Enemy(pGuilds, pMine));
+				if (pProfile.m_BattleFieldIndex >= 0 && pProfile.m_BattleFieldIndex < pField.Count)
+				{
+					JsonData pAck = Section(pAccount, "JPPacketGetGuildWarBattleProfileAck");
+					pAck["m_NickName"] = pField[pProfile.m_BattleFieldIndex]["m_NickName"];
+					pAck["m_UserLevel"] = pField[pProfile.m_BattleFieldIndex]["m_Level"];
+					pAck["m_LeaderTID"] = pField[pProfile.m_BattleFieldIndex]["m_LeaderTID"];
+				}
+			}
+			else if (pReq is JPPacketSetGuildWarSlotReq)
+			{
+				// the registered party is the player's own in the war profile
+				JPPacketSetGuildWarSlotReq pSlot = (JPPacketSetGuildWarSlotReq)pReq;
+				Section(pAccount, "JPPacketGetGuildWarBattleProfileAck")[pSlot.m_SlotType == 17 ? "m_MyTeamSlot1" : "m_MyTeamSlot2"] = Heroes(pAccount, pSlot.m_Slot);
+			}
+			else if (pReq is JPPacketSetGuildMazeHelperSlotReq && pMine != null)
+			{
+				// the registered helpers are the player's row of the guild's helper list
+				JsonData pList = Section(pAccount, "JPPacketGetGuildMazeHelperListAck");
+				if (!pList.ContainsKey("m_MemberData"))
+				{
+					pList["m_MemberData"] = new JsonData();
+					pList["m_MemberData"].SetJsonType(JsonType.Array);
+				}
+				JsonData pRow = Find(pList["m_MemberData"], "m_NickName", strNick);
+				if (pRow == null)
+				{
+					pRow = new JsonData();
+					pRow["m_NickName"] = strNick;
+					pRow["m_MemberType"] = pMe["m_MemberType"];
+					pList["m_MemberData"].Add(pRow);
+				}
+				pRow["m_HelperData"] = Heroes(pAccount, ((JPPacketSetGuildMazeHelperSlotReq)pReq).m_MazeHelperSlot);
+			}
 			return lstPush;
+		}
+
+		static JsonData Enemy(JsonData pGuilds, JsonData pMine)
+		{
+			for (int i = 0; i < pGuilds.Count; ++i)
+				if (pGuilds[i] != pMine)
+					return pGuilds[i];
+			return new JsonData();
+		}
+
+		/// <summary>
+		/// The guild's members as places on the war field (GUILDWARMEBER), in list order.
+		/// </summary>
+		static JsonData WarField(JsonData pMembers, JsonData pGuild)
+		{
+			JsonData pField = new JsonData();
+			pField.SetJsonType(JsonType.Array);
+			for (int i = 0; pGuild.ContainsKey("m_GuildUID") && i < pMembers.Count; ++i)
+			{
+				JsonData pMember = pMembers[i];
+				if ((int)pMember["m_GuildUID"] != (int)pGuild["m_GuildUID"])
+					continue;
+				JsonData pPlace = new JsonData();
+				pPlace["m_NickName"] = pMember["m_NickName"];
+				pPlace["m_Level"] = pMember["m_Level"];
+				pPlace["m_GuildUID"] = pMember["m_GuildUID"];
+				pPlace["m_LeaderTID"] = pMember.ContainsKey("m_LeaderSlot") ? pMember["m_LeaderSlot"]["m_TID"] : 0;
+				pPlace["m_FieldIndex"] = pField.Count;
+				pPlace["m_BattleState"] = pMember.ContainsKey("m_BattleState") ? pMember["m_BattleState"] : 0;
+				pPlace["m_RemainHPSlot"] = new JsonData();
+				pPlace["m_RemainHPSlot"].Add(100);
+				pPlace["m_RemainHPSlot"].Add(100);
+				pField.Add(pPlace);
+			}
+			return pField;
+		}
+
+		/// <summary>
+		/// The account's heroes of these TIDs, in slot order (an empty slot stays empty).
+		/// </summary>
+		static JsonData Heroes(JsonData pAccount, int[] pTIDs)
+		{
+			JsonData pList = new JsonData();
+			pList.SetJsonType(JsonType.Array);
+			for (int i = 0; i < pTIDs.Length; ++i)
+			{
+				JsonData pHero = Find(pAccount["DB_CHARACTER_DATA"], "m_TID", pTIDs[i]);
+				if (pHero == null)
+				{
+					pHero = new JsonData();
+					pHero.SetJsonType(JsonType.Object);
+				}
+				pList.Add(pHero);
+			}
+			return pList;
 		}
 
 		static void Join(JsonData pAccount, JsonData pGuild, int iMemberType)

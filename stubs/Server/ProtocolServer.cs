@@ -119,7 +119,7 @@ namespace Server
 				Send(pStream, pPush, PacketTypes.GetType(pPush.GetType()), 0, 0);
 			// social claims and changes are recorded; their pushes go first, and some answers are built there
 			List<JPPacket> lstSocial = new List<JPPacket>();
-			JPPacket pSocial = SocialAnswers.Answer(pReq, pAccount, lstSocial);
+			JPPacket pSocial = SocialAnswers.Answer(pReq, m_pOwner, lstSocial);
 			foreach (JPPacket pPush in lstSocial)
 				Send(pStream, pPush, PacketTypes.GetType(pPush.GetType()), 0, 0);
 			if (pSocial != null)
@@ -137,7 +137,17 @@ namespace Server
 				Send(pStream, pShop, PacketTypes.GetType(pShop.GetType()), pReq.m_CallbackID, 0);
 				return;
 			}
+			// an explore find goes out before the search answer; voyages are recorded in the ships
+			foreach (JPPacket pPush in ExploreAnswers.Before(pReq, pAccount, m_strName))
+				Send(pStream, pPush, PacketTypes.GetType(pPush.GetType()), 0, 0);
+			// a party (slot) request is recorded in the account's heroes; a raid's state goes before its entry
+			ModeAnswers.Record(pReq, pAccount, m_strName);
+			foreach (JPPacket pPush in ModeAnswers.Before(pReq, pAccount))
+				Send(pStream, pPush, PacketTypes.GetType(pPush.GetType()), 0, 0);
 			Answer(pStream, pReq);
+			// the mail box comes after the login answer, which empties the client's mail list
+			if (pReq is JPPacketPlayerLoginReq)
+				Send(pStream, SocialAnswers.Filled("JPPacketMailBoxListAck", pAccount), JPPacketMailBoxListAck.g_Type, 0, 0);
 		}
 
 		void Answer(NetworkStream pStream, JPPacket pReq)

@@ -71,6 +71,18 @@ namespace Server
 				pLedger.FillGiven(pVerifyAck.m_Data, ref pVerifyAck.m_DataCount);
 				pAck = pVerifyAck;
 			}
+			else if (pReq is JPPacketMaterialSellReq)
+			{
+				// each item sold brings its iSellGold (data/ds/ItemEtcData) in gold
+				foreach (ITEM_BASE_DATA pItem in ((JPPacketMaterialSellReq)pReq).m_Data)
+				{
+					if (pItem.m_ItemTID <= 0)
+						continue;
+					pLedger.Add(pItem.m_ItemTID, -pItem.m_ItemCount);
+					pLedger.Add(2004, pItem.m_ItemCount * StandIn.Int(pOwner.FindRow("ItemEtcData", "iID", pItem.m_ItemTID), "iSellGold"));
+				}
+				pAck = new JPPacketMaterialSellAck();
+			}
 			else
 				return null;
 

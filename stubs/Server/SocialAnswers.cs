@@ -1,4 +1,4 @@
-// Stand-in game server's social part: records claims of mail, achievements, missions and friend points, friend changes and chat lines.
+// Stand-in game server's social part: records claims of mail, achievements, missions, daily rewards and friend points, friend changes and chat lines.
 using System.Collections;
 using System.Collections.Generic;
 using LitJson;
@@ -6,53 +6,94 @@ using LitJson;
 namespace Server
 {
 	/// <summary>
-	/// What a social request changes is written into the account: a claimed mail leaves
-	/// "JPPacketMailBoxListAck" and a claimed achievement or mission is no longer current, their
-	/// items joining "DB_MATERIAL_DATA" (pushed again as JPPacketMaterialDataAck); friends
-	/// ("JPPacketFriendDataAck", m_State 1 friend, 2 asking) are accepted, removed or given to;
-	/// a chat line joins the log ("JPPacketChatAck") and comes back to the sender. Pushes go out
+	/// What a social request changes is written into the account. A claimed mail leaves
+	/// "JPPacketMailBoxListAck"; a claimed achievement or mission is no longer current; a daily
+	/// reward is counted in "JPPacketDailyRewardDataAck" and a connection tier flagged in
+	/// "JPPacketDailyConnectionRewardDataAck"; what they give (the mail's items, else the reward
+	/// its table row names) joins the account through a Ledger, stamina also as m_Energy. Friends
+	/// ("JPPacketFriendDataAck", m_State 1 friend, 2 asking) are accepted, removed or given to; a
+	/// chat line joins the log ("JPPacketChatAck") and comes back to the sender. Pushes go out
 	/// before the answer; Answer returns the answer when it is built here, else null.
 	/// </summary>
 	public static class SocialAnswers
 	{
+		const int STAMINA = 2001;
 		const int FRIEND_POINT = 2006;
 
-		public static JPPacket Answer(JPPacket pReq, JsonData pAccount, List<JPPacket> lstPush)
+		public static JPPacket Answer(JPPacket pReq, StandIn pOwner, List<JPPacket> lstPush)
 		{
+			JsonData pAccount = pOwner.m_Account;
+			Ledger pLedger = new Ledger(pOwner);
+			JPPacket pAck = null;
+
 			if (pReq is JPPacketMailBoxReceiveReq)
 			{
-				JPPacketMailBoxReceiveAck pAck = new JPPacketMailBoxReceiveAck();
-				pAck.m_MailBoxUID = ((JPPacketMailBoxReceiveReq)pReq).m_MailBoxUID;
+				JPPacketMailBoxReceiveAck pMailAck = new JPPacketMailBoxReceiveAck();
+				pMailAck.m_MailBoxUID = ((JPPacketMailBoxReceiveReq)pReq).m_MailBoxUID;
 				JsonData pMails = pAccount["JPPacketMailBoxListAck"]["m_Data"];
-				JsonData pMail = Find(pMails, "m_UID", pAck.m_MailBoxUID);
-				if (pMail == null)
-					return pAck;
-				((IList)pMails).Remove(pMail);
-				for (int i = 0; i < pMail["m_ItemTID"].Count && i < pMail["m_ItemCount"].Count; ++i)
+				JsonData pMail = Find(pMails, "m_UID", pMailAck.m_MailBoxUID);
+				if (pMail != null)
 				{
-					int iTID = (int)pMail["m_ItemTID"][i], iCount = (int)pMail["m_ItemCount"][i];
-					if (iTID <= 0 || iCount <= 0)
-						continue;
-					pAck.m_Data[pAck.m_DataCount].m_ItemTID = iTID;
-					pAck.m_Data[pAck.m_DataCount++].m_ItemCount = iCount;
-					AddItem(pAccount, iTID, iCount);
+					((IList)pMails).Remove(pMail);
+					for (int i = 0; i < pMail["m_ItemTID"].Count && i < pMail["m_ItemCount"].Count; ++i)
+						Give(pLedger, pAccount, lstPush, (int)pMail["m_ItemTID"][i], (int)pMail["m_ItemCount"][i]);
 				}
-				lstPush.Add(Filled("JPPacketMaterialDataAck", pAccount));
-				return pAck;
+				pLedger.FillGiven(pMailAck.m_Data, ref pMailAck.m_DataCount);
+				pAck = pMailAck;
 			}
-			if (pReq is JPPacketAchievementReceiveReq)
+			else if (pReq is JPPacketAchievementReceiveReq)
 			{
-				JsonData pDone = Find(pAccount["JPPacketAchievementDataAck"]["m_Data"], "m_CurrentTID", ((JPPacketAchievementReceiveReq)pReq).m_AchievementTID);
+				JPPacketAchievementReceiveAck pTakeAck = new JPPacketAchievementReceiveAck();
+				pTakeAck.m_AchievementTID = ((JPPacketAchievementReceiveReq)pReq).m_AchievementTID;
+				JsonData pDone = Find(pAccount["JPPacketAchievementDataAck"]["m_Data"], "m_CurrentTID", pTakeAck.m_AchievementTID);
 				if (pDone != null)
 					pDone["m_CurrentTID"] = 0;
 				lstPush.Add(Filled("JPPacketAchievementDataAck", pAccount));
-				AddItems(pAccount, pAccount["JPPacketAchievementReceiveAck"]["m_Data"], lstPush);
+				Dictionary<string, string> pRow = pOwner.FindRow("AchievementData", "TID", pTakeAck.m_AchievementTID);
+				Give(pLedger, pAccount, lstPush, StandIn.Int(pRow, "ItemTID1"), StandIn.Int(pRow, "ItemCount1"));
+				Give(pLedger, pAccount, lstPush, StandIn.Int(pRow, "ItemTID2"), StandIn.Int(pRow, "ItemCount2"));
+				pLedger.FillGiven(pTakeAck.m_Data, ref pTakeAck.m_DataCount);
+				pAck = pTakeAck;
 			}
 			else if (pReq is JPPacketSpecialMissionRewardReq)
 			{
+				JPPacketSpecialMissionRewardAck pTakeAck = new JPPacketSpecialMissionRewardAck();
+				Dictionary<string, string> pRow = pOwner.FindRow("SpecialMission", "m_iID", ((JPPacketSpecialMissionRewardReq)pReq).m_iSpecialMissionIdx);
 				pAccount["JPPacketSpecialMissionDataAck"]["m_Data"]["m_Idx"] = 0;
 				lstPush.Add(Filled("JPPacketSpecialMissionDataAck", pAccount));
-				AddItems(pAccount, pAccount["JPPacketSpecialMissionRewardAck"]["m_Reward"], lstPush);
+				Give(pLedger, pAccount, lstPush, StandIn.Int(pRow, "m_iItemID"), StandIn.Int(pRow, "m_iItemCount"));
+				pLedger.FillGiven(pTakeAck.m_Reward, ref pTakeAck.m_DataCount);
+				pAck = pTakeAck;
+			}
+			else if (pReq is JPPacketDailyRewardReceiveReq)
+			{
+				// one more of the day's claims of that kind (EDailyRewardType, the DailyReward row)
+				JPPacketDailyRewardReceiveAck pTakeAck = new JPPacketDailyRewardReceiveAck();
+				pTakeAck.m_DailyRewardType = ((JPPacketDailyRewardReceiveReq)pReq).m_DailyRewardType;
+				pTakeAck.m_Result = 1;
+				JsonData pCount = pAccount["JPPacketDailyRewardDataAck"]["m_DailyReward"][pTakeAck.m_DailyRewardType];
+				pCount["m_RecvCount"] = (pCount.ContainsKey("m_RecvCount") ? (int)pCount["m_RecvCount"] : 0) + 1;
+				lstPush.Add(Filled("JPPacketDailyRewardDataAck", pAccount));
+				Dictionary<string, string> pRow = pOwner.FindRow("DailyReward", "iID", pTakeAck.m_DailyRewardType);
+				for (int i = 0; i < 4; i += 2)
+					Give(pLedger, pAccount, lstPush, StandIn.Int(pRow, "item/count[" + i + "]"), StandIn.Int(pRow, "item/count[" + (i + 1) + "]"));
+				pLedger.FillGiven(pTakeAck.m_Data, ref pTakeAck.m_DataCount);
+				pAck = pTakeAck;
+			}
+			else if (pReq is JPPacketDailyConnectionRewardReq)
+			{
+				// connection tier iID is taken: bit iID of the flag
+				int iID = ((JPPacketDailyConnectionRewardReq)pReq).m_ConnectionRewardIndex;
+				JPPacketDailyConnectionRewardAck pTakeAck = new JPPacketDailyConnectionRewardAck();
+				JsonData pData = pAccount["JPPacketDailyConnectionRewardDataAck"];
+				pData["m_DailyConnectionFlag"] = (int)pData["m_DailyConnectionFlag"] | (1 << iID);
+				pTakeAck.m_DailyConnectionFlag = (int)pData["m_DailyConnectionFlag"];
+				pTakeAck.m_Result = 1;
+				Dictionary<string, string> pRow = pOwner.FindRow("ConnectionReward", "iID", iID);
+				for (int i = 0; i < 4; i += 2)
+					Give(pLedger, pAccount, lstPush, StandIn.Int(pRow, "item/count[" + i + "]"), StandIn.Int(pRow, "item/count[" + (i + 1) + "]"));
+				pLedger.FillGiven(pTakeAck.m_Data, ref pTakeAck.m_DataCount);
+				pAck = pTakeAck;
 			}
 			else if (pReq is JPPacketFriendAcceptReq)
 			{
@@ -77,26 +118,27 @@ namespace Server
 			{
 				// the friend's given (type 0) or help (type 1) points are taken as friendship points
 				JPPacketFriendReceiveReq pTake = (JPPacketFriendReceiveReq)pReq;
-				JPPacketFriendReceiveAck pAck = new JPPacketFriendReceiveAck();
-				pAck.m_FriendAccountUID = pTake.m_FriendAccountUID;
+				JPPacketFriendReceiveAck pTakeAck = new JPPacketFriendReceiveAck();
+				pTakeAck.m_FriendAccountUID = pTake.m_FriendAccountUID;
 				JsonData pFriend = FindFriend(pAccount, pTake.m_FriendAccountUID);
-				if (pFriend == null)
-					return pAck;
-				string strKey = pTake.m_ReceiveType == 0 ? "m_RecvGivePoint" : "m_RecvHelpPoint";
-				AddItem(pAccount, FRIEND_POINT, (int)pFriend[strKey]);
-				pFriend[strKey] = 0;
-				lstPush.Add(Filled("JPPacketMaterialDataAck", pAccount));
-				pAck.m_RecvGivePoint = (int)pFriend["m_RecvGivePoint"];
-				pAck.m_RecvHelpPoint = (int)pFriend["m_RecvHelpPoint"];
-				return pAck;
+				if (pFriend != null)
+				{
+					string strKey = pTake.m_ReceiveType == 0 ? "m_RecvGivePoint" : "m_RecvHelpPoint";
+					if (pFriend.ContainsKey(strKey))
+						Give(pLedger, pAccount, lstPush, FRIEND_POINT, (int)pFriend[strKey]);
+					pFriend[strKey] = 0;
+					pTakeAck.m_RecvGivePoint = pFriend.ContainsKey("m_RecvGivePoint") ? (int)pFriend["m_RecvGivePoint"] : 0;
+					pTakeAck.m_RecvHelpPoint = pFriend.ContainsKey("m_RecvHelpPoint") ? (int)pFriend["m_RecvHelpPoint"] : 0;
+				}
+				pAck = pTakeAck;
 			}
 			else if (pReq is JPPacketUserVisiteReq)
 			{
 				// the visited player's heroes come first; the answer names the player asked for
 				lstPush.Add(Filled("JPPacketUserCharacterAck", pAccount));
-				JPPacketUserVisiteAck pAck = (JPPacketUserVisiteAck)Filled("JPPacketUserVisiteAck", pAccount);
-				pAck.m_UserNickName = ((JPPacketUserVisiteReq)pReq).m_NickName;
-				return pAck;
+				JPPacketUserVisiteAck pVisitAck = (JPPacketUserVisiteAck)Filled("JPPacketUserVisiteAck", pAccount);
+				pVisitAck.m_UserNickName = ((JPPacketUserVisiteReq)pReq).m_NickName;
+				pAck = pVisitAck;
 			}
 			else if (pReq is JPPacketEnterChatChannelReq)
 			{
@@ -113,21 +155,34 @@ namespace Server
 				pLine["m_Chat"] = pChat.m_Chat;
 				pAccount["JPPacketChatAck"]["m_Data"].Add(pLine);
 
-				JPPacketChatAck pAck = new JPPacketChatAck();
-				pAck.m_TotalCount = 1;
-				pAck.m_Data[0].m_ChatType = pChat.m_ChatType;
-				pAck.m_Data[0].m_NickName = (string)pLine["m_NickName"];
-				pAck.m_Data[0].m_Chat = pChat.m_Chat;
-				return pAck;
+				JPPacketChatAck pChatAck = new JPPacketChatAck();
+				pChatAck.m_TotalCount = 1;
+				pChatAck.m_Data[0].m_ChatType = pChat.m_ChatType;
+				pChatAck.m_Data[0].m_NickName = (string)pLine["m_NickName"];
+				pChatAck.m_Data[0].m_Chat = pChat.m_Chat;
+				pAck = pChatAck;
 			}
-			return null;
+			lstPush.AddRange(pLedger.Packets());
+			return pAck;
 		}
 
-		static JPPacket Filled(string strName, JsonData pAccount)
+		public static JPPacket Filled(string strName, JsonData pAccount)
 		{
 			JPPacket pAck = PacketTypes.Create(strName);
 			PacketFiller.Fill(pAck, pAccount.ContainsKey(strName) ? pAccount[strName] : null, pAccount);
 			return pAck;
+		}
+
+		/// <summary>Item iTID joins the account; stamina also fills the energy.</summary>
+		static void Give(Ledger pLedger, JsonData pAccount, List<JPPacket> lstPush, int iTID, int iCount)
+		{
+			if (iTID <= 0 || iCount <= 0)
+				return;
+			pLedger.Add(iTID, iCount);
+			if (iTID != STAMINA)
+				return;
+			pAccount["m_Energy"] = (int)pAccount["m_Energy"] + iCount;
+			lstPush.Add(Filled("JPPacketEnergyDataAck", pAccount));
 		}
 
 		static JsonData Find(JsonData pList, string strKey, long lValue)
@@ -141,27 +196,6 @@ namespace Server
 		static JsonData FindFriend(JsonData pAccount, long lAccountUID)
 		{
 			return Find(pAccount["JPPacketFriendDataAck"]["m_Data"], "m_AccountUID", lAccountUID);
-		}
-
-		static void AddItem(JsonData pAccount, int iTID, int iCount)
-		{
-			JsonData pMaterials = pAccount["DB_MATERIAL_DATA"];
-			JsonData pMaterial = Find(pMaterials, "m_TID", iTID);
-			if (pMaterial == null)
-			{
-				pMaterial = new JsonData();
-				pMaterial["m_TID"] = iTID;
-				pMaterial["m_Count"] = 0;
-				pMaterials.Add(pMaterial);
-			}
-			pMaterial["m_Count"] = (int)pMaterial["m_Count"] + iCount;
-		}
-
-		static void AddItems(JsonData pAccount, JsonData pItems, List<JPPacket> lstPush)
-		{
-			for (int i = 0; i < pItems.Count; ++i)
-				AddItem(pAccount, (int)pItems[i]["m_ItemTID"], (int)pItems[i]["m_ItemCount"]);
-			lstPush.Add(Filled("JPPacketMaterialDataAck", pAccount));
 		}
 	}
 }

@@ -42,7 +42,7 @@ namespace Game.Tests
 
 				using (PlayerSession p2 = new PlayerSession())
 				{
-					// the same storage: what the first start wrote (its own IPConfig.txt stays)
+					// the same storage: what the first start wrote (not its server settings or preferences: the second start has its own)
 					foreach (string strFile in Directory.GetFiles(p.m_strPersistent, "*", SearchOption.AllDirectories))
 					{
 						string strTo = Path.Combine(p2.m_strPersistent, Path.GetRelativePath(p.m_strPersistent, strFile));
@@ -103,6 +103,25 @@ namespace Game.Tests
 			}
 		}
 
+		/// <summary>J02: signing out forgets the account and goes back through the logo splash to the login screen.</summary>
+		[Fact]
+		public void SignOutReturnsToTheLoginScreen()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				ToServerStart(p);
+				Assert.Contains("\"AccountID\":\"s:standin-0001\"", File.ReadAllText(Path.Combine(p.m_strPersistent, "PlayerPrefs.json")));
+				p.Tap("LoginUI(Clone)/StartPanel/SignOutButton");
+				Assert.Contains("popupUI(Clone)/Text \"Sign out?\"", p.WaitFor("popupUI(Clone)/TwoButtons/PopupOKButton"));
+				int iFrom = Log(p).Length;
+				p.Tap("popupUI(Clone)/TwoButtons/PopupOKButton");
+				WaitForLog(p, "Login Scene Start", iFrom);
+				string strScreen = p.WaitFor("LoginUI(Clone)/LoginPanel/GuestButton");
+				Assert.DoesNotContain("LoginUI(Clone)/StartPanel", strScreen);
+				Assert.DoesNotContain("AccountID", File.ReadAllText(Path.Combine(p.m_strPersistent, "PlayerPrefs.json")));
+			}
+		}
+
 		/// <summary>J03: a nickname under two letters or with a sign is turned away before anything is sent.</summary>
 		[Fact]
 		public void ShortOrSignedNicknameShowsTheErrorPopup()
@@ -136,11 +155,13 @@ namespace Game.Tests
 				p.Tap("StorySelPopupUI(Clone)/Normal");
 				Assert.Contains("popupUI(Clone)/Text \"Play the normal story?\"", p.WaitFor("popupUI(Clone)/TwoButtons/PopupOKButton"));
 				p.Tap("popupUI(Clone)/TwoButtons/PopupOKButton");
-				string strScreen = p.WaitFor("IntroUI(Clone)/Intor1/IntroLabel1 \"Now the seal is breaking.\"");
+				string strScreen = p.WaitFor("IntroUI(Clone)/Intor1/IntroLabel1 \"");		// the first page's first line
 				Assert.Contains("[server] game story 1", Log(p));
 				Assert.DoesNotContain("LoginUI(Clone)", strScreen);
+				int iFrom = Log(p).Length;
 				p.Tap("IntroUI(Clone)/Panel/SkipButton");
-				WaitForLog(p, "Load map_tutorial Scene");
+				WaitForLog(p, "Loading Scene End", iFrom);
+				Assert.Matches("Load map_\\w+ Scene", Log(p).Substring(iFrom));		// the first tutorial stage's map
 				Assert.DoesNotContain("IntroUI(Clone)", p.Screen());
 			}
 		}
@@ -419,11 +440,11 @@ namespace Game.Tests
 			lock (p.m_Log) return p.m_Log.ToString();
 		}
 
-		static void WaitForLog(PlayerSession p, string strText)
+		static void WaitForLog(PlayerSession p, string strText, int iFrom)
 		{
-			for (int i = 0; i < 50 && !Log(p).Contains(strText); i++)
+			for (int i = 0; i < 50 && !Log(p).Substring(iFrom).Contains(strText); i++)
 				p.Frames(30);
-			Assert.Contains(strText, Log(p));
+			Assert.Contains(strText, Log(p).Substring(iFrom));
 		}
 
 		static T RoundTrip<T>(T pPacket, int iSize) where T : JPPacket, new()

@@ -1,7 +1,8 @@
 // Engine stand-in: a prefab's view in its plainest form, a text file "<name>.prefab" under the resources folder.
 // Each line is one child object: tabs for its depth under the root, its name, then the types of its components
-// (a word "inactive" makes it start inactive, "tag=X" gives it tag X); "//" lines are comments. Its copies behave
-// as in Unity: what the file doesn't list isn't there. A level is viewed the same way: levels/<name>.prefab, see Level.
+// (a word "inactive" makes it start inactive, "tag=X" gives it tag X, "clip=S" gives its Animator a clip of S
+// seconds); "//" lines are comments. Its copies behave as in Unity: what the file doesn't list isn't there.
+// A level is viewed the same way: levels/<name>.prefab, see Level.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -29,12 +30,24 @@ namespace UnityEngine
 				{
 					if (arr[i] == "inactive") go.SetActive(false);
 					else if (arr[i].StartsWith("tag=")) go.tag = arr[i].Substring(4);
+					else if (arr[i].StartsWith("clip=")) go.GetComponent<Animator>().runtimeAnimatorController = Clip(go.name, arr[i].Substring(5));
 					else go.AddComponent(FindType(arr[i], strFile));
 				}
 				lstDepth.RemoveRange(Math.Min(iDepth + 1, lstDepth.Count), lstDepth.Count - Math.Min(iDepth + 1, lstDepth.Count));
 				lstDepth.Add(go.transform);
 			}
 			return pRoot;
+		}
+
+		// a controller with one clip of that length, named after the object
+		static RuntimeAnimatorController Clip(string strName, string strLength)
+		{
+			AnimationClip pClip = new AnimationClip();
+			pClip.name = strName;
+			pClip.length = float.Parse(strLength, System.Globalization.CultureInfo.InvariantCulture);
+			RuntimeAnimatorController pController = new RuntimeAnimatorController();
+			pController.animationClips = new AnimationClip[] { pClip };
+			return pController;
 		}
 
 		// a level's objects (the children of levels/<name>.prefab) put into the scene as root objects; none without a file
