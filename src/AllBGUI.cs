@@ -39,7 +39,7 @@ public class AllBGUI : UIBase
 	protected UIButton m_pChatButton = null;
 	protected UIButton m_pMailButton = null;
 		
-	private E_PLAYCOINKIND m_ePlaycoinKind;
+	private E_PLAYCOINKIND m_ePlaycoinKind = E_PLAYCOINKIND.E_PLAYCOIN_NORMAL;
 	protected Vector3 m_vOriginPlayCoinSize = Vector3.zero;
 	
 	protected float m_fTipTimer = 0.0f;

@@ -891,7 +891,7 @@ public partial class DataManager
 	//------------------------------------------------------------------ stats and power
 
 	/// <summary>
-	/// Fills pStat (by ECharStat) with the hero's own stats: base plus growth per level, raised
+	/// Fills pStat (at ECharStat - 1) with the hero's own stats: base plus growth per level, raised
 	/// 10% per evolution step and 5% per grade above 1, plus the stats of the upgrade sources
 	/// applied at its grade. The last three values are added to HP, PATK and PDEF.
 	/// </summary>
@@ -917,9 +917,9 @@ public partial class DataManager
 			}
 		}
 
-		AddStat(pStat, (int)ECharStat.HP + 1, iAddHP);
-		AddStat(pStat, (int)ECharStat.PATK + 1, iAddAttack);
-		AddStat(pStat, (int)ECharStat.PDEF + 1, iAddDefense);
+		AddStat(pStat, (int)ECharStat.HP, iAddHP);
+		AddStat(pStat, (int)ECharStat.PATK, iAddAttack);
+		AddStat(pStat, (int)ECharStat.PDEF, iAddDefense);
 	}
 
 	/// <summary>

@@ -116,8 +116,9 @@ public class EquipEnhanceNormalUI : UIBase
 			if (m_iMaterialCount > 0 && m_iItemTID != 0)
 			{
 				m_bWaitServer = true;
+				// a worn piece goes by its hero and 1-based slot, as EnchantPopupUI sends it
 				int iCharacter = m_bEquipedItem && m_pEquipUnit != null ? m_pEquipUnit.m_TID : 0;
-				JCNetworkManager.Instance.SendEquipmentLevelReq(OnEnhance, iCharacter, m_iItem, new int[] { TutorialManager.TID_REINFORCE_MATERIAL }, new int[] { m_iMaterialCount });
+				JCNetworkManager.Instance.SendEquipmentLevelReq(OnEnhance, iCharacter, iCharacter != 0 ? m_iItem + 1 : m_iItem, new int[] { TutorialManager.TID_REINFORCE_MATERIAL }, new int[] { m_iMaterialCount });
 			}
 			break;
 		case "MagicButton":

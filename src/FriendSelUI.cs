@@ -149,8 +149,9 @@ public class FriendSelUI : UIBase
 	}
 
 	/// <summary>
-	/// The repeat-play driver starts the next battle: with the first friend free to help when none
-	/// is picked.
+	/// Repeat play was set up (ContinueOptionStageUI): from here on ContinueUI presses the start
+	/// buttons, with the first friend free to help when none is picked. A dungeon's start screen
+	/// opens ContinueUI itself.
 	/// </summary>
 	public void ContinueGameStart()
 	{
@@ -166,7 +167,13 @@ public class FriendSelUI : UIBase
 				}
 			}
 		}
-		StartGame();
+		RefreshSelect();
+
+		DungeonStartUI pDungeonStart = UIManager.Instance().GetUI("DungeonStartUI") as DungeonStartUI;
+		if (pDungeonStart != null && pDungeonStart.GetActive())
+			pDungeonStart.StartBattle(true);
+		else if (UIManager.Instance().GetUI("ContinueUI") == null)
+			UIManager.Instance().AddUI("ContinueUI");
 	}
 
 	/// <summary>
@@ -217,6 +224,10 @@ public class FriendSelUI : UIBase
 		case "StartButton":
 		case "DungeonStartButton":
 			StartGame();
+			break;
+		case "ContinueButton":
+			// the repeat-play limits; that screen hides this list until it closes
+			UIManager.Instance().AddUI("ContinueOptionStageUI");
 			break;
 		case "CloseButton":
 			CloseUI();

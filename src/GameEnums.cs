@@ -1330,20 +1330,20 @@ public enum eWeaponType
 	eWeaponLeftHandWeapon
 }
 /// <summary>
-/// The nine character stats as the stat tables and DataManager.SetOriginStat lay them out
-/// (0-based). A battle unit takes them 1-based (ServiceStatData, MeState): battle stat =
-/// ECharStat + 1, so the rate buffs that GameUnitInfo adds to battle stats 6, 8 and 9 raise hit,
-/// critical and block. Index 6 is the dodge stat, which no screen names.
+/// The nine character stats as stat IDs, 1-based as GetStatString and a battle unit take them
+/// (ServiceStatData, MeState); the stat tables and DataManager.SetOriginStat lay them out at
+/// ECharStat - 1 (CharacterEnhanceUI). The rate buffs that GameUnitInfo adds to battle stats 6,
+/// 8 and 9 raise hit, critical and block. Stat 7 is the dodge stat, which no screen names.
 /// </summary>
 public enum ECharStat
 {
-	HP,
+	HP = 1,
 	PATK,
 	PDEF,
 	MATK,
 	MDEF,
 	HIT,
-	CRI = 7,
+	CRI = 8,
 	Block,
 	MAX
 }
@@ -1353,12 +1353,12 @@ public enum ECharStat
 /// </summary>
 public enum EStat
 {
-	HP = ECharStat.HP,
-	Attack = ECharStat.PATK,
-	Defense = ECharStat.PDEF,
-	Attack_Rate = ECharStat.MATK,
-	Defense_Rate = ECharStat.MDEF,
-	MAX = ECharStat.MAX
+	HP = ECharStat.HP - 1,
+	Attack = ECharStat.PATK - 1,
+	Defense = ECharStat.PDEF - 1,
+	Attack_Rate = ECharStat.MATK - 1,
+	Defense_Rate = ECharStat.MDEF - 1,
+	MAX = ECharStat.MAX - 1
 }
 public enum SCErrorType
 {

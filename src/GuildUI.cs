@@ -494,8 +494,12 @@ public class GuildUI : UIBase
 				JCNetworkManager.Instance.SendGetGuildWarMainReq(JCNetworkManager.Instance.m_pMyGuild.m_GuildUID, OnGuildWarMain);
 			break;
 		case "GuildMazeButton":
-			// the lobby reads the floor's state from its first frame on
-			JCNetworkManager.Instance.SendGetGuildMazeLobbyInfoReq(OnGuildMazeLobby);
+			// the maze party leaves out heroes away on voyages, so the ships come first; the lobby
+			// reads the floor's state from its first frame on
+			JCNetworkManager.Instance.SendExploreStatusReq(delegate(short sError)
+			{
+				if (sError == 0) JCNetworkManager.Instance.SendGetGuildMazeLobbyInfoReq(OnGuildMazeLobby);
+			});
 			break;
 		case "GuildShopButton":
 			AllBGUI pBG = UIManager.Instance().GetUI("ALLBG") as AllBGUI;

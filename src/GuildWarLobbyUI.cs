@@ -584,7 +584,7 @@ public class GuildWarLobbyUI : UIBase
 		case "GuildWarButton":
 			m_RecvGuildWarFieldPacket = 10;
 			UIManager.Instance().AddUI("GuildWarUI", OnGuildWarUI);
-			JCNetworkManager.Instance.SendGetGuildWarBattleFieldReq(OnRecvGuilWarField, true);
+			JCNetworkManager.Instance.SendGetGuildWarBattleFieldReq(OnRecvGuilWarField, false);
 			break;
 		case "TopRankingButton":
 			// With no cached ranking list at index 1, a guild-info refresh is requested and the

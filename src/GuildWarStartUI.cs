@@ -85,6 +85,10 @@ public class GuildWarStartUI : UIBase
 
 		JCNetworkManager.Instance.m_PlayStageType = m_iAttackParty == 0 ? EPlaySlotType.EPlaySlotType_GuildWar1 : EPlaySlotType.EPlaySlotType_GuildWar2;
 
+		// the war is fought on the arena's field, as the other player-against-player battles
+		LoadingScene pLoading = SceneManager.Instance().GetScene(SceneType.EScene_Loading) as LoadingScene;
+		if (pLoading != null) pLoading.SetMapString("Background_09");
+
 		SceneManager pSManager = SceneManager.Instance();
 		if (pSManager != null) pSManager.ChangeScene(SceneType.EScene_Game);
 	}

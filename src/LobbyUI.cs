@@ -249,6 +249,10 @@ public class LobbyUI : UIBase
 
 		RefreshInfo();
 
+		// A guide the player has not had yet starts once the lobby is the screen in front.
+		if (TutorialManager.IsExecuteEvent() && CheckNoInput(false))
+			TutorialManager.ExecuteEvent(false);
+
 		// The summon screen opens hidden and takes over from the lobby once its model has loaded.
 		if (m_pGotchaUI != null)
 			m_pGotchaUI.CheckLoadModelPossible();
@@ -1160,7 +1164,7 @@ public class LobbyUI : UIBase
 		JCNetworkManager.Instance.SendAttendanceReq(delegate(short sError)
 		{
 			if (IsSuccess(sError))
-				OpenPopupUI("AttendUI");
+				UIManager.Instance().AddUI("AttendUI", OnInitUI);
 		});
 	}
 

@@ -222,9 +222,11 @@ public class TutorialUI : UIBase
 		m_bDragSkillMode = false;
 		m_iStep = m_lstStep.Count;
 
-		// A replay only shows the script again; a first run is recorded as done.
+		// A replay only shows the script again; a first run is recorded as done, here at once and
+		// on the server.
 		if (TutorialManager.IsReplayMode() == false)
 		{
+			JCNetworkManager.Instance.m_Tutorial |= (int)TutorialManager.m_iStep;
 			JCNetworkManager.Instance.SendTutorialClearReq(TutorialManager.m_iStep, null);
 		}
 		TutorialManager.Close();

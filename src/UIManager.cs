@@ -3746,7 +3746,6 @@ public class UIManager : MonoBehaviour
 	/// </summary>
 	public void Update2DEffect()
 	{
-		if (Time.frameCount % 50 == 0) { string sDbg = ""; foreach (UI2DEffect e in m_UI2DEffects) sDbg += e.m_strName + ":" + e.m_fCreateTime + ","; Debug.Log("DBG list " + sDbg); }
 		for(int i= 0; i< m_UI2DEffects.Count; i++)
 		{
 			if( m_UI2DEffects[i].m_fCreateTime == 0.0f )

@@ -56,7 +56,7 @@ namespace Player
 			return 0;
 		}
 
-		// the first scene: "Loop" with the loop and the scene-placed managers, and the logo splash
+		// the first scene: "Loop" with the loop and the scene-placed managers, and the logo splash (its view carries CIUI)
 		static void BuildFirstScene()
 		{
 			GameObject pLoop = new GameObject("Loop");
@@ -69,8 +69,7 @@ namespace Player
 			pLoop.AddComponent<MobileAccessManager>();
 			pLoop.AddComponent<PlugInNegative>();
 
-			GameObject pCI = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("ui/common/ciui", typeof(GameObject)));
-			pCI.AddComponent<CIUI>();
+			UnityEngine.Object.Instantiate(Resources.Load("ui/common/ciui", typeof(GameObject)));
 		}
 
 		static void Command(string strLine)
@@ -87,7 +86,7 @@ namespace Player
 				case "type":
 					GameObject pInput = Resolve(arr[1]);
 					pInput.SendMessage("OnSelect", true, SendMessageOptions.DontRequireReceiver);
-					pInput.SendMessage("OnInput", arr.Length > 2 ? arr[2] : string.Empty, SendMessageOptions.DontRequireReceiver);
+					pInput.SendMessage("OnInput", arr.Length > 2 ? arr[2].Replace("\\n", "\n") : string.Empty, SendMessageOptions.DontRequireReceiver);
 					break;
 				case "screen":
 					Console.Write(Screen());
@@ -115,14 +114,22 @@ namespace Player
 			return arr.Length > 0 ? arr[0] : null;
 		}
 
-		// an active object by path from a root ("Root/Child/..."), as the engine's Transform.Find walks it
+		// an active object by path from a root ("Root/Child/..."); where names repeat, the active one (a list's rows
+		// share their hidden template's name); a missing child under a blank placeholder appears, as the engine's Find does
 		static GameObject Resolve(string strPath)
 		{
-			string[] arr = strPath.Split('/', 2);
+			string[] arr = strPath.Split('/');
 			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
 			{
 				if (t.parent != null || t.name != arr[0]) continue;
-				Transform pFound = arr.Length > 1 ? t.Find(arr[1]) : t;
+				Transform pFound = t;
+				for (int i = 1; i < arr.Length && pFound != null; i++)
+				{
+					Transform pNext = null;
+					for (int k = 0; k < pFound.childCount; k++)
+						if (pFound.GetChild(k).name == arr[i] && (pNext == null || pFound.GetChild(k).gameObject.activeInHierarchy)) pNext = pFound.GetChild(k);
+					pFound = pNext != null ? pNext : pFound.Find(arr[i]);
+				}
 				if (pFound != null && pFound.gameObject.activeInHierarchy) return pFound.gameObject;
 			}
 			throw new Exception("no active object " + strPath);

@@ -10,13 +10,23 @@ namespace Server
 	/// its section), as the client reads the find before the search answer. The ships are the
 	/// "m_ExploreShipDesc" list of "JPPacketExploreStatusAck": a voyage sent makes its ship sail
 	/// (state 2) in the area, for the hours of its hour type (1, 3 or 10, as ExploreUIShopSlot
-	/// counts them); a voyage ended makes it free again (state 1).
+	/// counts them); a voyage ended makes it free again (state 1). The battle records are one page:
+	/// a later page is answered empty.
 	/// </summary>
 	public static class ExploreAnswers
 	{
-		public static List<JPPacket> Before(JPPacket pReq, JsonData pAccount, string strServer)
+		/// <summary>
+		/// The packets that go out before the answer go into lstPush; an answer built here is
+		/// returned (null: the generic answer).
+		/// </summary>
+		public static JPPacket Answer(JPPacket pReq, JsonData pAccount, List<JPPacket> lstPush, string strServer)
 		{
-			List<JPPacket> lstPush = new List<JPPacket>();
+			if (pReq is JPPacketExploreBattleRecordReq && ((JPPacketExploreBattleRecordReq)pReq).m_Page > 1)
+			{
+				JPPacketExploreBattleRecordAck pAck = new JPPacketExploreBattleRecordAck();
+				pAck.m_Page = ((JPPacketExploreBattleRecordReq)pReq).m_Page;
+				return pAck;
+			}
 			if (pReq is JPPacketExploreSearchReq && pAccount.ContainsKey("m_ExploreSearchFind"))
 			{
 				JPPacket pFind = PacketTypes.Create((string)pAccount["m_ExploreSearchFind"]);
@@ -48,7 +58,7 @@ namespace Server
 					StandIn.Log(strServer + " voyage end " + ((JPPacketExploreEndVoyageReq)pReq).m_ShipUID);
 				}
 			}
-			return lstPush;
+			return null;
 		}
 
 		static JsonData FindShip(JsonData pAccount, int iShipUID)

@@ -7,14 +7,17 @@ namespace Server
 	/// <summary>
 	/// One purchase's changes to the account: counted items (currencies, materials) in
 	/// DB_MATERIAL_DATA, equipment (a TID of data/ds/ItemEquipData) as new pieces in
-	/// DB_EQUIPMENT_DATA. Packets() are the pushes that tell the client; m_lstGiven fills the
-	/// answer's item list.
+	/// DB_EQUIPMENT_DATA, points (energy, entries) in packet sections. Packets() are the pushes
+	/// that tell the client; m_lstGiven fills the answer's item list.
 	/// </summary>
 	public class Ledger
 	{
+		const int ENERGY_TID = 2001;
+
 		StandIn m_pOwner;
 		List<JsonData> m_lstMaterials = new List<JsonData>();
 		List<JsonData> m_lstEquipments = new List<JsonData>();
+		List<string> m_lstPoints = new List<string>();
 		public List<ITEM_BASE_DATA> m_lstGiven = new List<ITEM_BASE_DATA>();
 		/// <summary>What was spent, "TIDxCount" each, for the log.</summary>
 		public string m_strSpent = string.Empty;
@@ -34,6 +37,10 @@ namespace Server
 				m_lstGiven.Add(new ITEM_BASE_DATA { m_ItemTID = iTID, m_ItemCount = iCount });
 			else
 				m_strSpent += iTID + "x" + (-iCount) + " ";
+
+			// stamina bought as an item is the player's energy
+			if (iTID == ENERGY_TID)
+				AddPoints("JPPacketEnergyDataAck", "m_Energy", iCount);
 
 			Dictionary<string, string> pEquip = m_pOwner.FindRow("ItemEquipData", "iID", iTID);
 			if (pEquip != null)
@@ -66,6 +73,22 @@ namespace Server
 				m_lstMaterials.Add(pItem);
 		}
 
+		/// <summary>
+		/// Adds iAdd to field strKey of packet strPacket's account section (made from the account's
+		/// top-level value the first time); the packet is pushed after.
+		/// </summary>
+		public void AddPoints(string strPacket, string strKey, int iAdd)
+		{
+			JsonData pAccount = m_pOwner.m_Account;
+			if (!pAccount.ContainsKey(strPacket))
+				pAccount[strPacket] = JsonMapper.ToObject("{}");
+			JsonData pSection = pAccount[strPacket];
+			JsonData pOld = pSection.ContainsKey(strKey) ? pSection[strKey] : pAccount.ContainsKey(strKey) ? pAccount[strKey] : null;
+			pSection[strKey] = (pOld != null ? (int)pOld : 0) + iAdd;
+			if (!m_lstPoints.Contains(strPacket))
+				m_lstPoints.Add(strPacket);
+		}
+
 		/// <summary>Adds the items of BillingInfo row pRow (m_ContainItem[0..5]).</summary>
 		public void AddContents(Dictionary<string, string> pRow)
 		{
@@ -81,10 +104,16 @@ namespace Server
 				lstPush.Add(Filled(new JPPacketMaterialDataAck(), m_lstMaterials));
 			if (m_lstEquipments.Count > 0)
 				lstPush.Add(Filled(new JPPacketEquipmentDataAck(), m_lstEquipments));
+			foreach (string strPacket in m_lstPoints)
+			{
+				JPPacket pData = PacketTypes.Create(strPacket);
+				PacketFiller.Fill(pData, m_pOwner.m_Account[strPacket], m_pOwner.m_Account);
+				lstPush.Add(pData);
+			}
 			return lstPush;
 		}
 
-		static JPPacket Filled(JPPacket pAck, List<JsonData> lstData)
+		public static JPPacket Filled(JPPacket pAck, List<JsonData> lstData)
 		{
 			JsonData pList = new JsonData();
 			pList.SetJsonType(JsonType.Array);

@@ -86,6 +86,12 @@ namespace Server
 				pAccount["JPPacketStorySetAck"]["m_InProgress"] = (int)((JPPacketStorySetReq)pReq).m_Story;
 				StandIn.Log(m_strName + " story " + ((JPPacketStorySetReq)pReq).m_Story);
 			}
+			else if (pReq is JPPacketTutorialClearReq)
+			{
+				// the cleared guide's bit is kept for the next login's tutorial data
+				pAccount["m_Tutorial"] = (int)pAccount["m_Tutorial"] | ((JPPacketTutorialClearReq)pReq).m_TutorialType;
+				StandIn.Log(m_strName + " tutorial " + ((JPPacketTutorialClearReq)pReq).m_TutorialType);
+			}
 			else if (pReq is JPPacketNickNameChangeReq)
 			{
 				JPPacketNickNameChangeAck pAck = new JPPacketNickNameChangeAck();
@@ -137,9 +143,26 @@ namespace Server
 				Send(pStream, pShop, PacketTypes.GetType(pShop.GetType()), pReq.m_CallbackID, 0);
 				return;
 			}
-			// an explore find goes out before the search answer; voyages are recorded in the ships
-			foreach (JPPacket pPush in ExploreAnswers.Before(pReq, pAccount, m_strName))
+			// hero and item changes are recorded; the changed heroes and pieces go first
+			List<JPPacket> lstItem = new List<JPPacket>();
+			JPPacket pItem = ItemAnswers.Answer(pReq, m_pOwner, lstItem);
+			foreach (JPPacket pPush in lstItem)
 				Send(pStream, pPush, PacketTypes.GetType(pPush.GetType()), 0, 0);
+			if (pItem != null)
+			{
+				Send(pStream, pItem, PacketTypes.GetType(pItem.GetType()), pReq.m_CallbackID, 0);
+				return;
+			}
+			// an explore find goes out before the search answer; voyages are recorded in the ships
+			List<JPPacket> lstExplore = new List<JPPacket>();
+			JPPacket pExplore = ExploreAnswers.Answer(pReq, pAccount, lstExplore, m_strName);
+			foreach (JPPacket pPush in lstExplore)
+				Send(pStream, pPush, PacketTypes.GetType(pPush.GetType()), 0, 0);
+			if (pExplore != null)
+			{
+				Send(pStream, pExplore, PacketTypes.GetType(pExplore.GetType()), pReq.m_CallbackID, 0);
+				return;
+			}
 			// a party (slot) request is recorded in the account's heroes; a raid's state goes before its entry
 			ModeAnswers.Record(pReq, pAccount, m_strName);
 			foreach (JPPacket pPush in ModeAnswers.Before(pReq, pAccount))

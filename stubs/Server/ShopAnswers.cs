@@ -1,4 +1,4 @@
-// Stand-in game server's answers to purchases: what is bought and what it cost are recorded in the account.
+// Stand-in game server's answers to purchases and event boards: what is bought or won and what it cost are recorded in the account.
 using System.Collections.Generic;
 using LitJson;
 
@@ -6,9 +6,12 @@ namespace Server
 {
 	/// <summary>
 	/// Shop slots (the account's "JPPacketShopDataAck"), gacha boxes (the goods of the account's
-	/// "JPPacketRandomBoxBuyAck", one per pull), and billing items paid in game currency
-	/// (data/ds/BillingInfo): the price is spent, the goods are given (Ledger), and the answer lists
-	/// them. Prices of actions come from BillingInfo by action type and index.
+	/// "JPPacketRandomBoxBuyAck", one per pull), billing items paid in game currency
+	/// (data/ds/BillingInfo), event goods (data/ds/EventData), event board throws (the account's
+	/// "JPPacketMiniGameThrowAck"), material sales and refills (the account's "m_Recharges": per request,
+	/// its action type and the points it adds to named packet sections): the price is spent, the
+	/// goods are given (Ledger), and the answer lists them. Prices of actions come from BillingInfo
+	/// by action type and index.
 	/// </summary>
 	public static class ShopAnswers
 	{
@@ -82,6 +85,74 @@ namespace Server
 					pLedger.Add(2004, pItem.m_ItemCount * StandIn.Int(pOwner.FindRow("ItemEtcData", "iID", pItem.m_ItemTID), "iSellGold"));
 				}
 				pAck = new JPPacketMaterialSellAck();
+			}
+			else if (pReq is JPPacketEventItemBuyReq)
+			{
+				// event goods (data/ds/EventData) for event coins; the times bought go to the account's
+				// "JPPacketEventAck", pushed after
+				JPPacketEventItemBuyReq pBuy = (JPPacketEventItemBuyReq)pReq;
+				Dictionary<string, string> pRow = pOwner.FindRow("EventData", "m_iEventIndex", pBuy.m_EventID, "m_iGoodsIndex", pBuy.m_ItemIdx);
+				pLedger.Add(StandIn.Int(pRow, "m_iSellTID"), -StandIn.Int(pRow, "m_iPrice"));
+				pLedger.Add(StandIn.Int(pRow, "m_iItemTID"), StandIn.Int(pRow, "m_iNumber"));
+				JsonData pEvents = pAccount["JPPacketEventAck"]["m_EventItem"];
+				JsonData pEvent = null;
+				for (int i = 0; i < pEvents.Count && pEvent == null; ++i)
+					if ((int)pEvents[i]["m_EventID"] == pBuy.m_EventID)
+						pEvent = pEvents[i];
+				if (pEvent == null)
+				{
+					pEvent = JsonMapper.ToObject("{ \"m_EventID\": " + pBuy.m_EventID + ", \"m_Item\": [] }");
+					pEvents.Add(pEvent);
+					pAccount["JPPacketEventAck"]["m_EventCount"] = pEvents.Count;
+				}
+				JsonData pBought = null;
+				for (int i = 0; i < pEvent["m_Item"].Count && pBought == null; ++i)
+					if ((int)pEvent["m_Item"][i]["m_ItemTID"] == pBuy.m_ItemIdx)
+						pBought = pEvent["m_Item"][i];
+				if (pBought == null)
+				{
+					pBought = JsonMapper.ToObject("{ \"m_ItemTID\": " + pBuy.m_ItemIdx + ", \"m_ItemCount\": 0 }");
+					pEvent["m_Item"].Add(pBought);
+				}
+				pBought["m_ItemCount"] = (int)pBought["m_ItemCount"] + 1;
+				JPPacket pEventAck = new JPPacketEventAck();
+				PacketFiller.Fill(pEventAck, pAccount["JPPacketEventAck"], pAccount);
+				lstPush.Add(pEventAck);
+				JPPacketEventItemBuyAck pBuyAck = new JPPacketEventItemBuyAck();
+				pLedger.FillGiven(pBuyAck.m_Data, ref pBuyAck.m_DataCount);
+				pAck = pBuyAck;
+			}
+			else if (pReq is JPPacketMiniGameEnterReq)
+			{
+				// the board's state (the account's "JPPacketMiniGameDataAck") goes to the open board
+				JPPacket pData = new JPPacketMiniGameDataAck();
+				PacketFiller.Fill(pData, pAccount["JPPacketMiniGameDataAck"], pAccount);
+				lstPush.Add(pData);
+				pAck = new JPPacketMiniGameEnterAck();
+			}
+			else if (pReq is JPPacketMiniGameThrowReq)
+			{
+				// a throw plays the account's "JPPacketMiniGameThrowAck"; the rewards of its actions are given
+				JPPacketMiniGameThrowAck pThrow = new JPPacketMiniGameThrowAck();
+				PacketFiller.Fill(pThrow, pAccount["JPPacketMiniGameThrowAck"], pAccount);
+				for (int i = 0; i < pThrow.m_ActionDataCount; ++i)
+					foreach (ITEM_BASE_DATA pItem in pThrow.m_ActionData[i].m_Item)
+						pLedger.Add(pItem.m_ItemTID, pItem.m_ItemCount);
+				pAck = pThrow;
+			}
+			else if (pAccount.ContainsKey("m_Recharges") && pAccount["m_Recharges"].ContainsKey(pReq.GetType().Name))
+			{
+				// a refill: its price and goods (BillingInfo of its action, index 0) and the points it
+				// adds to the account sections it names, pushed after
+				JsonData pRecharge = pAccount["m_Recharges"][pReq.GetType().Name];
+				int iAction = (int)pRecharge["m_eActionType"];
+				Spend(pOwner, pLedger, iAction, 0);
+				pLedger.AddContents(pOwner.FindRow("BillingInfo", "m_eActionType", iAction, "m_iActionIndex", 0));
+				foreach (string strPush in pRecharge.Keys)
+					if (strPush != "m_eActionType")
+						foreach (string strKey in pRecharge[strPush].Keys)
+							pLedger.AddPoints(strPush, strKey, (int)pRecharge[strPush][strKey]);
+				pAck = (JPPacket)System.Activator.CreateInstance(PacketTypes.GetAnswer(pReq.GetType(), pReq.m_Type));
 			}
 			else
 				return null;

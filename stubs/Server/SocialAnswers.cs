@@ -138,6 +138,17 @@ namespace Server
 				lstPush.Add(Filled("JPPacketUserCharacterAck", pAccount));
 				JPPacketUserVisiteAck pVisitAck = (JPPacketUserVisiteAck)Filled("JPPacketUserVisiteAck", pAccount);
 				pVisitAck.m_UserNickName = ((JPPacketUserVisiteReq)pReq).m_NickName;
+				// the level the account's friend, recommended or ranked lists give that player
+				string[,] pLists = { { "JPPacketFriendDataAck", "m_Data", "m_UserLevel" }, { "JPPacketFriendRecommendListAck", "m_Data", "m_UserLevel" }, { "JPPacketRankRecordAck", "m_RankRecord", "m_Level" } };
+				for (int i = 0; i < pLists.GetLength(0); ++i)
+				{
+					JsonData pPlayer = pAccount.ContainsKey(pLists[i, 0]) ? FindName(pAccount[pLists[i, 0]][pLists[i, 1]], pVisitAck.m_UserNickName) : null;
+					if (pPlayer != null && pPlayer.ContainsKey(pLists[i, 2]))
+					{
+						pVisitAck.m_UserLevel = (int)pPlayer[pLists[i, 2]];
+						break;
+					}
+				}
 				pAck = pVisitAck;
 			}
 			else if (pReq is JPPacketEnterChatChannelReq)
@@ -189,6 +200,14 @@ namespace Server
 		{
 			for (int i = 0; i < pList.Count; ++i)
 				if (pList[i].ContainsKey(strKey) && pList[i][strKey].ToString() == lValue.ToString())
+					return pList[i];
+			return null;
+		}
+
+		static JsonData FindName(JsonData pList, string strName)
+		{
+			for (int i = 0; i < pList.Count; ++i)
+				if (pList[i].ContainsKey("m_NickName") && (string)pList[i]["m_NickName"] == strName)
 					return pList[i];
 			return null;
 		}

@@ -160,6 +160,7 @@ namespace Server
 		{
 			WriteIPConfig(strPersistentDataPath, m_iLoginPort);
 			JCNetworkSocket.m_strCheckInternetURL = GetCheckURL();
+			PopupUI.m_strNoticeURL = "http://127.0.0.1:" + m_iHttpPort + "/";
 		}
 
 		public static void WriteIPConfig(string strPersistentDataPath, int iLoginPort)

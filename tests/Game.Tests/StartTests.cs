@@ -30,7 +30,8 @@ namespace Game.Tests
 		[Fact]
 		public void SecondStartWithTheSameFilesDownloadsNothing()
 		{
-			using (PlayerSession p = new PlayerSession())
+			// both starts serve one copy of data/, so a table edited meanwhile can't count as new
+			using (PlayerSession p = new PlayerSession(null, d => { }))
 			{
 				Assert.Contains("New game data is available", p.WaitFor("popupUI(Clone)/TwoButtons/PopupOKButton"));
 				p.Tap("popupUI(Clone)/TwoButtons/PopupOKButton");
@@ -40,16 +41,10 @@ namespace Game.Tests
 				int iVoice = strLog.IndexOf("[server] http cvzip/version.json 200");
 				Assert.True(iTable >= 0 && iVoice > iTable, "the voice pass follows the main patch");
 
-				using (PlayerSession p2 = new PlayerSession())
+				using (PlayerSession p2 = new PlayerSession(null, d => { Directory.Delete(d, true); CopyFiles(p.m_strDataDir, d, null); }))
 				{
 					// the same storage: what the first start wrote (not its server settings or preferences: the second start has its own)
-					foreach (string strFile in Directory.GetFiles(p.m_strPersistent, "*", SearchOption.AllDirectories))
-					{
-						string strTo = Path.Combine(p2.m_strPersistent, Path.GetRelativePath(p.m_strPersistent, strFile));
-						if (Path.GetFileName(strFile) == "IPConfig.txt" || Path.GetFileName(strFile) == "PlayerPrefs.json") continue;
-						Directory.CreateDirectory(Path.GetDirectoryName(strTo));
-						File.Copy(strFile, strTo, true);
-					}
+					CopyFiles(p.m_strPersistent, p2.m_strPersistent, "IPConfig.txt PlayerPrefs.json");
 					p2.WaitFor("LoginUI(Clone)/LoginPanel/LoginButton");
 					string strLog2 = Log(p2);
 					Assert.DoesNotContain("[server] http patch/", strLog2);
@@ -188,7 +183,7 @@ namespace Game.Tests
 		}
 
 		/// <summary>J40: an empty code is turned away; a typed code, entered, reaches the server and the popup confirms it.</summary>
-		[Fact(Skip = "needs the Enter key in the Player's type command (CouponUI keeps the code only on submit)")]
+		[Fact]
 		public void CouponCodeReachesTheServer()
 		{
 			using (PlayerSession p = new PlayerSession("Hero"))
@@ -438,6 +433,17 @@ namespace Game.Tests
 		static string Log(PlayerSession p)
 		{
 			lock (p.m_Log) return p.m_Log.ToString();
+		}
+
+		static void CopyFiles(string strFrom, string strTo, string strSkip)
+		{
+			foreach (string strFile in Directory.GetFiles(strFrom, "*", SearchOption.AllDirectories))
+			{
+				if (strSkip != null && strSkip.Contains(Path.GetFileName(strFile))) continue;
+				string strTarget = Path.Combine(strTo, Path.GetRelativePath(strFrom, strFile));
+				Directory.CreateDirectory(Path.GetDirectoryName(strTarget));
+				File.Copy(strFile, strTarget, true);
+			}
 		}
 
 		static void WaitForLog(PlayerSession p, string strText, int iFrom)

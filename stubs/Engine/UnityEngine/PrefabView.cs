@@ -1,7 +1,8 @@
 // Engine stand-in: a prefab's view in its plainest form, a text file "<name>.prefab" under the resources folder.
-// Each line is one child object: tabs for its depth under the root, its name, then the types of its components
+// Each line is one child object (".": the root itself): tabs for its depth under the root, its name, then the types of its components
 // (a word "inactive" makes it start inactive, "tag=X" gives it tag X, "clip=S" gives its Animator a clip of S
-// seconds); "//" lines are comments. Its copies behave as in Unity: what the file doesn't list isn't there.
+// seconds, "pos=X,Y,Z" places it there under its parent, "clipRange=W,H" gives its UIPanel a clip area of that
+// size; a name with spaces is quoted); "//" lines are comments. Its copies behave as in Unity: what the file doesn't list isn't there.
 // A level is viewed the same way: levels/<name>.prefab, see Level.
 using System;
 using System.Collections.Generic;
@@ -24,19 +25,37 @@ namespace UnityEngine
 				string strName = strLine.Trim();
 				int iEnd = strName.StartsWith("\"") ? strName.IndexOf('"', 1) : -1;
 				string[] arr = (iEnd > 0 ? "_" + strName.Substring(iEnd + 1) : strName).Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-				GameObject go = new GameObject(iEnd > 0 ? strName.Substring(1, iEnd - 1) : arr[0], true);
-				go.transform.SetParent(lstDepth[Math.Min(iDepth, lstDepth.Count - 1)], false);
+				// a line named "." gives the root itself its components
+				bool bRoot = iEnd < 0 && arr[0] == ".";
+				GameObject go = bRoot ? pRoot : new GameObject(iEnd > 0 ? strName.Substring(1, iEnd - 1) : arr[0], true);
+				if (!bRoot) go.transform.SetParent(lstDepth[Math.Min(iDepth, lstDepth.Count - 1)], false);
 				for (int i = 1; i < arr.Length; i++)
 				{
 					if (arr[i] == "inactive") go.SetActive(false);
 					else if (arr[i].StartsWith("tag=")) go.tag = arr[i].Substring(4);
 					else if (arr[i].StartsWith("clip=")) go.GetComponent<Animator>().runtimeAnimatorController = Clip(go.name, arr[i].Substring(5));
+					else if (arr[i].StartsWith("pos="))
+					{
+						string[] v = arr[i].Substring(4).Split(',');
+						go.transform.localPosition = new Vector3(Number(v[0]), Number(v[1]), Number(v[2]));
+					}
+					else if (arr[i].StartsWith("clipRange="))
+					{
+						string[] v = arr[i].Substring(10).Split(',');
+						go.GetComponent<UIPanel>().clipRange = new Vector4(0f, 0f, Number(v[0]), Number(v[1]));
+					}
 					else go.AddComponent(FindType(arr[i], strFile));
 				}
+				if (bRoot) continue;
 				lstDepth.RemoveRange(Math.Min(iDepth + 1, lstDepth.Count), lstDepth.Count - Math.Min(iDepth + 1, lstDepth.Count));
 				lstDepth.Add(go.transform);
 			}
 			return pRoot;
+		}
+
+		static float Number(string strValue)
+		{
+			return float.Parse(strValue, System.Globalization.CultureInfo.InvariantCulture);
 		}
 
 		// a controller with one clip of that length, named after the object

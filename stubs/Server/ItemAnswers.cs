@@ -1,0 +1,288 @@
+// Stand-in game server's answers to hero and item requests: what the client asks is recorded in the account's heroes and items.
+using System.Collections.Generic;
+using LitJson;
+
+namespace Server
+{
+	/// <summary>
+	/// Hero requests (level with EXP potions, summon or evolve with soul stones, grade, skill,
+	/// leader, rating) and item requests (equip, unequip, sell, dismantle) change the account's
+	/// "DB_CHARACTER_DATA", "DB_EQUIPMENT_DATA" and materials (Ledger); the changed heroes and
+	/// pieces are pushed before the answer, as the client's answers carry nothing of them. A piece
+	/// that leaves the bag stays listed with m_State 0, which tells the client to drop it. Values
+	/// the client doesn't send come from data/ds: a potion's EXP (ItemEtcData iNums[0]), the level
+	/// an EXP reaches (CharacterExpData), the stones a summon takes (UpRareCharacterRequirement),
+	/// a sell price (ItemEquipData iMoney).
+	/// </summary>
+	public static class ItemAnswers
+	{
+		/// <summary>The answer to pReq, or null for the generic answer; pushes go to lstPush first.</summary>
+		public static JPPacket Answer(JPPacket pReq, StandIn pOwner, List<JPPacket> lstPush)
+		{
+			JsonData pAccount = pOwner.m_Account;
+			Ledger pLedger = new Ledger(pOwner);
+			List<JsonData> lstHeroes = new List<JsonData>();
+			List<JsonData> lstPieces = new List<JsonData>();
+			JPPacket pAck = null;
+
+			if (pReq is JPPacketCharacterLevelReq)
+			{
+				JPPacketCharacterLevelReq pLevel = (JPPacketCharacterLevelReq)pReq;
+				JsonData pHero = Hero(pAccount, pLevel.m_CharacterTID);
+				int iTID = pLevel.m_Item.m_ItemTID;
+				pLedger.Add(iTID, -pLevel.m_Item.m_ItemCount);
+				// "item/num[1]" is the second of the three item/num pairs' six columns: iNums[0]
+				int iExp = (int)pHero["m_EXP"] + pLevel.m_Item.m_ItemCount * StandIn.Int(pOwner.FindRow("ItemEtcData", "iID", iTID), "item/num[1]");
+				pHero["m_EXP"] = iExp;
+				foreach (Dictionary<string, string> pRow in pOwner.ReadTable("CharacterExpData"))
+				{
+					if (StandIn.Int(pRow, "iBeginExp") <= iExp && StandIn.Int(pRow, "iReqRare") <= (int)pHero["m_Rare"])
+						pHero["m_Level"] = System.Math.Max((int)pHero["m_Level"], StandIn.Int(pRow, "iLevel"));
+				}
+				lstHeroes.Add(pHero);
+			}
+			else if (pReq is JPPacketCharacterRareReq)
+			{
+				JPPacketCharacterRareReq pRare = (JPPacketCharacterRareReq)pReq;
+				JsonData pHero = Hero(pAccount, pRare.m_CharacterTID);
+				if (pHero == null)
+				{
+					// a summon: the hero comes at its start rarity for the stones of its tier
+					Dictionary<string, string> pData = pOwner.FindRow("CharacterData", "iID", pRare.m_CharacterTID);
+					pLedger.Add(pRare.m_CharacterTID, -StandIn.Int(pOwner.FindRow("UpRareCharacterRequirement", "iTear", StandIn.Int(pData, "iTear")), "m_ReqCount[0]"));
+					pHero = JsonMapper.ToObject(string.Format("{{ \"m_TID\": {0}, \"m_State\": 1, \"m_Level\": 1, \"m_EXP\": 0, \"m_Grade\": 1, \"m_Rare\": {1}, \"m_SkillLevel\": [1, 1] }}", pRare.m_CharacterTID, StandIn.Int(pData, "iStartRare")));
+					pAccount["DB_CHARACTER_DATA"].Add(pHero);
+				}
+				else
+				{
+					pLedger.Add(pRare.m_EvolutionStone.m_ItemTID, -pRare.m_EvolutionStone.m_ItemCount);
+					pHero["m_Rare"] = (int)pHero["m_Rare"] + 1;
+				}
+				lstHeroes.Add(pHero);
+			}
+			else if (pReq is JPPacketCharacterGradeReq)
+			{
+				JsonData pHero = Hero(pAccount, ((JPPacketCharacterGradeReq)pReq).m_CharacterTID);
+				pHero["m_Grade"] = (int)pHero["m_Grade"] + 1;
+				pHero["m_Requirement"] = JsonMapper.ToObject("[0, 0, 0, 0, 0, 0]");
+				lstHeroes.Add(pHero);
+			}
+			else if (pReq is JPPacketCharacterSkillLevelReq)
+			{
+				JPPacketCharacterSkillLevelReq pSkill = (JPPacketCharacterSkillLevelReq)pReq;
+				JsonData pHero = Hero(pAccount, pSkill.m_CharacterTID);
+				JsonData pLevels = Slots(pHero, "m_SkillLevel", pSkill.m_Index);
+				pLevels[pSkill.m_Index] = (int)pLevels[pSkill.m_Index] + 1;
+				lstHeroes.Add(pHero);
+			}
+			else if (pReq is JPPacketCharacterLeaderReq)
+			{
+				// the leader holds place 1 of play slot 0 (EPlaySlotType_Leader)
+				JsonData pHeroes = pAccount["DB_CHARACTER_DATA"];
+				for (int i = 0; i < pHeroes.Count; ++i)
+				{
+					JsonData pSlots = Slots(pHeroes[i], "m_PlaySlot", 0);
+					pSlots[0] = (int)pHeroes[i]["m_TID"] == ((JPPacketCharacterLeaderReq)pReq).m_CharacterTID ? 1 : 0;
+					lstHeroes.Add(pHeroes[i]);
+				}
+			}
+			else if (pReq is JPPacketCharacterEquipmentReq)
+			{
+				// m_Index is the 1-based slot (the piece's iItemType); a worn piece goes back to the bag
+				JPPacketCharacterEquipmentReq pEquip = (JPPacketCharacterEquipmentReq)pReq;
+				JsonData pHero = Hero(pAccount, pEquip.m_CharacterTID);
+				JsonData pPiece = Piece(pAccount, pEquip.m_EquipmentUID);
+				TakeOff(pAccount, pHero, pEquip.m_Index - 1, lstPieces);
+				Slots(pHero, "m_Equipment", pEquip.m_Index - 1)[pEquip.m_Index - 1] = JsonMapper.ToObject(pPiece.ToJson());
+				pPiece["m_State"] = 0;
+				lstPieces.Add(pPiece);
+				lstHeroes.Add(pHero);
+			}
+			else if (pReq is JPPacketUnequipItemReq)
+			{
+				JPPacketUnequipItemReq pUnequip = (JPPacketUnequipItemReq)pReq;
+				JsonData pHero = Hero(pAccount, pUnequip.m_CharacterTID);
+				TakeOff(pAccount, pHero, pUnequip.m_Index - 1, lstPieces);
+				lstHeroes.Add(pHero);
+			}
+			else if (pReq is JPPacketEquipmentSellReq)
+			{
+				foreach (int iUID in ((JPPacketEquipmentSellReq)pReq).m_UID)
+				{
+					JsonData pPiece = iUID > 0 ? Piece(pAccount, iUID) : null;
+					if (pPiece == null)
+						continue;
+					pLedger.Add(2004, StandIn.Int(pOwner.FindRow("ItemEquipData", "iID", (int)pPiece["m_TID"]), "iMoney"));
+					pPiece["m_State"] = 0;
+					lstPieces.Add(pPiece);
+				}
+			}
+			else if (pReq is JPPacketEquipmentDismantleReq)
+			{
+				// a piece costs the gold of its rarity and level (EquipmentDismantleInfo) and gives
+				// the goods of the account's "JPPacketEquipmentDismantleAck"
+				JsonData pGoods = pAccount["JPPacketEquipmentDismantleAck"]["m_Data"];
+				foreach (int iUID in ((JPPacketEquipmentDismantleReq)pReq).m_UID)
+				{
+					JsonData pPiece = iUID > 0 ? Piece(pAccount, iUID) : null;
+					if (pPiece == null)
+						continue;
+					Dictionary<string, string> pData = pOwner.FindRow("ItemEquipData", "iID", (int)pPiece["m_TID"]);
+					Dictionary<string, string> pPrice = null;
+					foreach (Dictionary<string, string> pRow in pOwner.ReadTable("EquipmentDismantleInfo"))
+					{
+						if (StandIn.Int(pRow, "iRare") == StandIn.Int(pData, "iRare") && StandIn.Int(pRow, "iReqLevel") <= StandIn.Int(pData, "iReqLevel")
+							&& (pPrice == null || StandIn.Int(pRow, "iReqLevel") > StandIn.Int(pPrice, "iReqLevel")))
+							pPrice = pRow;
+					}
+					pLedger.Add(2004, -StandIn.Int(pPrice, "m_GamePoint"));
+					for (int i = 0; i < pGoods.Count; ++i)
+						pLedger.Add((int)pGoods[i]["m_ItemTID"], (int)pGoods[i]["m_ItemCount"]);
+					pPiece["m_State"] = 0;
+					lstPieces.Add(pPiece);
+				}
+				JPPacketEquipmentDismantleAck pBreakAck = new JPPacketEquipmentDismantleAck();
+				pLedger.FillGiven(pBreakAck.m_Data, ref pBreakAck.m_DataCount);
+				pAck = pBreakAck;
+			}
+			else if (pReq is JPPacketEquipmentLevelReq)
+			{
+				// the stones' EXP (ItemUpgradeRequirementData iEXP) fills the piece's level EXP
+				// (EquipmentLevelData iEXPMax) level by level, up to its iUpgradeMaxLevel
+				JPPacketEquipmentLevelReq pLevel = (JPPacketEquipmentLevelReq)pReq;
+				JsonData pHero = pLevel.m_CharacterTID != 0 ? Hero(pAccount, pLevel.m_CharacterTID) : null;
+				JsonData pPiece = pHero != null ? pHero["m_Equipment"][pLevel.m_Target - 1] : Piece(pAccount, pLevel.m_Target);
+				int iExp = pPiece.ContainsKey("m_EXP") ? (int)pPiece["m_EXP"] : 0;
+				foreach (ITEM_BASE_DATA pItem in pLevel.m_Data)
+				{
+					pLedger.Add(pItem.m_ItemTID, -pItem.m_ItemCount);
+					iExp += pItem.m_ItemCount * StandIn.Int(pOwner.FindRow("ItemUpgradeRequirementData", "iID", pItem.m_ItemTID), "iEXP");
+				}
+				int iLevel = (int)pPiece["m_Level"];
+				int iMax = StandIn.Int(pOwner.FindRow("ItemEquipData", "iID", (int)pPiece["m_TID"]), "iUpgradeMaxLevel");
+				int iNeed = StandIn.Int(pOwner.FindRow("EquipmentLevelData", "iLevel", iLevel), "iEXPMax");
+				while (iLevel < iMax && iNeed > 0 && iExp >= iNeed)
+				{
+					iExp -= iNeed;
+					iNeed = StandIn.Int(pOwner.FindRow("EquipmentLevelData", "iLevel", ++iLevel), "iEXPMax");
+				}
+				pPiece["m_Level"] = iLevel;
+				pPiece["m_EXP"] = iExp;
+				if (pHero != null)
+					lstHeroes.Add(pHero);
+				else
+					lstPieces.Add(pPiece);
+			}
+			else if (pReq is JPPacketSynthesisReq)
+			{
+				// the stones sent become the target stones asked for, at the recipe's gold each (SynthesisStone iPayGold)
+				JPPacketSynthesisReq pSynthesis = (JPPacketSynthesisReq)pReq;
+				foreach (ITEM_BASE_DATA pItem in pSynthesis.m_Material)
+					pLedger.Add(pItem.m_ItemTID, -pItem.m_ItemCount);
+				pLedger.Add(2004, -pSynthesis.m_Target.m_ItemCount * StandIn.Int(pOwner.FindRow("SynthesisStone", "iIndex", pSynthesis.m_DsIndex), "iPayGold"));
+				pLedger.Add(pSynthesis.m_Target.m_ItemTID, pSynthesis.m_Target.m_ItemCount);
+				JPPacketSynthesisAck pSynthesisAck = new JPPacketSynthesisAck();
+				pSynthesisAck.m_Result = pSynthesis.m_Target;
+				pAck = pSynthesisAck;
+			}
+			else if (pReq is JPPacketMakingHeroesScrollReq)
+			{
+				// one scroll's item (HeroScroll iMakeItem) for each iReqCount stones sent
+				JPPacketMakingHeroesScrollReq pScroll = (JPPacketMakingHeroesScrollReq)pReq;
+				int iStones = 0;
+				foreach (ITEM_BASE_DATA pItem in pScroll.m_Data)
+				{
+					pLedger.Add(pItem.m_ItemTID, -pItem.m_ItemCount);
+					iStones += pItem.m_ItemCount;
+				}
+				JPPacketMakingHeroesScrollAck pScrollAck = new JPPacketMakingHeroesScrollAck();
+				pScrollAck.m_Data.m_ItemTID = pScroll.m_MaterialTID;
+				pScrollAck.m_Data.m_ItemCount = iStones / System.Math.Max(1, StandIn.Int(pOwner.FindRow("HeroScroll", "iMakeItem", pScroll.m_MaterialTID, "eSort", 0), "iReqCount"));
+				pLedger.Add(pScroll.m_MaterialTID, pScrollAck.m_Data.m_ItemCount);
+				pAck = pScrollAck;
+			}
+			else if (pReq is JPPacketSetCharacterRatingReq)
+			{
+				JPPacketSetCharacterRatingReq pRating = (JPPacketSetCharacterRatingReq)pReq;
+				Ratings(pAccount)[pRating.m_CharTID.ToString()] = (int)pRating.m_Rating;
+				JPPacketSetCharacterRatingAck pRatingAck = new JPPacketSetCharacterRatingAck();
+				pRatingAck.m_Rating = pRating.m_Rating;
+				pAck = pRatingAck;
+			}
+			else if (pReq is JPPacketGetCharacterRatingReq)
+			{
+				JsonData pRatings = Ratings(pAccount);
+				string strTID = ((JPPacketGetCharacterRatingReq)pReq).m_CharTID.ToString();
+				JPPacketGetCharacterRatingAck pRatingAck = new JPPacketGetCharacterRatingAck();
+				pRatingAck.m_Rating = pRatings.ContainsKey(strTID) ? (int)pRatings[strTID] : 0;
+				pAck = pRatingAck;
+			}
+			else
+				return null;
+
+			StandIn.Log("game " + pReq.GetType().Name + ": heroes " + lstHeroes.Count + ", pieces " + lstPieces.Count + ", given " + pLedger.m_lstGiven.Count + ", spent " + pLedger.m_strSpent);
+			lstPush.AddRange(pLedger.Packets());
+			if (lstPieces.Count > 0)
+				lstPush.Add(Ledger.Filled(new JPPacketEquipmentDataAck(), lstPieces));
+			if (lstHeroes.Count > 0)
+				lstPush.Add(Ledger.Filled(new JPPacketCharacterDataAck(), lstHeroes));
+			return pAck;
+		}
+
+		static JsonData Hero(JsonData pAccount, int iTID)
+		{
+			JsonData pHeroes = pAccount["DB_CHARACTER_DATA"];
+			for (int i = 0; i < pHeroes.Count; ++i)
+				if ((int)pHeroes[i]["m_TID"] == iTID)
+					return pHeroes[i];
+			return null;
+		}
+
+		static JsonData Piece(JsonData pAccount, int iUID)
+		{
+			JsonData pBag = pAccount["DB_EQUIPMENT_DATA"];
+			for (int i = 0; i < pBag.Count; ++i)
+				if ((int)pBag[i]["m_UID"] == iUID)
+					return pBag[i];
+			return null;
+		}
+
+		/// <summary>The hero's list strKey, made long enough to hold index iIndex (0s, or empty pieces).</summary>
+		static JsonData Slots(JsonData pHero, string strKey, int iIndex)
+		{
+			if (!pHero.ContainsKey(strKey))
+				pHero[strKey] = JsonMapper.ToObject("[]");
+			JsonData pList = pHero[strKey];
+			while (pList.Count <= iIndex)
+				pList.Add(strKey == "m_Equipment" ? JsonMapper.ToObject("{ \"m_UID\": 0, \"m_TID\": 0 }") : new JsonData(0));
+			return pList;
+		}
+
+		/// <summary>The piece worn in slot iSlot, if any, goes back to the bag.</summary>
+		static void TakeOff(JsonData pAccount, JsonData pHero, int iSlot, List<JsonData> lstPieces)
+		{
+			JsonData pWorn = Slots(pHero, "m_Equipment", iSlot)[iSlot];
+			if (!pWorn.ContainsKey("m_TID") || (int)pWorn["m_TID"] == 0)
+				return;
+			JsonData pBag = pAccount["DB_EQUIPMENT_DATA"];
+			JsonData pPiece = JsonMapper.ToObject(pWorn.ToJson());
+			pPiece["m_State"] = 1;
+			int i = 0;
+			while (i < pBag.Count && (int)pBag[i]["m_UID"] != (int)pWorn["m_UID"])
+				++i;
+			if (i < pBag.Count)
+				pBag[i] = pPiece;
+			else
+				pBag.Add(pPiece);
+			pHero["m_Equipment"][iSlot] = JsonMapper.ToObject("{ \"m_UID\": 0, \"m_TID\": 0 }");
+			lstPieces.Add(pPiece);
+		}
+
+		static JsonData Ratings(JsonData pAccount)
+		{
+			if (!pAccount.ContainsKey("m_CharacterRating"))
+				pAccount["m_CharacterRating"] = JsonMapper.ToObject("{}");
+			return pAccount["m_CharacterRating"];
+		}
+	}
+}

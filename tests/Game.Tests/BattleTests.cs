@@ -1,0 +1,364 @@
+using System;
+using System.IO;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>Stages, the tutorial battle, mine, repeat play, the event stage, and the battle rules.</summary>
+	public class BattleTests
+	{
+		// ---- jobs
+
+		[Fact]
+		public void StoryStageFromTheLobbyIsFoughtAndEndsOnTheResultScreen()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				ToStageStart(p, "FernanContinent", 1);
+				Assert.Contains("MapStartUI(Clone)/NameLabel \"1-1 Forest Road\"", p.Screen());
+				StartFromFriendList(p);
+
+				string strScreen = p.WaitFor("GameResultUI(Clone)/MenuButton/QuitButton", 3000);
+				Assert.Contains("GameResultUI(Clone)/Victory/ScorePanel/CharEXP1/LevelLabel \"Lv.12\"", strScreen);
+				Assert.Contains("GameResultUI(Clone)/Victory/RewardPanel/Scroll/Grid/RewardButton1(Clone)/QuantityLabel \"x2\"", strScreen);
+				Assert.Matches("send - \\(\\d+\\)JPPacketStageStartReq", Log(p));
+				Assert.Matches("send - \\(\\d+\\)JPPacketStageEndReq", Log(p));
+
+				// quit: back to the chapter map
+				p.Tap("GameResultUI(Clone)/MenuButton/QuitButton");
+				Assert.Contains("MapSelUI(Clone)/Camera/Panel/MapTitle/MapTitleLabel \"Chapter 1 Green Forest\"", p.WaitFor("MapSelUI(Clone)/Camera/Panel/Stage1"));
+			}
+		}
+
+		[Fact]
+		public void ClearedStageIsSweptAndTheChapterChestIsClaimed()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				ToStageStart(p, "FernanContinent", 1);
+				p.Tap("MapStartUI(Clone)/CompletePanel/CompleteButton");
+				p.WaitFor("AddCoinPopupUI(Clone)/TwoButtons/PopupOKButton");
+				p.Tap("AddCoinPopupUI(Clone)/TwoButtons/PopupOKButton");
+				string strScreen = p.WaitFor("StageInstanceCompleteUI(Clone)/MenuButton/QuitButton");
+				Assert.Contains("StageInstanceCompleteUI(Clone)/ScorePanel/BonusScroll/BonusGrid/BonusButton1/QuantityLabel \"x1\"", strScreen);
+				Assert.Matches("send - \\(\\d+\\)JPPacketStageImmediatelyReq", Log(p));
+
+				// the chapter's chests: 8 of 9 stars claim the first two, not the third
+				p.Tap("StageInstanceCompleteUI(Clone)/MenuButton/QuitButton");
+				p.Tap("MapStartUI(Clone)/CloseButton");
+				p.WaitFor("MapSelUI(Clone)/Camera/Panel/BoxPanel/StageRewardButton/Label \"8/9\"");
+				p.Tap("MapSelUI(Clone)/Camera/Panel/BoxPanel/StageRewardButton");
+				p.WaitFor("StageRewardPopupUI(Clone)/RewardButton1/AcceptButton");
+				p.Tap("StageRewardPopupUI(Clone)/RewardButton3/AcceptButton");
+				p.Frames(10);
+				Assert.DoesNotMatch("JPPacketStageThemeRewardSetReq", Log(p));
+				p.Tap("StageRewardPopupUI(Clone)/RewardButton1/AcceptButton");
+				Assert.Contains("AcceptAllUI(Clone)/AceptConfirm/Item1/ItemButton1/QuantityLabel \"1000\"", p.WaitFor("AcceptAllUI(Clone)/AceptConfirm/Item1"));
+			}
+		}
+
+		[Fact]
+		public void NewPlayerFightsTheTutorialBattleAndIsGuidedFromTheLobby()
+		{
+			using (PlayerSession p = new PlayerSession(null, d => Edit(d, "account.json", "\"m_Tutorial\": 124706271", "\"m_Tutorial\": 0")))
+			{
+				ToNewPlayerIntro(p);
+				p.Tap("IntroUI(Clone)/Panel/SkipButton");
+
+				// the first battle's guide
+				Assert.Contains("TutorialUI(Clone)/TalkLabel \"Goblins ahead! Your heroes fight on their own.\"", p.WaitFor("TutorialUI(Clone)/TalkLabel"));
+				Assert.Contains("GameUI(Clone)/Anchor/NormalPanel/RemainTimeLabel", p.Screen());
+				p.Tap("TutorialUI(Clone)/NextButton");
+				p.Tap("TutorialUI(Clone)/NextButton");
+				Assert.DoesNotContain("TutorialUI(Clone)", p.WaitFor("GameResultUI(Clone)/MenuButton/QuitButton", 3000));
+				Assert.Contains("[server] game tutorial 4", Log(p));
+				Assert.DoesNotMatch("JPPacketStageEndReq", Log(p));
+
+				// back in the lobby the next guide leads to the stage map
+				p.Tap("GameResultUI(Clone)/MenuButton/QuitButton");
+				p.WaitFor("MapSelUI(Clone)/TopCamera/CloseButton");
+				p.Tap("MapSelUI(Clone)/TopCamera/CloseButton");
+				Assert.Contains("TutorialUI(Clone)/TalkLabel \"Well done! This is the lobby, your base.\"", p.WaitFor("TutorialUI(Clone)/TalkLabel"));
+				p.Tap("TutorialUI(Clone)/NextButton");
+				p.Tap("LobbyUI(Clone)/StageButton");
+				Assert.DoesNotContain("TutorialUI(Clone)", p.WaitFor("ContinentUI(Clone)"));
+				Assert.Contains("[server] game tutorial 64", Log(p));
+			}
+		}
+
+		[Fact]
+		public void MineFloorIsFoughtForItsReward()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				ToStageStart(p, "GoldDungeon", 1);
+				Assert.Contains("MapStartUI(Clone)/CoinButton/CoinPoint \"[1FFFFC]3[FFFFFF]/5\"", p.Screen());
+				StartFromFriendList(p);
+
+				string strScreen = p.WaitFor("MineResultUI(Clone)/MenuButton/QuitButton", 3000);
+				Assert.Contains("MineResultUI(Clone)/Victory/Reward1/QuantityLabel \"x1\"", strScreen);
+				Assert.Contains("MineResultUI(Clone)/UserInfo/UerLabel \"Lv.8 Hero\"", strScreen);
+				Assert.Matches("send - \\(\\d+\\)JPPacketMineStartReq", Log(p));
+				Assert.Matches("send - \\(\\d+\\)JPPacketMineEndReq", Log(p));
+			}
+		}
+
+		[Fact]
+		public void RepeatPlayFightsTheSetNumberOfBattlesAndStops()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				ToStageStart(p, "FernanContinent", 1);
+				p.Tap("MapStartUI(Clone)/StartButton");
+				p.WaitFor("FriendSelUI(Clone)/ContinueButton");
+				p.Tap("FriendSelUI(Clone)/ContinueButton");
+				p.WaitFor("ContinueOptionStageUI(Clone)/ConfirmButton");
+				p.Tap("ContinueOptionStageUI(Clone)/ContinentCountSlot/CheckBox");
+				p.Tap("ContinueOptionStageUI(Clone)/ContinentCountSlot/PlusButton");
+				Assert.Contains("ContinueOptionStageUI(Clone)/ContinentCountSlot/LevelLabel \"2\"", p.Screen());
+				p.Tap("ContinueOptionStageUI(Clone)/ConfirmButton");
+
+				Assert.Contains("ContinueUI(Clone)/StopIcon4/CountLabel \"1/2\"", p.WaitFor("ContinueUI(Clone)/StopIcon4/CountLabel \"1/2\"", 3000));
+				string strScreen = p.WaitFor("popupUI(Clone)/OneButton/PopupOKButton", 6000);
+				Assert.Contains("popupUI(Clone)/Text \"Repeat play is over: all battles are done.\"", strScreen);
+				Assert.Contains("MapStartUI(Clone)", strScreen);
+				Assert.Equal(2, Regex.Matches(Log(p), "send - \\(\\d+\\)JPPacketStageStartReq").Count);
+				Assert.Equal(2, Regex.Matches(Log(p), "send - \\(\\d+\\)JPPacketStageEndReq").Count);
+			}
+		}
+
+		[Fact]
+		public void EventStageIsFoughtAndItsNextStepOpens()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				p.LoginToLobby();
+				p.Tap("LobbyUI(Clone)/EventStageButton");
+				string strScreen = p.WaitFor("EventStartUI(Clone)/StartButton");
+				Assert.Contains("EventStartUI(Clone)/StoryLabel \"Goblins raid the village. Drive them off!\"", strScreen);
+				Assert.Contains("EventStartUI(Clone)/ChanceLeftLabel \"Ends in 47:", strScreen);
+				p.Tap("EventStartUI(Clone)/StartButton");
+
+				p.WaitFor("GameResultUI(Clone)/MenuButton/QuitButton", 3000);
+				Assert.Matches("send - \\(\\d+\\)JPPacketEventDungeonStartReq", Log(p));
+				Assert.Matches("send - \\(\\d+\\)JPPacketEventDungeonEndReq", Log(p));
+				p.Tap("GameResultUI(Clone)/MenuButton/QuitButton");
+				Assert.Contains("EventStartUI(Clone)/NameLabel \"Event: Chief Hunt\"", p.WaitFor("EventStartUI(Clone)/StartButton"));
+			}
+		}
+
+		// ---- rules
+
+		[Fact]
+		public void UnitStatsAreMaskedKeptThroughRekeyingAndChangesAreCaught()
+		{
+			GameBattleManager pBattle = new GameBattleManager();
+			GameUnitInfo pUnit = new GameUnitInfo();
+			pUnit.m_pBattleMgr = pBattle;
+			pUnit.SetOriginStatus((int)MeState.MESTATE_HP, 1200);
+			pUnit.SetOriginStatus(ServiceStatData.STAT_FORM_PHYSICALDAMAGE, 200);
+			for (int i = 1; i <= ServiceStatData.STAT_ARRAY_CNT; i++)
+				pUnit.SetAbnormalStat(i, 0);
+			pUnit.SetStartHP();
+
+			// held masked, read plain
+			Assert.NotEqual(1200, pUnit.m_iOriginStats[(int)MeState.MESTATE_HP - 1]);
+			Assert.Equal(1200, pUnit.GetStatus((int)MeState.MESTATE_HP));
+			Assert.Equal(1200L, pUnit.GetHP());
+			pUnit.SetHP(5000);
+			Assert.Equal(1200L, pUnit.GetHP());
+			pUnit.AddHP(-1500);
+			Assert.Equal(0L, pUnit.GetHP());
+
+			// an abnormal state scales the stat in 1/10000
+			pUnit.SetAbnormalStat(ServiceStatData.STAT_FORM_PHYSICALDAMAGE, 5000);
+			Assert.Equal(300, pUnit.GetStatus(ServiceStatData.STAT_FORM_PHYSICALDAMAGE));
+			Assert.Equal(200, pUnit.GetOriginStatus(ServiceStatData.STAT_FORM_PHYSICALDAMAGE));
+			pUnit.SetAbnormalStat(ServiceStatData.STAT_FORM_PHYSICALDAMAGE, 0);
+
+			// new keys at the battle's start keep every value
+			pUnit.SetStartHP();
+			int[] iNewKeys = new int[pBattle.m_iXorKeys.Length];
+			for (int i = 0; i < iNewKeys.Length; i++)
+				iNewKeys[i] = pBattle.m_iXorKeys[i] + 7 + i;
+			pUnit.ChangeXorStat(pBattle.m_iXorKeys, iNewKeys, true);
+			pBattle.m_iXorKeys = iNewKeys;
+			Assert.Equal(1200, pUnit.GetStatus((int)MeState.MESTATE_HP));
+			Assert.Equal(200, pUnit.GetStatus(ServiceStatData.STAT_FORM_PHYSICALDAMAGE));
+			Assert.Equal(1200L, pUnit.GetHP());
+
+			// a stat changed behind the keys after the start is seen at the end
+			pUnit.SaveXorStat();
+			Assert.True(pUnit.IsCheckGameEndSameStat());
+			pUnit.m_iOriginStats[ServiceStatData.STAT_FORM_PHYSICALDAMAGE - 1] ^= 64;
+			Assert.False(pUnit.IsCheckGameEndSameStat());
+		}
+
+		[Fact]
+		public void SkillDamageFollowsPowerDefenceCriticalAndHealing()
+		{
+			DataManager pData = LoadTables("SkillDamageType", "SkillData");
+			GameBattleManager pBattle = new GameBattleManager();
+			GameUnitInfo pActor = MakeUnit(pBattle, 200, 50, 120);
+			GameUnitInfo pTarget = MakeUnit(pBattle, 100, 100, 40);
+
+			// Slash: 100% of attack; 200 against defence 100 gives 200*200/300
+			SkillData pSlash = pData.GetSkillData(101);
+			Assert.Equal(-133, pBattle.ProcSkillDmgValue(pActor, pTarget, pSlash, 1, 0));
+			Assert.Equal(-200, pBattle.ProcSkillDmgValue(pActor, pTarget, pSlash, 1, DataDefine.DAMAGETYPE_CRITICAL));
+			// Shield Bash: 150% at level 1, 10% more a level
+			SkillData pBash = pData.GetSkillData(102);
+			Assert.Equal(-225, pBattle.ProcSkillDmgValue(pActor, pTarget, pBash, 1, 0));
+			Assert.Equal(-243, pBattle.ProcSkillDmgValue(pActor, pTarget, pBash, 2, 0));
+			// Spark is magic: magic power 120 against magic defence 40
+			Assert.Equal(-90, pBattle.ProcSkillDmgValue(pActor, pTarget, pData.GetSkillData(121), 1, 0));
+			// a hit never does less than 1
+			GameUnitInfo pWall = MakeUnit(pBattle, 0, 1000000, 0);
+			Assert.Equal(-1, pBattle.ProcSkillDmgValue(pWall, pTarget, pSlash, 1, 0));
+		}
+
+		[Fact]
+		public void StagesSpawnTheirWavesFromTheSpawnGroups()
+		{
+			DataManager pData = LoadTables("SpawnData", "DropData", "StageInfo", "MineStageInfo", "EventStageInfo", "TutorialStageInfo");
+			MapSelUI pMap = new MapSelUI();
+
+			// stage 1: one wave of two goblins; stage 3: the orc chief comes as the boss of the second wave
+			StageInfo pStage1 = pData.GetStageInfo(1);
+			Assert.Equal(2, pStage1.m_SpawnList.Count);
+			Assert.All(pStage1.m_SpawnList, s => Assert.Equal(0, s.m_PahaseID));
+			Assert.False(pMap.IsBossStage(pStage1));
+			StageInfo pStage3 = pData.GetStageInfo(3);
+			Assert.Equal(new[] { 0, 0, 1 }, pStage3.m_SpawnList.ConvertAll(s => s.m_PahaseID).ToArray());
+			Assert.Equal(1503, pStage3.m_SpawnList.Find(s => s.m_Boss == 1).m_ItemTID);
+			Assert.Equal(1, pStage3.m_SpawnList.Find(s => s.m_Boss == 1).m_PahaseID);
+			Assert.True(pMap.IsBossStage(pStage3));
+
+			// the mine, event and tutorial battles read the same groups, on the plain battle map
+			Assert.Equal(new[] { 1501, 1502 }, pData.GetMineStageInfo(1).m_SpawnList.ConvertAll(s => s.m_ItemTID).ToArray());
+			Assert.True(pMap.IsBossStage(pData.GetMineStageInfo(2)));
+			Assert.Equal(1503, pData.GetEventStageInfo(2).m_SpawnList[0].m_ItemTID);
+			Assert.Equal("map_field", pData.GetTutorialStageInfo(1).m_StageMapName);
+			Assert.Equal("map_field", pStage3.m_StageMapName);
+
+			// season one holds stages up to 360
+			Assert.True(pMap.IsSeaonType(pStage3, SeasonMapType.SeasonOneMap));
+			Assert.False(pMap.IsSeaonType(pStage3, SeasonMapType.SeasonTwoMap));
+		}
+
+		[Fact]
+		public void BattleIsLostWhenThePartyFalls()
+		{
+			// goblins of level 90 in the first stage
+			using (PlayerSession p = new PlayerSession("Hero", d => Edit(d, "ds/SpawnData.txt", "1\t0\t0\t1501\t1\t1\t1\t1\t0", "1\t0\t0\t1501\t1\t1\t1\t90\t0")))
+			{
+				ToStageStart(p, "FernanContinent", 1);
+				StartFromFriendList(p);
+				string strScreen = p.WaitFor("GameResultUI(Clone)/Defeat/DefeatButton1", 6000);
+				Assert.DoesNotContain("GameResultUI(Clone)/Victory", strScreen);
+				Assert.Matches("send - \\(\\d+\\)JPPacketStageEndReq", Log(p));
+			}
+		}
+
+		// ---- helpers
+
+		static string Log(PlayerSession p)
+		{
+			lock (p.m_Log) return p.m_Log.ToString();
+		}
+
+		static void Edit(string strDataDir, string strFile, string strOld, string strNew)
+		{
+			string strPath = Path.Combine(strDataDir, strFile);
+			string strText = File.ReadAllText(strPath);
+			Assert.Contains(strOld, strText);
+			File.WriteAllText(strPath, strText.Replace(strOld, strNew));
+		}
+
+		// lobby, the continent's map (FernanContinent: story, GoldDungeon: mine), the stage's start screen
+		static void ToStageStart(PlayerSession p, string strContinent, int iStage)
+		{
+			p.LoginToLobby();
+			p.Tap("LobbyUI(Clone)/StageButton");
+			p.WaitFor("ContinentUI(Clone)");
+			p.Tap("ContinentUI(Clone)/" + strContinent);
+			p.WaitFor("MapSelUI(Clone)/Camera/Panel/Stage" + iStage);
+			p.Tap("MapSelUI(Clone)/Camera/Panel/Stage" + iStage);
+			p.WaitFor("MapStartUI(Clone)/StartButton");
+		}
+
+		static void StartFromFriendList(PlayerSession p)
+		{
+			p.Tap("MapStartUI(Clone)/StartButton");
+			p.WaitFor("FriendSelUI(Clone)/StartButton");
+			p.Tap("FriendSelUI(Clone)/StartButton");
+		}
+
+		// a new account: nickname, story, the intro's first page
+		static void ToNewPlayerIntro(PlayerSession p)
+		{
+			p.WaitFor("popupUI(Clone)/TwoButtons/PopupOKButton");
+			p.Tap("popupUI(Clone)/TwoButtons/PopupOKButton");
+			p.WaitFor("GameAgreementUI(Clone)/ConfirmButton");
+			p.Tap("GameAgreementUI(Clone)/MobileServiceAgreeBtn/CheckBox");
+			p.Tap("GameAgreementUI(Clone)/PersonalInfoAgreeBtn/CheckBox");
+			p.Tap("GameAgreementUI(Clone)/ConfirmButton");
+			p.WaitFor("LoginUI(Clone)/LoginPanel/LoginButton");
+			p.Type("LoginUI(Clone)/LoginPanel/NickInput", "player1");
+			p.Tap("LoginUI(Clone)/LoginPanel/LoginButton");
+			p.WaitFor("LoginUI(Clone)/StartPanel/StartButton");
+			p.Tap("LoginUI(Clone)/StartPanel/StartButton");
+			p.WaitFor("NickRegisterUI(Clone)/PopupOKButton");
+			p.Type("NickRegisterUI(Clone)/NickInput", "Newbie");
+			p.Tap("NickRegisterUI(Clone)/PopupOKButton");
+			p.WaitFor("StorySelPopupUI(Clone)/Normal");
+			p.Tap("StorySelPopupUI(Clone)/Normal");
+			p.WaitFor("popupUI(Clone)/TwoButtons/PopupOKButton");
+			p.Tap("popupUI(Clone)/TwoButtons/PopupOKButton");
+			p.WaitFor("IntroUI(Clone)/Panel/SkipButton");
+		}
+
+		static GameUnitInfo MakeUnit(GameBattleManager pBattle, int iPower, int iDefence, int iMagic)
+		{
+			GameUnitInfo pUnit = new GameUnitInfo();
+			pUnit.m_pBattleMgr = pBattle;
+			for (int i = 1; i <= ServiceStatData.STAT_ARRAY_CNT; i++)
+			{
+				pUnit.SetOriginStatus(i, 0);
+				pUnit.SetAbnormalStat(i, 0);
+			}
+			pUnit.SetOriginStatus(ServiceStatData.STAT_FORM_PHYSICALDAMAGE, iPower);
+			pUnit.SetOriginStatus(ServiceStatData.STAT_FORM_PHYSICALDEF, iDefence);
+			pUnit.SetOriginStatus(ServiceStatData.STAT_FORM_MAGICALDAMAGE, iMagic);
+			pUnit.SetOriginStatus(ServiceStatData.STAT_FORM_MAGICALDEF, iDefence * 2 / 5);
+			return pUnit;
+		}
+
+		// the tables, packed as the file server serves them, read by an in-process DataManager
+		static DataManager LoadTables(params string[] strNames)
+		{
+			DataManager pData = DataManager.Instance();
+			if (pData == null)
+			{
+				EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "game-test-battle-" + Guid.NewGuid().ToString("N"));
+				GameObject pLoop = new GameObject("Loop");
+				pLoop.AddComponent<PlugInNegative>();
+				pData = pLoop.AddComponent<DataManager>();
+			}
+			lock (typeof(BattleTests))
+			{
+				string strFolder = Application.persistentDataPath + DataManager.DSFILE_FOLDER;
+				Directory.CreateDirectory(strFolder);
+				foreach (string strName in strNames)
+				{
+					long lVersion;
+					File.WriteAllBytes(strFolder + strName + DataManager.DSFILE_EXT, Server.DSPacker.Pack(File.ReadAllText(Path.Combine(PlayerSession.Root, "data", "ds", strName + ".txt")), out lVersion));
+					pData.AccessDSFile(strName, new DSDataFile());
+				}
+			}
+			return pData;
+		}
+	}
+}

@@ -1,0 +1,372 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using GameDefine;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>The guild, the guild war and the guild maze (J19-J21), then the rules they rest on.</summary>
+	public class GuildTests
+	{
+		const string POPUP_OK = "popupUI(Clone)/OneButton/PopupOKButton";
+		const string POPUP_YES = "popupUI(Clone)/TwoButtons/PopupOKButton";
+
+		// ---- jobs
+
+		/// <summary>J19: a player without a guild founds one; the server takes the typed name and the master's screen shows the guild it answers with.</summary>
+		[Fact]
+		public void FoundingAGuildSendsItsNameAndOpensTheMastersScreen()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				p.LoginToLobby();
+				p.Tap("LobbyUI(Clone)/GuildButton");
+				Assert.Contains("GuildNameLabel \"Knights\"", p.WaitFor("GuildUI(Clone)/GuildNonePanel/RecommendPanel/Scroll/Grid/Item0/Element/GuildNameLabel"));
+				p.Tap("GuildUI(Clone)/GuildNonePanel/GuildCreateButton");
+				Assert.Contains("GuildUI(Clone)/GuildCreatePanel/PriceLabel \"100\"", p.WaitFor("GuildUI(Clone)/GuildCreatePanel/GuildCreateButton"));
+				p.Tap("GuildUI(Clone)/GuildCreatePanel/GuildCreateButton");
+				p.WaitFor("GuildCreatePopupUI(Clone)/PopupOKButton");
+				p.Type("GuildCreatePopupUI(Clone)/GuildNameButton", "Wolves");
+				p.Tap("GuildCreatePopupUI(Clone)/PopupOKButton");
+
+				string strScreen = p.WaitFor("MyGuildNameLabel \"Wolves\"");
+				Assert.Contains("GuildUI(Clone)/GuildMasterPanel/GuildInfo/MyGuildMemberLabel \"1/30\"", strScreen);
+				Assert.Contains("GuildUI(Clone)/GuildMasterPanel/GuildMemberManager/MemberPanel/Scroll/Grid/Item0/Element/NameLabel \"Hero\"", strScreen);
+				Assert.Contains("popupUI(Clone)/Text \"The guild \"Wolves\" has been founded.\"", strScreen);
+				Assert.Contains("JPPacketCreateGuildReq", Log(p));
+			}
+		}
+
+		/// <summary>J20: the war lobby shows the two guilds; the first war party is registered, then the enemy's field and one member's attack start.</summary>
+		[Fact]
+		public void GuildWarRegistersAPartyAndAttacksAnEnemyMember()
+		{
+			using (PlayerSession p = new PlayerSession("Hero", MakeHeroMaster))
+			{
+				OpenGuild(p);
+				p.Tap("GuildUI(Clone)/GuildMenu/GuildWarButton");
+				string strScreen = p.WaitFor("Register your two war parties first.");
+				Assert.Contains("GuildWarLobbyUI(Clone)/NomalSeasonInfoPanel/FriendGuildProf/GuildNameLabel \"Knights\"", strScreen);
+				Assert.Contains("GuildWarLobbyUI(Clone)/NomalSeasonInfoPanel/EnemyGuildProf/GuildNameLabel \"Dragons\"", strScreen);
+				Assert.Contains("GuildWarLobbyUI(Clone)/NomalSeasonInfoPanel/SeasonTitleLabel \"Season 3\"", strScreen);
+
+				// the first party: the best heroes, confirmed
+				p.Tap(POPUP_OK);
+				p.Tap("GuildFormationUI(Clone)/Party1/PartyEditButton");
+				p.WaitFor("FormationUI(Clone)/AutoPartyButton");
+				p.Tap("FormationUI(Clone)/AutoPartyButton");
+				p.WaitFor(POPUP_YES);
+				p.Tap(POPUP_YES);
+				p.WaitFor(POPUP_OK);
+				p.Tap(POPUP_OK);
+				p.Tap("GuildFormationUI(Clone)/Party1/PartyOkButton");
+				WaitForLog(p, "[server] game party 17: 1003 1002 1001 0 0", 0);
+				Assert.Contains("GuildFormationUI(Clone)/Party1/HeroIcon1/LevelLabel \"Lv.", p.WaitFor(POPUP_OK));
+				p.Tap(POPUP_OK);
+				p.Tap("GuildFormationUI(Clone)/CloseButton");
+
+				p.WaitFor("GuildWarLobbyUI(Clone)/GuildWarButton");
+				p.Tap("GuildWarLobbyUI(Clone)/GuildWarButton");
+				strScreen = p.WaitFor("Position1/Slot1/NickName");
+				Assert.Contains("GuildWarUI(Clone)/Front/Position/Position1/Slot1/NickName \"Lv.25 Merlin\"", strScreen);
+				Assert.Contains("GuildWarUI(Clone)/Enemy/HPPercent \"87.5%\"", strScreen);
+				p.Tap("GuildWarUI(Clone)/Front/Position/Position1/Slot1");
+				Assert.Contains("GuildWarStartUI(Clone)/EnemyLabel \"Lv.25 Merlin\"", p.WaitFor("GuildWarStartUI(Clone)/EnemyLabel"));
+				int iFrom = Log(p).Length;
+				p.Tap("GuildWarStartUI(Clone)/AttackButton1");
+				WaitForLog(p, "JPPacketSetGuildWarStartBattleAck GuildWarStartUI.OnStartBattle", iFrom);
+			}
+		}
+
+		/// <summary>J21: the maze lobby shows the floor's boss; a party enters, the battle ends with the server's damage, and the lobby comes back.</summary>
+		[Fact]
+		public void GuildMazeRunEndsWithTheServersDamageAndReturnsToTheMaze()
+		{
+			using (PlayerSession p = new PlayerSession("Hero", MakeHeroMaster))
+			{
+				OpenGuild(p);
+				p.Tap("GuildUI(Clone)/GuildMenu/GuildMazeButton");
+				string strScreen = p.WaitFor("GuildMazeLobbyUI(Clone)/GuildMazeButton");
+				Assert.Contains("GuildMazeLobbyUI(Clone)/GuildMazeTitleLabel \"Floor 3\"", strScreen);
+				Assert.Contains("GuildMazeLobbyUI(Clone)/HeroNameLabel \"Orc Chief\"", strScreen);
+				Assert.Contains("GuildMazeLobbyUI(Clone)/SummonPercentLabel \"64.0%\"", strScreen);
+
+				p.Tap("GuildMazeLobbyUI(Clone)/GuildMazeButton");
+				p.WaitFor("GuildMazeStartUI(Clone)/PartyEditButton");
+				p.Tap("GuildMazeStartUI(Clone)/PartyEditButton");
+				p.WaitFor("FormationUI(Clone)/AutoPartyButton");
+				p.Tap("FormationUI(Clone)/AutoPartyButton");
+				p.WaitFor(POPUP_YES);
+				p.Tap(POPUP_YES);
+				p.WaitFor(POPUP_OK);
+				p.Tap(POPUP_OK);
+				p.Tap("FormationUI(Clone)/PartyQuitButton");
+				WaitForLog(p, "[server] game party 29: 1001", 0);
+				Assert.Contains("GuildMazeStartUI(Clone)/HeroIcon1/LevelLabel \"Lv.12\"", p.WaitFor("GuildMazeStartUI(Clone)/StartButton"));
+				p.Tap("GuildMazeStartUI(Clone)/StartButton");
+				p.WaitFor(POPUP_YES);
+				p.Tap(POPUP_YES);
+
+				strScreen = p.WaitFor("RaidResultUI(Clone)/DamageLabel");
+				Assert.Contains("RaidResultUI(Clone)/DamageLabel \"8000\"", strScreen);
+				Assert.Contains("RaidResultUI(Clone)/TotalDamageLabel \"20000\"", strScreen);
+				Assert.Contains("JPPacketGuildMazeEndReq", Log(p));
+				p.Tap("RaidResultUI(Clone)/OKButton");
+				p.WaitFor("GuildMazeLobbyUI(Clone)/GuildMazeTitleLabel \"Floor 3\"");
+			}
+		}
+
+		// ---- rules
+
+		/// <summary>The tables the guild screens read: guild EXP by level, the passive skills by slot and their value by level, the guild prices (past the last row the last one), the maze boss's team.</summary>
+		[Fact]
+		public void GuildTablesGiveLevelExpBuffsPricesAndTheMazeBoss()
+		{
+			DataManager pData = InProcessDataManager();
+			foreach (string strTable in new[] { "GuildLevelData", "SkillData", "GuildPassive", "BillingInfo", "SpawnData", "GuildMazeMonster", "GuildRewardInfoData" })
+				LoadTable(pData, strTable);
+
+			Assert.Equal(1000, pData.m_GuildLevelExpDic[2].m_iExpl);
+			Assert.False(pData.m_GuildLevelExpDic.ContainsKey(4));		// the last level has no next one
+
+			Assert.Equal(new[] { 301, 302, 0, 0, 0, 0, 0 }, pData.m_iGuildPassiveIDs);
+			SkillData pVigor = pData.GetSkillData(pData.m_iGuildPassiveIDs[0]);
+			Assert.Equal("Guild Vigor", pVigor.pSkillName);
+			Assert.Equal(500f, pVigor.GetActionBaseParam(1));
+			Assert.Equal(600f, pVigor.GetActionBaseParam(2));
+
+			PriceData pCreate = pData.GetUserActionPrice(EUserActionType.EUserActionType_CreateGuild, 0);
+			Assert.Equal(new[] { 2005, 100 }, new[] { pCreate.m_Type, pCreate.m_Amount });
+			Assert.Equal(200, pData.GetUserActionPrice(EUserActionType.EUserActionType_GuildNameChange, 0).m_Amount);
+			Assert.Equal(200, pData.GetUserActionPrice(EUserActionType.EUserActionType_GuildSkillLevelUp, 1).m_Amount);
+			Assert.Equal(400, pData.GetUserActionPrice(EUserActionType.EUserActionType_GuildSkillLevelUp, 9).m_Amount);
+
+			GuildMazeMonster pBoss = pData.GetGuildMazeMonsterItem(1503);
+			Assert.Equal(1503, pBoss.m_SpawnList[0].m_ItemTID);
+			Assert.Equal(1, pBoss.m_SpawnList[0].m_Boss);
+			Assert.Equal(2, pData.GetGuildRewardInfoList().Count);
+		}
+
+		/// <summary>GuildUI.MemberSort: best first by level, by guild points or by the leader's power; the rows are marked to be filled again.</summary>
+		[Fact]
+		public void MemberSortOrdersTheMembersBestFirst()
+		{
+			DataManager pData = InProcessDataManager();
+			LoadTable(pData, "CharacterData");
+			JCNetworkManager pNet = JCNetworkManager.Instance;
+
+			JPPacketGuildMemberAck pAck = new JPPacketGuildMemberAck();
+			pAck.m_DataCount = 3;
+			SetMember(ref pAck.m_Data[0], "Low", 5, 900, 1001, 5);
+			SetMember(ref pAck.m_Data[1], "High", 30, 100, 1001, 30);
+			SetMember(ref pAck.m_Data[2], "Mid", 12, 500, 1003, 20);
+			pNet.GuildMemberReset(EGUILDMEMBER.E_MYGUILDMEMBER);
+			pNet.RecvGuildMemberAck(Wire(pAck));
+			pNet.GuildMemberAdd();
+			List<GuildMemberData> lstMember = pNet.m_lstGuildUserData[(int)EGUILDMEMBER.E_MYGUILDMEMBER];
+			Assert.Equal(3, lstMember.Count);
+
+			GuildUI pUI = new GuildUI();
+			pUI.MemberSort(EGUILDMEMBER_ARRAYAL.ELEVEL, lstMember, null);
+			Assert.Equal(new[] { "High", "Mid", "Low" }, Names(lstMember));
+			pUI.MemberSort(EGUILDMEMBER_ARRAYAL.EGUILDPOINT, lstMember, null);
+			Assert.Equal(new[] { "Low", "Mid", "High" }, Names(lstMember));
+			pUI.MemberSort(EGUILDMEMBER_ARRAYAL.EPOWER, lstMember, null);
+			int[] aiPower = lstMember.ConvertAll(m => pData.CalcPower(m.m_LeaderSlot)).ToArray();
+			Assert.True(aiPower[0] >= aiPower[1] && aiPower[1] >= aiPower[2] && aiPower[0] > aiPower[2]);
+			Assert.Equal("High", lstMember[0].m_NickName);
+		}
+
+		/// <summary>The guild lists from the wire: summaries go to the list asked for (a repeated guild updated in place, UID 0 dropped), the player's own guild with its buff levels, no guild clears it.</summary>
+		[Fact]
+		public void GuildSummariesFillTheListsAndThePlayersGuild()
+		{
+			InProcessDataManager();
+			JCNetworkManager pNet = JCNetworkManager.Instance;
+
+			JPPacketGuildSummaryAck pList = new JPPacketGuildSummaryAck();
+			pList.m_DataCount = 3;
+			pList.m_Data[0].m_GuildUID = 11;
+			pList.m_Data[0].m_GuildName = "Knights";
+			pList.m_Data[1].m_GuildName = "Broken";
+			pList.m_Data[2].m_GuildUID = 11;
+			pList.m_Data[2].m_GuildName = "Knights II";
+			pNet.GuildDataReset(EGUILDSUMMARY.E_RECOMMEND);
+			pNet.RecvGuildSummaryAck(Wire(pList));
+			Assert.Single(pNet.m_lstGuildInfo[(int)EGUILDSUMMARY.E_RECOMMEND]);
+			Assert.Equal("Knights II", pNet.m_lstGuildInfo[(int)EGUILDSUMMARY.E_RECOMMEND][0].m_GuildName);
+
+			JPPacketGuildSummaryAck pMine = new JPPacketGuildSummaryAck();
+			pMine.m_DataCount = 1;
+			pMine.m_Data[0].m_GuildUID = 12;
+			pMine.m_Data[0].m_GuildName = "Dragons";
+			pMine.m_Data[0].m_MasterNickName = "Merlin";
+			pMine.m_Data[0].m_CurrentMemberCount = 4;
+			pMine.m_Data[0].m_MaxMemberCount = 30;
+			pMine.m_Data[0].m_GuildSkill = new byte[] { 2, 0, 1, 0, 0, 0, 0 };
+			pNet.GuildDataReset(EGUILDSUMMARY.E_MYGUILD);
+			pNet.RecvGuildSummaryAck(Wire(pMine));
+			JPPacketGetMyGuildAck pAck = new JPPacketGetMyGuildAck();
+			pAck.m_GuildUID = 12;
+			pNet.RecvGetMyGuildAck(Wire(pAck));
+			Assert.Equal("Dragons", pNet.m_pMyGuild.m_GuildName);
+			Assert.Equal(4, pNet.m_pMyGuild.m_CurrentMemberCount);
+			Assert.Equal(new[] { 2, 0, 1, 0, 0, 0, 0 }, pNet.m_GuildBuff[GuildBuff.MYTEAM].m_iGuildPassiveLevel);
+
+			pNet.RecvGetMyGuildAck(Wire(new JPPacketGetMyGuildAck()));
+			Assert.Null(pNet.m_pMyGuild);
+			Assert.Equal(new int[7], pNet.m_GuildBuff[GuildBuff.MYTEAM].m_iGuildPassiveLevel);
+		}
+
+		/// <summary>Guild packets keep their fields through the wire: fixed-size names and lists, the war field and the maze lobby.</summary>
+		[Fact]
+		public void GuildPacketsRoundTrip()
+		{
+			JPPacketCreateGuildReq pCreate = new JPPacketCreateGuildReq();
+			pCreate.m_GuildName = "Wolves";
+			pCreate.m_GuildMark = 3;
+			JPPacketCreateGuildReq pCreate2 = RoundTrip(pCreate, pCreate.Size());
+			Assert.Equal("Wolves", pCreate2.m_GuildName);
+			Assert.Equal(3, pCreate2.m_GuildMark);
+			Assert.Equal(new JPPacket().Size() + 102, pCreate.Size());
+
+			JPPacketGetMyGuildAck pMy = new JPPacketGetMyGuildAck();
+			pMy.m_GuildUID = 11;
+			pMy.m_RemainGuildWarTime = 86400;
+			pMy.m_DelegationState = 1;
+			JPPacketGetMyGuildAck pMy2 = RoundTrip(pMy, new JPPacket().Size() + 15);
+			Assert.Equal(new long[] { 11, 86400, 1 }, new long[] { pMy2.m_GuildUID, pMy2.m_RemainGuildWarTime, pMy2.m_DelegationState });
+
+			JPPacketGuildSummaryAck pList = new JPPacketGuildSummaryAck();
+			pList.m_DataCount = 2;
+			pList.m_Data[1].m_GuildUID = 12;
+			pList.m_Data[1].m_GuildName = "Dragons";
+			pList.m_Data[1].m_GuildNotice = "War on Friday";
+			pList.m_Data[1].m_GuildJoinType = (short)EGuildJoinType.EGuildJoinType_Permit;
+			pList.m_Data[1].m_GuildSkill = new byte[] { 1, 2, 3, 4, 5, 6, 7 };
+			pList.m_Data[1].m_MasterNickName = "Merlin";
+			JPPacketGuildSummaryAck pList2 = RoundTrip(pList, pList.Size());
+			Assert.Equal(2, pList2.m_DataCount);
+			Assert.Equal("Dragons", pList2.m_Data[1].m_GuildName);
+			Assert.Equal("War on Friday", pList2.m_Data[1].m_GuildNotice);
+			Assert.Equal("Merlin", pList2.m_Data[1].m_MasterNickName);
+			Assert.Equal(1, pList2.m_Data[1].m_GuildJoinType);
+			Assert.Equal(new byte[] { 1, 2, 3, 4, 5, 6, 7 }, pList2.m_Data[1].m_GuildSkill);
+
+			JPPacketGetGuildWarBattleFieldAck pField = new JPPacketGetGuildWarBattleFieldAck();
+			pField.m_MyTeam = 1;
+			pField.m_EnermyTotalHp = 875;
+			pField.m_DataCount = 1;
+			pField.m_Data[0].m_NickName = "Merlin";
+			pField.m_Data[0].m_Level = 25;
+			pField.m_Data[0].m_FieldIndex = 4;
+			pField.m_Data[0].m_BattleState = 2;
+			JPPacketGetGuildWarBattleFieldAck pField2 = RoundTrip(pField, pField.Size());
+			Assert.Equal(new[] { 1, 875, 1 }, new int[] { pField2.m_MyTeam, pField2.m_EnermyTotalHp, pField2.m_DataCount });
+			Assert.Equal("Merlin", pField2.m_Data[0].m_NickName);
+			Assert.Equal(new[] { 25, 4, 2 }, new int[] { pField2.m_Data[0].m_Level, pField2.m_Data[0].m_FieldIndex, pField2.m_Data[0].m_BattleState });
+
+			JPPacketGetGuildMazeLobbyInfoAck pMaze = new JPPacketGetGuildMazeLobbyInfoAck();
+			pMaze.m_MazeLevel = 3;
+			pMaze.m_BossTID = 1503;
+			pMaze.m_MaxHP = 100000;
+			pMaze.m_CurHP = 64000;
+			pMaze.m_RewardList[5].m_RewardType = 3;
+			pMaze.m_RewardList[5].m_ItemTID = 2004;
+			pMaze.m_RewardList[5].m_Quantity = 3000;
+			GuildMazeLobbyInfo pInfo = new GuildMazeLobbyInfo(RoundTrip(pMaze, pMaze.Size()));
+			Assert.Equal(new long[] { 3, 1503, 100000, 64000 }, new long[] { pInfo.m_MazeLevel, pInfo.m_EnemyTID, pInfo.m_MaxHP, pInfo.m_CurHP });
+			Assert.Equal(1, pInfo.GetRewardTypeCount(3));
+			Assert.Equal(2004, pInfo.GetRewardItemID(3, 0));
+			Assert.Equal(3000, pInfo.GetRewardItemCount(3, 0));
+			Assert.Equal(0, pInfo.GetRewardItemID(3, 1));
+		}
+
+		// ---- helpers
+
+		// the account's player is the master of Knights (Arthur a member), so the guild's screens open
+		static void MakeHeroMaster(string strDataDir)
+		{
+			string strAccount = Path.Combine(strDataDir, "account.json");
+			string s = File.ReadAllText(strAccount);
+			s = s.Replace("\"m_NickName\": \"Arthur\", \"m_Level\": 20, \"m_MemberType\": 3", "\"m_NickName\": \"Arthur\", \"m_Level\": 20, \"m_MemberType\": 1");
+			s = s.Replace("{ \"m_GuildUID\": 11, \"m_NickName\": \"Gawain\"", "{ \"m_GuildUID\": 11, \"m_NickName\": \"Hero\", \"m_Level\": 8, \"m_MemberType\": 3, \"m_LeaderSlot\": { \"m_TID\": 1001, \"m_Level\": 12 } },\n\t\t{ \"m_GuildUID\": 11, \"m_NickName\": \"Gawain\"");
+			s = s.Replace("\"m_MasterNickName\": \"Arthur\"", "\"m_MasterNickName\": \"Hero\"");
+			File.WriteAllText(strAccount, s);
+		}
+
+		static void OpenGuild(PlayerSession p)
+		{
+			p.LoginToLobby();
+			p.Tap("LobbyUI(Clone)/GuildButton");
+			Assert.Contains("MyGuildNameLabel \"Knights\"", p.WaitFor("GuildUI(Clone)/GuildMenu/GuildWarButton"));
+		}
+
+		static void SetMember(ref GUILD_MEMBER_SUMMARY pMember, string strName, int iLevel, int iPoint, int iLeaderTID, int iLeaderLevel)
+		{
+			pMember.m_GuildUID = 11;
+			pMember.m_NickName = strName;
+			pMember.m_Level = iLevel;
+			pMember.m_DonatePoint = iPoint;
+			pMember.m_LeaderSlot.m_TID = iLeaderTID;
+			pMember.m_LeaderSlot.m_Level = (byte)iLeaderLevel;
+			pMember.m_LeaderSlot.m_Grade = 1;
+			pMember.m_LeaderSlot.m_Rare = 3;
+		}
+
+		static string[] Names(List<GuildMemberData> lstMember)
+		{
+			return lstMember.ConvertAll(m => m.m_NickName).ToArray();
+		}
+
+		static string Log(PlayerSession p)
+		{
+			lock (p.m_Log) return p.m_Log.ToString();
+		}
+
+		static void WaitForLog(PlayerSession p, string strText, int iFrom)
+		{
+			for (int i = 0; i < 50 && !Log(p).Substring(iFrom).Contains(strText); i++)
+				p.Frames(30);
+			Assert.Contains(strText, Log(p).Substring(iFrom));
+		}
+
+		// a packet as the other side reads it
+		static T Wire<T>(T pPacket) where T : JPPacket, new()
+		{
+			return RoundTrip(pPacket, pPacket.Size());
+		}
+
+		static T RoundTrip<T>(T pPacket, int iSize) where T : JPPacket, new()
+		{
+			Assert.Equal(iSize, pPacket.Size());
+			byte[] pData = new byte[iSize];
+			Assert.Equal(iSize, pPacket.Write(pData, 0));
+			T pRead = new T();
+			Assert.Equal(iSize, pRead.Read(pData, 0));
+			return pRead;
+		}
+
+		// a table of data/ds as the file server packs it and the client reads it
+		static void LoadTable(DataManager pData, string strTable)
+		{
+			long lVersion;
+			byte[] pBytes = Server.DSPacker.Pack(File.ReadAllText(Path.Combine(PlayerSession.Root, "data", "ds", strTable + ".txt")), out lVersion);
+			DSDataFile pFile = new DSDataFile();
+			pFile.SetData(pBytes);
+			typeof(DataManager).GetMethod("ParseDSFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pData, new object[] { strTable, pFile });
+		}
+
+		static DataManager InProcessDataManager()
+		{
+			if (DataManager.Instance() != null) return DataManager.Instance();
+			EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "game-test-guild-" + Guid.NewGuid().ToString("N"));
+			GameObject pLoop = new GameObject("Loop");
+			pLoop.AddComponent<PlugInNegative>();
+			return pLoop.AddComponent<DataManager>();
+		}
+	}
+}

@@ -1,0 +1,328 @@
+using System;
+using System.IO;
+using System.Reflection;
+using GameDefine;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// Shops, purchases and events (jobs 27-30, 38, 39) through the program's own start, then the
+	/// rules they rest on: prices and billing rows, PayManager's money and gem paths, the store's
+	/// unpaid answer, and the packets of shops, boxes, billing and event goods.
+	/// </summary>
+	public class ShopTests
+	{
+		const string GOTCHA = "GotchaUI(Clone)/AllPanel/";
+		const string GEMLIST = "PurchaseGemUI(Clone)/PurchasePanel/Scroll/Grid/Item0/Element/ItemButton1";
+
+		[Fact]
+		public void GachaSinglePullSpendsGemsAndRevealsTheCard()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				p.LoginToLobby();
+				p.Tap("LobbyUI(Clone)/GotchaButton");
+				p.WaitFor(GOTCHA + "Button2/Price/PriceLabel \"150\"");
+				p.Tap(GOTCHA + "Button2");
+				p.WaitFor("AddCoinPopupUI(Clone)/HaveLabel \"300\"");
+				p.Tap("AddCoinPopupUI(Clone)/TwoButtons/PopupOKButton");
+				string strScreen = p.WaitFor("GotchaResultUI(Clone)/Panel/ItemButton1/NameLabel \"[5fe35f]Leather Armor[-]\"");
+				Assert.Contains("ALLBG(Clone)/TopMenu/GemPoint \"150\"", strScreen);
+				Assert.Contains("GotchaResultUI(Clone)/Panel/ReBuyButton/CountLabel \"150\"", strScreen);
+			}
+		}
+
+		[Fact]
+		public void LobbyShopSellsAnItemForGemsAndMarksItSold()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				p.LoginToLobby();
+				p.Tap("LobbyUI(Clone)/ShopButton");
+				p.WaitFor("ShopUI(Clone)/ItemButton3/Payment/PriceLabel \"50\"");
+				p.Tap("ShopUI(Clone)/ItemButton3");
+				p.WaitFor("ShopItemUI(Clone)/SlotTitleLabel \"[4fa8ff]Steel Sword[-]\"");
+				p.Tap("ShopItemUI(Clone)/BuyButton");
+				string strScreen = p.WaitFor("ALLBG(Clone)/TopMenu/GemPoint \"250\"");
+				Assert.DoesNotContain("ShopItemUI(Clone)", strScreen);
+				Assert.DoesNotContain("ShopUI(Clone)/ItemButton3/Payment", strScreen);
+				Assert.Contains("ShopUI(Clone)/ItemButton4/Payment/PriceLabel \"2000\"", strScreen);
+			}
+		}
+
+		[Fact]
+		public void GemsBoughtWithMoneyAreAnsweredUnpaid()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				p.LoginToLobby();
+				p.Tap("ALLBG(Clone)/TopMenu/GemButton");
+				p.WaitFor(GEMLIST + "/NameLabel \"100 Gems\"");
+				p.Tap(GEMLIST);
+				string strScreen = p.WaitFor("popupUI(Clone)/Text \"The purchase was not completed. Nothing was charged.\"");
+				Assert.Contains("ALLBG(Clone)/TopMenu/GemPoint \"300\"", strScreen);
+				lock (p.m_Log)
+					Assert.Contains("JPPacketBillingVerifyAck PayManager.OnBuyItem EErrorType_BillingFailed", p.m_Log.ToString());
+			}
+		}
+
+		[Fact]
+		public void StaminaRefillFromTheTopBarSpendsGems()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				p.LoginToLobby();
+				p.Tap("ALLBG(Clone)/TopMenu/CoinButton");
+				p.WaitFor(GEMLIST + "/NameLabel \"60 Stamina\"");
+				p.Tap(GEMLIST);
+				p.WaitFor("PaymentPopupUI(Clone)/PriceBox/PriceLabel \"30\"");
+				p.Tap("PaymentPopupUI(Clone)/TwoButtons/PopupOKButton");
+				string strScreen = p.WaitFor("popupUI(Clone)/Text \"Purchase complete.\"");
+				Assert.Contains("ALLBG(Clone)/TopMenu/GemPoint \"270\"", strScreen);
+				Assert.Contains("ALLBG(Clone)/TopMenu/CoinButton/CoinPoint \"[1FFFFC]120[FFFFFF]/90\"", strScreen);
+			}
+		}
+
+		[Fact]
+		public void EventListAndEventShopTradeCoinsForGoods()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				p.LoginToLobby();
+				p.Tap("LobbyUI(Clone)/UserEventButton");
+				p.WaitFor("EventUI(Clone)/ContentPanel/Scroll/EventTitleLabel \"Hero summon festival\"");
+				p.Tap("EventUI(Clone)/CloseButton");
+				p.Tap("LobbyUI(Clone)/PurchaseEventButton");
+				const string GOODS = "PurchaseEventUI(Clone)/Scroll/Grid/Item0/Element/ItemButton1";
+				p.WaitFor(GOODS + "/LimitedLabel \"Bought 0/5\"");
+				p.Tap(GOODS);
+				p.WaitFor("PurchaseEventUI(Clone)/PopupCamera/Text \"Buy EXP Booster?\"");
+				p.Tap("PurchaseEventUI(Clone)/PopupCamera/PopupOKButton");
+				string strScreen = p.WaitFor("AcceptAllUI(Clone)");
+				Assert.Contains("PurchaseEventUI(Clone)/LabelHaveNumber \"40\"", strScreen);
+				Assert.Contains(GOODS + "/LimitedLabel \"Bought 1/5\"", strScreen);
+			}
+		}
+
+		[Fact]
+		public void EventBoardThrowMovesAndPaysTheTileReward()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				p.LoginToLobby();
+				p.Tap("LobbyUI(Clone)/FamilyDayButton");
+				p.WaitFor("EventNewYearUI(Clone)/CompensationItem1/MiniGameReward1Label \"After 1 laps\"");
+				Assert.Contains("ALLBG(Clone)/TopMenu/CoinButton/CoinPoint \"12\"", p.Screen());
+				p.Tap("EventNewYearUI(Clone)/UseButton");
+				string strScreen = p.WaitFor("AcceptAllUI(Clone)/AceptConfirm/Item1/ItemButton1/QuantityLabel \"x10\"");
+				Assert.Contains("ALLBG(Clone)/TopMenu/CoinButton/CoinPoint \"8\"", strScreen);
+			}
+		}
+
+		// ---- rules (in-process: the tables read as the client reads them, no frame loop unless the store answers)
+
+		static readonly object s_Lock = new object();
+
+		/// <summary>The client's data manager with the tables of data/ds these rules read.</summary>
+		static DataManager Tables()
+		{
+			lock (s_Lock)
+			{
+				if (DataManager.Instance() == null)
+					new GameObject("Data").AddComponent<DataManager>();
+				if (DataManager.Instance().GetBillingInfo(54) == null)
+				{
+					MethodInfo pParse = typeof(DataManager).GetMethod("ParseDSFile", BindingFlags.NonPublic | BindingFlags.Instance);
+					foreach (string strTable in new[] { "ItemEtcData", "RandomboxMain", "EventData", "BillingInfo" })
+					{
+						long lVersion;
+						DSDataFile pFile = new DSDataFile();
+						pFile.SetData(Server.DSPacker.Pack(File.ReadAllText(Path.Combine(PlayerSession.Root, "data", "ds", strTable + ".txt")), out lVersion));
+						pParse.Invoke(DataManager.Instance(), new object[] { strTable, pFile });
+					}
+				}
+				return DataManager.Instance();
+			}
+		}
+
+		[Fact]
+		public void ActionPricesAndBillingRowsComeFromTheBillingTable()
+		{
+			DataManager pData = Tables();
+
+			PriceData pOne = pData.GetUserActionPrice(EUserActionType.EUserActionType_RandomBoxCharacterOne);
+			PriceData pTen = pData.GetUserActionPrice(EUserActionType.EUserActionType_RandomBoxCharacterTen);
+			Assert.Equal(2005, pOne.m_Type);
+			Assert.Equal(150, pOne.m_Amount);
+			Assert.Equal(1350, pTen.m_Amount);
+			Assert.Equal(2004, pData.GetUserActionPrice(EUserActionType.EUserActionType_ShopLobbyRefresh).m_Type);
+			// an index past the last step costs as the last step
+			Assert.Equal(60, pData.GetUserActionPrice(EUserActionType.EUserActionType_EnergyRecharge, 7).m_Amount);
+			Assert.Null(pData.GetUserActionPrice(EUserActionType.EUserActionType_RandomBoxEvent1One));
+
+			Assert.Equal(new[] { 54, 55 }, pData.GetBillingInfo(EUserActionType.EUserActionType_Jewel).ConvertAll(b => b.m_TID).ToArray());
+			BillingInfo pGems = pData.GetBillingInfo(54);
+			Assert.Equal("gem_100", pGems.m_ProductID);
+			Assert.Equal(2281, pGems.m_PriceItemID);
+			Assert.Equal(2005, pGems.m_ContainItem[0].m_ItemTID);
+			Assert.Equal(100, pGems.m_ContainItem[0].m_ItemCount);
+
+			// every offer has its limit; an unlimited one has no group and no daily count
+			Assert.Equal(0, pGems.m_pLimitData.m_pMainID);
+			Assert.Equal(0, pGems.m_pLimitData.m_iMaxBuyCount);
+			Assert.True(pData.IsUseBillingItem(pGems));
+			Assert.Equal(1, pData.GetBillingInfo(61).m_pLimitData.m_pMainID);
+			Assert.Contains(pData.m_LimitSIngleItemInfo, l => l.m_pBillingInfo.m_TID == 61);
+			Assert.Contains(pData.m_PackageItemInfo[(int)EPackageProductType.EPackageProductType_Period], b => b.m_TID == 59);
+			Assert.Same(pData.GetBillingInfo(59), PackageShopUI.GetPackageShopData(2022, EPackageProductType.EPackageProductType_Period));
+
+			Assert.Equal((int)ERandomBoxType.ERandomBoxType_Character, pData.GetRandomboxMainItem(3).GetBoxType());
+			Assert.Equal(5000, pData.GetItemEtcData(20176).iSellGold);
+			Assert.Equal(20180, pData.m_pEventList[0].m_iSellTID);
+		}
+
+		[Fact]
+		public void PriceFallsBackToItsSecondCurrencyOnlyWhenTheFirstIsShort()
+		{
+			Tables();
+			GameMoney.Instance().CashPoint = 300;
+			GameMoney.Instance().GamePoint = 5000;
+			PriceData pPrice = new PriceData();
+			pPrice.m_Type = 2005;
+			pPrice.m_Amount = 150;
+			pPrice.m_Type2 = (int)E_RES_TYPE.NONE;
+			Assert.Equal(2005, pPrice.GetType());
+			pPrice.m_Amount = 900;
+			Assert.Equal(2005, pPrice.GetType());
+			Assert.Equal(900, pPrice.GetAmount());
+			pPrice.m_Type2 = 2004;
+			pPrice.m_Amount2 = 3000;
+			Assert.Equal(2004, pPrice.GetType());
+			Assert.Equal(3000, pPrice.GetAmount());
+		}
+
+		[Fact]
+		public void PayManagerEndsAMoneyPurchaseWithoutAStoreProductAndReservesAGemOne()
+		{
+			DataManager pData = Tables();
+			lock (s_Lock)
+			{
+				PayManager pPay = PayManager.Intance();
+				pPay.UnityIAPManagerInit();
+				try
+				{
+					// no product ID: no price; a product the store hasn't listed: "000"
+					Assert.Equal("NonDsData", pPay.GetPriceVale(1));
+					Assert.Equal("000", pPay.GetPriceVale(54));
+
+					BillingInfo pResult = pData.GetBillingInfo(54);
+					pPay.Pay(pData.GetBillingInfo(54), r => pResult = r);
+					Assert.Null(pResult);
+					Assert.Null(pPay.m_pBillingInfo);
+
+					// gems are spent on the server's word: the purchase waits for the reserve answer
+					bool bCalled = false;
+					pPay.Pay(pData.GetBillingInfo(57), r => bCalled = true);
+					Assert.Same(pData.GetBillingInfo(57), pPay.m_pBillingInfo);
+					Assert.False(bCalled);
+				}
+				finally
+				{
+					pPay.m_pBillingInfo = null;
+					pPay.m_pResultCallback = null;
+				}
+			}
+		}
+
+		[Fact]
+		public void StoreAnswersUnpaidUnlessTheTestSetsItPaid()
+		{
+			DataManager pData = Tables();
+			lock (s_Lock)
+			{
+				PayManager pPay = PayManager.Intance();
+				pPay.UnityIAPManagerInit();
+				UnityIAPManager pStore = new UnityIAPManager();
+				EngineHost.RunFrame(1f / 30f);
+				try
+				{
+					Assert.NotNull(pStore.GetItem(54));
+					Assert.Null(pStore.GetItem(57));
+
+					BillingInfo pResult = pData.GetBillingInfo(54);
+					pPay.m_pBillingInfo = pResult;
+					pPay.m_pResultCallback = r => pResult = r;
+					Assert.NotNull(pStore.BuyInAppItem(54));
+					EngineHost.RunFrame(1f / 30f);
+					Assert.Null(pResult);
+					Assert.Null(pPay.m_pBillingInfo);
+					Assert.Null(pStore.GetNowBuyIAPItem());
+
+					// paid: the receipt goes to the server and the purchase waits for its answer
+					TestStore.SetPaid(true);
+					IAPTempData pItem = pStore.BuyInAppItem(55);
+					EngineHost.RunFrame(1f / 30f);
+					Assert.Same(pItem, pStore.GetNowBuyIAPItem());
+					Assert.Contains("gem_550", pStore.GetItem(55).receipt);
+				}
+				finally
+				{
+					TestStore.SetPaid(false);
+					pStore.ConfirmPendingPurchase();
+					pPay.m_pBillingInfo = null;
+					pPay.m_pResultCallback = null;
+				}
+			}
+		}
+
+		static T RoundTrip<T>(T pOut) where T : JPPacket, new()
+		{
+			byte[] pBytes = new byte[pOut.Size()];
+			Assert.Equal(pBytes.Length, pOut.Write(pBytes, 0));
+			T pIn = new T();
+			Assert.Equal(pBytes.Length, pIn.Read(pBytes, 0));
+			return pIn;
+		}
+
+		[Fact]
+		public void ShopBoxBillingAndEventPacketsReadBackWhatWasWritten()
+		{
+			JPPacketShopBuyReq pBuy = RoundTrip(new JPPacketShopBuyReq { m_ShopType = (int)EShopType.EShopType_Arena, m_ShopIndex = 4 });
+			Assert.Equal(1, pBuy.m_ShopType);
+			Assert.Equal(4, pBuy.m_ShopIndex);
+
+			JPPacketShopDataAck pShop = new JPPacketShopDataAck();
+			pShop.Size();
+			pShop.m_Data[2].m_RefreshTime = 7200;
+			pShop.m_Data[2].m_ItemData = new DB_SHOP_ITEM_DATA[6];
+			pShop.m_Data[2].m_ItemData[5] = new DB_SHOP_ITEM_DATA { m_ItemTID = 31101, m_ItemCount = 1, m_PaymentTID = 2008, m_PaymentAmount = 400, m_BuyFlag = 1 };
+			JPPacketShopDataAck pShopIn = RoundTrip(pShop);
+			Assert.Equal(7200, pShopIn.m_Data[2].m_RefreshTime);
+			Assert.Equal(31101, pShopIn.m_Data[2].m_ItemData[5].m_ItemTID);
+			Assert.Equal(400, pShopIn.m_Data[2].m_ItemData[5].m_PaymentAmount);
+			Assert.Equal(1, pShopIn.m_Data[2].m_ItemData[5].m_BuyFlag);
+
+			JPPacketRandomBoxBuyAck pBox = new JPPacketRandomBoxBuyAck { m_Repickable = 1, m_DataCount = 2 };
+			pBox.m_Data[1] = new ITEM_BASE_DATA { m_ItemTID = 1002, m_ItemCount = 999 };
+			JPPacketRandomBoxBuyAck pBoxIn = RoundTrip(pBox);
+			Assert.Equal(1, pBoxIn.m_Repickable);
+			Assert.Equal(2, pBoxIn.m_DataCount);
+			Assert.Equal(999, pBoxIn.m_Data[1].m_ItemCount);
+
+			JPPacketBillingReserveReq pReserve = RoundTrip(new JPPacketBillingReserveReq { m_BillingTID = 54, m_Currency = "USD", m_Price = "0.99" });
+			Assert.Equal(54, pReserve.m_BillingTID);
+			Assert.Equal("USD", pReserve.m_Currency);
+			Assert.Equal("0.99", pReserve.m_Price);
+			Assert.Equal("57", RoundTrip(new JPPacketBillingVerifyReq { m_DeviceType = 1, m_PayInfo = "57" }).m_PayInfo);
+
+			JPPacketEventItemBuyAck pGoods = new JPPacketEventItemBuyAck { m_DataCount = 1 };
+			pGoods.m_Data[0] = new ITEM_BASE_DATA { m_ItemTID = 2022, m_ItemCount = 1 };
+			Assert.Equal(2022, RoundTrip(pGoods).m_Data[0].m_ItemTID);
+			JPPacketEventItemBuyReq pEvent = RoundTrip(new JPPacketEventItemBuyReq { m_EventID = 1, m_ItemIdx = 2 });
+			Assert.Equal(2, pEvent.m_ItemIdx);
+		}
+	}
+}

@@ -1,0 +1,601 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// Achievements and missions, attendance and daily rewards, mail, friends, visits, chat and
+	/// rankings (J31-J37), through the program's own start; then the rules they rest on.
+	/// Rows of a list are built under their template's name "Item1" first, so a job taps a later row.
+	/// </summary>
+	public class SocialTests
+	{
+		// ---- jobs
+
+		/// <summary>J31: a finished daily mission is claimed: the server gets the claim, the reward shows and is added, the mission leaves the list.</summary>
+		[Fact]
+		public void FinishedMissionIsClaimedAndLeavesTheList()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				p.LoginToLobby();
+				p.Tap("LobbyUI(Clone)/AchievementButton");
+				p.WaitFor("AchievementSelUI(Clone)/DailyAchievement");
+				p.Tap("AchievementSelUI(Clone)/DailyAchievement");
+				string strRow = "AchievementUI(Clone)/AcheivelPanel/Scroll/Grid/Item2/Element/ItemButton1/";
+				string strScreen = p.WaitFor(strRow + "GaugeLabel \"3/3\"");
+				Assert.Contains(strRow + "AcheiveTitleLabel \"Hero Collector\"", strScreen);
+				Assert.Contains("AchievementUI(Clone)/AcheiveCountLabel \"2/2\"", strScreen);
+
+				int iFrom = Log(p).Length;
+				p.Tap(strRow + "CompleteButton");
+				strScreen = p.WaitFor("AcceptAllUI(Clone)/AceptConfirm/CloseButton");
+				Assert.Contains("AcceptAllUI(Clone)/AceptConfirm/Item1/ItemButton1/QuantityLabel \"x30\"", strScreen);
+				Assert.Contains("send - ", Log(p).Substring(iFrom));
+				Assert.Contains("JPPacketAchievementReceiveReq", Log(p).Substring(iFrom));
+
+				p.Tap("AcceptAllUI(Clone)/AceptConfirm/CloseButton");
+				p.WaitFor("AchievementUI(Clone)/AcheiveCountLabel \"1/1\"");
+				p.Frames(2);
+				strScreen = p.Screen();
+				Assert.DoesNotContain("Hero Collector", strScreen);
+				Assert.Contains("LobbyUI(Clone)/GemLabel \"330\"", strScreen);
+			}
+		}
+
+		/// <summary>J31: the done special mission's reward is taken once; the window then has no mission.</summary>
+		[Fact]
+		public void SpecialMissionRewardIsTaken()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				p.LoginToLobby();
+				p.Tap("LobbyUI(Clone)/SMissionButton");
+				Assert.Contains("SMissionUI(Clone)/MissionPanel/MissionNameLabel \"Forest Patrol\"", p.WaitFor("SMissionUI(Clone)/MissionPanel/CompleteButton"));
+				p.Tap("SMissionUI(Clone)/MissionPanel/CompleteButton");
+				string strScreen = p.WaitFor("AcceptAllUI(Clone)/AceptConfirm/CloseButton");
+				Assert.Contains("AcceptAllUI(Clone)/AceptConfirm/Item1/ItemButton1/QuantityLabel \"x20\"", strScreen);
+				Assert.Contains("LobbyUI(Clone)/GemLabel \"320\"", strScreen);
+				Assert.DoesNotContain("MissionNameLabel", strScreen);
+			}
+		}
+
+		/// <summary>J32: the attendance calendar after the server's attendance state, with the seven-day gift of today.</summary>
+		[Fact]
+		public void AttendanceShowsTheCalendarAndTodaysGift()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				p.LoginToLobby();
+				p.Tap("LobbyUI(Clone)/AttendButton");
+				p.WaitFor("AttendSelUI(Clone)/AttendButton");
+				int iFrom = Log(p).Length;
+				p.Tap("AttendSelUI(Clone)/AttendButton");
+				string strScreen = p.WaitFor("AcceptAllUI(Clone)/AceptConfirm/CloseButton");
+				Assert.Contains("JPPacketAttendanceReq", Log(p).Substring(iFrom));
+				Assert.Contains("AttendUI(Clone)/AttendCamera/DayCountLabel \"02/03\"", strScreen);
+				Assert.Contains("AttendUI(Clone)/AttendCamera/Panel/AttendPanel/Scroll/Grid/Item1/Element/ItemButton2/DayLabel \"02\"", strScreen);
+				Assert.Contains("AttendUI(Clone)/EventCamera/EventList1/ItemIcon2/AttendLabel \"Day 2\"", strScreen);
+				Assert.Contains("AcceptAllUI(Clone)/AceptConfirm/Item1/ItemButton1/QuantityLabel \"x20\"", strScreen);
+
+				// the event page closes onto the calendar and today's reward
+				p.Tap("AcceptAllUI(Clone)/AceptConfirm/CloseButton");
+				p.Tap("AttendUI(Clone)/EventCamera/ConfirmButton");
+				strScreen = p.WaitFor("AttendUI(Clone)/RewardCamera/Panel/TitleLabel \"Day 2 reward\"");
+				Assert.Contains("AttendUI(Clone)/RewardCamera/Panel/InfoButton/NameLabel \"[ffffff]Stamina[-]\"", strScreen);
+				Assert.DoesNotContain("EventCamera", strScreen);
+			}
+		}
+
+		/// <summary>J32: free stamina and the connection-time reward are taken: energy and gold grow, the counts move on.</summary>
+		[Fact]
+		public void FreeStaminaAndConnectionRewardAreTaken()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				p.LoginToLobby();
+				p.Tap("LobbyUI(Clone)/RewardButton");
+				string strScreen = p.WaitFor("RewardNoMonthUI(Clone)/EnergyReward/AcceptButton");
+				Assert.Contains("RewardNoMonthUI(Clone)/EnergyReward/DailyRewardInfoLabel1 \"2 left (0/2 taken)\"", strScreen);
+				Assert.Contains("RewardNoMonthUI(Clone)/connectionreward/ItemIcon/QuantityLabel \"1000\"", strScreen);
+
+				p.Tap("RewardNoMonthUI(Clone)/EnergyReward/AcceptButton");
+				strScreen = p.WaitFor("RewardNoMonthUI(Clone)/AcceptObj/AcceptCloseButton");
+				Assert.Contains("LobbyUI(Clone)/EnergyLabel \"90/90\"", strScreen);
+				Assert.Contains("RewardNoMonthUI(Clone)/EnergyReward/DailyRewardInfoLabel1 \"1 left (1/2 taken)\"", strScreen);
+
+				p.Tap("RewardNoMonthUI(Clone)/AcceptObj/AcceptCloseButton");
+				p.Tap("RewardNoMonthUI(Clone)/connectionreward/AcceptButton");
+				strScreen = p.WaitFor("RewardNoMonthUI(Clone)/connectionreward/DailyRewardInfoLabel2 \"5 left (1/6 taken)\"");
+				Assert.Contains("LobbyUI(Clone)/GoldLabel \"26000\"", strScreen);
+				Assert.Contains("RewardNoMonthUI(Clone)/AcceptObj/Item1/QuantityLabel \"1000\"", strScreen);
+			}
+		}
+
+		/// <summary>J32: with a monthly gem card running, the reward screen is the card's, and the card's daily gems are taken.</summary>
+		[Fact]
+		public void MonthlyCardDailyGemsAreTaken()
+		{
+			Action<string> pCard = d => Edit(Path.Combine(d, "account.json"), "\"JPPacketDailyRewardDataAck\": {", "\"JPPacketDailyRewardDataAck\": { \"m_MonthlyCard\": [0, 2592000, 0, 0, 0],");
+			using (PlayerSession p = new PlayerSession("Hero", pCard))
+			{
+				p.LoginToLobby();
+				p.Tap("LobbyUI(Clone)/RewardButton");
+				string strScreen = p.WaitFor("RewardUI(Clone)/DailyReward1/type1/AcceptButton");
+				Assert.Contains("RewardUI(Clone)/DailyReward1/type1/ItemIcon/QuantityLabel \"x100\"", strScreen);
+				Assert.Contains("RewardUI(Clone)/DailyReward2/typenone/GoButton", strScreen);
+				p.Tap("RewardUI(Clone)/DailyReward1/type1/AcceptButton");
+				strScreen = p.WaitFor("RewardUI(Clone)/AcceptObj/AcceptCloseButton");
+				Assert.Contains("LobbyUI(Clone)/GemLabel \"400\"", strScreen);
+				Assert.DoesNotContain("RewardUI(Clone)/DailyReward1/type1/AcceptButton", strScreen);
+			}
+		}
+
+		/// <summary>J33: a mail's items are taken (it leaves the box, gems grow), then all friendship points at once.</summary>
+		[Fact]
+		public void MailItemsAndFriendshipPointsAreTaken()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				p.LoginToLobby();
+				p.Tap("LobbyUI(Clone)/MailButton");
+				string strRow = "MailUI(Clone)/NomalGroup/Scroll/Grid/Item0/Element/";
+				string strScreen = p.WaitFor(strRow + "MailContentLabel \"Good luck in the arena!\"");
+				Assert.Contains(strRow + "Item1/QuantityLabel \"x30\"", strScreen);
+				Assert.Contains(strRow + "Remain/RemainLabel \"1 hours left\"", strScreen);
+
+				int iFrom = Log(p).Length;
+				p.Tap(strRow + "CompleteButton");
+				strScreen = p.WaitFor(strRow + "MailContentLabel \"Welcome to the game! Here is a gift.\"");
+				Assert.Contains("JPPacketMailBoxReceiveReq", Log(p).Substring(iFrom));
+				Assert.Contains("AcceptAllUI(Clone)/AceptConfirm/Item2/ItemButton1/QuantityLabel \"x30\"", strScreen);
+				Assert.Contains("ALLBG(Clone)/TopMenu/GemPoint \"330\"", strScreen);
+				Assert.DoesNotContain("Good luck in the arena!", strScreen);
+
+				p.Tap("AcceptAllUI(Clone)/AceptConfirm/CloseButton");
+				p.Tap("MailUI(Clone)/SortEvent");
+				Assert.Contains("MailUI(Clone)/FriendGroup/Scroll/Grid/Item0/Element/MailContentLabel \"Friendship points sent to you\"", p.WaitFor("MailUI(Clone)/FriendGroup"));
+				p.Tap("MailUI(Clone)/AllSend");
+				strScreen = p.WaitFor("AcceptAllUI(Clone)/AceptAll/GaugeLabel \"2 / 2\"");
+				Assert.Contains("ALLBG(Clone)/TopMenu/FriendPoint \"15\"", strScreen);
+			}
+		}
+
+		/// <summary>J34: points go to a friend (the gift button waits for the reset), and a friend request is accepted.</summary>
+		[Fact]
+		public void FriendGetsPointsAndARequestIsAccepted()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				p.LoginToLobby();
+				p.Tap("LobbyUI(Clone)/FriendButton");
+				string strRival = "FriendUI(Clone)/ListPanel/Scroll/Grid/Item2/Element/ItemButton1/";
+				string strScreen = p.WaitFor(strRival + "GiftButton/Label \"Send\"");
+				Assert.Contains(strRival + "UserLabel \"Rival\"", strScreen);
+				Assert.Contains(strRival + "AccessTimeLabel \"Last seen 2 hours ago\"", strScreen);
+				Assert.Contains("FriendUI(Clone)/SortList/ListFriendCountLabel \"2/50\"", strScreen);
+
+				int iFrom = Log(p).Length;
+				p.Tap(strRival + "GiftButton");
+				p.WaitFor(strRival + "GiftButton/Label \"11h\"");
+				Assert.Contains("JPPacketFriendGiveReq", Log(p).Substring(iFrom));
+
+				p.Tap("FriendUI(Clone)/SortRequest");
+				string strWanderer = "FriendUI(Clone)/RequestPanel/Scroll/Grid/Item2/Element/ItemButton1/";
+				Assert.Contains(strWanderer + "UserLabel \"Wanderer\"", p.WaitFor(strWanderer + "AcceptButton"));
+				p.Tap(strWanderer + "AcceptButton");
+				for (int i = 0; i < 20 && p.Screen().Contains("Wanderer"); i++)
+					p.Frames(30);
+				Assert.DoesNotContain("Wanderer", p.Screen());
+				p.Tap("FriendUI(Clone)/SortList");
+				Assert.Contains("FriendUI(Clone)/SortList/ListFriendCountLabel \"3/50\"", p.WaitFor("\"Wanderer\""));
+			}
+		}
+
+		/// <summary>J35: a friend's profile and teams are visited; closing goes back to the friend list.</summary>
+		[Fact]
+		public void FriendsProfileAndTeamsAreVisited()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				p.LoginToLobby();
+				p.Tap("LobbyUI(Clone)/FriendButton");
+				string strRival = "FriendUI(Clone)/ListPanel/Scroll/Grid/Item2/Element/ItemButton1/";
+				p.WaitFor(strRival + "VisitButton");
+				p.Tap(strRival + "VisitButton");
+				string strScreen = p.WaitFor("VisitUI(Clone)/NameLabel \"Rival\"");
+				Assert.Contains("VisitUI(Clone)/LevelLabel \"Lv.9\"", strScreen);
+				Assert.Contains("VisitUI(Clone)/UserArenaRecordRankLabel \"Grade: Gold\"", strScreen);
+				Assert.DoesNotContain("FriendUI(Clone)/CloseButton", strScreen);
+
+				p.Tap("VisitUI(Clone)/UserPartyBtn");
+				strScreen = p.WaitFor("VisitPartyInfoUI(Clone)/NameLabel");
+				Assert.Contains("VisitPartyInfoUI(Clone)/NameLabel \"[4fa8ff]Archer[-]\"", strScreen);
+				Assert.Contains("VisitPartyInfoUI(Clone)/LevelLabel \"Lv.11\"", strScreen);
+
+				p.Tap("VisitPartyInfoUI(Clone)/CloseButton");
+				p.WaitFor("VisitUI(Clone)/CloseButton");
+				p.Tap("VisitUI(Clone)/CloseButton");
+				p.WaitFor("FriendUI(Clone)/CloseButton");
+				p.Frames(2);
+				Assert.DoesNotContain("VisitUI(Clone)", p.Screen());
+			}
+		}
+
+		/// <summary>J36: the world channel shows talk and an item broadcast; a sent line comes back; a line's sender gets a friend request.</summary>
+		[Fact]
+		public void ChatLineIsSentAndASenderIsInvited()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				p.LoginToLobby();
+				p.Tap("ALLBG(Clone)/ActiveChat/ChatBtn");
+				string strGrid = "ChatUI(Clone)/NormalPanel/ChatScroll/ChatGrid/";
+				string strScreen = p.WaitFor(strGrid + "Item2/ChatLabel");
+				Assert.Contains(strGrid + "Item2/ChatLabel \"[ffd800]Rival[-] : Anyone up for the raid?\"", strScreen);
+				Assert.Contains(strGrid + "Item4/ChatLabel \"Rival summoned Mage!\"", strScreen);
+
+				int iFrom = Log(p).Length;
+				p.Type("ChatUI(Clone)/NormalPanel/ChatInput", "Hello there");
+				p.Tap("ChatUI(Clone)/SendButton");
+				strScreen = p.WaitFor(strGrid + "Item5/ChatLabel \"[ffd800]Hero[-] : Hello there\"");
+				Assert.Contains("JPPacketChatReq", Log(p).Substring(iFrom));
+				Assert.Contains("ALLBG(Clone)/ActiveChat/ChatSprite/ChatLabel \"[ffd800]Hero[-] : Hello there\"", strScreen);
+
+				p.Tap(strGrid + "Item3/NameButton");
+				p.WaitFor("ChatPopupUI(Clone)/TitleLabel \"Seeker\"");
+				iFrom = Log(p).Length;
+				p.Tap("ChatPopupUI(Clone)/AddButton");
+				Assert.Contains("Your friend request was sent.", p.WaitFor("popupUI(Clone)"));
+				Assert.Contains("JPPacketFriendInviteReq", Log(p).Substring(iFrom));
+			}
+		}
+
+		/// <summary>J37: the arena win ranking, then its weekly board, then a ranked player's profile.</summary>
+		[Fact]
+		public void RankingIsShownAndARankedPlayerVisited()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				p.LoginToLobby();
+				p.Tap("LobbyUI(Clone)/RankingButton");
+				string strMenu = "RankingUI(Clone)/MenuPanel/Scroll/Grid/Item0/Element/";
+				Assert.Contains(strMenu + "ButtonArenaWin/SubLabel \"Most wins\"", p.WaitFor(strMenu + "ButtonArenaWin"));
+
+				int iFrom = Log(p).Length;
+				p.Tap(strMenu + "ButtonArenaWin");
+				string strRow = "RankingUI(Clone)/ListPanel/Scroll/Grid/Item0/Element/";
+				string strScreen = p.WaitFor(strRow + "UserLabel \"Champion\"");
+				Assert.Contains(strRow + "RankLabel \"1\"", strScreen);
+				Assert.Contains(strRow + "CountLabel \"120\"", strScreen);
+				Assert.Contains("RankingUI(Clone)/RecordMenu/SortDaily (x)", strScreen);
+				Assert.Contains("JPPacketRankRecordReq", Log(p).Substring(iFrom));
+
+				iFrom = Log(p).Length;
+				p.Tap("RankingUI(Clone)/RecordMenu/SortWeekly");
+				WaitForLog(p, "JPPacketRankRecordAck RankingUI.OnRecv", iFrom);
+
+				p.Tap(strRow + "VisitButton");
+				Assert.Contains("VisitUI(Clone)/LevelLabel \"Lv.30\"", p.WaitFor("VisitUI(Clone)/NameLabel \"Champion\""));
+			}
+		}
+
+		// ---- rules these jobs rest on (in-process)
+
+		/// <summary>
+		/// Remaining time is kept as now plus the server's seconds; its texts: hours:minutes:seconds,
+		/// how long ago (days, hours, at least a minute), and the mail's largest unit (a started
+		/// minute counts, no time is no limit).
+		/// </summary>
+		[Fact]
+		public void RemainTimeAndItsTexts()
+		{
+			DataManager pData = InProcessDataManager();
+			long lNow = JCNetworkManager.Instance.GetNowTicks();
+			Assert.InRange(pData.GetRemainTime(lNow + 90), 89, 90);
+			Assert.True(pData.GetRemainTime(lNow - 5) < 0);
+			Assert.Equal("01:02:05", pData.GetTimeText(3725));
+			Assert.Equal("00:00:00", pData.GetTimeText(-40));
+			Assert.Equal("00:00:00", pData.GetRemainTimeString(lNow - 100));
+			Assert.StartsWith("26:00:0", pData.GetRemainTimeString(lNow + 93605));
+
+			Assert.Equal("2 days ago", pData.GetLastLoingTime(2 * 86400 + 5));
+			Assert.Equal("3 hours ago", pData.GetLastLoingTime(3 * 3600 + 59));
+			Assert.Equal("1 minutes ago", pData.GetLastLoingTime(20));
+
+			MailPanelList.MailNode pNode = new MailPanelList.MailNode(new UIMailFriendPoint("Rival", 5001, 0, 10));
+			Assert.Equal("No time limit", pNode.sRemainTime);
+			Assert.Equal("No time limit", pNode.GetRemainTimeString(0));
+			Assert.Equal("2 days left", pNode.GetRemainTimeString(lNow + 2 * 86400 + 60));
+			Assert.Equal("5 hours left", pNode.GetRemainTimeString(lNow + 5 * 3600 + 120));
+			Assert.Equal("1 minutes left", pNode.GetRemainTimeString(lNow + 30));
+			Assert.Equal("0 minutes left", pNode.GetRemainTimeString(lNow - 30));
+		}
+
+		/// <summary>
+		/// The reward tables as the reward screens read them: the daily reward of each kind (times a
+		/// day, two items), the connection tiers by their time, the seven-day event; attendance
+		/// keeps to the month's last rewarded day (28 at most) and a month without rewards has none.
+		/// </summary>
+		[Fact]
+		public void RewardTablesAndAttendanceDays()
+		{
+			DataManager pData = InProcessDataManager();
+			LoadTables(pData, "DailyReward", "ConnectionReward", "SevenDayAttendance", "AttendanceReward");
+
+			DailyReward pStamina = pData.GetDailyReward((int)EDailyRewardType.EDailyRewardType_Energy);
+			Assert.Equal(2, pStamina.iRecvPossibleCount);
+			Assert.Equal(new[] { 2001, 0 }, pStamina.iRewardType);
+			Assert.Equal(new[] { 30, 0 }, pStamina.iRewardCount);
+			DailyReward pPremium = pData.GetDailyReward((int)EDailyRewardType.EDailyRewardType_PremiumMonthlyCard);
+			Assert.Equal(new[] { 2005, 2004 }, pPremium.iRewardType);
+			Assert.Equal(new[] { 200, 5000 }, pPremium.iRewardCount);
+			Assert.Null(pData.GetDailyReward(9));
+
+			Assert.Equal(3, pData.GetConnectionRewardDic().Count);
+			ConnectionReward pTier = pData.GetConnectionReward(2);
+			Assert.Equal(1800, pTier.iReqTime);
+			Assert.Equal(new[] { 2005, 2001 }, pTier.iRewardItems);
+			Assert.Equal(new[] { 10, 10 }, pTier.iRewardItemCounts);
+			Assert.NotNull(pData.GetSevenDayAttendance(1));
+			Assert.Null(pData.GetSevenDayAttendance(2));
+
+			JCNetworkManager pNet = JCNetworkManager.Instance;
+			JPPacketAttendanceAck pAck = new JPPacketAttendanceAck();
+			pAck.m_AttendanceType = 1;
+			pAck.m_AttendanceDayCount = 5;
+			pAck.m_Month = 1;
+			pAck.m_NowRecv = 1;
+			pNet.RecvAttendanceAck(pAck);
+			Assert.Equal(3, pNet.m_iAttendanceLastDay);
+			Assert.Equal(3, pNet.m_iAttendanceDayCount);
+			Assert.True(pNet.m_bNowRecvAttendanceReward);
+
+			pAck.m_Month = 2;
+			pNet.RecvAttendanceAck(pAck);
+			Assert.Equal(0, pNet.m_iAttendanceType);
+			Assert.False(pNet.m_bNowRecvAttendanceReward);
+
+			// the calendar week of a day count: days 1-7 are week 0, day 8 starts week 1
+			AttendUI pAttend = new AttendUI();
+			int[] pWeeks = new int[15];
+			for (int i = 1; i < pWeeks.Length; i++)
+			{
+				pNet.m_iAttendanceDayCount = i;
+				pWeeks[i] = pAttend.GetCurrWeek();
+			}
+			Assert.Equal(new[] { 0, 0, 0, 0, 0, 0, 0, 0, 1, 1, 1, 1, 1, 1, 1 }, pWeeks);
+		}
+
+		/// <summary>Chat lines lose filtered words to stars, in any case and each time; emoji are found outside the basic plane, symbols only when asked.</summary>
+		[Fact]
+		public void ChatFilterAndEmojiCheck()
+		{
+			DataManager pData = InProcessDataManager();
+			List<string> lstWords = (List<string>)typeof(DataManager).GetField("m_lstFilterWord", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pData);
+			lstWords.Clear();
+			lstWords.Add("badword");
+			lstWords.Add("foe");
+			Assert.Equal("a ******* and ******* here", pData.FilteringChattingMessage("a BadWord and badword here"));
+			Assert.Equal("*** of ***s", pData.FilteringChattingMessage("foe of FOEs"));
+			Assert.Equal("all clean", pData.FilteringChattingMessage("all clean"));
+			Assert.Equal(string.Empty, pData.FilteringChattingMessage(string.Empty));
+
+			Assert.False(pData.IsInEmojiString("Hero 12", true));
+			Assert.True(pData.IsInEmojiString("hi \U0001F600", false));
+			Assert.False(pData.IsInEmojiString("sun \u2600", false));
+			Assert.True(pData.IsInEmojiString("sun \u2600", true));
+			Assert.True(pData.IsInEmojiString("a\u200Db", true));
+			Assert.False(pData.IsInEmojiString(null, true));
+		}
+
+		/// <summary>
+		/// Achievement records from the server: progress counts as the server sends it, a mission is
+		/// new once its count reaches its goal (reaching it marks the completion toast), a record
+		/// outside the 200 slots is dropped, a claimed slot is empty. A special mission is done when
+		/// its plays left fall to 0.
+		/// </summary>
+		[Fact]
+		public void AchievementProgressAndMissionCompletion()
+		{
+			DataManager pData = InProcessDataManager();
+			LoadTables(pData, "AchievementData", "SpecialMission");
+			JCNetworkManager pNet = JCNetworkManager.Instance;
+			pNet.m_AchievementDaily = new ACHIEVEMENT_DATA[200];
+			pNet.m_AchievementDailyShow = new AchievementShow[200];
+			LobbyUI pLobby = new LobbyUI();
+
+			pNet.RecvAchievementDataAck(Achievements(new ACHIEVEMENT_DATA { m_MainType = 0, m_SubType = 1, m_CurrentTID = 1, m_CurrentCount = 9, m_CurrentMax = 10 }));
+			Assert.False(pLobby.IsCheckDailyMissionNew());
+			Assert.Equal(9, pData.GetAchievementData(1).iShowCurrentValue);
+			Assert.Equal(10, pData.GetAchievementData(1).iShowMaxValue);
+
+			pNet.RecvAchievementDataAck(Achievements(new ACHIEVEMENT_DATA { m_MainType = 0, m_SubType = 1, m_CurrentTID = 1, m_CurrentCount = 10, m_CurrentMax = 10 },
+				new ACHIEVEMENT_DATA { m_MainType = 0, m_SubType = 250, m_CurrentTID = 2, m_CurrentCount = 3, m_CurrentMax = 3 }));
+			Assert.True(pLobby.IsCheckDailyMissionNew());
+			Assert.Equal(1, pNet.m_AchievementDailyShow[1].ShowTID);
+			Assert.Equal(10, pData.GetAchievementData(1).iShowCurrentValue);
+
+			// claimed: the slot has no current mission
+			pNet.RecvAchievementDataAck(Achievements(new ACHIEVEMENT_DATA { m_MainType = 0, m_SubType = 1, m_CurrentTID = 0 }));
+			Assert.False(pLobby.IsCheckDailyMissionNew());
+
+			Assert.Equal(0, SMissionUI.IsCompletSMission(1, 1, 0));
+			Assert.Equal(-1, SMissionUI.IsCompletSMission(1, 0, 0));
+			Assert.Equal(-1, SMissionUI.IsCompletSMission(1, 3, 2));
+			Assert.Equal(-1, SMissionUI.IsCompletSMission(7, 1, 0));
+		}
+
+		/// <summary>The mail, friend, chat and ranking packets read back what was written.</summary>
+		[Fact]
+		public void SocialPacketsRoundTrip()
+		{
+			JPPacketMailBoxListAck pList = new JPPacketMailBoxListAck();
+			pList.m_DataCount = 1;
+			pList.m_Data[0].m_UID = 102;
+			pList.m_Data[0].m_MailType = 1;
+			pList.m_Data[0].m_Sender = "Rival";
+			pList.m_Data[0].m_Message = "Good luck";
+			pList.m_Data[0].m_ItemTID = new int[] { 2005, 2001, 0, 0, 0, 0, 0, 0, 0 };
+			pList.m_Data[0].m_ItemCount = new int[] { 30, 10, 0, 0, 0, 0, 0, 0, 0 };
+			pList.m_Data[0].m_RemoveTime = 7200;
+			MAIL_BOX_DATA pMail = RoundTrip(pList).m_Data[0];
+			Assert.Equal(102, pMail.m_UID);
+			Assert.Equal(1, pMail.m_MailType);
+			Assert.Equal("Rival", pMail.m_Sender);
+			Assert.Equal("Good luck", pMail.m_Message);
+			Assert.Equal(pList.m_Data[0].m_ItemTID, pMail.m_ItemTID);
+			Assert.Equal(pList.m_Data[0].m_ItemCount, pMail.m_ItemCount);
+			Assert.Equal(7200, pMail.m_RemoveTime);
+
+			JPPacketMailBoxReceiveReq pTake = new JPPacketMailBoxReceiveReq();
+			pTake.m_MailBoxUID = 1234567890123;
+			Assert.Equal(1234567890123, RoundTrip(pTake).m_MailBoxUID);
+			JPPacketMailBoxReceiveAck pTaken = new JPPacketMailBoxReceiveAck();
+			pTaken.m_MailBoxUID = 102;
+			pTaken.m_DataCount = 2;
+			pTaken.m_Data[1].m_ItemTID = 2001;
+			pTaken.m_Data[1].m_ItemCount = 10;
+			JPPacketMailBoxReceiveAck pTaken2 = RoundTrip(pTaken);
+			Assert.Equal(2, pTaken2.m_DataCount);
+			Assert.Equal(2001, pTaken2.m_Data[1].m_ItemTID);
+			Assert.Equal(10, pTaken2.m_Data[1].m_ItemCount);
+
+			JPPacketFriendReceiveReq pPoints = new JPPacketFriendReceiveReq();
+			pPoints.m_FriendAccountUID = 5001;
+			pPoints.m_ReceiveType = 1;
+			JPPacketFriendReceiveReq pPoints2 = RoundTrip(pPoints);
+			Assert.Equal(5001, pPoints2.m_FriendAccountUID);
+			Assert.Equal(1, pPoints2.m_ReceiveType);
+			JPPacketFriendReceiveAck pLeft = new JPPacketFriendReceiveAck();
+			pLeft.m_FriendAccountUID = 5001;
+			pLeft.m_RecvGivePoint = 10;
+			pLeft.m_RecvHelpPoint = 0;
+			Assert.Equal(10, RoundTrip(pLeft).m_RecvGivePoint);
+			JPPacketFriendDataAck pFriends = new JPPacketFriendDataAck();
+			pFriends.m_DataCount = 1;
+			pFriends.m_Data[0].m_AccountUID = 5003;
+			pFriends.m_Data[0].m_NickName = "Wanderer";
+			pFriends.m_Data[0].m_LeaderSlot.m_TID = 1003;
+			pFriends.m_Data[0].m_LoginTime = -600;
+			pFriends.m_Data[0].m_State = (byte)EFriendState.EFriendState_Accept;
+			FRIEND_DATA pFriend = RoundTrip(pFriends).m_Data[0];
+			Assert.Equal("Wanderer", pFriend.m_NickName);
+			Assert.Equal(1003, pFriend.m_LeaderSlot.m_TID);
+			Assert.Equal(-600, pFriend.m_LoginTime);
+			Assert.Equal((byte)EFriendState.EFriendState_Accept, pFriend.m_State);
+
+			JPPacketChatReq pSay = new JPPacketChatReq();
+			pSay.m_ChatType = 4;
+			pSay.m_Chat = "こんにちは guild";
+			JPPacketChatReq pSay2 = RoundTrip(pSay);
+			Assert.Equal(4, pSay2.m_ChatType);
+			Assert.Equal("こんにちは guild", pSay2.m_Chat);
+			JPPacketChatAck pLines = new JPPacketChatAck();
+			pLines.m_StartIndex = 1;
+			pLines.m_TotalCount = 2;
+			pLines.m_Data[1].m_ChatType = 0;
+			pLines.m_Data[1].m_NickName = "Seeker";
+			pLines.m_Data[1].m_Chat = "add me!";
+			Assert.Equal(12 + 8 + 80 * 321, pLines.Size());
+			JPPacketChatAck pLines2 = RoundTrip(pLines);
+			Assert.Equal(2, pLines2.m_TotalCount);
+			Assert.Equal("Seeker", pLines2.m_Data[1].m_NickName);
+			Assert.Equal("add me!", pLines2.m_Data[1].m_Chat);
+
+			JPPacketRankRecordReq pRank = new JPPacketRankRecordReq();
+			pRank.m_RankType = 4;
+			pRank.m_Page = 2;
+			JPPacketRankRecordReq pRank2 = RoundTrip(pRank);
+			Assert.Equal(4, pRank2.m_RankType);
+			Assert.Equal(2, pRank2.m_Page);
+			JPPacketRankRecordAck pBoard = new JPPacketRankRecordAck();
+			pBoard.m_RankType = 4;
+			pBoard.m_DataCount = 1;
+			pBoard.m_RankRecord[0].m_Rank = 1;
+			pBoard.m_RankRecord[0].m_NickName = "Champion";
+			pBoard.m_RankRecord[0].m_Count = 120;
+			pBoard.m_RankRecord[0].m_LeaderSlot.m_TID = 1003;
+			JPPacketRankRecordAck pBoard2 = RoundTrip(pBoard);
+			Assert.Equal(1, pBoard2.m_DataCount);
+			Assert.Equal("Champion", pBoard2.m_RankRecord[0].m_NickName);
+			Assert.Equal(120, pBoard2.m_RankRecord[0].m_Count);
+			Assert.Equal(1003, pBoard2.m_RankRecord[0].m_LeaderSlot.m_TID);
+		}
+
+		// ---- helpers
+
+		static string Log(PlayerSession p)
+		{
+			lock (p.m_Log) return p.m_Log.ToString();
+		}
+
+		static void WaitForLog(PlayerSession p, string strText, int iFrom)
+		{
+			for (int i = 0; i < 50 && !Log(p).Substring(iFrom).Contains(strText); i++)
+				p.Frames(30);
+			Assert.Contains(strText, Log(p).Substring(iFrom));
+		}
+
+		static void Edit(string strFile, string strOld, string strNew)
+		{
+			string strText = File.ReadAllText(strFile);
+			Assert.Contains(strOld, strText);
+			File.WriteAllText(strFile, strText.Replace(strOld, strNew));
+		}
+
+		static T RoundTrip<T>(T pPacket) where T : JPPacket, new()
+		{
+			byte[] pData = new byte[pPacket.Size()];
+			Assert.Equal(pData.Length, pPacket.Write(pData, 0));
+			T pRead = new T();
+			Assert.Equal(pData.Length, pRead.Read(pData, 0));
+			return pRead;
+		}
+
+		static JPPacketAchievementDataAck Achievements(params ACHIEVEMENT_DATA[] pData)
+		{
+			JPPacketAchievementDataAck pAck = new JPPacketAchievementDataAck();
+			pAck.m_DataCount = (short)pData.Length;
+			pData.CopyTo(pAck.m_Data, 0);
+			return pAck;
+		}
+
+		static DataManager InProcessDataManager()
+		{
+			DataManager pData = DataManager.Instance();
+			if (pData == null)
+			{
+				EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "game-test-social-" + Guid.NewGuid().ToString("N"));
+				GameObject pLoop = new GameObject("Loop");
+				pLoop.AddComponent<PlugInNegative>();
+				pData = pLoop.AddComponent<DataManager>();
+			}
+			// the game texts these rules format with
+			Dictionary<string, string> pTexts = (Dictionary<string, string>)typeof(DataManager).GetField("m_GameTextDic", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pData);
+			foreach (string strLine in File.ReadAllLines(Path.Combine(PlayerSession.Root, "data", "Resources", "ds_jpn", "gametext_ja.txt")))
+			{
+				int iTab = strLine.IndexOf('\t');
+				if (iTab > 0) pTexts[strLine.Substring(0, iTab)] = strLine.Substring(iTab + 1);
+			}
+			return pData;
+		}
+
+		/// <summary>Tables of data/ds, packed as the file server serves them, read into the data manager.</summary>
+		static void LoadTables(DataManager pData, params string[] pNames)
+		{
+			MethodInfo pParse = typeof(DataManager).GetMethod("ParseDSFile", BindingFlags.NonPublic | BindingFlags.Instance);
+			foreach (string strName in pNames)
+			{
+				long lVersion;
+				DSDataFile pFile = new DSDataFile();
+				pFile.SetData(Server.DSPacker.Pack(File.ReadAllText(Path.Combine(PlayerSession.Root, "data", "ds", strName + ".txt")), out lVersion));
+				pParse.Invoke(pData, new object[] { strName, pFile });
+			}
+		}
+	}
+}
