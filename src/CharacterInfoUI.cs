@@ -160,11 +160,10 @@ public class CharacterInfoUI : UIBase
 			if (pSlot == null) continue;
 
 			int iTID = m_pServerUnit != null && i < m_pServerUnit.m_Equipment.Length ? m_pServerUnit.m_Equipment[i].m_TID : 0;
-			if (iTID == 0)
-			{
-				SetActive(pSlot.transform.Find("ItemCard"), false);
-				continue;
-			}
+			// an empty slot shows neither the icon nor the frame of the piece it held
+			SetActive(pSlot.transform.Find("ItemCard"), iTID != 0);
+			SetActive(pSlot.transform.Find("BoxSprite"), iTID != 0);
+			if (iTID == 0) continue;
 			SetIconUI(iTID, pSlot, m_pServerUnit.m_Equipment[i].m_Level);
 			SetIconTip(iTID, pSlot);
 		}

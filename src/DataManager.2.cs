@@ -671,6 +671,9 @@ public partial class DataManager
 				pMonth.pMonthItem[i] = pGroup[i];
 			m_LimitMonthItem.Add(pMonth);
 		}
+
+		// the offer screens keep their own list of these offers
+		LimitedItemManager.Instance().Setting();
 	}
 
 	//------------------------------------------------------------------ characters and skills

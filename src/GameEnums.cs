@@ -1658,7 +1658,7 @@ public enum LIMITEDADDUIID
 /// </summary>
 public enum MeState
 {
-	MESTATE_HP = ECharStat.HP + 1
+	MESTATE_HP = ECharStat.HP
 }
 public enum PACKET_ERROR
 {

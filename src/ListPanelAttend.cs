@@ -240,8 +240,8 @@ public class ListPanelAttend : DragPanel
 	/// <returns></returns>
 	public ItemBase GetItemBase(int iRow, int iCol)
 	{
-		// Returns null for an empty slot, such as one rejected by SetIcon, or a week the month lacks.
-		if(iRow >= m_pItemInfo.Count || null == m_pItemInfo[iRow] || null == m_pItemInfo[iRow].pItemBase[iCol])
+		// Returns null for an empty slot, such as one rejected by SetIcon.
+		if(null == m_pItemInfo[iRow] || null == m_pItemInfo[iRow].pItemBase[iCol])
 		{
 			return null;
 		}

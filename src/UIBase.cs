@@ -53,11 +53,20 @@ public class UIBase
 
 	public virtual void Release() { }
 
-	public virtual bool CloseUI() { return true; }
+	/// <summary>
+	/// A screen that names its class (GetClassName) is removed by that name; the others close
+	/// themselves.
+	/// </summary>
+	public virtual bool CloseUI()
+	{
+		string strName = GetClassName();
+		if (!string.IsNullOrEmpty(strName)) UIManager.Instance().RemoveUI(strName);
+		return true;
+	}
 
 	public virtual bool IsPossibleClose() { return true; }
 
-	protected virtual string GetClassName() { return m_strUIPanelName; }
+	protected virtual string GetClassName() { return string.Empty; }
 
 	public virtual void OnClick(GameObject gs) { }
 	public virtual void OnPress(GameObject gs) { }

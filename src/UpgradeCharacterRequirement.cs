@@ -4,7 +4,8 @@
 /// </summary>
 public class UpgradeCharacterRequirement
 {
-	public const int MAX_GRADE = 10;
+	// grades 1 to 21, as the hero list (UnitListPanel) and the grade names (CharacterEnhanceUI) go
+	public const int MAX_GRADE = 21;
 	public const int SLOT_COUNT = 6;
 
 	public int iSubJobType;

@@ -1,5 +1,6 @@
 // Stand-in game server's answers to hero and item requests: what the client asks is recorded in the account's heroes and items.
 using System.Collections.Generic;
+using GameDefine;
 using LitJson;
 
 namespace Server
@@ -36,7 +37,7 @@ namespace Server
 				pHero["m_EXP"] = iExp;
 				foreach (Dictionary<string, string> pRow in pOwner.ReadTable("CharacterExpData"))
 				{
-					if (StandIn.Int(pRow, "iBeginExp") <= iExp && StandIn.Int(pRow, "iReqRare") <= (int)pHero["m_Rare"])
+					if (StandIn.Int(pRow, "iBeginExp") < iExp && StandIn.Int(pRow, "iReqRare") <= (int)pHero["m_Rare"])
 						pHero["m_Level"] = System.Math.Max((int)pHero["m_Level"], StandIn.Int(pRow, "iLevel"));
 				}
 				lstHeroes.Add(pHero);
@@ -100,8 +101,10 @@ namespace Server
 			}
 			else if (pReq is JPPacketUnequipItemReq)
 			{
+				// taking a piece off costs the price of its action (EUserActionType_UnEquipment, BillingInfo)
 				JPPacketUnequipItemReq pUnequip = (JPPacketUnequipItemReq)pReq;
 				JsonData pHero = Hero(pAccount, pUnequip.m_CharacterTID);
+				ShopAnswers.Spend(pOwner, pLedger, (int)EUserActionType.EUserActionType_UnEquipment, 0);
 				TakeOff(pAccount, pHero, pUnequip.m_Index - 1, lstPieces);
 				lstHeroes.Add(pHero);
 			}

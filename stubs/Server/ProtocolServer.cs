@@ -62,18 +62,7 @@ namespace Server
 			if (pReq is JPPacketPlayerLoginReq)
 			{
 				// The account packets go out before the login answer, so they are in when OnLogin runs.
-				JsonData pPush = pAccount["m_lstLoginPush"];
-				for (int i = 0; i < pPush.Count; ++i)
-				{
-					JPPacket pAck = PacketTypes.Create((string)pPush[i]);
-					if (pAck == null)
-					{
-						StandIn.Log(m_strName + " no packet class " + (string)pPush[i]);
-						continue;
-					}
-					PacketFiller.Fill(pAck, Section(pAck), pAccount);
-					Send(pStream, pAck, PacketTypes.GetType(pAck.GetType()), 0, 0);
-				}
+				Push(pStream, pAccount["m_lstLoginPush"]);
 			}
 			else if (pReq is JPPacketPlayerRegisterReq)
 			{
@@ -153,6 +142,9 @@ namespace Server
 				Send(pStream, pItem, PacketTypes.GetType(pItem.GetType()), pReq.m_CallbackID, 0);
 				return;
 			}
+			// packets the account sends ahead of a request's answer ("m_PushBefore": request name -> packet names)
+			if (pAccount.ContainsKey("m_PushBefore") && pAccount["m_PushBefore"].ContainsKey(pReq.GetType().Name))
+				Push(pStream, pAccount["m_PushBefore"][pReq.GetType().Name]);
 			// an explore find goes out before the search answer; voyages are recorded in the ships
 			List<JPPacket> lstExplore = new List<JPPacket>();
 			JPPacket pExplore = ExploreAnswers.Answer(pReq, pAccount, lstExplore, m_strName);
@@ -183,6 +175,24 @@ namespace Server
 				PacketFiller.Fill(pAck, Section(pAck), m_pOwner.m_Account);
 			}
 			Send(pStream, pAck, pType == null ? (short)(pReq.m_Type + 1) : PacketTypes.GetType(pType), pReq.m_CallbackID, 0);
+		}
+
+		/// <summary>
+		/// The packets named in pList, filled from the account, each with no callback ID.
+		/// </summary>
+		void Push(NetworkStream pStream, JsonData pList)
+		{
+			for (int i = 0; i < pList.Count; ++i)
+			{
+				JPPacket pAck = PacketTypes.Create((string)pList[i]);
+				if (pAck == null)
+				{
+					StandIn.Log(m_strName + " no packet class " + (string)pList[i]);
+					continue;
+				}
+				PacketFiller.Fill(pAck, Section(pAck), m_pOwner.m_Account);
+				Send(pStream, pAck, PacketTypes.GetType(pAck.GetType()), 0, 0);
+			}
 		}
 
 		JsonData Section(JPPacket pAck)

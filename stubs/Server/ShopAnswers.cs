@@ -8,10 +8,10 @@ namespace Server
 	/// Shop slots (the account's "JPPacketShopDataAck"), gacha boxes (the goods of the account's
 	/// "JPPacketRandomBoxBuyAck", one per pull), billing items paid in game currency
 	/// (data/ds/BillingInfo), event goods (data/ds/EventData), event board throws (the account's
-	/// "JPPacketMiniGameThrowAck"), material sales and refills (the account's "m_Recharges": per request,
-	/// its action type and the points it adds to named packet sections): the price is spent, the
-	/// goods are given (Ledger), and the answer lists them. Prices of actions come from BillingInfo
-	/// by action type and index.
+	/// "JPPacketMiniGameThrowAck"), mission package rewards (data/ds/MissionPackage), material
+	/// sales and refills (the account's "m_Recharges": per request, its action type and the points
+	/// it adds to named packet sections): the price is spent, the goods are given (Ledger), and the
+	/// answer lists them. Prices of actions come from BillingInfo by action type and index.
 	/// </summary>
 	public static class ShopAnswers
 	{
@@ -140,6 +140,25 @@ namespace Server
 						pLedger.Add(pItem.m_ItemTID, pItem.m_ItemCount);
 				pAck = pThrow;
 			}
+			else if (pReq is JPPacketMissionPackageReceiveReq)
+			{
+				// a mission package reward (data/ds/MissionPackage): the mission in the account's
+				// "JPPacketMissionPackageDataAck" is marked claimed, pushed after
+				JPPacketMissionPackageReceiveReq pClaim = (JPPacketMissionPackageReceiveReq)pReq;
+				JsonData pMissions = pAccount["JPPacketMissionPackageDataAck"]["m_Data"];
+				for (int i = 0; i < pMissions.Count; ++i)
+					if ((int)pMissions[i]["m_Group"] == pClaim.m_Group && (int)pMissions[i]["m_Index"] == pClaim.m_Index)
+						pMissions[i]["m_State"] = (int)EMissionState.EMissionState_Clear;
+				Dictionary<string, string> pRow = pOwner.FindRow("MissionPackage", "m_iPackageID", pClaim.m_Group, "m_iID", pClaim.m_Index);
+				for (int i = 0; i < 6; ++i)
+					pLedger.Add(StandIn.Int(pRow, "m_iItemTID[" + i + "]"), StandIn.Int(pRow, "m_iItemCount[" + i + "]"));
+				JPPacket pData = new JPPacketMissionPackageDataAck();
+				PacketFiller.Fill(pData, pAccount["JPPacketMissionPackageDataAck"], pAccount);
+				lstPush.Add(pData);
+				JPPacketMissionPackageReceiveAck pClaimAck = new JPPacketMissionPackageReceiveAck();
+				pLedger.FillGiven(pClaimAck.m_Data, ref pClaimAck.m_DataCount);
+				pAck = pClaimAck;
+			}
 			else if (pAccount.ContainsKey("m_Recharges") && pAccount["m_Recharges"].ContainsKey(pReq.GetType().Name))
 			{
 				// a refill: its price and goods (BillingInfo of its action, index 0) and the points it
@@ -169,7 +188,7 @@ namespace Server
 		}
 
 		/// <summary>Spends the price of action iAction at iIndex (BillingInfo).</summary>
-		static void Spend(StandIn pOwner, Ledger pLedger, int iAction, int iIndex)
+		public static void Spend(StandIn pOwner, Ledger pLedger, int iAction, int iIndex)
 		{
 			Dictionary<string, string> pRow = pOwner.FindRow("BillingInfo", "m_eActionType", iAction, "m_iActionIndex", iIndex);
 			pLedger.Add(StandIn.Int(pRow, "m_PriceItemID"), -StandIn.Int(pRow, "m_PriceValue"));

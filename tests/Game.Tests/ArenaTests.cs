@@ -65,17 +65,27 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>J15: the world arena lobby shows my grade, the ban votes and the top rankers; a ban vote, the rankings, a battle start.</summary>
+		/// <summary>J15: the last season's reward; the world arena lobby shows my grade, the ban votes and the top rankers; a ban vote, the rankings, a battle start.</summary>
 		[Fact]
 		public void WorldArenaVotesBansShowsRankingsAndStartsABattle()
 		{
-			using (PlayerSession p = new PlayerSession("Hero"))
+			// the server has a season reward to hand over when the player comes in
+			using (PlayerSession p = new PlayerSession("Hero", d => File.WriteAllText(Path.Combine(d, "account.json"), File.ReadAllText(Path.Combine(d, "account.json"))
+				.Replace("\"m_lstLoginPush\": [", "\"m_PushBefore\": { \"JPPacketWorldArenaEnterReq\": [\"JPPacketWorldArenaLastRewardInfoAck\"] },\n\"m_lstLoginPush\": ["))))
 			{
 				p.LoginToLobby();
 				p.Tap("LobbyUI(Clone)/ArenaButton");
 				p.WaitFor("PvpSelUI(Clone)/Combinearena");
 				p.Tap("PvpSelUI(Clone)/Combinearena");
-				string s = p.WaitFor("CombineArenaLobbyUI(Clone)/MyInfo/3Line/MyRankLabel");
+				string s = p.WaitFor("CombineArenaRewardPopupUI(Clone)/RegulationLabel");
+				Assert.Contains("CombineArenaRewardPopupUI(Clone)/RankLabel \"Gold reward\"", s);
+				Assert.Contains("CombineArenaRewardPopupUI(Clone)/RegulationLabel \"Rank 48 (1320 pts)\"", s);
+				Assert.Contains("CombineArenaRewardPopupUI(Clone)/ItemIcon2/QuantityLabel \"5000\"", s);
+				Assert.DoesNotContain("ItemIcon3", s);
+				p.Tap("CombineArenaRewardPopupUI(Clone)/PopupOKButton");
+				p.Frames(5);
+				s = p.WaitFor("CombineArenaLobbyUI(Clone)/MyInfo/3Line/MyRankLabel");
+				Assert.DoesNotContain("CombineArenaRewardPopupUI", s);
 				Assert.Contains("CombineArenaLobbyUI(Clone)/MyInfo/3Line/MyRankLabel \"Rank 57 (1180 pts)\"", s);
 				Assert.Contains("CombineArenaLobbyUI(Clone)/MyInfo/3Line/MyWinLoseLabel \"8W 4L, 2 in a row\"", s);
 				Assert.Contains("CombineArenaLobbyUI(Clone)/MyInfo/3Line/MyWinningRateLabel \"Win rate 66.66%\"", s);

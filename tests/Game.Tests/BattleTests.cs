@@ -16,19 +16,23 @@ namespace Game.Tests
 		{
 			using (PlayerSession p = new PlayerSession("Hero"))
 			{
-				ToStageStart(p, "FernanContinent", 1);
-				Assert.Contains("MapStartUI(Clone)/NameLabel \"1-1 Forest Road\"", p.Screen());
+				// the boss stage: its second wave brings the orc chief
+				ToStageStart(p, "FernanContinent", 3);
+				Assert.Contains("MapStartUI(Clone)/NameLabel \"1-3 Orc Camp\"", p.Screen());
 				StartFromFriendList(p);
+				Assert.Contains("GameUI(Clone)/Anchor/NormalPanel/PhaseDigit2 [PhaseNum2]", p.WaitFor("GameUI(Clone)/Anchor/NormalPanel/PhaseDigit1 [PhaseNum1]", 3000));
+				p.WaitFor("GameUI(Clone)/Anchor/NormalPanel/PhaseDigit1 [PhaseNum2]", 3000);
 
 				string strScreen = p.WaitFor("GameResultUI(Clone)/MenuButton/QuitButton", 3000);
 				Assert.Contains("GameResultUI(Clone)/Victory/ScorePanel/CharEXP1/LevelLabel \"Lv.12\"", strScreen);
+				Assert.Contains("Model_mon_orc_chief_1", strScreen);
 				Assert.Contains("GameResultUI(Clone)/Victory/RewardPanel/Scroll/Grid/RewardButton1(Clone)/QuantityLabel \"x2\"", strScreen);
 				Assert.Matches("send - \\(\\d+\\)JPPacketStageStartReq", Log(p));
 				Assert.Matches("send - \\(\\d+\\)JPPacketStageEndReq", Log(p));
 
 				// quit: back to the chapter map
 				p.Tap("GameResultUI(Clone)/MenuButton/QuitButton");
-				Assert.Contains("MapSelUI(Clone)/Camera/Panel/MapTitle/MapTitleLabel \"Chapter 1 Green Forest\"", p.WaitFor("MapSelUI(Clone)/Camera/Panel/Stage1"));
+				Assert.Contains("MapSelUI(Clone)/Camera/Panel/MapTitle/MapTitleLabel \"Chapter 1 Green Forest\"", p.WaitFor("MapSelUI(Clone)/Camera/Panel/Stage3"));
 			}
 		}
 
@@ -136,9 +140,8 @@ namespace Game.Tests
 			{
 				p.LoginToLobby();
 				p.Tap("LobbyUI(Clone)/EventStageButton");
-				string strScreen = p.WaitFor("EventStartUI(Clone)/StartButton");
+				string strScreen = p.WaitFor("EventStartUI(Clone)/ChanceLeftLabel \"Ends in 47:");
 				Assert.Contains("EventStartUI(Clone)/StoryLabel \"Goblins raid the village. Drive them off!\"", strScreen);
-				Assert.Contains("EventStartUI(Clone)/ChanceLeftLabel \"Ends in 47:", strScreen);
 				p.Tap("EventStartUI(Clone)/StartButton");
 
 				p.WaitFor("GameResultUI(Clone)/MenuButton/QuitButton", 3000);
@@ -259,6 +262,21 @@ namespace Game.Tests
 				string strScreen = p.WaitFor("GameResultUI(Clone)/Defeat/DefeatButton1", 6000);
 				Assert.DoesNotContain("GameResultUI(Clone)/Victory", strScreen);
 				Assert.Matches("send - \\(\\d+\\)JPPacketStageEndReq", Log(p));
+			}
+		}
+
+		[Fact]
+		public void BattleIsLostWhenTheTimeRunsOut()
+		{
+			// goblins that hold out 180 seconds and barely hurt
+			using (PlayerSession p = new PlayerSession("Hero", d => Edit(d, "ds/CharacterData.txt", "\t600\t60\t30\t20\t20\t900\t300\t100\t", "\t90000000\t0\t30\t20\t20\t900\t300\t100\t")))
+			{
+				ToStageStart(p, "FernanContinent", 1);
+				StartFromFriendList(p);
+				Assert.Contains("GameUI(Clone)/Anchor/NormalPanel/RemainTimeLabel \"01:", p.WaitFor("GameUI(Clone)/Anchor/NormalPanel/RemainTimeLabel \"01:", 3000));
+				string strScreen = p.WaitFor("GameResultUI(Clone)/Defeat/DefeatButton1", 9000);
+				Assert.DoesNotContain("GameResultUI(Clone)/Victory", strScreen);
+				Assert.Contains("GameResultUI(Clone)/UserInfo/PalyTimeLabel \"03:0", strScreen);
 			}
 		}
 

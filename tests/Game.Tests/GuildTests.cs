@@ -81,7 +81,7 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>J21: the maze lobby shows the floor's boss; a party enters, the battle ends with the server's damage, and the lobby comes back.</summary>
+		/// <summary>J21: the maze lobby shows the floor's boss; a party enters, the battle ends with the server's damage, the lobby comes back, and the records rank the members' damage.</summary>
 		[Fact]
 		public void GuildMazeRunEndsWithTheServersDamageAndReturnsToTheMaze()
 		{
@@ -116,6 +116,16 @@ namespace Game.Tests
 				Assert.Contains("JPPacketGuildMazeEndReq", Log(p));
 				p.Tap("RaidResultUI(Clone)/OKButton");
 				p.WaitFor("GuildMazeLobbyUI(Clone)/GuildMazeTitleLabel \"Floor 3\"");
+
+				// the guild's records: this floor's damage and ranks
+				p.Tap("GuildMazeLobbyUI(Clone)/ScriptoriumButton");
+				p.WaitFor("GuildScriptoriumUI(Clone)/List/List2");
+				p.Tap("GuildScriptoriumUI(Clone)/List/List2");
+				p.Tap("GuildScriptoriumUI(Clone)/MazeNowFloorPanel/AllAlllist");
+				strScreen = p.WaitFor("MazeNowFloorPanel/ListPanel/Scroll/Grid/Item0/Element/TotalPointLabel");
+				Assert.Contains("Item0/Element/UserNameLabel \"Arthur\"", strScreen);
+				Assert.Contains("Item0/Element/TodayPointLabel \"15000\\n(15.00%)\"", strScreen);
+				Assert.Contains("Item0/Element/TotalPointLabel \"Rank 1\"", strScreen);
 			}
 		}
 

@@ -77,7 +77,7 @@ namespace Game.Tests
 				p.Tap("AttendSelUI(Clone)/AttendButton");
 				string strScreen = p.WaitFor("AcceptAllUI(Clone)/AceptConfirm/CloseButton");
 				Assert.Contains("JPPacketAttendanceReq", Log(p).Substring(iFrom));
-				Assert.Contains("AttendUI(Clone)/AttendCamera/DayCountLabel \"02/03\"", strScreen);
+				Assert.Contains("AttendUI(Clone)/AttendCamera/DayCountLabel \"02/28\"", strScreen);
 				Assert.Contains("AttendUI(Clone)/AttendCamera/Panel/AttendPanel/Scroll/Grid/Item1/Element/ItemButton2/DayLabel \"02\"", strScreen);
 				Assert.Contains("AttendUI(Clone)/EventCamera/EventList1/ItemIcon2/AttendLabel \"Day 2\"", strScreen);
 				Assert.Contains("AcceptAllUI(Clone)/AceptConfirm/Item1/ItemButton1/QuantityLabel \"x20\"", strScreen);
@@ -347,12 +347,12 @@ namespace Game.Tests
 			JCNetworkManager pNet = JCNetworkManager.Instance;
 			JPPacketAttendanceAck pAck = new JPPacketAttendanceAck();
 			pAck.m_AttendanceType = 1;
-			pAck.m_AttendanceDayCount = 5;
+			pAck.m_AttendanceDayCount = 30;
 			pAck.m_Month = 1;
 			pAck.m_NowRecv = 1;
 			pNet.RecvAttendanceAck(pAck);
-			Assert.Equal(3, pNet.m_iAttendanceLastDay);
-			Assert.Equal(3, pNet.m_iAttendanceDayCount);
+			Assert.Equal(28, pNet.m_iAttendanceLastDay);
+			Assert.Equal(28, pNet.m_iAttendanceDayCount);
 			Assert.True(pNet.m_bNowRecvAttendanceReward);
 
 			pAck.m_Month = 2;
