@@ -4,7 +4,7 @@ using System.Collections;
 /// <summary>
 /// Sits on the "Loop" object of the first scene and drives the frame: scenes, screens and both
 /// sockets. It also loads the levels LoadingScene asks for, and at start does what nothing else
-/// does: creates ContinueManager and registers the UI and 2D effect lists.
+/// does: creates ContinueManager and registers the UI, 2D effect and effect lists.
 /// </summary>
 public class GameLoop : MonoBehaviour
 {
@@ -30,10 +30,14 @@ public class GameLoop : MonoBehaviour
 
 		TextAsset pUIList = Resources.Load("uilist", typeof(TextAsset)) as TextAsset;
 		TextAsset pEffectList = Resources.Load("ui2deffectlist", typeof(TextAsset)) as TextAsset;
+		TextAsset pFxList = Resources.Load("effectlist", typeof(TextAsset)) as TextAsset;
 		if(pUIList != null)
 			UIManager.Instance().LoadUIList(pUIList.text);
 		if(pEffectList != null)
 			UIManager.Instance().LoadUI2DEffectList(pEffectList.text);
+		// EffectManager's Start (its Instance) may come after this one
+		if(pFxList != null)
+			GetComponent<EffectManager>().LoadEffectList(pFxList.text);
 	}
 
 	void Update()

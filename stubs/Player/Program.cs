@@ -81,7 +81,7 @@ namespace Player
 					RunFrames(int.Parse(arr[1]));
 					break;
 				case "tap":
-					Tap(Resolve(arr[1]));
+					Tap(Resolve(strLine.Substring(4).Trim()));
 					break;
 				case "type":
 					GameObject pInput = Resolve(arr[1]);

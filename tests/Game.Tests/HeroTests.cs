@@ -1,0 +1,379 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// Heroes and items (jobs 22-26) through the program's own start, then the rules they rest on:
+	/// hero stats and power, levels and the soul stone and grade requirements, item prices and
+	/// enhance tables, and the hero and item packets.
+	/// </summary>
+	public class HeroTests
+	{
+		const string HEROES = "HeroUI(Clone)/Scroll/Grid/Item1/Element/";
+		const string INFO = "CharacterInfoUI(Clone)/";
+		const string BAG = "InvenUI(Clone)/ListPanel/Scroll/Grid/Item1/Element/";
+
+		[Fact]
+		public void HeroLevelsUpWithExpPotions()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				OpenKnight(p);
+				p.Tap(INFO + "LevelUpButton");
+				p.WaitFor("ExpUpPopupUI(Clone)/ItemButton1/QuantityLabel \"0/10\"");
+				p.Tap("ExpUpPopupUI(Clone)/PlusButton");
+				string strScreen = p.WaitFor("ExpUpPopupUI(Clone)/LevelLabel \"13\"");
+				Assert.Contains("ExpUpPopupUI(Clone)/ItemButton1/QuantityLabel \"9/10\"", strScreen);
+				p.Tap("ExpUpPopupUI(Clone)/PopupOKButton");
+				p.WaitFor("popupUI(Clone)/TwoButtons/PopupOKButton");
+				p.Tap("popupUI(Clone)/TwoButtons/PopupOKButton");
+				strScreen = p.WaitFor(INFO + "LevelLabel \"Lv.13\"");
+				Assert.Contains(INFO + "ExpLabel \"7900/21000\"", strScreen);
+				Assert.DoesNotContain("ExpUpPopupUI(Clone)", strScreen);
+				Assert.Contains("JPPacketCharacterLevelReq: heroes 1, pieces 0, given 0, spent 2013x9", Log(p));
+			}
+		}
+
+		[Fact]
+		public void InventorySellsAPieceForItsPrice()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				OpenEquipmentBag(p);
+				p.Tap(BAG + "ItemButton1");
+				p.WaitFor("InvenUI(Clone)/EquipPanel/ItemNameLabel \"[4fa8ff]Silver Ring[-] [1FFFFC]+1\"");
+				p.Tap("InvenUI(Clone)/EquipPanel/SellButton");
+				p.WaitFor("InvenSellUI(Clone)/PriceLabel \"200\"");
+				p.Tap("InvenSellUI(Clone)/SellButton");
+				string strScreen = p.WaitFor("ALLBG(Clone)/TopMenu/GoldPoint \"25200\"");
+				Assert.DoesNotContain("InvenSellUI(Clone)", strScreen);
+				Assert.DoesNotContain("Silver Ring", strScreen);
+				Assert.Contains("InvenUI(Clone)/EquipPanel/ItemNameLabel \"[5fe35f]Leather Armor[-] [1FFFFC]+1\"", strScreen);
+				Assert.Contains("JPPacketEquipmentSellReq", Log(p));
+			}
+		}
+
+		[Fact]
+		public void HeroWearsAPieceAfterComparingItWithTheWornOne()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				OpenKnight(p);
+				p.Tap(INFO + "ItemTab");
+				p.WaitFor(INFO + "ItemPanel/Scroll/Grid/Item1/Element/ItemButton3/BoxSprite [EquipSIcon3]");
+				p.Tap(INFO + "ItemPanel/Scroll/Grid/Item1/Element/ItemButton3");
+				// the worn Iron Sword +2 (attack 15, 2 a level) against the Steel Sword +1 (attack 30, 3 a level; defence 8, 1 a level)
+				string strScreen = p.WaitFor("ItemUI(Clone)/DiffPanel/StatChangeLabel1 \"[00ff00]Attack+14, [00ff00]Defense+9\"");
+				Assert.Contains("ItemUI(Clone)/OriginItemPanel/Info/ItemNameLabel \"[5fe35f]Iron Sword[-] [1FFFFC]+2\"", strScreen);
+				p.Tap("ItemUI(Clone)/DiffPanel/Buttons/EquipButton");
+				p.WaitFor("popupUI(Clone)/TwoButtons/PopupOKButton");
+				p.Tap("popupUI(Clone)/TwoButtons/PopupOKButton");
+				strScreen = p.WaitFor(INFO + "EquipSlot1/BoxSprite [EquipSIcon3]");
+				Assert.DoesNotContain("ItemUI(Clone)", strScreen);
+				// the Iron Sword is back in the list, the Steel Sword gone from it
+				Assert.Contains(INFO + "ItemPanel/Scroll/Grid/Item1/Element/ItemButton2/BoxSprite [EquipIcon2]", strScreen);
+				Assert.DoesNotContain("Element/ItemButton3/BoxSprite [EquipSIcon3]", strScreen);
+				Assert.Contains("JPPacketCharacterEquipmentReq: heroes 1, pieces 2", Log(p));
+			}
+		}
+
+		[Fact]
+		public void ForgeStonesLevelAPieceUpToItsTopLevel()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				OpenEquipmentBag(p);
+				p.Tap(BAG + "ItemButton2");
+				p.WaitFor("InvenUI(Clone)/EquipPanel/ItemNameLabel \"[5fe35f]Leather Armor[-] [1FFFFC]+1\"");
+				p.Tap("InvenUI(Clone)/EquipPanel/EnhanceButton");
+				p.WaitFor("EquipEnhanceNormalUI(Clone)/MaterialCountLabel \"0/10\"");
+				p.Tap("EquipEnhanceNormalUI(Clone)/MaxButton");
+				p.Tap("EquipEnhanceNormalUI(Clone)/EnhanceButton");
+				// ten stones of 100 EXP pass levels 1 to 4 (100 + 200 + 300 + 400) to the top level 5
+				string strScreen = p.WaitFor("EquipEnhanceNormalUI(Clone)/LevelLabel \"+5\"");
+				Assert.Contains("EquipEnhanceNormalUI(Clone)/ExpLabel \"0/500\"", strScreen);
+				Assert.Contains("EquipEnhanceNormalUI(Clone)/MaterialCountLabel \"0/0\"", strScreen);
+				p.Tap("EquipEnhanceNormalUI(Clone)/CloseButton");
+				strScreen = p.WaitFor("InvenUI(Clone)/EquipPanel/EnhanceButton/Label \"Promote\"");
+				Assert.Contains("InvenUI(Clone)/EquipPanel/ItemNameLabel \"[5fe35f]Leather Armor[-] [1FFFFC]+5\"", strScreen);
+				Assert.Contains("JPPacketEquipmentLevelReq: heroes 0, pieces 1, given 0, spent 2017x10", Log(p));
+			}
+		}
+
+		[Fact]
+		public void SoulStonesMakeAHeroScroll()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				p.LoginToLobby();
+				p.Tap("LobbyUI(Clone)/InvenButton");
+				p.WaitFor("InvenUI(Clone)/SynthesisButton");
+				p.Tap("InvenUI(Clone)/SynthesisButton");
+				p.WaitFor("SynthesisUI(Clone)/AllUi/SubButton2/SubLabel \"Silver Badge\"");
+				p.Tap("SynthesisUI(Clone)/AllUi/SubButton2");
+				string strStone = "SynthesisUI(Clone)/AllUi/ChrSelect/Scroll/Grid/Item1/Element/ItemButton1";
+				p.WaitFor(strStone + "/QuantityLabel \"x12\"");
+				for (int i = 0; i < 5; i++)
+					p.Tap(strStone);
+				string strScreen = p.WaitFor("SynthesisUI(Clone)/AllUi/GaugeLabel \"5/5\"");
+				Assert.Contains("SynthesisUI(Clone)/AllUi/MakeNumLabel \"1\"", strScreen);
+				p.Tap("SynthesisUI(Clone)/AllUi/SynthesisButton");
+				strScreen = p.WaitFor("SynthesisUI(Clone)/AllUi/SynthesisIcon/QuantityLabel \"x1\"");
+				Assert.Contains(strStone + "/QuantityLabel \"x7\"", strScreen);
+				Assert.Contains("JPPacketMakingHeroesScrollReq: heroes 0, pieces 0, given 1, spent 1002x5", Log(p));
+			}
+		}
+
+		/// <summary>
+		/// A hero's stats: base plus growth per level, 10% more a rarity step and 5% a grade, plus
+		/// the upgrade sources applied; worn pieces add their options (base and growth per piece
+		/// level); power is a tenth of all plus level, rarity, grade and skill levels. Stats are
+		/// laid out at stat ID - 1 (ECharStat, as the grade-up result reads them).
+		/// </summary>
+		[Fact]
+		public void HeroStatsAndPowerFollowLevelRarityGradeAndGear()
+		{
+			DataManager pData = LoadTables("CharacterData", "UpgradeCharacterRequirement", "ItemUpgradeRequirementData", "ItemEquipData");
+			CharacterData pKnight = pData.GetCharacterData(1001);
+			int[] pStat = new int[(int)ECharStat.MAX];
+			Assert.Equal(1, (int)ECharStat.HP);
+
+			// level 12, rarity 3: (1200 + 120 * 11) * 120%
+			pData.SetOriginStat(pStat, pKnight, new byte[6], 1, 3, 12);
+			Assert.Equal(3024, pStat[(int)ECharStat.HP - 1]);
+			Assert.Equal(302, pStat[(int)ECharStat.PATK - 1]);
+			Assert.Equal(1140, pStat[(int)ECharStat.HIT - 1]);
+			// grade 2 is 5% more; the Bronze Badge of grade 1's first slot adds HP 100 and attack 10
+			pData.SetOriginStat(pStat, pKnight, new byte[6], 2, 3, 12);
+			Assert.Equal(3150, pStat[(int)ECharStat.HP - 1]);
+			pData.SetOriginStat(pStat, pKnight, new byte[] { 1, 0, 0, 0, 0, 0 }, 1, 3, 12);
+			Assert.Equal(3124, pStat[(int)ECharStat.HP - 1]);
+			Assert.Equal(312, pStat[(int)ECharStat.PATK - 1]);
+
+			// the Iron Sword +2: attack 15 and 2 a level; an engraved option goes to the optional stats
+			DB_EQUIPMENT_DATA pSword = new DB_EQUIPMENT_DATA { m_TID = 31001, m_Level = 2 };
+			pSword.m_DefaultOption = new DB_EQUIPMENT_OPTION_DATA[3];
+			pSword.m_ExpandOption = new DB_EQUIPMENT_OPTION_DATA[3];
+			pSword.m_DefaultOption[0] = new DB_EQUIPMENT_OPTION_DATA { m_Type = (byte)ECharStat.PATK, m_Base = 15, m_Expand = 2 };
+			pSword.m_ExpandOption[0] = new DB_EQUIPMENT_OPTION_DATA { m_Type = (byte)ECharStat.CRI, m_Base = 7 };
+			int[] pGear = new int[(int)ECharStat.MAX];
+			int[] pOptional = new int[(int)ECharStat.MAX];
+			pData.AddItemOptionStat(pGear, pSword, pSword.m_Level, 1, pOptional);
+			Assert.Equal(19, pGear[(int)ECharStat.PATK - 1]);
+			Assert.Equal(7, pOptional[(int)ECharStat.CRI - 1]);
+
+			// (5777 + 19) / 10 + level 12 * 10 + rarity 3 * 50 + grade 1 * 30 + two skill levels * 20
+			DB_CHARACTER_DATA pHero = new DB_CHARACTER_DATA { m_TID = 1001, m_Level = 12, m_Grade = 1, m_Rare = 3 };
+			pHero.Write(new byte[pHero.Size()], 0);
+			pHero.m_SkillLevel[0] = pHero.m_SkillLevel[1] = 1;
+			pHero.m_Equipment[0] = pSword;
+			pHero.m_Equipment[0].m_ExpandOption = new DB_EQUIPMENT_OPTION_DATA[3];
+			Assert.Equal(919, pData.CalcPower(pHero));
+		}
+
+		/// <summary>
+		/// Levels from the EXP table (a shared end belongs to the lower level), the top level each
+		/// rarity step opens, the soul stones a summon and each evolution take, the stars shown,
+		/// and a grade-up waiting for all six upgrade sources of the grade.
+		/// </summary>
+		[Fact]
+		public void HeroGrowthFollowsTheExpAndRequirementTables()
+		{
+			DataManager pData = LoadTables("CharacterData", "CharacterExpData", "UpRareCharacterRequirement", "UpgradeCharacterRequirement", "ItemEtcData");
+			int iBegin, iNext;
+			Assert.Equal(12, pData.GetChLV(7000, out iBegin, out iNext));
+			Assert.Equal(6600, iBegin);
+			Assert.Equal(7800, iNext);
+			Assert.Equal(11, pData.GetChLV(6600, out iBegin, out iNext));
+			Assert.Equal(new[] { 10, 15, 20 }, new[] { pData.GetMaxLevel(1), pData.GetMaxLevel(2), pData.GetMaxLevel(3) });
+			Assert.Equal(21000, pData.GetMaxExp(3));
+			Assert.True(pData.IsMaxLevel(2, 15));
+			Assert.False(pData.IsMaxLevel(3, 15));
+			// the potions the level-up popup uses give iNums[0] EXP
+			Assert.Equal(new[] { 100, 500, 1500, 5000 }, new[] { 2013, 2014, 2015, 2016 }.Select(i => pData.GetItemEtcData(i).iNums[0]));
+
+			// tier 1 heroes: 20 stones summon, 80 evolve from step 3; the Cleric starts at 3 stars
+			UpRareCharacterRequirement pStones = pData.GetCharacterUpRareRequirement(pData.GetCharacterData(1004).iTear);
+			Assert.Equal(20, pStones.m_ReqCount[0]);
+			Assert.Equal(80, pStones.m_ReqCount[3]);
+			Assert.Equal(3, pData.GetCharRare(1004));
+			Assert.Equal(5, pData.GetCharRare(1001, 3));
+
+			UpgradeCharacterRequirement pGrade = pData.GetCharacterGradeRequirement(1);
+			Assert.Equal(3002, pGrade.m_iItems[0, 2]);
+			Assert.Equal(3, pGrade.m_ReqLevel[0, 2]);
+			JCItemCharacter pHero = new JCItemCharacter { m_TID = 1001, m_Grade = 1 };
+			pHero.m_Requirement = new byte[] { 1, 1, 1, 1, 1, 0 };
+			Assert.False(pData.IsGradeUpgrade(pHero));
+			pHero.m_Requirement[5] = 1;
+			Assert.True(pData.IsGradeUpgrade(pHero));
+			pHero.m_Grade = UpgradeCharacterRequirement.MAX_GRADE;
+			Assert.False(pData.IsGradeUpgrade(pHero));
+		}
+
+		/// <summary>
+		/// What the item screens show and charge from the tables: a piece's sell price, the gold of
+		/// a break by rarity and required level, the EXP of a forge stone and each piece level,
+		/// a counted item's sell gold, the synthesis and hero scroll recipes.
+		/// </summary>
+		[Fact]
+		public void ItemPricesAndEnhanceStepsComeFromTheTables()
+		{
+			DataManager pData = LoadTables("ItemEquipData", "ItemEtcData", "ItemUpgradeRequirementData", "EquipmentDismantleInfo", "EquipmentLevelData", "SynthesisStone", "HeroScroll", "CharacterData");
+			ItemEquipData pRing = pData.GetItemEquipData(31101);
+			Assert.Equal(200, pRing.iMoney);
+			Assert.Equal((int)EEquipType.EQUIP_TYPE_ARMOR, pData.GetItemEquipData(31007).iItemType);
+			Assert.True(pData.IsEquipClass(pData.GetItemEquipData(31007), 3));
+			Assert.False(pData.IsEquipClass(pData.GetItemEquipData(31002), 3));
+
+			// breaking: rarity 3 from level 1 costs 120, from level 5 200; rarity 2 costs 50
+			Assert.Equal(120, pData.GetEquipmentDismantleInfo(3, 3).m_GamePoint);
+			Assert.Equal(200, pData.GetEquipmentDismantleInfo(3, 5).m_GamePoint);
+			Assert.Equal(50, pData.GetEquipmentDismantleInfo(2, 1).m_GamePoint);
+			Assert.Null(pData.GetEquipmentDismantleInfo(4, 1));
+
+			// a forge stone gives 100 EXP; level n takes n * 100
+			Assert.Equal(100, pData.GetItemUpgradeRequirementData(TutorialManager.TID_REINFORCE_MATERIAL).iEXP);
+			Assert.Equal(100, pData.GetEquipmentLevelData(1).m_iEXPMax);
+			Assert.Equal(400, pData.GetEquipmentLevelData(4).m_iEXPMax);
+			Assert.Equal(10, pData.GetItemEtcData(2013).iSellGold);
+
+			// a Silver Badge crafts from three Bronze ones; the Archer's scroll takes 5 stones
+			ItemUpgradeRequirementData pBadge = pData.GetItemUpgradeRequirementData(3002);
+			Assert.Equal(new[] { 3001, 3, 0 }, new[] { pBadge.iReqItemID[0], pBadge.iReqItemCount[0], pBadge.iReqItemID[1] });
+			HeroScroll pScroll = pData.GetHeroScrollDic()[2];
+			Assert.Equal(new[] { 3002, 2, 5 }, new[] { pScroll.iMakeItem, pScroll.iJobType, pScroll.iReqCount });
+			SynthesisStone pRecipe = pData.GeSynthesisStoneList()[0];
+			Assert.Equal(new[] { 10, 1000, 2 }, new[] { pRecipe.GetNeedStoneNum(), pRecipe.GetPayGold(), pRecipe.GetItemSize() });
+		}
+
+		/// <summary>
+		/// A hero record is 366 bytes with four 70-byte pieces; a worn piece and its options come
+		/// through the hero push, a piece of state 0 leaves the bag;
+		/// the item requests keep their fixed widths.
+		/// </summary>
+		[Fact]
+		public void HeroAndItemPacketsRoundTrip()
+		{
+			LoadTables("CharacterData", "CharacterExpData", "ItemEquipData");
+			JCNetworkManager pNet = JCNetworkManager.Instance;
+			Assert.Equal(70, new DB_EQUIPMENT_DATA().Size());
+			Assert.Equal(366, new DB_CHARACTER_DATA().Size());
+
+			JPPacketCharacterDataAck pHeroes = new JPPacketCharacterDataAck();
+			pHeroes.m_DataCount = 1;
+			pHeroes.m_Data[0] = new DB_CHARACTER_DATA { m_TID = 1003, m_State = 1, m_Level = 8, m_EXP = 3000, m_Grade = 1, m_Rare = 4 };
+			pHeroes.m_Data[0].Write(new byte[366], 0);
+			pHeroes.m_Data[0].m_Equipment[2] = new DB_EQUIPMENT_DATA { m_UID = 903, m_TID = 31007, m_State = 1, m_Level = 3 };
+			pHeroes.m_Data[0].m_Equipment[2].Write(new byte[70], 0);
+			pHeroes.m_Data[0].m_Equipment[2].m_DefaultOption[0] = new DB_EQUIPMENT_OPTION_DATA { m_Type = 3, m_Base = 7, m_Expand = 1 };
+			pNet.RecvCharacterDataAck(RoundTrip(pHeroes, new JPPacket().Size() + 2 + 40 * 366));
+			JCItemCharacter pMage = pNet.GetCharacterItemTID(1003);
+			Assert.Equal(31007, pMage.m_Equipment[2].m_TID);
+			Assert.Equal(7, pMage.m_Equipment[2].m_DefaultOption[0].m_Base);
+			Assert.Equal(1, pMage.m_Equipment[2].m_DefaultOption[0].m_Expand);
+
+			JPPacketEquipmentDataAck pBag = new JPPacketEquipmentDataAck();
+			pBag.m_DataCount = 2;
+			pBag.m_Data[0] = new DB_EQUIPMENT_DATA { m_UID = 901, m_TID = 31002, m_State = 1, m_Level = 4, m_Rare = 3 };
+			pBag.m_Data[1] = new DB_EQUIPMENT_DATA { m_UID = 902, m_TID = 31101, m_State = 1, m_Level = 1, m_Rare = 3 };
+			pNet.RecvEquipmentDataAck(RoundTrip(pBag, pBag.Size()));
+			Assert.Equal(4, pNet.GetEquipItemInfo(901).m_Level);
+			pBag.m_DataCount = 1;
+			pBag.m_Data[0].m_State = 0;
+			pNet.RecvEquipmentDataAck(RoundTrip(pBag, pBag.Size()));
+			Assert.Null(pNet.GetEquipItemInfo(901));
+			Assert.NotNull(pNet.GetEquipItemInfo(902));
+
+			JPPacketEquipmentSellReq pSell = new JPPacketEquipmentSellReq();
+			pSell.m_UID[0] = 902;
+			pSell.m_UID[49] = 7;
+			JPPacketEquipmentSellReq pSold = RoundTrip(pSell, new JPPacket().Size() + 50 * 4);
+			Assert.Equal(new[] { 902, 7 }, new[] { pSold.m_UID[0], pSold.m_UID[49] });
+
+			JPPacketCharacterEquipmentReq pEquip = RoundTrip(new JPPacketCharacterEquipmentReq { m_CharacterTID = 1003, m_Index = 3, m_EquipmentUID = 902 }, new JPPacket().Size() + 12);
+			Assert.Equal(new[] { 1003, 3, 902 }, new[] { pEquip.m_CharacterTID, pEquip.m_Index, pEquip.m_EquipmentUID });
+
+			JPPacketEquipmentDismantleAck pBreak = new JPPacketEquipmentDismantleAck();
+			pBreak.m_DataCount = 1;
+			pBreak.m_Data[0] = new ITEM_BASE_DATA { m_ItemTID = 3440, m_ItemCount = 2 };
+			JPPacketEquipmentDismantleAck pBroken = RoundTrip(pBreak, pBreak.Size());
+			Assert.Equal(3440, pBroken.m_Data[0].m_ItemTID);
+			Assert.Equal(2, pBroken.m_Data[0].m_ItemCount);
+
+			JPPacketSynthesisReq pSynthesis = new JPPacketSynthesisReq { m_DsIndex = 1 };
+			pSynthesis.m_Target = new ITEM_BASE_DATA { m_ItemTID = 1001, m_ItemCount = 1 };
+			pSynthesis.m_Material[0] = new ITEM_BASE_DATA { m_ItemTID = 1002, m_ItemCount = 10 };
+			JPPacketSynthesisReq pSynthesized = RoundTrip(pSynthesis, pSynthesis.Size());
+			Assert.Equal(1, pSynthesized.m_DsIndex);
+			Assert.Equal(1001, pSynthesized.m_Target.m_ItemTID);
+			Assert.Equal(10, pSynthesized.m_Material[0].m_ItemCount);
+		}
+
+		static void OpenKnight(PlayerSession p)
+		{
+			p.LoginToLobby();
+			p.Tap("LobbyUI(Clone)/HeroButton");
+			p.WaitFor(HEROES + "ItemButton2/NameLabel \"Knight\"");
+			p.Tap(HEROES + "ItemButton2");
+			p.WaitFor(INFO + "LevelLabel \"Lv.12\"");
+		}
+
+		// the equipment tab, sorted by part: the Silver Ring, the Leather Armor, the Steel Sword
+		static void OpenEquipmentBag(PlayerSession p)
+		{
+			p.LoginToLobby();
+			p.Tap("LobbyUI(Clone)/InvenButton");
+			p.WaitFor("InvenUI(Clone)/SortEquip");
+			p.Tap("InvenUI(Clone)/SortEquip");
+			p.Tap("InvenUI(Clone)/EquipMenu/SortPart");
+			p.WaitFor(BAG + "ItemButton3/BoxSprite [EquipSIcon3]");
+		}
+
+		static string Log(PlayerSession p)
+		{
+			lock (p.m_Log)
+				return p.m_Log.ToString();
+		}
+
+		static T RoundTrip<T>(T pPacket, int iSize) where T : JPPacket, new()
+		{
+			Assert.Equal(iSize, pPacket.Size());
+			byte[] pData = new byte[iSize];
+			Assert.Equal(iSize, pPacket.Write(pData, 0));
+			T pRead = new T();
+			Assert.Equal(iSize, pRead.Read(pData, 0));
+			return pRead;
+		}
+
+		// tables of data/ds, packed as the file server serves them, read by the one in-process DataManager
+		static DataManager LoadTables(params string[] pNames)
+		{
+			lock (typeof(DataManager))
+			{
+				DataManager pData = DataManager.Instance();
+				if (pData == null)
+				{
+					EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "game-test-hero-" + Guid.NewGuid().ToString("N"));
+					GameObject pLoop = new GameObject("Loop");
+					pLoop.AddComponent<PlugInNegative>();
+					pData = pLoop.AddComponent<DataManager>();
+				}
+				MethodInfo pParse = typeof(DataManager).GetMethod("ParseDSFile", BindingFlags.NonPublic | BindingFlags.Instance);
+				foreach (string strName in pNames)
+				{
+					long lVersion;
+					DSDataFile pFile = new DSDataFile();
+					pFile.SetData(Server.DSPacker.Pack(File.ReadAllText(Path.Combine(PlayerSession.Root, "data", "ds", strName + ".txt")), out lVersion));
+					pParse.Invoke(pData, new object[] { strName, pFile });
+				}
+				return pData;
+			}
+		}
+	}
+}
