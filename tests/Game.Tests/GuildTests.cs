@@ -13,6 +13,7 @@ namespace Game.Tests
 	{
 		const string POPUP_OK = "popupUI(Clone)/OneButton/PopupOKButton";
 		const string POPUP_YES = "popupUI(Clone)/TwoButtons/PopupOKButton";
+		const string CARDS = "FormationUI(Clone)/PartyEditPanel/Scroll/Grid/Item1/Element";
 
 		// ---- jobs
 
@@ -40,9 +41,9 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>J20: the war lobby shows the two guilds; the first war party is registered, then the enemy's field and one member's attack start.</summary>
+		/// <summary>J20: the war lobby shows the two guilds; the two war parties are registered, then the enemy's field and one member's attack start.</summary>
 		[Fact]
-		public void GuildWarRegistersAPartyAndAttacksAnEnemyMember()
+		public void GuildWarRegistersTwoPartiesAndAttacksAnEnemyMember()
 		{
 			using (PlayerSession p = new PlayerSession("Hero", MakeHeroMaster))
 			{
@@ -53,18 +54,17 @@ namespace Game.Tests
 				Assert.Contains("GuildWarLobbyUI(Clone)/NomalSeasonInfoPanel/EnemyGuildProf/GuildNameLabel \"Dragons\"", strScreen);
 				Assert.Contains("GuildWarLobbyUI(Clone)/NomalSeasonInfoPanel/SeasonTitleLabel \"Season 3\"", strScreen);
 
-				// the first party: the best heroes, confirmed
+				// the two parties: the knight and the archer, then the mage
 				p.Tap(POPUP_OK);
-				p.Tap("GuildFormationUI(Clone)/Party1/PartyEditButton");
-				p.WaitFor("FormationUI(Clone)/AutoPartyButton");
-				p.Tap("FormationUI(Clone)/AutoPartyButton");
-				p.WaitFor(POPUP_YES);
-				p.Tap(POPUP_YES);
-				p.WaitFor(POPUP_OK);
+				RegisterWarParty(p, 1, new[] { "ItemButton1", "ItemButton2" });
+				WaitForLog(p, "[server] game party 17: 1002 1001 0 0 0", 0);
+				Assert.Contains("popupUI(Clone)/Text \"The war party was saved.\"", p.WaitFor(POPUP_OK));
 				p.Tap(POPUP_OK);
-				p.Tap("GuildFormationUI(Clone)/Party1/PartyOkButton");
-				WaitForLog(p, "[server] game party 17: 1003 1002 1001 0 0", 0);
-				Assert.Contains("GuildFormationUI(Clone)/Party1/HeroIcon1/LevelLabel \"Lv.", p.WaitFor(POPUP_OK));
+				RegisterWarParty(p, 2, new[] { "ItemButton3" });
+				WaitForLog(p, "[server] game party 18: 1003 0 0 0 0", 0);
+				strScreen = p.WaitFor(POPUP_OK);
+				Assert.Contains("GuildFormationUI(Clone)/Party1/HeroIcon2/LevelLabel \"Lv.", strScreen);
+				Assert.Contains("GuildFormationUI(Clone)/Party2/HeroIcon1/LevelLabel \"Lv.8\"", strScreen);
 				p.Tap(POPUP_OK);
 				p.Tap("GuildFormationUI(Clone)/CloseButton");
 
@@ -81,9 +81,9 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>J21: the maze lobby shows the floor's boss; a party enters, the battle ends with the server's damage, the lobby comes back, and the records rank the members' damage.</summary>
+		/// <summary>J21: the maze lobby shows the floor's boss; a party enters, the battle ends with the server's damage, the lobby comes back, the records rank the members' damage, and a helper hero is registered and listed.</summary>
 		[Fact]
-		public void GuildMazeRunEndsWithTheServersDamageAndReturnsToTheMaze()
+		public void GuildMazeRunEndsWithTheServersDamageThenRecordsAndHelpers()
 		{
 			using (PlayerSession p = new PlayerSession("Hero", MakeHeroMaster))
 			{
@@ -126,6 +126,24 @@ namespace Game.Tests
 				Assert.Contains("Item0/Element/UserNameLabel \"Arthur\"", strScreen);
 				Assert.Contains("Item0/Element/TodayPointLabel \"15000\\n(15.00%)\"", strScreen);
 				Assert.Contains("Item0/Element/TotalPointLabel \"Rank 1\"", strScreen);
+				p.Tap("GuildScriptoriumUI(Clone)/CloseButton");
+
+				// a helper hero for the guild, then the guild's helpers
+				p.Tap("GuildMazeLobbyUI(Clone)/SoldierRegisterButton");
+				p.WaitFor(CARDS + "/ItemButton1");
+				p.Tap(CARDS + "/ItemButton1");
+				p.Tap("GuildSoldierRegisterUI(Clone)/StartButton");
+				p.WaitFor(POPUP_YES);
+				p.Tap(POPUP_YES);
+				WaitForLog(p, "[server] game party 30: 1001 0", 0);
+				p.WaitFor("GuildMazeLobbyUI(Clone)/CheckSoldierButton");
+				p.Tap("GuildMazeLobbyUI(Clone)/CheckSoldierButton");
+				strScreen = p.WaitFor("GuildTestSoldierUI(Clone)/Panel/UIGrid/Element0/Element/Member3/NameLabel");
+				Assert.Contains("Member3/NameLabel \"Hero\"", strScreen);
+				Assert.Contains("Member3/Hero1StatusLabel \"Ready\"", strScreen);
+				Assert.Contains("Member3/Hero2StatusLabel \"Not registered\"", strScreen);
+				Assert.Contains("GuildTestSoldierUI(Clone)/QuantityLabel \"Helpers 4/60\"", strScreen);
+				p.Tap("GuildTestSoldierUI(Clone)/CloseButton");
 			}
 		}
 
@@ -305,6 +323,7 @@ namespace Game.Tests
 			s = s.Replace("\"m_NickName\": \"Arthur\", \"m_Level\": 20, \"m_MemberType\": 3", "\"m_NickName\": \"Arthur\", \"m_Level\": 20, \"m_MemberType\": 1");
 			s = s.Replace("{ \"m_GuildUID\": 11, \"m_NickName\": \"Gawain\"", "{ \"m_GuildUID\": 11, \"m_NickName\": \"Hero\", \"m_Level\": 8, \"m_MemberType\": 3, \"m_LeaderSlot\": { \"m_TID\": 1001, \"m_Level\": 12 } },\n\t\t{ \"m_GuildUID\": 11, \"m_NickName\": \"Gawain\"");
 			s = s.Replace("\"m_MasterNickName\": \"Arthur\"", "\"m_MasterNickName\": \"Hero\"");
+			s = s.Replace("\"m_CurrentMemberCount\": 2, \"m_MaxMemberCount\": 30, \"m_GuildJoinType\": 0", "\"m_CurrentMemberCount\": 3, \"m_MaxMemberCount\": 30, \"m_GuildJoinType\": 0");
 			File.WriteAllText(strAccount, s);
 		}
 
@@ -313,6 +332,16 @@ namespace Game.Tests
 			p.LoginToLobby();
 			p.Tap("LobbyUI(Clone)/GuildButton");
 			Assert.Contains("MyGuildNameLabel \"Knights\"", p.WaitFor("GuildUI(Clone)/GuildMenu/GuildWarButton"));
+		}
+
+		// party iParty of the war: its edit button, the heroes' cards, its confirm button
+		static void RegisterWarParty(PlayerSession p, int iParty, string[] astrCards)
+		{
+			p.Tap("GuildFormationUI(Clone)/Party" + iParty + "/PartyEditButton");
+			p.WaitFor(CARDS + "/" + astrCards[0]);
+			foreach (string strCard in astrCards)
+				p.Tap(CARDS + "/" + strCard);
+			p.Tap("GuildFormationUI(Clone)/Party" + iParty + "/PartyOkButton");
 		}
 
 		static void SetMember(ref GUILD_MEMBER_SUMMARY pMember, string strName, int iLevel, int iPoint, int iLeaderTID, int iLeaderLevel)

@@ -5,6 +5,10 @@ using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
 
+// The in-process tests share the engine's and the game's statics (DataManager, JCNetworkManager), and each
+// job test runs a whole program: one test at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Game.Tests
 {
 	/// <summary>
