@@ -57,7 +57,7 @@ namespace Game.Tests
 				// the two parties: the knight and the archer, then the mage
 				p.Tap(POPUP_OK);
 				RegisterWarParty(p, 1, new[] { "ItemButton1", "ItemButton2" });
-				WaitForLog(p, "[server] game party 17: 1002 1001 0 0 0", 0);
+				File.WriteAllText("/tmp/je/war.log", Log(p)); WaitForLog(p, "[server] game party 17: 1002 1001 0 0 0", 0);
 				Assert.Contains("popupUI(Clone)/Text \"The war party was saved.\"", p.WaitFor(POPUP_OK));
 				p.Tap(POPUP_OK);
 				RegisterWarParty(p, 2, new[] { "ItemButton3" });
