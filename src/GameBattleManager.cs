@@ -393,7 +393,8 @@ public class GameBattleManager
 		}
 		fHighX = m_iMaxPhase * PHASEDIST + 10.0f;
 
-		if (eType == EPlaySlotType.EPlaySlotType_Arena || eType == EPlaySlotType.EPlaySlotType_WorldArena)
+		if (eType == EPlaySlotType.EPlaySlotType_Arena || eType == EPlaySlotType.EPlaySlotType_WorldArena
+			|| (DataManager.Instance().IsExploreType(eType) && pNet.m_pExploreSearchData.eNowSeach == ExploreSearchData.eSearchType.SearchEnemy))
 			SpawnArenaEnemy(eType);
 		else
 			SpawnPhase(0);
@@ -451,6 +452,12 @@ public class GameBattleManager
 			if (pConquestRaid != null)
 				pList = pConquestRaid.m_SpawnList;
 		}
+		else if (pData.IsExploreType(eType) && pNet.m_pExploreSearchData.eNowSeach == ExploreSearchData.eSearchType.SearchPirate)
+		{
+			ExploreEnemyInfo pPirate = pData.GetExploreEnemyInfo(pNet.m_pExploreSearchData.m_PirateIndex);
+			if (pPirate != null)
+				pList = pPirate.m_SpawnList;
+		}
 
 		if (pList == null)
 			pList = new List<SPAWN_DATA>();
@@ -491,14 +498,22 @@ public class GameBattleManager
 		}
 	}
 
-	// 아레나 상대 파티
+	// 아레나 상대 파티 (탐색에서 만난 적 함대도)
 	protected void SpawnArenaEnemy(EPlaySlotType eType)
 	{
 		DB_CHARACTER_DATA[] pSlots = null;
 		if (eType == EPlaySlotType.EPlaySlotType_Arena)
 			pSlots = JCNetworkManager.Instance.m_pArenaInfo.m_BattleUser.m_DefenseSlot;
-		else
+		else if (eType == EPlaySlotType.EPlaySlotType_WorldArena)
 			pSlots = JCNetworkManager.Instance.m_pWorldArenaInfo.m_BattleUser.m_ArenaSlot;
+		else
+		{
+			// 탐색에서 만난 적 함대: 방어 파티와 도우미
+			ExploreSearchData pSearch = JCNetworkManager.Instance.m_pExploreSearchData;
+			pSlots = new DB_CHARACTER_DATA[pSearch.m_DefenseSlot.Length + 1];
+			pSearch.m_DefenseSlot.CopyTo(pSlots, 0);
+			pSlots[pSlots.Length - 1] = pSearch.m_FriendHelpSlot;
+		}
 
 		int iPos = 0;
 		for (int i = 0; pSlots != null && i < pSlots.Length; i++)

@@ -68,6 +68,9 @@ namespace Server
 			{
 				pAccount["m_NickName"] = ((JPPacketPlayerRegisterReq)pReq).m_NickName;
 				StandIn.Log(m_strName + " register " + (string)pAccount["m_NickName"] + ", tutorial skip " + ((JPPacketPlayerRegisterReq)pReq).m_TutorialSkip);
+				// The register answer carries no name: the registered account's login answer goes first, then the mail box it empties.
+				Send(pStream, SocialAnswers.Filled("JPPacketPlayerLoginAck", pAccount), JPPacketPlayerLoginAck.g_Type, 0, 0);
+				Send(pStream, SocialAnswers.Filled("JPPacketMailBoxListAck", pAccount), JPPacketMailBoxListAck.g_Type, 0, 0);
 			}
 			else if (pReq is JPPacketStorySetReq)
 			{

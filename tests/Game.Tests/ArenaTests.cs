@@ -9,7 +9,7 @@ namespace Game.Tests
 	/// <summary>Arena PvP, the world arena, explore voyages and the explore search, through the program's own start; then the rules they rest on.</summary>
 	public class ArenaTests
 	{
-		/// <summary>J14: the arena lobby shows rank, opponents and reward bands; records, a party, the top ranks; a battle starts against an opponent.</summary>
+		/// <summary>J14: the arena lobby shows rank, opponents and reward bands; records, a party, the top ranks; a battle against an opponent's defense team, its result, back to the arena.</summary>
 		[Fact]
 		public void ArenaShowsOpponentsRecordsRanksAndStartsABattle()
 		{
@@ -62,10 +62,22 @@ namespace Game.Tests
 				string strLog = Log(p).Substring(iFrom);
 				Assert.Contains("JPPacketArenaReservedBattleReq", strLog);
 				Assert.Matches("\\[server\\] game party 2: (1001 1002|1002 1001) 0 0 0", strLog);
+
+				// Rival's defense team (levels 11 and 10) faces the two heroes; the end answer's rank change shows
+				s = p.WaitFor("GameUI(Clone)/Anchor/ArenaPanel/ArenaEnemyLabel \"Rival\"", 3000);
+				Assert.Contains("GameUI(Clone)/Anchor/ChInfoPanel/ChInfo3/CHLevel \"11\"", s);
+				Assert.Contains("GameUI(Clone)/Anchor/ChInfoPanel/ChInfo4/CHLevel \"10\"", s);
+				Assert.DoesNotContain("ChInfo5", s);
+				s = p.WaitFor("ArenaResultUI(Clone)/QuitButton", 6000);
+				Assert.Contains("ArenaResultUI(Clone)/RcordLabel \"Rank 4\"", s);
+				Assert.Contains("ArenaResultUI(Clone)/RankingLabel \"[88f513]▲38\"", s);
+				WaitForLog(p, "send - (", "JPPacketArenaEndBattleReq", iFrom);
+				p.Tap("ArenaResultUI(Clone)/QuitButton");
+				p.WaitFor("ArenaUI(Clone)/ListPanel/Item1/BattleButton");
 			}
 		}
 
-		/// <summary>J15: the last season's reward; the world arena lobby shows my grade, the ban votes and the top rankers; a ban vote, the rankings, a battle start.</summary>
+		/// <summary>J15: the last season's reward; the world arena lobby shows my grade, the ban votes and the top rankers; a ban vote, the rankings, a battle against the opponent the start answer names, its result, back to the start screen.</summary>
 		[Fact]
 		public void WorldArenaVotesBansShowsRankingsAndStartsABattle()
 		{
@@ -121,6 +133,18 @@ namespace Game.Tests
 				p.Tap("CombineArenaStartUI(Clone)/StartButton");
 				WaitForLog(p, "send - (", "JPPacketWorldArenaBattleStartReq", iFrom);
 				Assert.Contains("[server] game party 16: 1001 1002 1003", Log(p).Substring(iFrom));
+
+				// Neighbor's team from the start answer (levels 10 and 9) after the three heroes; the end answer's score and rank show
+				s = p.WaitFor("GameUI(Clone)/Anchor/ArenaPanel/ArenaEnemyLabel \"Neighbor\"", 3000);
+				Assert.Contains("GameUI(Clone)/Anchor/ChInfoPanel/ChInfo4/CHLevel \"10\"", s);
+				Assert.Contains("GameUI(Clone)/Anchor/ChInfoPanel/ChInfo5/CHLevel \"9\"", s);
+				Assert.DoesNotContain("ChInfo6", s);
+				s = p.WaitFor("CombineArenaResultUI(Clone)/QuitButton", 6000);
+				Assert.Contains("CombineArenaResultUI(Clone)/RankingLabel \"1,205[88f513](▲25)\"", s);
+				Assert.Contains("CombineArenaResultUI(Clone)/RcordLabel \"50\"", s);
+				WaitForLog(p, "send - (", "JPPacketWorldArenaBattleEndReq", iFrom);
+				p.Tap("CombineArenaResultUI(Clone)/QuitButton");
+				p.WaitFor("CombineArenaStartUI(Clone)/StartButton");
 			}
 		}
 
@@ -171,7 +195,7 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>J18: a search of a sea finds pirates, who face the area's sailing parties and can be fought; another search finds gold.</summary>
+		/// <summary>J18: a search of a sea finds pirates, who face the area's sailing parties and are fought for loot; another finds a player's fleet to fight; another finds gold.</summary>
 		[Fact]
 		public void ExploreSearchFindsPiratesToFightOrGold()
 		{
@@ -191,6 +215,35 @@ namespace Game.Tests
 				Assert.Contains("JPPacketExploreSearchPirateAck", Log(p).Substring(iFrom));
 				p.Tap("SearchStartUI(Clone)/Party1/StartButton");
 				WaitForLog(p, "send - (", "JPPacketExploreStartBattleReq", iFrom);
+
+				// the crew of ExploreEnemyInfo 1 (two of level 2) against the archer; the end answer's loot, back to the sea
+				s = p.WaitFor("GameUI(Clone)/Anchor/ChInfoPanel/ChInfo3/CHLevel", 3000);
+				Assert.Contains("GameUI(Clone)/Anchor/ChInfoPanel/ChInfo1/CHLevel \"10\"", s);
+				Assert.Contains("GameUI(Clone)/Anchor/ChInfoPanel/ChInfo3/CHLevel \"2\"", s);
+				s = p.WaitFor("ExploreResultUI(Clone)/MenuButton/QuitButton", 6000);
+				Assert.Contains("ExploreResultUI(Clone)/Victory/RewardPanel/Scroll/Grid/Reward1/QuantityLabel \"800\"", s);
+				Assert.Contains("ExploreResultUI(Clone)/Victory/RewardPanel/Scroll/Grid/Reward2/QuantityLabel \"x5\"", s);
+				WaitForLog(p, "send - (", "JPPacketExploreEndBattleReq", iFrom);
+				p.Tap("ExploreResultUI(Clone)/MenuButton/QuitButton");
+				p.WaitFor("ExploreUI(Clone)/Info1/SearchButton");
+			}
+
+			using (PlayerSession p = new PlayerSession("Hero", d => File.WriteAllText(Path.Combine(d, "account.json"),
+				File.ReadAllText(Path.Combine(d, "account.json")).Replace("\"m_ExploreSearchFind\": \"JPPacketExploreSearchPirateAck\"", "\"m_ExploreSearchFind\": \"JPPacketExploreSearchEnemyAck\""))))
+			{
+				// Raider's defense party (levels 9 and 8) comes to the battle
+				p.LoginToLobby();
+				p.Tap("LobbyUI(Clone)/ExploreButton");
+				p.WaitFor("ExploreUI(Clone)/Info1/SearchButton");
+				p.Tap("ExploreUI(Clone)/Info1/SearchButton");
+				p.WaitFor("SearchStartUI(Clone)/Party1/StartButton");
+				p.Tap("SearchStartUI(Clone)/Party1/StartButton");
+				string s = p.WaitFor("GameUI(Clone)/Anchor/ChInfoPanel/ChInfo3/CHLevel", 3000);
+				Assert.Contains("GameUI(Clone)/Anchor/ChInfoPanel/ChInfo2/CHLevel \"9\"", s);
+				Assert.Contains("GameUI(Clone)/Anchor/ChInfoPanel/ChInfo3/CHLevel \"8\"", s);
+				Assert.DoesNotContain("ChInfo4", s);
+				p.WaitFor("ExploreResultUI(Clone)", 6000);
+				Assert.Matches("send - \\(\\d+\\)JPPacketExploreEndBattleReq", Log(p));
 			}
 
 			using (PlayerSession p = new PlayerSession("Hero", d => File.WriteAllText(Path.Combine(d, "account.json"),

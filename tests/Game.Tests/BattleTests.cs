@@ -68,22 +68,19 @@ namespace Game.Tests
 		{
 			using (PlayerSession p = new PlayerSession(null, d => Edit(d, "account.json", "\"m_Tutorial\": 124706271", "\"m_Tutorial\": 0")))
 			{
-				ToNewPlayerIntro(p);
-				p.Tap("IntroUI(Clone)/Panel/SkipButton");
+				p.NewPlayerToLobby("Newbie");
 
-				// the first battle's guide
-				Assert.Contains("TutorialUI(Clone)/TalkLabel \"Goblins ahead! Your heroes fight on their own.\"", p.WaitFor("TutorialUI(Clone)/TalkLabel"));
-				Assert.Contains("GameUI(Clone)/Anchor/NormalPanel/RemainTimeLabel", p.Screen());
-				p.Tap("TutorialUI(Clone)/NextButton");
-				p.Tap("TutorialUI(Clone)/NextButton");
-				Assert.DoesNotContain("TutorialUI(Clone)", p.WaitFor("GameResultUI(Clone)/MenuButton/QuitButton", 3000));
-				Assert.Contains("[server] game tutorial 4", Log(p));
-				Assert.DoesNotMatch("JPPacketStageEndReq", Log(p));
+				// the first battle's guide over the battle; the result that followed it had none
+				string strLog = Log(p);
+				int iResult = strLog.IndexOf("#done tap GameResultUI(Clone)/MenuButton/QuitButton");
+				int iResultScreen = strLog.LastIndexOf("#screen", iResult);
+				Assert.Contains("TutorialUI(Clone)/TalkLabel \"Goblins ahead! Your heroes fight on their own.\"", strLog);
+				Assert.Contains("GameUI(Clone)/Anchor/NormalPanel/RemainTimeLabel", strLog);
+				Assert.DoesNotContain("TutorialUI(Clone)", strLog.Substring(iResultScreen, iResult - iResultScreen));
+				Assert.Contains("[server] game tutorial 4", strLog);
+				Assert.DoesNotMatch("JPPacketStageEndReq", strLog);
 
 				// back in the lobby the next guide leads to the stage map
-				p.Tap("GameResultUI(Clone)/MenuButton/QuitButton");
-				p.WaitFor("MapSelUI(Clone)/TopCamera/CloseButton");
-				p.Tap("MapSelUI(Clone)/TopCamera/CloseButton");
 				Assert.Contains("TutorialUI(Clone)/TalkLabel \"Well done! This is the lobby, your base.\"", p.WaitFor("TutorialUI(Clone)/TalkLabel"));
 				p.Tap("TutorialUI(Clone)/NextButton");
 				p.Tap("LobbyUI(Clone)/StageButton");
@@ -312,30 +309,6 @@ namespace Game.Tests
 			p.Tap("MapStartUI(Clone)/StartButton");
 			p.WaitFor("FriendSelUI(Clone)/StartButton");
 			p.Tap("FriendSelUI(Clone)/StartButton");
-		}
-
-		// a new account: nickname, story, the intro's first page
-		static void ToNewPlayerIntro(PlayerSession p)
-		{
-			p.WaitFor("popupUI(Clone)/TwoButtons/PopupOKButton");
-			p.Tap("popupUI(Clone)/TwoButtons/PopupOKButton");
-			p.WaitFor("GameAgreementUI(Clone)/ConfirmButton");
-			p.Tap("GameAgreementUI(Clone)/MobileServiceAgreeBtn/CheckBox");
-			p.Tap("GameAgreementUI(Clone)/PersonalInfoAgreeBtn/CheckBox");
-			p.Tap("GameAgreementUI(Clone)/ConfirmButton");
-			p.WaitFor("LoginUI(Clone)/LoginPanel/LoginButton");
-			p.Type("LoginUI(Clone)/LoginPanel/NickInput", "player1");
-			p.Tap("LoginUI(Clone)/LoginPanel/LoginButton");
-			p.WaitFor("LoginUI(Clone)/StartPanel/StartButton");
-			p.Tap("LoginUI(Clone)/StartPanel/StartButton");
-			p.WaitFor("NickRegisterUI(Clone)/PopupOKButton");
-			p.Type("NickRegisterUI(Clone)/NickInput", "Newbie");
-			p.Tap("NickRegisterUI(Clone)/PopupOKButton");
-			p.WaitFor("StorySelPopupUI(Clone)/Normal");
-			p.Tap("StorySelPopupUI(Clone)/Normal");
-			p.WaitFor("popupUI(Clone)/TwoButtons/PopupOKButton");
-			p.Tap("popupUI(Clone)/TwoButtons/PopupOKButton");
-			p.WaitFor("IntroUI(Clone)/Panel/SkipButton");
 		}
 
 		static GameUnitInfo MakeUnit(GameBattleManager pBattle, int iPower, int iDefence, int iMagic)

@@ -41,7 +41,7 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>J20: the war lobby shows the two guilds; the two war parties are registered, then the enemy's field and one member's attack start.</summary>
+		/// <summary>J20: the war lobby shows the two guilds; the two war parties are registered, then the enemy's field, an attack on one member and its result.</summary>
 		[Fact]
 		public void GuildWarRegistersTwoPartiesAndAttacksAnEnemyMember()
 		{
@@ -57,7 +57,7 @@ namespace Game.Tests
 				// the two parties: the knight and the archer, then the mage
 				p.Tap(POPUP_OK);
 				RegisterWarParty(p, 1, new[] { "ItemButton1", "ItemButton2" });
-				File.WriteAllText("/tmp/je/war.log", Log(p)); WaitForLog(p, "[server] game party 17: 1002 1001 0 0 0", 0);
+				WaitForLog(p, "[server] game party 17: 1002 1001 0 0 0", 0);
 				Assert.Contains("popupUI(Clone)/Text \"The war party was saved.\"", p.WaitFor(POPUP_OK));
 				p.Tap(POPUP_OK);
 				RegisterWarParty(p, 2, new[] { "ItemButton3" });
@@ -75,9 +75,16 @@ namespace Game.Tests
 				Assert.Contains("GuildWarUI(Clone)/Enemy/HPPercent \"87.5%\"", strScreen);
 				p.Tap("GuildWarUI(Clone)/Front/Position/Position1/Slot1");
 				Assert.Contains("GuildWarStartUI(Clone)/EnemyLabel \"Lv.25 Merlin\"", p.WaitFor("GuildWarStartUI(Clone)/EnemyLabel"));
-				int iFrom = Log(p).Length;
 				p.Tap("GuildWarStartUI(Clone)/AttackButton1");
-				WaitForLog(p, "JPPacketSetGuildWarStartBattleAck GuildWarStartUI.OnStartBattle", iFrom);
+
+				// the battle, its end answer (the attacks left) and back to the guild
+				strScreen = p.WaitFor("GuildWarResultUI(Clone)/AttackCountLabel");
+				Assert.Contains("GuildWarResultUI(Clone)/AttackCountLabel \"2/3\"", strScreen);
+				Assert.Contains("GuildWarResultUI(Clone)/EnemyLabel \"Lv.25 Merlin\"", strScreen);
+				Assert.Contains("JPPacketSetGuildWarStartBattleReq", Log(p));
+				Assert.Contains("JPPacketSetGuildWarEndBattleReq", Log(p));
+				p.Tap("GuildWarResultUI(Clone)/OKButton");
+				p.WaitFor("GuildUI(Clone)/GuildMasterPanel/GuildInfo/MyGuildNameLabel \"Knights\"");
 			}
 		}
 
@@ -138,7 +145,7 @@ namespace Game.Tests
 				WaitForLog(p, "[server] game party 30: 1001 0", 0);
 				p.WaitFor("GuildMazeLobbyUI(Clone)/CheckSoldierButton");
 				p.Tap("GuildMazeLobbyUI(Clone)/CheckSoldierButton");
-				strScreen = p.WaitFor("GuildTestSoldierUI(Clone)/Panel/UIGrid/Element0/Element/Member3/NameLabel");
+				strScreen = p.WaitFor("UIGrid/Element0/Element/Member3/NameLabel");
 				Assert.Contains("Member3/NameLabel \"Hero\"", strScreen);
 				Assert.Contains("Member3/Hero1StatusLabel \"Ready\"", strScreen);
 				Assert.Contains("Member3/Hero2StatusLabel \"Not registered\"", strScreen);
@@ -341,6 +348,7 @@ namespace Game.Tests
 			p.WaitFor(CARDS + "/" + astrCards[0]);
 			foreach (string strCard in astrCards)
 				p.Tap(CARDS + "/" + strCard);
+			p.Frames(20);		// the heroes' icons fly to their slots first
 			p.Tap("GuildFormationUI(Clone)/Party" + iParty + "/PartyOkButton");
 		}
 

@@ -45,9 +45,11 @@ namespace Game.Tests
 				Assert.Contains("[server] game party 11: 1003 1002 1001 0 0", Log(p).Substring(iFrom));
 
 				// the heroes come back from the server's character data in their places
-				strScreen = p.WaitFor("DungeonStartUI(Clone)/HeroIcon3/LevelLabel \"Lv.12\"");
+				p.WaitFor("DungeonStartUI(Clone)/HeroIcon3/LevelLabel \"Lv.12\"");
+				p.Frames(10);
+				strScreen = p.Screen();
 				Assert.Contains("DungeonStartUI(Clone)/HeroIcon1/LevelLabel \"Lv.8\"", strScreen);
-				Assert.DoesNotContain("FormationUI(Clone)", strScreen);
+				Assert.DoesNotContain("FormationUI(Clone)", strScreen);	// the saved party closes the editor
 
 				p.Tap("DungeonStartUI(Clone)/StartButton");
 				strScreen = p.WaitFor("FriendSelUI(Clone)/StartButton");
@@ -118,8 +120,9 @@ namespace Game.Tests
 				Assert.Contains("#disabled", p.Run("tap DailyDungeonSelUI(Clone)/DungeonButton2"));	// above the player's level
 
 				p.Tap("DailyDungeonSelUI(Clone)/DungeonButton1");
-				strScreen = p.WaitFor("DungeonStartUI(Clone)/NameLabel \"Monday Dungeon\"");
-				Assert.DoesNotContain("DailyDungeonSelUI(Clone)", strScreen);
+				p.WaitFor("DungeonStartUI(Clone)/NameLabel \"Monday Dungeon\"");
+				p.Frames(10);
+				Assert.DoesNotContain("DailyDungeonSelUI(Clone)", p.Screen());
 
 				int iFrom = Log(p).Length;
 				p.Tap("DungeonStartUI(Clone)/StartButton");
@@ -169,12 +172,18 @@ namespace Game.Tests
 		[Fact]
 		public void TowerFloorIsFoughtAndTheTowerDiceRolled()
 		{
-			using (PlayerSession p = new PlayerSession("Hero", Edit(a => Party(a, EPlaySlotType.EPlaySlotType_Conquest, 1001, 1002))))
+			Action<JsonObject> pEdit = a =>
+			{
+				a["JPPacketConquestDataAck"]["m_ConquestTID"] = 3;	// the top floor is the one to fight
+				Party(a, EPlaySlotType.EPlaySlotType_Conquest, 1001, 1002);
+			};
+			using (PlayerSession p = new PlayerSession("Hero", Edit(pEdit)))
 			{
 				p.LoginToLobby();
 				p.Tap("LobbyUI(Clone)/ConquestButton");
-				string strScreen = p.WaitFor(TOWER_PANEL + "/FloorInfoLabel \"Floor 1\"");
-				Assert.Contains(TOWER_PANEL + "/FloorInfoLabel \"Floor 3\"", strScreen);
+				string strScreen = p.WaitFor(TOWER_PANEL + "/FloorInfoLabel \"Floor 3\"");
+				Assert.Contains(TOWER_PANEL + "/LevelLabel \"Lv.7\"", strScreen);
+				Assert.Contains("FloorNumber/NumberLabel \"Floor 3\"", strScreen);
 				Assert.Contains("FloorNumber/FloorNumberIcon [ImgOpen]", strScreen);
 
 				// the guardian waits until every floor is cleared
@@ -197,8 +206,8 @@ namespace Game.Tests
 
 				p.WaitFor(TOWER_PANEL + "/StartButton");
 				p.Tap(TOWER_PANEL + "/StartButton");
-				strScreen = p.WaitFor("ConquestStartUI(Clone)/NameLabel \"Floor 1\"");
-				Assert.Contains("ConquestStartUI(Clone)/DescriptionLabel \"The first floor of the tower.\"", strScreen);
+				strScreen = p.WaitFor("ConquestStartUI(Clone)/NameLabel \"Floor 3\"");
+				Assert.Contains("ConquestStartUI(Clone)/DescriptionLabel \"The chief of the tower.\"", strScreen);
 				Assert.Contains("ConquestStartUI(Clone)/HeroIcon2/LevelLabel \"Lv.12\"", strScreen);
 
 				iFrom = Log(p).Length;
@@ -232,14 +241,18 @@ namespace Game.Tests
 				Assert.Contains("ConquestRaidStartUI(Clone)/HeroIcon1/LevelLabel \"Lv.10\"", strScreen);
 
 				// the sixth slot takes a friend's leader
-				p.Tap("ConquestRaidStartUI(Clone)/HeroIcon6");
-				strScreen = p.WaitFor("FriendSelUI(Clone)/FriendPanel/Scroll/Grid/Item0/Element/TogetherButton");
-				string strLevel = Regex.Match(strScreen, "Grid/Item0/Element/TogetherButton/LevelLabel \"([^\"]*)\"").Groups[1].Value;
-				p.Tap("FriendSelUI(Clone)/FriendPanel/Scroll/Grid/Item0/Element/TogetherButton");
-				strScreen = p.WaitFor("ConquestRaidStartUI(Clone)/HeroIcon6/LevelLabel \"" + strLevel + "\"");
-				Assert.DoesNotContain("FriendSelUI(Clone)", strScreen);
-
 				int iFrom = Log(p).Length;
+				p.Tap("ConquestRaidStartUI(Clone)/HeroIcon6");
+				WaitForLog(p, "JPPacketFriendRecommendListAck", iFrom);	// the slot opens the list, and again with the recommended players
+				p.Frames(30);
+				strScreen = p.WaitFor("FriendSelUI(Clone)/FriendPanel/Scroll/Grid/Item0/Element/TogetherButton");
+				Assert.DoesNotContain("ConquestRaidStartUI(Clone)/HeroIcon6/RareImg", strScreen);	// empty until picked
+				p.Tap("FriendSelUI(Clone)/FriendPanel/Scroll/Grid/Item0/Element/TogetherButton");
+				p.WaitFor("ConquestRaidStartUI(Clone)/HeroIcon6/RareImg [StarSmall");
+				p.Frames(10);
+				Assert.DoesNotContain("FriendSelUI(Clone)", p.Screen());	// a pick for a slot closes the list
+
+				iFrom = Log(p).Length;
 				p.Tap("ConquestRaidStartUI(Clone)/StartButton");
 				p.WaitFor("RaidResultUI(Clone)/DamageLabel \"56000\"", 3000);
 				Assert.Matches("send - \\(\\d+\\)JPPacketConquestSlotReq(.|\n)*send - \\(\\d+\\)JPPacketConquestRaidStartReq(.|\n)*send - \\(\\d+\\)JPPacketConquestRaidEndReq", Log(p).Substring(iFrom));

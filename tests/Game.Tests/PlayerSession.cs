@@ -127,6 +127,36 @@ namespace Game.Tests
 		/// <summary>From launch to the lobby: data download, terms, guest login, server start.</summary>
 		public string LoginToLobby()
 		{
+			Login();
+			return WaitFor("LobbyUI(Clone)/NickNameLabel");
+		}
+
+		/// <summary>A new account from launch to the lobby: the login, the nickname, the normal story, the intro's skip, the first tutorial battle and its guide, the result.</summary>
+		public string NewPlayerToLobby(string strNickName)
+		{
+			Login();
+			WaitFor("NickRegisterUI(Clone)/PopupOKButton");
+			Type("NickRegisterUI(Clone)/NickInput", strNickName);
+			Tap("NickRegisterUI(Clone)/PopupOKButton");
+			WaitFor("StorySelPopupUI(Clone)/Normal");
+			Tap("StorySelPopupUI(Clone)/Normal");
+			WaitFor("popupUI(Clone)/TwoButtons/PopupOKButton");
+			Tap("popupUI(Clone)/TwoButtons/PopupOKButton");
+			WaitFor("IntroUI(Clone)/Panel/SkipButton");
+			Tap("IntroUI(Clone)/Panel/SkipButton");
+			WaitFor("TutorialUI(Clone)/TalkLabel");
+			Tap("TutorialUI(Clone)/NextButton");
+			Tap("TutorialUI(Clone)/NextButton");
+			WaitFor("GameResultUI(Clone)/MenuButton/QuitButton", 3000);
+			Tap("GameResultUI(Clone)/MenuButton/QuitButton");
+			WaitFor("MapSelUI(Clone)/TopCamera/CloseButton");
+			Tap("MapSelUI(Clone)/TopCamera/CloseButton");
+			return WaitFor("LobbyUI(Clone)/NickNameLabel");
+		}
+
+		// data download, terms, guest login, server start
+		void Login()
+		{
 			WaitFor("popupUI(Clone)/TwoButtons/PopupOKButton");
 			Tap("popupUI(Clone)/TwoButtons/PopupOKButton");
 			WaitFor("GameAgreementUI(Clone)/ConfirmButton");
@@ -138,7 +168,6 @@ namespace Game.Tests
 			Tap("LoginUI(Clone)/LoginPanel/LoginButton");
 			WaitFor("LoginUI(Clone)/StartPanel/StartButton");
 			Tap("LoginUI(Clone)/StartPanel/StartButton");
-			return WaitFor("LobbyUI(Clone)/NickNameLabel");
 		}
 
 		string Tail()

@@ -196,6 +196,30 @@ namespace Game.Tests
 			}
 		}
 
+		/// <summary>J34: a friend is searched by name: Enter sends the request and the field empties; one's own name, in any case, is turned away.</summary>
+		[Fact]
+		public void FriendSearchByNameSendsARequest()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				p.LoginToLobby();
+				p.Tap("LobbyUI(Clone)/FriendButton");
+				p.WaitFor("FriendUI(Clone)/SortAdd");
+				p.Tap("FriendUI(Clone)/SortAdd");
+				p.WaitFor("FriendUI(Clone)/AddPanel/IDButton");
+				p.Type("FriendUI(Clone)/AddPanel/IDButton", "Drifter\\n");
+				string strScreen = p.WaitFor("popupUI(Clone)/Text \"Your friend request was sent.\"");
+				Assert.Contains("FriendUI(Clone)/AddPanel/IDButton <input \"\">", strScreen);
+				Assert.Contains("JPPacketFriendInviteReq", Log(p));
+				p.Tap("popupUI(Clone)/OneButton/PopupOKButton");
+
+				int iFrom = Log(p).Length;
+				p.Type("FriendUI(Clone)/AddPanel/IDButton", "hERO\\n");
+				p.WaitFor("popupUI(Clone)/Text \"That is your own name.\"");
+				Assert.DoesNotContain("JPPacketFriendInviteReq", Log(p).Substring(iFrom));
+			}
+		}
+
 		/// <summary>J35: a friend's profile and teams are visited; closing goes back to the friend list.</summary>
 		[Fact]
 		public void FriendsProfileAndTeamsAreVisited()

@@ -24,6 +24,23 @@ namespace Game.Tests
 			}
 		}
 
+		/// <summary>The start as a new user: title, patch and tables, guest login, the nickname registered, the first battle, then the lobby shows that name with the server account's level and currencies.</summary>
+		[Fact]
+		public void NewPlayerRegistersAndReachesTheLobbyWithTheServersAccount()
+		{
+			using (PlayerSession p = new PlayerSession())
+			{
+				string strScreen = p.NewPlayerToLobby("Newbie");
+				Assert.Contains("LobbyUI(Clone)/NickNameLabel \"Newbie\"", strScreen);
+				Assert.Contains("LobbyUI(Clone)/LevelLabel \"8\"", strScreen);
+				Assert.Contains("LobbyUI(Clone)/GoldLabel \"25000\"", strScreen);
+				Assert.Contains("LobbyUI(Clone)/GemLabel \"300\"", strScreen);
+				Assert.Contains("titleUI(Clone)/Panel/VersionLabel", Log(p));
+				Assert.Contains("[server] game register Newbie", Log(p));
+				Assert.True(File.Exists(Path.Combine(p.m_strPersistent, "ds", "CharacterData.bytes")));
+			}
+		}
+
 		// ---- jobs
 
 		/// <summary>J01: the main patch, then the voice-pack pass, then the tables; a second start with the same storage downloads nothing.</summary>
@@ -179,6 +196,31 @@ namespace Game.Tests
 				Assert.Contains("GuestPopupUI(Clone)/GoogleButton", strScreen);
 				Assert.DoesNotContain("JPPacketAccountSynchronizeReq", Log(p));
 				Assert.Contains("\"LoginType\":\"s:Guest\"", File.ReadAllText(Path.Combine(p.m_strPersistent, "PlayerPrefs.json")));
+			}
+		}
+
+		/// <summary>J05: the nickname ticket is used from the inventory's items tab; the typed name goes to the server and the lobby shows it.</summary>
+		[Fact]
+		public void NicknameChangeWithATicketShowsTheNewName()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				p.LoginToLobby();
+				p.Tap("LobbyUI(Clone)/InvenButton");
+				p.WaitFor("InvenUI(Clone)/SortItem");
+				p.Tap("InvenUI(Clone)/SortItem");
+				p.WaitFor("InvenUI(Clone)/ItemPanel/UseButton");
+				p.Tap("InvenUI(Clone)/ListPanel/Scroll/Grid/Item1/Element/ItemButton1");
+				Assert.Contains("InvenUI(Clone)/ItemPanel/ItemNameLabel \"[4fa8ff]Nickname Ticket[-]\"", p.Screen());
+				p.Tap("InvenUI(Clone)/ItemPanel/UseButton");
+				p.WaitFor("NickChangeUI(Clone)/NickInput");
+				p.Type("NickChangeUI(Clone)/NickInput", "Champ");
+				p.Tap("NickChangeUI(Clone)/PopupOKButton");
+				Assert.Contains("popupUI(Clone)/Text \"Your nickname has been changed.\"", p.WaitFor("popupUI(Clone)/OneButton/PopupOKButton"));
+				Assert.Contains("JPPacketNickNameChangeReq", Log(p));
+				p.Tap("popupUI(Clone)/OneButton/PopupOKButton");
+				p.Tap("InvenUI(Clone)/CloseButton");
+				p.WaitFor("LobbyUI(Clone)/NickNameLabel \"Champ\"");
 			}
 		}
 
