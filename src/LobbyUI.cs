@@ -264,6 +264,11 @@ public class LobbyUI : UIBase
 			LimitedItemManager.Instance().ShowLimitedUI(new ShowLimitedUICallbackFunc(OnShowLimitedUI));
 		}
 
+		// The offer window is set up hidden (UICallback_LimitedEdition); it shows over the lobby while on view.
+		LimitedEdition pLimited = LimitedItemManager.Instance().GetLimitedEdition();
+		if (pLimited != null && LimitedItemManager.Instance().IsView() && pLimited.GetActive() == false)
+			pLimited.SetActive(true);
+
 		return base.Update();
 	}
 
@@ -860,7 +865,7 @@ public class LobbyUI : UIBase
 		case ELobbyOpenUIType.MINESTAGE: OnClickMineStage(false, null); break;
 		case ELobbyOpenUIType.SMITHY: OnClickSmithy(); break;
 		case ELobbyOpenUIType.EVENTSTAGE: OpenFullUI("EventStartUI", null); break;
-		case ELobbyOpenUIType.LUCKYBAG: LimitedItemManager.Instance().ShowLimitedUI(); break;
+		case ELobbyOpenUIType.LUCKYBAG: LimitedItemManager.Instance().AllItemShow(); LimitedItemManager.Instance().ShowLimitedUI(); break;
 		case ELobbyOpenUIType.SMISSION: OnClickSMission(); break;
 		case ELobbyOpenUIType.WORLDARENA: OnClickWorldArena(null); break;
 		case ELobbyOpenUIType.STAGE2: OnClickStage(false, Differ.NONE, SeasonMapType.SeasonTwoMap, null); break;

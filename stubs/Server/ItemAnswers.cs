@@ -7,13 +7,13 @@ namespace Server
 {
 	/// <summary>
 	/// Hero requests (level with EXP potions, summon or evolve with soul stones, grade, skill,
-	/// leader, rating) and item requests (equip, unequip, sell, dismantle) change the account's
-	/// "DB_CHARACTER_DATA", "DB_EQUIPMENT_DATA" and materials (Ledger); the changed heroes and
-	/// pieces are pushed before the answer, as the client's answers carry nothing of them. A piece
-	/// that leaves the bag stays listed with m_State 0, which tells the client to drop it. Values
-	/// the client doesn't send come from data/ds: a potion's EXP (ItemEtcData iNums[0]), the level
-	/// an EXP reaches (CharacterExpData), the stones a summon takes (UpRareCharacterRequirement),
-	/// a sell price (ItemEquipData iMoney).
+	/// leader, rating) and item requests (equip, unequip, sell, break, level a piece with forge
+	/// stones, fuse summon stones, make a hero scroll) change the account's "DB_CHARACTER_DATA",
+	/// "DB_EQUIPMENT_DATA" and materials (Ledger); the changed heroes and pieces are pushed before
+	/// the answer, as the client's answers carry nothing of them. A piece that leaves the bag stays
+	/// listed with m_State 0, which tells the client to drop it. Values the client doesn't send
+	/// come from data/ds (each case names its table) or, for what a break gives, from the account's
+	/// "JPPacketEquipmentDismantleAck".
 	/// </summary>
 	public static class ItemAnswers
 	{

@@ -7,16 +7,20 @@ namespace Server
 	/// <summary>
 	/// One purchase's changes to the account: counted items (currencies, materials) in
 	/// DB_MATERIAL_DATA, equipment (a TID of data/ds/ItemEquipData) as new pieces in
-	/// DB_EQUIPMENT_DATA, points (energy, entries) in packet sections. Packets() are the pushes
+	/// DB_EQUIPMENT_DATA, a whole hero (a TID of data/ds/CharacterData, HERO_COUNT of it) in
+	/// DB_CHARACTER_DATA, points (energy, entries) in packet sections. Packets() are the pushes
 	/// that tell the client; m_lstGiven fills the answer's item list.
 	/// </summary>
 	public class Ledger
 	{
 		const int ENERGY_TID = 2001;
+		/// <summary>The count that makes a hero's TID the hero itself, not its soul stones.</summary>
+		public const int HERO_COUNT = 999;
 
 		StandIn m_pOwner;
 		List<JsonData> m_lstMaterials = new List<JsonData>();
 		List<JsonData> m_lstEquipments = new List<JsonData>();
+		List<JsonData> m_lstHeroes = new List<JsonData>();
 		List<string> m_lstPoints = new List<string>();
 		public List<ITEM_BASE_DATA> m_lstGiven = new List<ITEM_BASE_DATA>();
 		/// <summary>What was spent, "TIDxCount" each, for the log.</summary>
@@ -41,6 +45,20 @@ namespace Server
 			// stamina bought as an item is the player's energy
 			if (iTID == ENERGY_TID)
 				AddPoints("JPPacketEnergyDataAck", "m_Energy", iCount);
+
+			// a hero comes at level 1 and its start rarity, once
+			Dictionary<string, string> pHero = iCount >= HERO_COUNT ? m_pOwner.FindRow("CharacterData", "iID", iTID) : null;
+			if (pHero != null)
+			{
+				JsonData pHeroes = pAccount["DB_CHARACTER_DATA"];
+				for (int i = 0; i < pHeroes.Count; ++i)
+					if ((int)pHeroes[i]["m_TID"] == iTID)
+						return;
+				JsonData pNew = JsonMapper.ToObject(string.Format("{{ \"m_TID\": {0}, \"m_State\": 1, \"m_Level\": 1, \"m_EXP\": 0, \"m_Grade\": 1, \"m_Rare\": {1}, \"m_SkillLevel\": [1, 1] }}", iTID, pHero["iStartRare"]));
+				pHeroes.Add(pNew);
+				m_lstHeroes.Add(pNew);
+				return;
+			}
 
 			Dictionary<string, string> pEquip = m_pOwner.FindRow("ItemEquipData", "iID", iTID);
 			if (pEquip != null)
@@ -104,6 +122,8 @@ namespace Server
 				lstPush.Add(Filled(new JPPacketMaterialDataAck(), m_lstMaterials));
 			if (m_lstEquipments.Count > 0)
 				lstPush.Add(Filled(new JPPacketEquipmentDataAck(), m_lstEquipments));
+			if (m_lstHeroes.Count > 0)
+				lstPush.Add(Filled(new JPPacketCharacterDataAck(), m_lstHeroes));
 			foreach (string strPacket in m_lstPoints)
 			{
 				JPPacket pData = PacketTypes.Create(strPacket);

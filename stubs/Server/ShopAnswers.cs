@@ -6,7 +6,9 @@ namespace Server
 {
 	/// <summary>
 	/// Shop slots (the account's "JPPacketShopDataAck"), gacha boxes (the goods of the account's
-	/// "JPPacketRandomBoxBuyAck", one per pull), billing items paid in game currency
+	/// "JPPacketRandomBoxBuyAck", one per pull; the first single character pull, before its
+	/// tutorial is cleared, draws the heroes of "m_FirstRandomBox" in turn, drawn again for free
+	/// until the client picks one, which is given then), billing items paid in game currency
 	/// (data/ds/BillingInfo), event goods (data/ds/EventData), event board throws (the account's
 	/// "JPPacketMiniGameThrowAck"), mission package rewards (data/ds/MissionPackage), material
 	/// sales and refills (the account's "m_Recharges": per request, its action type and the points
@@ -18,6 +20,8 @@ namespace Server
 		// EUserActionType of the first shop refresh and of the first box's single pull
 		const int SHOP_REFRESH_ACTION = 16;
 		const int RANDOMBOX_ACTION = 34;
+		// ETutorialType_FirstRandomBox, the account's "m_Tutorial" bit of the first pull
+		const int FIRST_RANDOMBOX_TUTORIAL = 2;
 
 		/// <summary>The answer to pReq, or null when it isn't a purchase; pushes go to lstPush first.</summary>
 		public static JPPacket Answer(JPPacket pReq, StandIn pOwner, List<JPPacket> lstPush)
@@ -51,14 +55,39 @@ namespace Server
 			{
 				JPPacketRandomBoxBuyReq pBuy = (JPPacketRandomBoxBuyReq)pReq;
 				bool bBundle = pBuy.m_OpenType == (byte)EOpenType.EOpenType_Bundle;
-				if (pBuy.m_OpenType != (byte)EOpenType.EOpenType_Free)
-					Spend(pOwner, pLedger, RANDOMBOX_ACTION + 2 * pBuy.m_RandomBoxType + (bBundle ? 1 : 0), 0);
-				JsonData pGoods = pAccount["JPPacketRandomBoxBuyAck"]["m_Data"];
-				for (int i = 0; i < (bBundle ? 10 : 1); ++i)
-					pLedger.Add((int)pGoods[i % pGoods.Count]["m_ItemTID"], (int)pGoods[i % pGoods.Count]["m_ItemCount"]);
 				JPPacketRandomBoxBuyAck pBuyAck = new JPPacketRandomBoxBuyAck();
-				pLedger.FillGiven(pBuyAck.m_Data, ref pBuyAck.m_DataCount);
+				// the first single character pull: a hero, drawn again for free until one is picked
+				if (pBuy.m_RandomBoxType == (byte)ERandomBoxType.ERandomBoxType_Character && pBuy.m_OpenType == (byte)EOpenType.EOpenType_Normal
+					&& ((int)pAccount["m_Tutorial"] & FIRST_RANDOMBOX_TUTORIAL) == 0)
+				{
+					int iDraws = pAccount.ContainsKey("m_FirstRandomBoxDraws") ? (int)pAccount["m_FirstRandomBoxDraws"] : 0;
+					if (iDraws == 0)
+						Spend(pOwner, pLedger, RANDOMBOX_ACTION + 2 * pBuy.m_RandomBoxType, 0);
+					JsonData pHeroes = pAccount["m_FirstRandomBox"];
+					pAccount["m_FirstRandomBoxDraws"] = iDraws + 1;
+					pBuyAck.m_Repickable = 1;
+					pBuyAck.m_DataCount = 1;
+					pBuyAck.m_Data[0] = new ITEM_BASE_DATA { m_ItemTID = (int)pHeroes[iDraws % pHeroes.Count], m_ItemCount = Ledger.HERO_COUNT };
+				}
+				else
+				{
+					if (pBuy.m_OpenType != (byte)EOpenType.EOpenType_Free)
+						Spend(pOwner, pLedger, RANDOMBOX_ACTION + 2 * pBuy.m_RandomBoxType + (bBundle ? 1 : 0), 0);
+					JsonData pGoods = pAccount["JPPacketRandomBoxBuyAck"]["m_Data"];
+					for (int i = 0; i < (bBundle ? 10 : 1); ++i)
+						pLedger.Add((int)pGoods[i % pGoods.Count]["m_ItemTID"], (int)pGoods[i % pGoods.Count]["m_ItemCount"]);
+					pLedger.FillGiven(pBuyAck.m_Data, ref pBuyAck.m_DataCount);
+				}
 				pAck = pBuyAck;
+			}
+			else if (pReq is JPPacketRandomBoxPickCharacterReq)
+			{
+				// the hero picked from the first pull's draws
+				pAccount["m_FirstRandomBoxDraws"] = 0;
+				pLedger.Add(((JPPacketRandomBoxPickCharacterReq)pReq).m_CharTID, Ledger.HERO_COUNT);
+				JPPacketRandomBoxPickCharacterAck pPickAck = new JPPacketRandomBoxPickCharacterAck();
+				pPickAck.m_Data = pLedger.m_lstGiven[0];
+				pAck = pPickAck;
 			}
 			else if (pReq is JPPacketBillingVerifyReq)
 			{

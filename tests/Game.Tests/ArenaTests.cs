@@ -443,6 +443,43 @@ namespace Game.Tests
 			Assert.Null(JCNetworkManager.Instance.m_pExploreEndReward.m_Data);
 		}
 
+		/// <summary>A sea battle: the pirate crews come from their spawn groups and fight on the battle map; the end answer's loot replaces the last, and only a win that boards the ship (result 2) ends the search.</summary>
+		[Fact]
+		public void PirateCrewsComeFromTheirGroupsAndTheBattleEndKeepsItsLoot()
+		{
+			DataManager pData = InProcessDataManager();
+			LoadTable(pData, "SpawnData");
+			LoadTable(pData, "ExploreEnemyInfo");
+			ExploreEnemyInfo pCrew = pData.GetExploreEnemyInfo(1);
+			Assert.Equal("map_field", pCrew.strMapName);
+			Assert.Equal(new[] { 1501, 1502 }, pCrew.m_SpawnList.ConvertAll(x => x.m_ItemTID).ToArray());
+			Assert.All(pCrew.m_SpawnList, x => Assert.Equal(2, x.m_ItemLevel));
+			Assert.Equal(1503, pData.GetExploreEnemyInfo(2).m_SpawnList.Find(x => x.m_Boss == 1).m_ItemTID);
+			Assert.Null(pData.GetExploreEnemyInfo(3));
+
+			JCNetworkManager pNet = JCNetworkManager.Instance;
+			pNet.m_pExploreSearchData.eNowSeach = ExploreSearchData.eSearchType.SearchPirate;
+			JPPacketExploreEndBattleAck pEnd = new JPPacketExploreEndBattleAck();
+			pEnd.m_BattleResult = 1;
+			pEnd.m_DataCount = 2;
+			pEnd.m_Data[0].m_ItemTID = 2004;
+			pEnd.m_Data[0].m_ItemCount = 800;
+			pEnd.m_Data[1].m_ItemTID = 2001;
+			pEnd.m_Data[1].m_ItemCount = 5;
+			pNet.RecvExploreEndBattleAck(RoundTrip(pEnd));
+			Assert.Equal(ExploreSearchData.eSearchType.SearchPirate, pNet.m_pExploreSearchData.eNowSeach);		// the pirates are still there
+			Assert.Equal(new[] { 2004, 800, 2001, 5, 0 }, new[] { pNet.m_RandomReward[0].m_ItemTID, pNet.m_RandomReward[0].m_ItemCount, pNet.m_RandomReward[1].m_ItemTID, pNet.m_RandomReward[1].m_ItemCount, pNet.m_RandomReward[2].m_ItemTID });
+
+			JPPacketExploreEndBattleAck pBoarded = new JPPacketExploreEndBattleAck();
+			pBoarded.m_BattleResult = 2;
+			pBoarded.m_DataCount = 1;
+			pBoarded.m_Data[0].m_ItemTID = 2001;
+			pBoarded.m_Data[0].m_ItemCount = 3;
+			pNet.RecvExploreEndBattleAck(RoundTrip(pBoarded));
+			Assert.Equal(ExploreSearchData.eSearchType.SearchNone, pNet.m_pExploreSearchData.eNowSeach);
+			Assert.Equal(new[] { 2001, 3, 0, 0 }, new[] { pNet.m_RandomReward[0].m_ItemTID, pNet.m_RandomReward[0].m_ItemCount, pNet.m_RandomReward[1].m_ItemTID, pNet.m_RandomReward[1].m_ItemCount });
+		}
+
 		// ---- helpers
 
 		static string Loot(short sHourType, int iRate, int iPlunder, long lFinish)

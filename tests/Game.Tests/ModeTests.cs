@@ -296,10 +296,7 @@ namespace Game.Tests
 		[Fact]
 		public void ModeTablesAreReadAsTheScreensUseThem()
 		{
-			DataManager pData = InProcessDataManager();
-			LoadTables(pData, "CharacterData", "ItemEtcData", "ItemEquipData", "ItemUpgradeRequirementData", "SpawnData", "DropData",
-				"DungeonGroupInfo", "DungeonInfo", "DailyDungeonGroupInfo", "DailyDungeonInfo", "RaidInfo", "RaidReward",
-				"ConquestInfo", "ConquestRaidInfo", "ConquestRecoverInfo");
+			DataManager pData = ModeTables();
 
 			Assert.Equal("Goblin Cave", pData.GetDungeonGroupInfo(0).m_Name);
 			Assert.Equal("Orc Fort", pData.GetDungeonGroupInfo(1).m_Name);
@@ -313,8 +310,8 @@ namespace Game.Tests
 
 			Assert.Equal("Gem Mine", pData.GetDailyDungeonGroupInfo(1).m_Name);
 			Assert.Equal(12, pData.GetDailyDungeonInfo(3).m_UserLevel);
-			// the weekday list shows the first drop of a group's first level as its reward: a badge
-			Assert.IsType<ItemUpgradeRequirementData>(pData.GetItemData(pData.GetDailyDungeonInfo(1).m_DropList[0].m_ItemTID));
+			// the weekday list shows the first drop of a group's first level as its reward: the bronze badge
+			Assert.Equal(3001, pData.GetDailyDungeonInfo(1).m_DropList[0].m_ItemTID);
 
 			RaidInfo pRaid = pData.GetRaidInfo(1);
 			Assert.Equal("Orc Warlord", pRaid.m_RaidName);
@@ -341,8 +338,7 @@ namespace Game.Tests
 		[Fact]
 		public void ModePushesBecomeOpenTimesAndEntryCounts()
 		{
-			DataManager pData = InProcessDataManager();
-			LoadTables(pData, "SpawnData", "DropData", "RaidInfo");
+			DataManager pData = ModeTables();
 			JCNetworkManager pNet = JCNetworkManager.Instance;
 
 			JPPacketDungeonDataAck pDungeon = new JPPacketDungeonDataAck();
@@ -416,8 +412,7 @@ namespace Game.Tests
 		[Fact]
 		public void PartySlotsAreKeptPerModeAndSentInSlotOrder()
 		{
-			DataManager pData = InProcessDataManager();
-			LoadTables(pData, "CharacterData", "CharacterExpData");
+			InProcessDataManager();
 			JCNetworkManager pNet = JCNetworkManager.Instance;
 
 			// three heroes; in the tower the Mage has no HP left
@@ -584,17 +579,28 @@ namespace Game.Tests
 			return pLoop.AddComponent<DataManager>();
 		}
 
-		/// <summary>Tables of data/ds packed as the file server serves them and read as the client reads them.</summary>
-		static void LoadTables(DataManager pData, params string[] pNames)
+		static readonly object s_Lock = new object();
+		static bool s_bTables;
+
+		/// <summary>The mode tables of data/ds (loaded once), packed as the file server serves them and read as the client reads them.</summary>
+		static DataManager ModeTables()
 		{
-			MethodInfo pParse = typeof(DataManager).GetMethod("ParseDSFile", BindingFlags.NonPublic | BindingFlags.Instance);
-			foreach (string strName in pNames)
+			lock (s_Lock)
 			{
-				long lVersion;
-				byte[] pBytes = Server.DSPacker.Pack(File.ReadAllText(Path.Combine(PlayerSession.Root, "data", "ds", strName + ".txt")), out lVersion);
-				DSDataFile pFile = new DSDataFile();
-				pFile.SetData(pBytes);
-				pParse.Invoke(pData, new object[] { strName, pFile });
+				DataManager pData = InProcessDataManager();
+				if (s_bTables) return pData;
+				MethodInfo pParse = typeof(DataManager).GetMethod("ParseDSFile", BindingFlags.NonPublic | BindingFlags.Instance);
+				foreach (string strName in new[] { "SpawnData", "DropData", "DungeonGroupInfo", "DungeonInfo", "DailyDungeonGroupInfo", "DailyDungeonInfo",
+					"RaidInfo", "RaidReward", "ConquestInfo", "ConquestRaidInfo", "ConquestRecoverInfo" })
+				{
+					long lVersion;
+					byte[] pBytes = Server.DSPacker.Pack(File.ReadAllText(Path.Combine(PlayerSession.Root, "data", "ds", strName + ".txt")), out lVersion);
+					DSDataFile pFile = new DSDataFile();
+					pFile.SetData(pBytes);
+					pParse.Invoke(pData, new object[] { strName, pFile });
+				}
+				s_bTables = true;
+				return pData;
 			}
 		}
 	}

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using GameDefine;
@@ -11,7 +12,8 @@ namespace Game.Tests
 	/// <summary>
 	/// Shops, purchases and events (jobs 27-30, 38, 39) through the program's own start, then the
 	/// rules they rest on: prices and billing rows, PayManager's money and gem paths, the store's
-	/// unpaid answer, and the packets of shops, boxes, billing and event goods.
+	/// unpaid answer, the limited offers listed, and the packets of shops, boxes, billing, event
+	/// goods and board throws.
 	/// </summary>
 	public class ShopTests
 	{
@@ -119,6 +121,77 @@ namespace Game.Tests
 				p.Tap("EventNewYearUI(Clone)/UseButton");
 				string strScreen = p.WaitFor("AcceptAllUI(Clone)/AceptConfirm/Item1/ItemButton1/QuantityLabel \"x10\"");
 				Assert.Contains("ALLBG(Clone)/TopMenu/CoinButton/CoinPoint \"8\"", strScreen);
+			}
+		}
+
+		/// <summary>An edit of the account a session starts with: each old text and the new one in its place.</summary>
+		static Action<string> Account(params string[] arrOldNew)
+		{
+			return strData =>
+			{
+				string strFile = Path.Combine(strData, "account.json");
+				string strText = File.ReadAllText(strFile);
+				for (int i = 0; i < arrOldNew.Length; i += 2)
+				{
+					Assert.Contains(arrOldNew[i], strText);
+					strText = strText.Replace(arrOldNew[i], arrOldNew[i + 1]);
+				}
+				File.WriteAllText(strFile, strText);
+			};
+		}
+
+		[Fact]
+		public void FirstCharacterPullRevealsTheHeroItDrew()
+		{
+			// the first pull's tutorial (bit 2 of m_Tutorial) not cleared yet: the pull draws a hero
+			using (PlayerSession p = new PlayerSession("Hero", Account("\"m_Tutorial\": 124706271", "\"m_Tutorial\": 124706269")))
+			{
+				p.LoginToLobby();
+				p.Tap("LobbyUI(Clone)/GotchaButton");
+				p.WaitFor(GOTCHA + "Button2/Price/PriceLabel \"150\"");
+				p.Tap(GOTCHA + "Button2");
+				p.WaitFor("AddCoinPopupUI(Clone)/HaveLabel \"300\"");
+				p.Tap("AddCoinPopupUI(Clone)/TwoButtons/PopupOKButton");
+				string strScreen = p.WaitFor("SummonCharacterUI(Clone)/NameLabel \"[4fa8ff]Cleric[-]\"");
+				Assert.Contains("SummonCharacterUI(Clone)/CharacterRare [StarLarge3]", strScreen);
+				Assert.Contains("ALLBG(Clone)/TopMenu/GemPoint \"150\"", strScreen);
+			}
+		}
+
+		[Fact]
+		public void DiceBoardThrowRollsMovesAndPaysTheTileReward()
+		{
+			using (PlayerSession p = new PlayerSession("Hero", Account(
+				"\"JPPacketMiniGameBoardTypeAck\": { \"m_BoardType\": 1 }", "\"JPPacketMiniGameBoardTypeAck\": { \"m_BoardType\": 2 }",
+				"{ \"m_TID\": 3798, \"m_Count\": 12 },", "{ \"m_TID\": 3798, \"m_Count\": 12 }, { \"m_TID\": 20154, \"m_Count\": 10 },")))
+			{
+				p.LoginToLobby();
+				p.Tap("LobbyUI(Clone)/FamilyDayButton");
+				p.WaitFor("EventNewYearDiceUI(Clone)/CompensationItem1/MiniGameReward1Label \"After 1 laps\"");
+				Assert.Contains("ALLBG(Clone)/TopMenu/CoinButton/CoinPoint \"10\"", p.Screen());
+				p.Tap("EventNewYearDiceUI(Clone)/UseButton");
+				string strScreen = p.WaitFor("AcceptAllUI(Clone)/AceptConfirm/Item1/ItemButton1/QuantityLabel \"x10\"");
+				Assert.Contains("ALLBG(Clone)/TopMenu/CoinButton/CoinPoint \"6\"", strScreen);
+				// the dice shown are a pair for a move of one tile (index: move + 4)
+				lock (p.m_Log)
+					Assert.Contains("DiceIndex 5", p.m_Log.ToString());
+			}
+		}
+
+		[Fact]
+		public void LuckyBagShowsTheLimitedOffersOneAfterAnother()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				p.LoginToLobby();
+				p.Tap("LobbyUI(Clone)/LuckyBagButton");
+				string strScreen = p.WaitFor("LimitedEdition(Clone)/LimitedPanel1/TitleLabel \"Hero Offer\"");
+				Assert.Contains("LimitedEdition(Clone)/LimitedPanel1/RefundRegulation/RefundRegulation1Label \"Up to 1 a day (bought 0/1).\"", strScreen);
+				p.Tap("LimitedEdition(Clone)/LimitedPanel1/CloseButton");
+				p.WaitFor("LimitedEdition(Clone)/LimitedPanel2/RefundRegulationLabel \"A bundle of 2 offers, 1 each a day.\"");
+				p.Tap("LimitedEdition(Clone)/LimitedPanel2/CloseButton");
+				p.Frames(60);
+				Assert.DoesNotContain("LimitedEdition(Clone)", p.Screen());
 			}
 		}
 
@@ -278,6 +351,56 @@ namespace Game.Tests
 			}
 		}
 
+		[Fact]
+		public void LimitedOffersListTheUnboughtOffersAndBundlesUntilSoldOut()
+		{
+			DataManager pData = Tables();
+			lock (s_Lock)
+			{
+				LimitedItemManager pLimited = LimitedItemManager.Instance();
+				FieldInfo pSingles = typeof(LimitedItemManager).GetField("m_lstViewSingleData", BindingFlags.NonPublic | BindingFlags.Instance);
+				FieldInfo pBundles = typeof(LimitedItemManager).GetField("m_lstViewMonthData", BindingFlags.NonPublic | BindingFlags.Instance);
+				BillingInfo pOffer = pData.GetBillingInfo(61);
+				Func<bool> bOfferListed = () => ((List<LimitItemData>)pSingles.GetValue(pLimited)).Exists(l => l.pData.m_pBillingInfo == pOffer);
+				Func<bool> bBundleListed = () => ((List<LimitMonthItemData>)pBundles.GetValue(pLimited)).Exists(m => m.pMonthItem[0].pData.m_pBillingInfo == pData.GetBillingInfo(62));
+				Action<int, int, int> Bought = (iMain, iSub, iCount) => pLimited.CheckUpdate(new DB_BILLING_HISTORY_DATA { m_MainGroup = iMain, m_SubGroup = iSub, m_BuyCount = iCount });
+				try
+				{
+					// the offers are the limited rows: a single (group 1) and a bundle of two (group 2)
+					Assert.Same(pOffer.m_pLimitData, pLimited.GetLimitItemData(pOffer).pData);
+					Assert.Same(pData.GetBillingInfo(63).m_pLimitData, pLimited.GetLimitItemData(pData.GetBillingInfo(63)).pData);
+					Assert.Null(pLimited.GetLimitItemData(pData.GetBillingInfo(54)));
+
+					pLimited.AllItemShow();
+					Assert.True(bOfferListed());
+					Assert.True(bBundleListed());
+					Assert.True(pLimited.IsShowLimitedUI());
+
+					// a day's limit reached sells an offer out; a bundle stays while one part is left
+					Bought(1, 1, 1);
+					Bought(2, 1, 1);
+					Assert.True(pOffer.m_pLimitData.m_bBuy);
+					pLimited.AllItemShow();
+					Assert.False(bOfferListed());
+					Assert.True(bBundleListed());
+					Bought(2, 2, 1);
+					pLimited.AllItemShow();
+					Assert.False(bBundleListed());
+
+					// no timer: always on view; a timer the server closed: not
+					Assert.True(pLimited.GetSeasonData(null));
+					Assert.False(pLimited.GetSeasonData(new LimitSeasonData { bView = false }));
+				}
+				finally
+				{
+					Bought(1, 1, 0);
+					Bought(2, 1, 0);
+					Bought(2, 2, 0);
+					pLimited.InitData();
+				}
+			}
+		}
+
 		static T RoundTrip<T>(T pOut) where T : JPPacket, new()
 		{
 			byte[] pBytes = new byte[pOut.Size()];
@@ -311,6 +434,21 @@ namespace Game.Tests
 			Assert.Equal(1, pBoxIn.m_Repickable);
 			Assert.Equal(2, pBoxIn.m_DataCount);
 			Assert.Equal(999, pBoxIn.m_Data[1].m_ItemCount);
+
+			JPPacketRandomBoxPickCharacterReq pPick = RoundTrip(new JPPacketRandomBoxPickCharacterReq { m_RandomBoxType = 3, m_CharTID = 1004 });
+			Assert.Equal(3, pPick.m_RandomBoxType);
+			Assert.Equal(1004, pPick.m_CharTID);
+			Assert.Equal(999, RoundTrip(new JPPacketRandomBoxPickCharacterAck { m_Data = new ITEM_BASE_DATA { m_ItemTID = 1004, m_ItemCount = 999 } }).m_Data.m_ItemCount);
+
+			JPPacketMiniGameThrowAck pThrow = new JPPacketMiniGameThrowAck { m_ActionDataCount = 2 };
+			pThrow.m_ActionData[1] = new MINIGAME_ACTION_DATA { m_ActionType = 1, m_DiceValue = 3, m_ExtraChance = 1, m_MovePos = 9, m_bCatch = 1, m_TargetPos = 4, m_Item = new ITEM_BASE_DATA[2] };
+			pThrow.m_ActionData[1].m_Item[1] = new ITEM_BASE_DATA { m_ItemTID = 2005, m_ItemCount = 10 };
+			JPPacketMiniGameThrowAck pThrowIn = RoundTrip(pThrow);
+			Assert.Equal(2, pThrowIn.m_ActionDataCount);
+			Assert.Equal(1, pThrowIn.m_ActionData[1].m_ExtraChance);
+			Assert.Equal(9, pThrowIn.m_ActionData[1].m_MovePos);
+			Assert.Equal(4, pThrowIn.m_ActionData[1].m_TargetPos);
+			Assert.Equal(10, pThrowIn.m_ActionData[1].m_Item[1].m_ItemCount);
 
 			JPPacketBillingReserveReq pReserve = RoundTrip(new JPPacketBillingReserveReq { m_BillingTID = 54, m_Currency = "USD", m_Price = "0.99" });
 			Assert.Equal(54, pReserve.m_BillingTID);
