@@ -145,23 +145,29 @@ namespace Player
 				Console.WriteLine("#disabled");
 				return;
 			}
+			// the finger goes down for one frame, then lifts (the mouse button follows it, for code that reads Input)
+			bool bMessage = Has<UIButtonMessage>(pObj) != null || Has<UICheckbox>(pObj) != null;
+			GameObject pLoop = GameObject.Find("Loop");
 			UICamera.hoveredObject = pObj;
 			UICamera.touchCount = 1;
-			if (Has<UIButtonMessage>(pObj) != null || Has<UICheckbox>(pObj) != null)
+			EngineHost.SetMouseButton(0, true);
+			if (bMessage) pObj.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+			else pLoop.SendMessage("OnPress", pObj, SendMessageOptions.DontRequireReceiver);
+			RunFrames(1);
+			EngineHost.SetMouseButton(0, false);
+			if (bMessage)
 			{
-				pObj.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 				pObj.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 				pObj.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 			}
 			else
 			{
-				GameObject pLoop = GameObject.Find("Loop");
-				pLoop.SendMessage("OnPress", pObj, SendMessageOptions.DontRequireReceiver);
 				pLoop.SendMessage("OnRelease", pObj, SendMessageOptions.DontRequireReceiver);
 				pLoop.SendMessage("OnClick", pObj, SendMessageOptions.DontRequireReceiver);
 			}
 			UICamera.touchCount = 0;
 			UICamera.hoveredObject = null;
+			RunFrames(1);
 		}
 
 		// the active UI tree: paths of objects that carry widgets, with label texts and sprite names

@@ -15,6 +15,8 @@ namespace Game.Tests
 	/// they rest on (mode lookups, mode tables, the pushed timers and entry counts, party slots and
 	/// their packets).
 	/// </summary>
+	/// <remarks>The rules change the process's data and network singletons, so the class runs alone.</remarks>
+	[Collection("ModeTests, alone")]
 	public class ModeTests
 	{
 		const string TOWER_PANEL = "NewconquestUI(Clone)/FloorPanels/F\u200BloorInfoPanel";
@@ -72,7 +74,7 @@ namespace Game.Tests
 				string strScreen = p.WaitFor("DungeonUI(Clone)/DungeonInfo1/DungeonNameLabel \"Goblin Cave\"");
 				Assert.Contains("DungeonInfo1/DungeonInfoActive/PlayCountLabel \"Entries 5/5\"", strScreen);
 				Assert.Contains("DungeonInfo1/DungeonTimeLabel \"[ffffff]Closes in", strScreen);
-				Assert.Contains("ItemButton1/MenuLabel \"Level 1 (Lv.4)\"", strScreen);
+				Assert.Contains("Item0/Element/ItemButton1/MenuLabel \"Level 1 (Lv.4)\"", strScreen);
 
 				// the second group is open but has no entries left
 				p.Tap("DungeonUI(Clone)/DungeonTab2");
@@ -603,5 +605,10 @@ namespace Game.Tests
 				return pData;
 			}
 		}
+	}
+
+	[CollectionDefinition("ModeTests, alone", DisableParallelization = true)]
+	public class ModeTestsAlone
+	{
 	}
 }

@@ -31,9 +31,10 @@ namespace Game.Tests
 				p.Tap(GOTCHA + "Button2");
 				p.WaitFor("AddCoinPopupUI(Clone)/HaveLabel \"300\"");
 				p.Tap("AddCoinPopupUI(Clone)/TwoButtons/PopupOKButton");
-				string strScreen = p.WaitFor("GotchaResultUI(Clone)/Panel/ItemButton1/NameLabel \"[5fe35f]Leather Armor[-]\"");
+				// the buttons show once every card is turned
+				string strScreen = p.WaitFor("GotchaResultUI(Clone)/Panel/ReBuyButton/CountLabel \"150\"");
+				Assert.Contains("GotchaResultUI(Clone)/Panel/ItemButton1/NameLabel \"[5fe35f]Leather Armor[-]\"", strScreen);
 				Assert.Contains("ALLBG(Clone)/TopMenu/GemPoint \"150\"", strScreen);
-				Assert.Contains("GotchaResultUI(Clone)/Panel/ReBuyButton/CountLabel \"150\"", strScreen);
 			}
 		}
 
@@ -140,9 +141,23 @@ namespace Game.Tests
 			};
 		}
 
-		[Fact]
-		public void FirstCharacterPullRevealsTheHeroItDrew()
+		/// <summary>The output so far, once it holds strText (frames run until it does).</summary>
+		static string WaitForLog(PlayerSession p, string strText)
 		{
+			for (int i = 0; i < 50; i++)
+			{
+				lock (p.m_Log)
+					if (p.m_Log.ToString().Contains(strText))
+						return p.m_Log.ToString();
+				p.Frames(30);
+			}
+			throw new Exception("never logged " + strText);
+		}
+
+		[Fact]
+		public void FirstCharacterPullRevealsAHeroToDrawAgainOrKeep()
+		{
+			const string RESULT = "GotchaResultUI(Clone)/Panel/";
 			// the first pull's tutorial (bit 2 of m_Tutorial) not cleared yet: the pull draws a hero
 			using (PlayerSession p = new PlayerSession("Hero", Account("\"m_Tutorial\": 124706271", "\"m_Tutorial\": 124706269")))
 			{
@@ -152,9 +167,31 @@ namespace Game.Tests
 				p.Tap(GOTCHA + "Button2");
 				p.WaitFor("AddCoinPopupUI(Clone)/HaveLabel \"300\"");
 				p.Tap("AddCoinPopupUI(Clone)/TwoButtons/PopupOKButton");
-				string strScreen = p.WaitFor("SummonCharacterUI(Clone)/NameLabel \"[4fa8ff]Cleric[-]\"");
+				string strScreen = p.WaitFor("SummonCharacterUI(Clone)/NameLabel \"[4fa8ff]Archer[-]\"");
 				Assert.Contains("SummonCharacterUI(Clone)/CharacterRare [StarLarge3]", strScreen);
-				Assert.Contains("ALLBG(Clone)/TopMenu/GemPoint \"150\"", strScreen);
+
+				// a touch once the summon has played shows the card; the first pull is drawn again for free
+				p.WaitFor("FxHeroSummonB(Clone)");
+				p.Tap("SummonCharacterUI(Clone)/NameLabel");
+				strScreen = p.WaitFor(RESULT + "RetryButton");
+				Assert.Contains(RESULT + "ItemButton1/NameLabel \"[4fa8ff]Archer[-]\"", strScreen);
+				Assert.DoesNotContain(RESULT + "ReBuyButton", strScreen);
+				p.Tap(RESULT + "RetryButton");
+				p.WaitFor("popupUI(Clone)/Text \"Summon once more for free?\"");
+				p.Tap("popupUI(Clone)/TwoButtons/PopupOKButton");
+				p.WaitFor("SummonCharacterUI(Clone)/NameLabel \"[4fa8ff]Cleric[-]\"");
+				p.WaitFor("FxHeroSummonB(Clone)");
+				p.Tap("SummonCharacterUI(Clone)/NameLabel");
+
+				// closing keeps the hero drawn last: the server gives it, the first pull is done
+				p.WaitFor(RESULT + "ItemButton1/NameLabel \"[4fa8ff]Cleric[-]\"");
+				p.Tap(RESULT + "CloseButton");
+				string strLog = WaitForLog(p, "[server] game tutorial 2");
+				Assert.Contains("JPPacketRandomBoxBuyReq: given 0, spent 2005x150", strLog);
+				Assert.Contains("JPPacketRandomBoxBuyReq: given 0, spent " + Environment.NewLine, strLog);
+				Assert.Contains("JPPacketRandomBoxPickCharacterReq: given 1", strLog);
+				Assert.Contains("JPPacketCharacterDataAck", strLog.Substring(strLog.IndexOf("JPPacketRandomBoxPickCharacterReq")));
+				Assert.Contains("ALLBG(Clone)/TopMenu/GemPoint \"150\"", p.Screen());
 			}
 		}
 
@@ -206,7 +243,8 @@ namespace Game.Tests
 			{
 				if (DataManager.Instance() == null)
 					new GameObject("Data").AddComponent<DataManager>();
-				if (DataManager.Instance().GetBillingInfo(54) == null)
+				// RandomboxMain is read by these rules alone (others read BillingInfo or ItemEtcData too)
+				if (DataManager.Instance().GetRandomboxMainItem(3) == null)
 				{
 					MethodInfo pParse = typeof(DataManager).GetMethod("ParseDSFile", BindingFlags.NonPublic | BindingFlags.Instance);
 					foreach (string strTable in new[] { "ItemEtcData", "RandomboxMain", "EventData", "BillingInfo" })
