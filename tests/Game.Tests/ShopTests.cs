@@ -321,6 +321,8 @@ namespace Game.Tests
 			DataManager pData = Tables();
 			lock (s_Lock)
 			{
+				// a store's market (the shared data manager may hold another test's config)
+				pData.m_MarketID = 1;
 				PayManager pPay = PayManager.Intance();
 				pPay.UnityIAPManagerInit();
 				try
@@ -354,6 +356,7 @@ namespace Game.Tests
 			DataManager pData = Tables();
 			lock (s_Lock)
 			{
+				pData.m_MarketID = 1;
 				PayManager pPay = PayManager.Intance();
 				pPay.UnityIAPManagerInit();
 				UnityIAPManager pStore = new UnityIAPManager();
