@@ -8,15 +8,18 @@ namespace Server
 	/// <summary>
 	/// Hero requests (level with EXP potions, summon or evolve with soul stones, grade, skill,
 	/// leader, rating) and item requests (equip, unequip, sell, break, level a piece with forge
-	/// stones, fuse summon stones, make a hero scroll) change the account's "DB_CHARACTER_DATA",
-	/// "DB_EQUIPMENT_DATA" and materials (Ledger); the changed heroes and pieces are pushed before
-	/// the answer, as the client's answers carry nothing of them. A piece that leaves the bag stays
-	/// listed with m_State 0, which tells the client to drop it. Values the client doesn't send
-	/// come from data/ds (each case names its table) or, for what a break gives, from the account's
-	/// "JPPacketEquipmentDismantleAck".
+	/// stones, engrave or empty a magic slot, forge a piece, fuse summon stones, make a hero scroll)
+	/// change the account's "DB_CHARACTER_DATA", "DB_EQUIPMENT_DATA" and materials (Ledger); the
+	/// changed heroes and pieces are pushed before the answer, as the client's answers carry
+	/// nothing of them. A piece that leaves the bag stays listed with m_State 0, which tells the
+	/// client to drop it. Values the client doesn't send come from data/ds (each case names its
+	/// table) or, for what a break gives, an engraving and a forge's result, from the account's
+	/// "JPPacketEquipmentDismantleAck", "JPPacketEquipmentMagicalAck" and "JPPacketForgeUpgradeAck".
 	/// </summary>
 	public static class ItemAnswers
 	{
+		const string EMPTY_OPTION = "{ \"m_Type\": 0, \"m_Base\": 0, \"m_Expand\": 0 }";
+
 		/// <summary>The answer to pReq, or null for the generic answer; pushes go to lstPush first.</summary>
 		public static JPPacket Answer(JPPacket pReq, StandIn pOwner, List<JPPacket> lstPush)
 		{
@@ -153,8 +156,8 @@ namespace Server
 				// the stones' EXP (ItemUpgradeRequirementData iEXP) fills the piece's level EXP
 				// (EquipmentLevelData iEXPMax) level by level, up to its iUpgradeMaxLevel
 				JPPacketEquipmentLevelReq pLevel = (JPPacketEquipmentLevelReq)pReq;
-				JsonData pHero = pLevel.m_CharacterTID != 0 ? Hero(pAccount, pLevel.m_CharacterTID) : null;
-				JsonData pPiece = pHero != null ? pHero["m_Equipment"][pLevel.m_Target - 1] : Piece(pAccount, pLevel.m_Target);
+				JsonData pHero;
+				JsonData pPiece = Target(pAccount, pLevel.m_CharacterTID, pLevel.m_Target, out pHero);
 				int iExp = pPiece.ContainsKey("m_EXP") ? (int)pPiece["m_EXP"] : 0;
 				foreach (ITEM_BASE_DATA pItem in pLevel.m_Data)
 				{
@@ -171,10 +174,7 @@ namespace Server
 				}
 				pPiece["m_Level"] = iLevel;
 				pPiece["m_EXP"] = iExp;
-				if (pHero != null)
-					lstHeroes.Add(pHero);
-				else
-					lstPieces.Add(pPiece);
+				Changed(pHero, pPiece, lstHeroes, lstPieces);
 			}
 			else if (pReq is JPPacketSynthesisReq)
 			{
@@ -187,6 +187,63 @@ namespace Server
 				JPPacketSynthesisAck pSynthesisAck = new JPPacketSynthesisAck();
 				pSynthesisAck.m_Result = pSynthesis.m_Target;
 				pAck = pSynthesisAck;
+			}
+			else if (pReq is JPPacketEquipmentMagicalReq)
+			{
+				// the engraving of the account's "JPPacketEquipmentMagicalAck" goes into the piece's first
+				// empty magic slot, for the gold and materials of its step (EquipmentMagicalInfo)
+				JPPacketEquipmentMagicalReq pMagical = (JPPacketEquipmentMagicalReq)pReq;
+				JsonData pHero;
+				JsonData pPiece = Target(pAccount, pMagical.m_CharacterTID, pMagical.m_Target, out pHero);
+				Dictionary<string, string> pStep = pOwner.FindRow("EquipmentMagicalInfo", "iIndex", pMagical.m_MagicalType, "iEquipmentType", StandIn.Int(pOwner.FindRow("ItemEquipData", "iID", (int)pPiece["m_TID"]), "EquipmentType"));
+				pLedger.Add(2004, -StandIn.Int(pStep, "m_GamePoint"));
+				for (int i = 0; i < 3; ++i)
+					pLedger.Add(StandIn.Int(pStep, "material/count[" + i * 2 + "]"), -StandIn.Int(pStep, "material/count[" + (i * 2 + 1) + "]"));
+				JPPacketEquipmentMagicalAck pMagicalAck = new JPPacketEquipmentMagicalAck();
+				PacketFiller.Fill(pMagicalAck, pAccount["JPPacketEquipmentMagicalAck"], null);
+				JsonData pSlots = Slots(pPiece, "m_ExpandOption", 2);
+				while (pMagicalAck.m_OptionIndex < 2 && (int)pSlots[pMagicalAck.m_OptionIndex]["m_Type"] != 0)
+					++pMagicalAck.m_OptionIndex;
+				pSlots[pMagicalAck.m_OptionIndex] = JsonMapper.ToObject(string.Format("{{ \"m_Type\": {0}, \"m_Base\": {1}, \"m_Expand\": {2} }}", pMagicalAck.m_OptionType, pMagicalAck.m_OptionBase, pMagicalAck.m_OptionExpand));
+				// 1-based, as a cancel names the slot
+				++pMagicalAck.m_OptionIndex;
+				Changed(pHero, pPiece, lstHeroes, lstPieces);
+				pAck = pMagicalAck;
+			}
+			else if (pReq is JPPacketEquipmentCancelReq)
+			{
+				// emptying a magic slot (1-based) costs the price of its action (EUserActionType_EquipmentCancel, BillingInfo)
+				JPPacketEquipmentCancelReq pCancel = (JPPacketEquipmentCancelReq)pReq;
+				JsonData pHero;
+				JsonData pPiece = Target(pAccount, pCancel.m_CharacterTID, pCancel.m_Target, out pHero);
+				ShopAnswers.Spend(pOwner, pLedger, (int)EUserActionType.EUserActionType_EquipmentCancel, 0);
+				Slots(pPiece, "m_ExpandOption", 2)[pCancel.m_OptionIndex - 1] = JsonMapper.ToObject(EMPTY_OPTION);
+				Changed(pHero, pPiece, lstHeroes, lstPieces);
+			}
+			else if (pReq is JPPacketForgeUpgradeReq)
+			{
+				// the piece becomes the account's "JPPacketForgeUpgradeAck" m_Equipment in its own place,
+				// for the stone and gold of the route picked (ForgeBase, m_ReqIndex 0 or 1) and the
+				// materials that filled the gauge; a worn piece's result travels in the answer
+				JPPacketForgeUpgradeReq pForge = (JPPacketForgeUpgradeReq)pReq;
+				JsonData pHero;
+				JsonData pPiece = Target(pAccount, pForge.m_CharacterTID, pForge.m_Target, out pHero);
+				Dictionary<string, string> pRoute = pOwner.FindRow("ForgeBase", "iID", (int)pPiece["m_TID"]);
+				string strRoute = (pForge.m_ReqIndex + 1).ToString();
+				pLedger.Add(StandIn.Int(pRoute, "iRequiredMaterial" + strRoute), -StandIn.Int(pRoute, "iRequiredMaterialCount" + strRoute));
+				pLedger.Add(2004, -StandIn.Int(pRoute, "iPayGoldAmount" + strRoute));
+				foreach (ITEM_BASE_DATA pItem in pForge.m_Data)
+					pLedger.Add(pItem.m_ItemTID, -pItem.m_ItemCount);
+				JsonData pResult = JsonMapper.ToObject(pAccount["JPPacketForgeUpgradeAck"]["m_Equipment"].ToJson());
+				foreach (string strKey in pResult.Keys)
+					pPiece[strKey] = pResult[strKey];
+				JsonData pSection = new JsonData();
+				pSection["m_Equipment"] = pPiece;
+				JPPacketForgeUpgradeAck pForgeAck = new JPPacketForgeUpgradeAck();
+				PacketFiller.Fill(pForgeAck, pSection, null);
+				pForgeAck.m_ItemUID = pHero == null ? (int)pPiece["m_UID"] : 0;
+				Changed(pHero, pPiece, lstHeroes, lstPieces);
+				pAck = pForgeAck;
 			}
 			else if (pReq is JPPacketMakingHeroesScrollReq)
 			{
@@ -250,15 +307,31 @@ namespace Server
 			return null;
 		}
 
-		/// <summary>The hero's list strKey, made long enough to hold index iIndex (0s, or empty pieces).</summary>
+		/// <summary>The hero's (or piece's) list strKey, made long enough to hold index iIndex (0s, or empty pieces or options).</summary>
 		static JsonData Slots(JsonData pHero, string strKey, int iIndex)
 		{
 			if (!pHero.ContainsKey(strKey))
 				pHero[strKey] = JsonMapper.ToObject("[]");
 			JsonData pList = pHero[strKey];
 			while (pList.Count <= iIndex)
-				pList.Add(strKey == "m_Equipment" ? JsonMapper.ToObject("{ \"m_UID\": 0, \"m_TID\": 0 }") : new JsonData(0));
+				pList.Add(strKey == "m_Equipment" ? JsonMapper.ToObject("{ \"m_UID\": 0, \"m_TID\": 0 }") : strKey == "m_ExpandOption" ? JsonMapper.ToObject(EMPTY_OPTION) : new JsonData(0));
 			return pList;
+		}
+
+		/// <summary>The piece a request names: worn by hero iCharacterTID in 1-based slot iTarget, or in the bag by UID iTarget.</summary>
+		static JsonData Target(JsonData pAccount, int iCharacterTID, int iTarget, out JsonData pHero)
+		{
+			pHero = iCharacterTID != 0 ? Hero(pAccount, iCharacterTID) : null;
+			return pHero != null ? pHero["m_Equipment"][iTarget - 1] : Piece(pAccount, iTarget);
+		}
+
+		/// <summary>A changed piece is pushed with its hero when worn, else by itself.</summary>
+		static void Changed(JsonData pHero, JsonData pPiece, List<JsonData> lstHeroes, List<JsonData> lstPieces)
+		{
+			if (pHero != null)
+				lstHeroes.Add(pHero);
+			else
+				lstPieces.Add(pPiece);
 		}
 
 		/// <summary>The piece worn in slot iSlot, if any, goes back to the bag.</summary>

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -46,7 +45,7 @@ namespace Game.Tests
 				Assert.Contains("Grid/Item1/Element/TrophyImg [GradeIcon2]", s);
 				p.Tap("ArenaRankingUI(Clone)/CloseButton");
 
-				int iFrom = Log(p).Length;
+				int iFrom = p.Log().Length;
 				p.Tap("ArenaUI(Clone)/ListPanel/Item1/BattleButton");
 				s = p.WaitFor("ArenaStartUI(Clone)/Panel/UserLabel");
 				Assert.Contains("ArenaStartUI(Clone)/Panel/UserLabel \"Lv.9 Rival\"", s);
@@ -58,8 +57,8 @@ namespace Game.Tests
 				p.Tap("ArenaStartUI(Clone)/StartButton");
 				Assert.Contains("\"The party has empty slots. Start anyway?\"", p.WaitFor("popupUI(Clone)/TwoButtons/PopupOKButton"));
 				p.Tap("popupUI(Clone)/TwoButtons/PopupOKButton");
-				WaitForLog(p, "send - (", "JPPacketArenaStartBattleReq", iFrom);
-				string strLog = Log(p).Substring(iFrom);
+				p.WaitForLog(")JPPacketArenaStartBattleReq", iFrom);
+				string strLog = p.Log().Substring(iFrom);
 				Assert.Contains("JPPacketArenaReservedBattleReq", strLog);
 				Assert.Matches("\\[server\\] game party 2: (1001 1002|1002 1001) 0 0 0", strLog);
 
@@ -71,7 +70,7 @@ namespace Game.Tests
 				s = p.WaitFor("ArenaResultUI(Clone)/QuitButton", 6000);
 				Assert.Contains("ArenaResultUI(Clone)/RcordLabel \"Rank 4\"", s);
 				Assert.Contains("ArenaResultUI(Clone)/RankingLabel \"[88f513]▲38\"", s);
-				WaitForLog(p, "send - (", "JPPacketArenaEndBattleReq", iFrom);
+				p.WaitForLog(")JPPacketArenaEndBattleReq", iFrom);
 				p.Tap("ArenaResultUI(Clone)/QuitButton");
 				p.WaitFor("ArenaUI(Clone)/ListPanel/Item1/BattleButton");
 			}
@@ -82,8 +81,7 @@ namespace Game.Tests
 		public void WorldArenaVotesBansShowsRankingsAndStartsABattle()
 		{
 			// the server has a season reward to hand over when the player comes in
-			using (PlayerSession p = new PlayerSession("Hero", d => File.WriteAllText(Path.Combine(d, "account.json"), File.ReadAllText(Path.Combine(d, "account.json"))
-				.Replace("\"m_lstLoginPush\": [", "\"m_PushBefore\": { \"JPPacketWorldArenaEnterReq\": [\"JPPacketWorldArenaLastRewardInfoAck\"] },\n\"m_lstLoginPush\": ["))))
+			using (PlayerSession p = new PlayerSession("Hero", PlayerSession.Edit("account.json", "\"m_lstLoginPush\": [", "\"m_PushBefore\": { \"JPPacketWorldArenaEnterReq\": [\"JPPacketWorldArenaLastRewardInfoAck\"] },\n\"m_lstLoginPush\": [")))
 			{
 				p.LoginToLobby();
 				p.Tap("LobbyUI(Clone)/ArenaButton");
@@ -105,7 +103,7 @@ namespace Game.Tests
 				Assert.Contains("CombineArenaLobbyUI(Clone)/Rank1/RankNameLabel \"#1 Warlord\"", s);
 				Assert.Contains("CombineArenaLobbyUI(Clone)/Rank1/RankServerLabel \"Stand-in 2\"", s);
 
-				int iFrom = Log(p).Length;
+				int iFrom = p.Log().Length;
 				p.Tap("CombineArenaLobbyUI(Clone)/VoteButton");
 				s = p.WaitFor("VotePopupUI(Clone)/HeroPanel/Scroll/Grid/Item1/Element/ItemButton3/NameLabel");
 				Assert.Contains("VotePopupUI(Clone)/VoteNumPanel/Hero1/HeroNameLabel \"Mage\"", s);
@@ -114,7 +112,7 @@ namespace Game.Tests
 				p.Tap("VotePopupUI(Clone)/SelectButton");
 				p.WaitFor("popupUI(Clone)/TwoButtons/PopupOKButton");
 				p.Tap("popupUI(Clone)/TwoButtons/PopupOKButton");
-				WaitForLog(p, "recv - (", "JPPacketWorldArenaBanAck", iFrom);
+				p.WaitForLog(")JPPacketWorldArenaBanAck", iFrom);
 				p.Tap("VotePopupUI(Clone)/CloseButton");
 
 				p.Tap("CombineArenaLobbyUI(Clone)/ListButton");
@@ -125,14 +123,14 @@ namespace Game.Tests
 				Assert.Contains("Grid/Item0/Element/ListPointLabel \"2600 pts\"", s);
 				p.Tap("CombineArenaPopupUI(Clone)/CloseButton");
 
-				iFrom = Log(p).Length;
+				iFrom = p.Log().Length;
 				p.Tap("CombineArenaLobbyUI(Clone)/ReadyButton");
 				s = p.WaitFor("CombineArenaStartUI(Clone)/HonorArenaPoint");
 				Assert.Contains("CombineArenaStartUI(Clone)/HonorArenaPoint \"3/5 (00:", s);
 				Assert.Contains("CombineArenaStartUI(Clone)/HeroIcon3/LevelLabel \"Lv.8\"", s);		// the world arena party
 				p.Tap("CombineArenaStartUI(Clone)/StartButton");
-				WaitForLog(p, "send - (", "JPPacketWorldArenaBattleStartReq", iFrom);
-				Assert.Contains("[server] game party 16: 1001 1002 1003", Log(p).Substring(iFrom));
+				p.WaitForLog(")JPPacketWorldArenaBattleStartReq", iFrom);
+				Assert.Contains("[server] game party 16: 1001 1002 1003", p.Log().Substring(iFrom));
 
 				// Neighbor's team from the start answer (levels 10 and 9) after the three heroes; the end answer's score and rank show
 				s = p.WaitFor("GameUI(Clone)/Anchor/ArenaPanel/ArenaEnemyLabel \"Neighbor\"", 3000);
@@ -142,7 +140,7 @@ namespace Game.Tests
 				s = p.WaitFor("CombineArenaResultUI(Clone)/QuitButton", 6000);
 				Assert.Contains("CombineArenaResultUI(Clone)/RankingLabel \"1,205[88f513](▲25)\"", s);
 				Assert.Contains("CombineArenaResultUI(Clone)/RcordLabel \"50\"", s);
-				WaitForLog(p, "send - (", "JPPacketWorldArenaBattleEndReq", iFrom);
+				p.WaitForLog(")JPPacketWorldArenaBattleEndReq", iFrom);
 				p.Tap("CombineArenaResultUI(Clone)/QuitButton");
 				p.WaitFor("CombineArenaStartUI(Clone)/StartButton");
 			}
@@ -169,17 +167,17 @@ namespace Game.Tests
 				p.Tap("ShipInfoUI(Clone)/CloseButton");
 				p.Frames(30);
 
-				int iFrom = Log(p).Length;
+				int iFrom = p.Log().Length;
 				p.Tap("ExploreUI(Clone)/Info2/ShipButton0");
 				s = p.WaitFor("ExploreRewardUI(Clone)/Reward2/QuantityLabel");
 				Assert.Contains("ExploreRewardUI(Clone)/Reward1/QuantityLabel \"x20\"", s);
 				Assert.Contains("ExploreRewardUI(Clone)/Reward2/QuantityLabel \"300\"", s);
-				Assert.Contains("[server] game voyage end 103", Log(p).Substring(iFrom));
+				Assert.Contains("[server] game voyage end 103", p.Log().Substring(iFrom));
 				p.Tap("ExploreRewardUI(Clone)/CloseButton");
 				p.Frames(30);
 				Assert.DoesNotContain("ExploreUI(Clone)/Info2/ShipButton0", p.Screen());
 
-				iFrom = Log(p).Length;
+				iFrom = p.Log().Length;
 				p.Tap("ExploreUI(Clone)/Info1/ExploreButton");
 				p.WaitFor("ExplorePopupUI(Clone)/ExplorePanel/StartButton1");
 				p.Tap("ExplorePopupUI(Clone)/ExplorePanel/StartButton1");
@@ -189,7 +187,7 @@ namespace Game.Tests
 				Assert.Contains("\"The party has empty slots. Start anyway?\"", p.WaitFor("popupUI(Clone)/TwoButtons/PopupOKButton"));
 				p.Tap("popupUI(Clone)/TwoButtons/PopupOKButton");
 				s = p.WaitFor("ExploreUI(Clone)/Info1/ShipButton1/SpeedLabel");
-				Assert.Contains("[server] game voyage 101 area 1 hours type 1", Log(p).Substring(iFrom));
+				Assert.Contains("[server] game voyage 101 area 1 hours type 1", p.Log().Substring(iFrom));
 				Assert.Contains("ExploreUI(Clone)/Info1/ShipButton0/RemainTimeLabel \"0", s);
 				Assert.Contains("ExploreUI(Clone)/ShipHoldLabel \"1/3\"", s);		// ship 103, back from its voyage
 			}
@@ -204,7 +202,7 @@ namespace Game.Tests
 				p.LoginToLobby();
 				p.Tap("LobbyUI(Clone)/ExploreButton");
 				p.WaitFor("ExploreUI(Clone)/Info1/SearchButton");
-				int iFrom = Log(p).Length;
+				int iFrom = p.Log().Length;
 				p.Tap("ExploreUI(Clone)/Info1/SearchButton");
 				string s = p.WaitFor("SearchStartUI(Clone)/Party1/StartButton");
 				Assert.Contains("SearchStartUI(Clone)/TitleFont/NameLabel \"Pirates sighted!\"", s);
@@ -212,9 +210,9 @@ namespace Game.Tests
 				Assert.Contains("SearchStartUI(Clone)/EnemyUser/EnemyIcon2/LevelLabel \"Lv.2\"", s);
 				Assert.Contains("SearchStartUI(Clone)/Party1/HeroIcon1/LevelLabel \"Lv.10\"", s);		// ship 102's party, sailing in sea 1
 				Assert.Contains("SearchStartUI(Clone)/Party1/ShipLabel \"2\"", s);
-				Assert.Contains("JPPacketExploreSearchPirateAck", Log(p).Substring(iFrom));
+				Assert.Contains("JPPacketExploreSearchPirateAck", p.Log().Substring(iFrom));
 				p.Tap("SearchStartUI(Clone)/Party1/StartButton");
-				WaitForLog(p, "send - (", "JPPacketExploreStartBattleReq", iFrom);
+				p.WaitForLog(")JPPacketExploreStartBattleReq", iFrom);
 
 				// the crew of ExploreEnemyInfo 1 (two of level 2) against the archer; the end answer's loot, back to the sea
 				s = p.WaitFor("GameUI(Clone)/Anchor/ChInfoPanel/ChInfo3/CHLevel", 3000);
@@ -223,13 +221,12 @@ namespace Game.Tests
 				s = p.WaitFor("ExploreResultUI(Clone)/MenuButton/QuitButton", 6000);
 				Assert.Contains("ExploreResultUI(Clone)/Victory/RewardPanel/Scroll/Grid/Reward1/QuantityLabel \"800\"", s);
 				Assert.Contains("ExploreResultUI(Clone)/Victory/RewardPanel/Scroll/Grid/Reward2/QuantityLabel \"x5\"", s);
-				WaitForLog(p, "send - (", "JPPacketExploreEndBattleReq", iFrom);
+				p.WaitForLog(")JPPacketExploreEndBattleReq", iFrom);
 				p.Tap("ExploreResultUI(Clone)/MenuButton/QuitButton");
 				p.WaitFor("ExploreUI(Clone)/Info1/SearchButton");
 			}
 
-			using (PlayerSession p = new PlayerSession("Hero", d => File.WriteAllText(Path.Combine(d, "account.json"),
-				File.ReadAllText(Path.Combine(d, "account.json")).Replace("\"m_ExploreSearchFind\": \"JPPacketExploreSearchPirateAck\"", "\"m_ExploreSearchFind\": \"JPPacketExploreSearchEnemyAck\""))))
+			using (PlayerSession p = new PlayerSession("Hero", PlayerSession.Edit("account.json", "\"m_ExploreSearchFind\": \"JPPacketExploreSearchPirateAck\"", "\"m_ExploreSearchFind\": \"JPPacketExploreSearchEnemyAck\"")))
 			{
 				// Raider's defense party (levels 9 and 8) comes to the battle
 				p.LoginToLobby();
@@ -243,11 +240,10 @@ namespace Game.Tests
 				Assert.Contains("GameUI(Clone)/Anchor/ChInfoPanel/ChInfo3/CHLevel \"8\"", s);
 				Assert.DoesNotContain("ChInfo4", s);
 				p.WaitFor("ExploreResultUI(Clone)", 6000);
-				Assert.Matches("send - \\(\\d+\\)JPPacketExploreEndBattleReq", Log(p));
+				Assert.Matches("send - \\(\\d+\\)JPPacketExploreEndBattleReq", p.Log());
 			}
 
-			using (PlayerSession p = new PlayerSession("Hero", d => File.WriteAllText(Path.Combine(d, "account.json"),
-				File.ReadAllText(Path.Combine(d, "account.json")).Replace("\"m_ExploreSearchFind\": \"JPPacketExploreSearchPirateAck\"", "\"m_ExploreSearchFind\": \"JPPacketExploreSearchGoldAck\""))))
+			using (PlayerSession p = new PlayerSession("Hero", PlayerSession.Edit("account.json", "\"m_ExploreSearchFind\": \"JPPacketExploreSearchPirateAck\"", "\"m_ExploreSearchFind\": \"JPPacketExploreSearchGoldAck\"")))
 			{
 				p.LoginToLobby();
 				p.Tap("LobbyUI(Clone)/ExploreButton");
@@ -264,7 +260,7 @@ namespace Game.Tests
 		public void ArenaAnswersAreKeptSortedAndTimed()
 		{
 			JCNetworkManager pNet = JCNetworkManager.Instance;
-			InProcessDataManager();
+			InProcess.Data();
 
 			JPPacketArenaRecommendListAck pList = new JPPacketArenaRecommendListAck();
 			pList.m_DataCount = 3;
@@ -272,7 +268,7 @@ namespace Game.Tests
 			pList.m_Data[1] = User("Ten", 10);
 			pList.m_Data[2] = User("Twenty", 20);
 			pList.m_Data[3] = User("Unused", 1);
-			pList = RoundTrip(pList);
+			pList = InProcess.RoundTrip(pList);
 			Assert.Equal(5, pList.m_Data[1].m_DefenseSlot.Length);
 			pNet.RecvArenaRecommendListAck(pList);
 			Assert.Equal(3, pNet.m_pArenaInfo.m_RecommendCount);
@@ -283,7 +279,7 @@ namespace Game.Tests
 			pMine.m_Data = User("Hero", 42);
 			pMine.m_Data.m_ArenaPointRecoveryTime = 1800;
 			pMine.m_RewardRemainSecond = 3600;
-			pNet.RecvArenaMyInfoAck(RoundTrip(pMine));
+			pNet.RecvArenaMyInfoAck(InProcess.RoundTrip(pMine));
 			Assert.InRange(DataManager.Instance().GetRemainTime(pNet.m_pArenaInfo.m_MyData.m_ArenaPointRecoveryTime), 1799, 1800);
 			Assert.InRange(DataManager.Instance().GetRemainTime(pNet.m_pArenaInfo.m_ArenaRewardTime), 3599, 3600);
 			Assert.Matches("^00:(29:59|30:00)$", DataManager.Instance().GetRemainTimeString(pNet.m_pArenaInfo.m_MyData.m_ArenaPointRecoveryTime));
@@ -294,7 +290,7 @@ namespace Game.Tests
 			pRecord.m_Data[0].m_Win = 2;
 			pRecord.m_Data[0].m_ModifyRank = 3;
 			pRecord.m_Data[0].m_Revenge = 1;
-			pNet.RecvArenaRecordAck(RoundTrip(pRecord));
+			pNet.RecvArenaRecordAck(InProcess.RoundTrip(pRecord));
 			Assert.Equal(1, pNet.m_pArenaInfo.m_RecordCount);
 			Assert.Equal("Rival", pNet.m_pArenaInfo.m_pRecordData[0].m_NickName);
 			Assert.Equal(2, pNet.m_pArenaInfo.m_pRecordData[0].m_Win);
@@ -302,7 +298,7 @@ namespace Game.Tests
 
 			JPPacketArenaEndBattleAck pEnd = new JPPacketArenaEndBattleAck();
 			pEnd.m_ModifyRank = 4;
-			pNet.RecvArenaEndBattleAck(RoundTrip(pEnd));
+			pNet.RecvArenaEndBattleAck(InProcess.RoundTrip(pEnd));
 			Assert.Equal(4, ArenaResultUI.m_iChangeRank);
 
 			// bans: the votes are every entry with a hero, this league's bans those with a state
@@ -312,7 +308,7 @@ namespace Game.Tests
 			pBan.m_Data[1] = Ban(0, 99, 0);
 			pBan.m_Data[2] = Ban(1002, 30, 1);
 			pBan.m_Data[3] = Ban(1001, 25, 0);
-			pNet.RecvWorldArenaBanDataAck(RoundTrip(pBan));
+			pNet.RecvWorldArenaBanDataAck(InProcess.RoundTrip(pBan));
 			Assert.Equal(3, pNet.m_pWorldArenaInfo.m_BanCharacterInfo.Length);
 			Assert.Single(pNet.m_pWorldArenaInfo.m_NowLeagueBanCharacterInfo);
 			Assert.True(pNet.m_pWorldArenaInfo.IsBanCharacter(1002));
@@ -326,7 +322,7 @@ namespace Game.Tests
 			pRankers.m_Data[1].m_Rank = 2;
 			pRankers.m_Data[2].m_NickName = "First";
 			pRankers.m_Data[2].m_Rank = 1;
-			pNet.RecvWorldArenaRankerDataAck(RoundTrip(pRankers));
+			pNet.RecvWorldArenaRankerDataAck(InProcess.RoundTrip(pRankers));
 			Assert.Equal(new[] { "First", "Second", "Unranked" }, Array.ConvertAll(pNet.m_pWorldArenaInfo.m_pRankerData, d => d.m_NickName));
 			pRankers.m_Data[0].m_NickName = pRankers.m_Data[1].m_NickName = pRankers.m_Data[2].m_NickName = "";
 			pNet.RecvWorldArenaRankerDataAck(pRankers);
@@ -335,18 +331,18 @@ namespace Game.Tests
 			// a battle: the enemy comes from the start answer, the score change from the end answer
 			JPPacketWorldArenaScoreDataAck pScore = new JPPacketWorldArenaScoreDataAck();
 			pScore.m_Score = 1180;
-			pNet.RecvWorldArenaScoreDataAck(RoundTrip(pScore));
+			pNet.RecvWorldArenaScoreDataAck(InProcess.RoundTrip(pScore));
 			JPPacketWorldArenaBattleStartAck pStart = new JPPacketWorldArenaBattleStartAck();
 			pStart.m_EnemyNickName = "Neighbor";
 			pStart.m_EnemyArenaSlot[5].m_TID = 1003;
 			pStart.m_Score = 1180;
-			pNet.RecvWorldArenaBattleStartAck(RoundTrip(pStart));
+			pNet.RecvWorldArenaBattleStartAck(InProcess.RoundTrip(pStart));
 			Assert.Equal("Neighbor", pNet.m_pWorldArenaInfo.m_BattleUser.m_NickName);
 			Assert.Equal(1003, pNet.m_pWorldArenaInfo.m_BattleUser.m_ArenaSlot[5].m_TID);
 			JPPacketWorldArenaBattleEndAck pWorldEnd = new JPPacketWorldArenaBattleEndAck();
 			pWorldEnd.m_Score = 1155;
 			pWorldEnd.m_WeeklyWin = 8;
-			pNet.RecvWorldArenaBattleEndAck(RoundTrip(pWorldEnd));
+			pNet.RecvWorldArenaBattleEndAck(InProcess.RoundTrip(pWorldEnd));
 			Assert.Equal(-25, CombineArenaResultUI.m_ChageScore);
 			Assert.Equal(8, pNet.m_pWorldArenaInfo.m_MyData.m_WeeklyWin);
 		}
@@ -355,9 +351,7 @@ namespace Game.Tests
 		[Fact]
 		public void ArenaRankBandsAndWorldArenaRewardsComeFromTheTables()
 		{
-			DataManager pData = InProcessDataManager();
-			LoadTable(pData, "RankingPVP");
-			LoadTable(pData, "WorldArenaReward");
+			DataManager pData = InProcess.Tables("RankingPVP", "WorldArenaReward");
 
 			Assert.Equal(3, pData.GetRankingPVPListSize());
 			RankingPVP pBand = pData.GetRankingPVPItem(1);
@@ -385,7 +379,7 @@ namespace Game.Tests
 		[Fact]
 		public void VoyageLootGrowsWithTimeUpToItsHoursLessPlunder()
 		{
-			InProcessDataManager();
+			InProcess.Data();
 			long lNow = JCNetworkManager.Instance.GetNowTicks();
 			Assert.Equal("2800", Loot(3, 600, 200, lNow + 5 * 3600));		// 5 of 10 hours
 			Assert.Equal("20", Loot(1, 20, 0, lNow));						// done: all of its hour
@@ -410,7 +404,7 @@ namespace Game.Tests
 			pStatus.m_ExploreShipDesc[1].m_PlunderQuantity = 200;
 			pStatus.m_ExploreShipDesc[1].m_PlaySlotType = (short)EPlaySlotType.EPlaySlotType_Explore2;
 			pStatus.m_ExploreShipDesc[1].m_FriendAccountUID = 77;
-			JCNetworkManager.Instance.RecvExploreStatusAck(RoundTrip(pStatus));
+			JCNetworkManager.Instance.RecvExploreStatusAck(InProcess.RoundTrip(pStatus));
 			MyShipData pShip = JCNetworkManager.Instance.m_pExploreMyData.m_ExploreShipDesc[1];
 			Assert.Equal(new long[] { 102, 2, 1, 3, 200, 25, 77 }, new long[] { pShip.m_ShipUID, pShip.m_ShipState, pShip.m_AreaType, pShip.m_HourType, pShip.m_PlunderQuantity, pShip.m_PlaySlotType, pShip.m_HelpAccountUID });
 			Assert.InRange(DataManager.Instance().GetRemainTime(pShip.m_VoyageFinishTime), 17999, 18000);
@@ -419,14 +413,14 @@ namespace Game.Tests
 			JPPacketExploreSearchPirateAck pPirate = new JPPacketExploreSearchPirateAck();
 			pPirate.m_PirateIndex = 2;
 			pPirate.m_PirateHP[4] = 90;
-			JCNetworkManager.Instance.RecvExploreSearchPirateAck(RoundTrip(pPirate));
+			JCNetworkManager.Instance.RecvExploreSearchPirateAck(InProcess.RoundTrip(pPirate));
 			Assert.Equal(ExploreSearchData.eSearchType.SearchPirate, JCNetworkManager.Instance.m_pExploreSearchData.eNowSeach);
 			Assert.Equal(2, JCNetworkManager.Instance.m_pExploreSearchData.m_PirateIndex);
 			JPPacketExploreSearchGoldAck pGold = new JPPacketExploreSearchGoldAck();
 			pGold.m_DataCount = 1;
 			pGold.m_Data[0].m_ItemTID = 2004;
 			pGold.m_Data[0].m_ItemCount = 1500;
-			JCNetworkManager.Instance.RecvExploreSearchGoldAck(RoundTrip(pGold));
+			JCNetworkManager.Instance.RecvExploreSearchGoldAck(InProcess.RoundTrip(pGold));
 			Assert.Equal(ExploreSearchData.eSearchType.SearchReward, JCNetworkManager.Instance.m_pExploreSearchData.eNowSeach);
 			Assert.Equal(1500, JCNetworkManager.Instance.m_pExploreSearchData.m_Data[0].m_ItemCount);
 
@@ -435,7 +429,7 @@ namespace Game.Tests
 			pEndVoyage.m_ShipUID = 103;
 			pEndVoyage.m_DataCount = 2;
 			pEndVoyage.m_Data[1].m_ItemTID = 2004;
-			JCNetworkManager.Instance.RecvExploreEndVoyageAck(RoundTrip(pEndVoyage));
+			JCNetworkManager.Instance.RecvExploreEndVoyageAck(InProcess.RoundTrip(pEndVoyage));
 			Assert.Equal(2, JCNetworkManager.Instance.m_pExploreEndReward.m_Data.Length);
 			Assert.Equal(2004, JCNetworkManager.Instance.m_pExploreEndReward.m_Data[1].m_ItemTID);
 			pEndVoyage.m_DataCount = 0;
@@ -447,9 +441,7 @@ namespace Game.Tests
 		[Fact]
 		public void PirateCrewsComeFromTheirGroupsAndTheBattleEndKeepsItsLoot()
 		{
-			DataManager pData = InProcessDataManager();
-			LoadTable(pData, "SpawnData");
-			LoadTable(pData, "ExploreEnemyInfo");
+			DataManager pData = InProcess.Tables("SpawnData", "ExploreEnemyInfo");
 			ExploreEnemyInfo pCrew = pData.GetExploreEnemyInfo(1);
 			Assert.Equal("map_field", pCrew.strMapName);
 			Assert.Equal(new[] { 1501, 1502 }, pCrew.m_SpawnList.ConvertAll(x => x.m_ItemTID).ToArray());
@@ -466,7 +458,7 @@ namespace Game.Tests
 			pEnd.m_Data[0].m_ItemCount = 800;
 			pEnd.m_Data[1].m_ItemTID = 2001;
 			pEnd.m_Data[1].m_ItemCount = 5;
-			pNet.RecvExploreEndBattleAck(RoundTrip(pEnd));
+			pNet.RecvExploreEndBattleAck(InProcess.RoundTrip(pEnd));
 			Assert.Equal(ExploreSearchData.eSearchType.SearchPirate, pNet.m_pExploreSearchData.eNowSeach);		// the pirates are still there
 			Assert.Equal(new[] { 2004, 800, 2001, 5, 0 }, new[] { pNet.m_RandomReward[0].m_ItemTID, pNet.m_RandomReward[0].m_ItemCount, pNet.m_RandomReward[1].m_ItemTID, pNet.m_RandomReward[1].m_ItemCount, pNet.m_RandomReward[2].m_ItemTID });
 
@@ -475,7 +467,7 @@ namespace Game.Tests
 			pBoarded.m_DataCount = 1;
 			pBoarded.m_Data[0].m_ItemTID = 2001;
 			pBoarded.m_Data[0].m_ItemCount = 3;
-			pNet.RecvExploreEndBattleAck(RoundTrip(pBoarded));
+			pNet.RecvExploreEndBattleAck(InProcess.RoundTrip(pBoarded));
 			Assert.Equal(ExploreSearchData.eSearchType.SearchNone, pNet.m_pExploreSearchData.eNowSeach);
 			Assert.Equal(new[] { 2001, 3, 0, 0 }, new[] { pNet.m_RandomReward[0].m_ItemTID, pNet.m_RandomReward[0].m_ItemCount, pNet.m_RandomReward[1].m_ItemTID, pNet.m_RandomReward[1].m_ItemCount });
 		}
@@ -510,53 +502,6 @@ namespace Game.Tests
 			pBan.m_Count = iCount;
 			pBan.m_State = byState;
 			return pBan;
-		}
-
-		static T RoundTrip<T>(T pPacket) where T : JPPacket, new()
-		{
-			byte[] pData = new byte[pPacket.Size()];
-			Assert.Equal(pData.Length, pPacket.Write(pData, 0));
-			T pRead = new T();
-			Assert.Equal(pData.Length, pRead.Read(pData, 0));
-			return pRead;
-		}
-
-		static void LoadTable(DataManager pData, string strName)
-		{
-			long lVersion;
-			DSDataFile pFile = new DSDataFile();
-			pFile.SetData(Server.DSPacker.Pack(File.ReadAllText(Path.Combine(PlayerSession.Root, "data", "ds", strName + ".txt")), out lVersion));
-			typeof(DataManager).GetMethod("ParseDSFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pData, new object[] { strName, pFile });
-			Assert.True(pFile.CheckLoadComplete());
-		}
-
-		static DataManager InProcessDataManager()
-		{
-			if (DataManager.Instance() != null) return DataManager.Instance();
-			EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "game-test-arena-" + Guid.NewGuid().ToString("N"));
-			GameObject pLoop = new GameObject("Loop");
-			pLoop.AddComponent<PlugInNegative>();
-			return pLoop.AddComponent<DataManager>();
-		}
-
-		static string Log(PlayerSession p)
-		{
-			lock (p.m_Log) return p.m_Log.ToString();
-		}
-
-		// a log line holding both texts (a packet's send or receive line), after iFrom
-		static void WaitForLog(PlayerSession p, string strLine, string strPacket, int iFrom)
-		{
-			for (int i = 0; i < 50 && !HasLine(Log(p).Substring(iFrom), strLine, strPacket); i++)
-				p.Frames(30);
-			Assert.True(HasLine(Log(p).Substring(iFrom), strLine, strPacket), strLine + strPacket + " not in\n" + Log(p).Substring(iFrom));
-		}
-
-		static bool HasLine(string strLog, string strLine, string strPacket)
-		{
-			foreach (string s in strLog.Split('\n'))
-				if (s.Contains(strLine) && s.Contains(strPacket)) return true;
-			return false;
 		}
 	}
 }

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -27,8 +26,8 @@ namespace Game.Tests
 				Assert.Contains("GameResultUI(Clone)/Victory/ScorePanel/CharEXP1/LevelLabel \"Lv.12\"", strScreen);
 				Assert.Contains("Model_mon_orc_chief_1", strScreen);
 				Assert.Contains("GameResultUI(Clone)/Victory/RewardPanel/Scroll/Grid/RewardButton1(Clone)/QuantityLabel \"x2\"", strScreen);
-				Assert.Matches("send - \\(\\d+\\)JPPacketStageStartReq", Log(p));
-				Assert.Matches("send - \\(\\d+\\)JPPacketStageEndReq", Log(p));
+				Assert.Matches("send - \\(\\d+\\)JPPacketStageStartReq", p.Log());
+				Assert.Matches("send - \\(\\d+\\)JPPacketStageEndReq", p.Log());
 
 				// quit: back to the chapter map
 				p.Tap("GameResultUI(Clone)/MenuButton/QuitButton");
@@ -47,7 +46,7 @@ namespace Game.Tests
 				p.Tap("AddCoinPopupUI(Clone)/TwoButtons/PopupOKButton");
 				string strScreen = p.WaitFor("StageInstanceCompleteUI(Clone)/MenuButton/QuitButton");
 				Assert.Contains("StageInstanceCompleteUI(Clone)/ScorePanel/BonusScroll/BonusGrid/BonusButton1/QuantityLabel \"x1\"", strScreen);
-				Assert.Matches("send - \\(\\d+\\)JPPacketStageImmediatelyReq", Log(p));
+				Assert.Matches("send - \\(\\d+\\)JPPacketStageImmediatelyReq", p.Log());
 
 				// the chapter's chests: 8 of 9 stars claim the first two, not the third
 				p.Tap("StageInstanceCompleteUI(Clone)/MenuButton/QuitButton");
@@ -57,7 +56,7 @@ namespace Game.Tests
 				p.WaitFor("StageRewardPopupUI(Clone)/RewardButton1/AcceptButton");
 				p.Tap("StageRewardPopupUI(Clone)/RewardButton3/AcceptButton");
 				p.Frames(10);
-				Assert.DoesNotMatch("JPPacketStageThemeRewardSetReq", Log(p));
+				Assert.DoesNotMatch("JPPacketStageThemeRewardSetReq", p.Log());
 				p.Tap("StageRewardPopupUI(Clone)/RewardButton1/AcceptButton");
 				Assert.Contains("AcceptAllUI(Clone)/AceptConfirm/Item1/ItemButton1/QuantityLabel \"1000\"", p.WaitFor("AcceptAllUI(Clone)/AceptConfirm/Item1"));
 			}
@@ -66,12 +65,12 @@ namespace Game.Tests
 		[Fact]
 		public void NewPlayerFightsTheTutorialBattleAndIsGuidedFromTheLobby()
 		{
-			using (PlayerSession p = new PlayerSession(null, d => Edit(d, "account.json", "\"m_Tutorial\": 124706271", "\"m_Tutorial\": 0")))
+			using (PlayerSession p = new PlayerSession(null, PlayerSession.Edit("account.json", "\"m_Tutorial\": 124706271", "\"m_Tutorial\": 0")))
 			{
 				p.NewPlayerToLobby("Newbie");
 
 				// the first battle's guide over the battle; the result that followed it had none
-				string strLog = Log(p);
+				string strLog = p.Log();
 				int iResult = strLog.IndexOf("#done tap GameResultUI(Clone)/MenuButton/QuitButton");
 				int iResultScreen = strLog.LastIndexOf("#screen", iResult);
 				Assert.Contains("TutorialUI(Clone)/TalkLabel \"Goblins ahead! Your heroes fight on their own.\"", strLog);
@@ -85,7 +84,7 @@ namespace Game.Tests
 				p.Tap("TutorialUI(Clone)/NextButton");
 				p.Tap("LobbyUI(Clone)/StageButton");
 				Assert.DoesNotContain("TutorialUI(Clone)", p.WaitFor("ContinentUI(Clone)"));
-				Assert.Contains("[server] game tutorial 64", Log(p));
+				Assert.Contains("[server] game tutorial 64", p.Log());
 			}
 		}
 
@@ -101,8 +100,8 @@ namespace Game.Tests
 				string strScreen = p.WaitFor("MineResultUI(Clone)/MenuButton/QuitButton", 3000);
 				Assert.Contains("MineResultUI(Clone)/Victory/Reward1/QuantityLabel \"x1\"", strScreen);
 				Assert.Contains("MineResultUI(Clone)/UserInfo/UerLabel \"Lv.8 Hero\"", strScreen);
-				Assert.Matches("send - \\(\\d+\\)JPPacketMineStartReq", Log(p));
-				Assert.Matches("send - \\(\\d+\\)JPPacketMineEndReq", Log(p));
+				Assert.Matches("send - \\(\\d+\\)JPPacketMineStartReq", p.Log());
+				Assert.Matches("send - \\(\\d+\\)JPPacketMineEndReq", p.Log());
 			}
 		}
 
@@ -125,8 +124,8 @@ namespace Game.Tests
 				string strScreen = p.WaitFor("popupUI(Clone)/OneButton/PopupOKButton", 6000);
 				Assert.Contains("popupUI(Clone)/Text \"Repeat play is over: all battles are done.\"", strScreen);
 				Assert.Contains("MapStartUI(Clone)", strScreen);
-				Assert.Equal(2, Regex.Matches(Log(p), "send - \\(\\d+\\)JPPacketStageStartReq").Count);
-				Assert.Equal(2, Regex.Matches(Log(p), "send - \\(\\d+\\)JPPacketStageEndReq").Count);
+				Assert.Equal(2, Regex.Matches(p.Log(), "send - \\(\\d+\\)JPPacketStageStartReq").Count);
+				Assert.Equal(2, Regex.Matches(p.Log(), "send - \\(\\d+\\)JPPacketStageEndReq").Count);
 			}
 		}
 
@@ -142,8 +141,8 @@ namespace Game.Tests
 				p.Tap("EventStartUI(Clone)/StartButton");
 
 				p.WaitFor("GameResultUI(Clone)/MenuButton/QuitButton", 3000);
-				Assert.Matches("send - \\(\\d+\\)JPPacketEventDungeonStartReq", Log(p));
-				Assert.Matches("send - \\(\\d+\\)JPPacketEventDungeonEndReq", Log(p));
+				Assert.Matches("send - \\(\\d+\\)JPPacketEventDungeonStartReq", p.Log());
+				Assert.Matches("send - \\(\\d+\\)JPPacketEventDungeonEndReq", p.Log());
 				p.Tap("GameResultUI(Clone)/MenuButton/QuitButton");
 				Assert.Contains("EventStartUI(Clone)/NameLabel \"Event: Chief Hunt\"", p.WaitFor("EventStartUI(Clone)/StartButton"));
 			}
@@ -199,7 +198,7 @@ namespace Game.Tests
 		[Fact]
 		public void SkillDamageFollowsPowerDefenceCriticalAndHealing()
 		{
-			DataManager pData = LoadTables("SkillDamageType", "SkillData");
+			DataManager pData = InProcess.Tables("SkillDamageType", "SkillData");
 			GameBattleManager pBattle = new GameBattleManager();
 			GameUnitInfo pActor = MakeUnit(pBattle, 200, 50, 120);
 			GameUnitInfo pTarget = MakeUnit(pBattle, 100, 100, 40);
@@ -222,7 +221,7 @@ namespace Game.Tests
 		[Fact]
 		public void StagesSpawnTheirWavesFromTheSpawnGroups()
 		{
-			DataManager pData = LoadTables("SpawnData", "DropData", "StageInfo", "MineStageInfo", "EventStageInfo", "TutorialStageInfo");
+			DataManager pData = InProcess.Tables("SpawnData", "DropData", "StageInfo", "MineStageInfo", "EventStageInfo", "TutorialStageInfo");
 			MapSelUI pMap = new MapSelUI();
 
 			// stage 1: one wave of two goblins; stage 3: the orc chief comes as the boss of the second wave
@@ -252,13 +251,13 @@ namespace Game.Tests
 		public void BattleIsLostWhenThePartyFalls()
 		{
 			// goblins of level 90 in the first stage
-			using (PlayerSession p = new PlayerSession("Hero", d => Edit(d, "ds/SpawnData.txt", "1\t0\t0\t1501\t1\t1\t1\t1\t0", "1\t0\t0\t1501\t1\t1\t1\t90\t0")))
+			using (PlayerSession p = new PlayerSession("Hero", PlayerSession.Edit("ds/SpawnData.txt", "1\t0\t0\t1501\t1\t1\t1\t1\t0", "1\t0\t0\t1501\t1\t1\t1\t90\t0")))
 			{
 				ToStageStart(p, "FernanContinent", 1);
 				StartFromFriendList(p);
 				string strScreen = p.WaitFor("GameResultUI(Clone)/Defeat/DefeatButton1", 6000);
 				Assert.DoesNotContain("GameResultUI(Clone)/Victory", strScreen);
-				Assert.Matches("send - \\(\\d+\\)JPPacketStageEndReq", Log(p));
+				Assert.Matches("send - \\(\\d+\\)JPPacketStageEndReq", p.Log());
 			}
 		}
 
@@ -266,7 +265,7 @@ namespace Game.Tests
 		public void BattleIsLostWhenTheTimeRunsOut()
 		{
 			// goblins that hold out 180 seconds and barely hurt
-			using (PlayerSession p = new PlayerSession("Hero", d => Edit(d, "ds/CharacterData.txt", "\t600\t60\t30\t20\t20\t900\t300\t100\t", "\t90000000\t0\t30\t20\t20\t900\t300\t100\t")))
+			using (PlayerSession p = new PlayerSession("Hero", PlayerSession.Edit("ds/CharacterData.txt", "\t600\t60\t30\t20\t20\t900\t300\t100\t", "\t90000000\t0\t30\t20\t20\t900\t300\t100\t")))
 			{
 				ToStageStart(p, "FernanContinent", 1);
 				StartFromFriendList(p);
@@ -278,19 +277,6 @@ namespace Game.Tests
 		}
 
 		// ---- helpers
-
-		static string Log(PlayerSession p)
-		{
-			lock (p.m_Log) return p.m_Log.ToString();
-		}
-
-		static void Edit(string strDataDir, string strFile, string strOld, string strNew)
-		{
-			string strPath = Path.Combine(strDataDir, strFile);
-			string strText = File.ReadAllText(strPath);
-			Assert.Contains(strOld, strText);
-			File.WriteAllText(strPath, strText.Replace(strOld, strNew));
-		}
 
 		// lobby, the continent's map (FernanContinent: story, GoldDungeon: mine), the stage's start screen
 		static void ToStageStart(PlayerSession p, string strContinent, int iStage)
@@ -325,31 +311,6 @@ namespace Game.Tests
 			pUnit.SetOriginStatus(ServiceStatData.STAT_FORM_MAGICALDAMAGE, iMagic);
 			pUnit.SetOriginStatus(ServiceStatData.STAT_FORM_MAGICALDEF, iDefence * 2 / 5);
 			return pUnit;
-		}
-
-		// the tables, packed as the file server serves them, read by an in-process DataManager
-		static DataManager LoadTables(params string[] strNames)
-		{
-			DataManager pData = DataManager.Instance();
-			if (pData == null)
-			{
-				EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "game-test-battle-" + Guid.NewGuid().ToString("N"));
-				GameObject pLoop = new GameObject("Loop");
-				pLoop.AddComponent<PlugInNegative>();
-				pData = pLoop.AddComponent<DataManager>();
-			}
-			lock (typeof(BattleTests))
-			{
-				string strFolder = Application.persistentDataPath + DataManager.DSFILE_FOLDER;
-				Directory.CreateDirectory(strFolder);
-				foreach (string strName in strNames)
-				{
-					long lVersion;
-					File.WriteAllBytes(strFolder + strName + DataManager.DSFILE_EXT, Server.DSPacker.Pack(File.ReadAllText(Path.Combine(PlayerSession.Root, "data", "ds", strName + ".txt")), out lVersion));
-					pData.AccessDSFile(strName, new DSDataFile());
-				}
-			}
-			return pData;
 		}
 	}
 }

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Reflection;
 using GameDefine;
 using UnityEngine;
 using Xunit;
@@ -37,7 +35,7 @@ namespace Game.Tests
 				Assert.Contains("GuildUI(Clone)/GuildMasterPanel/GuildInfo/MyGuildMemberLabel \"1/30\"", strScreen);
 				Assert.Contains("GuildUI(Clone)/GuildMasterPanel/GuildMemberManager/MemberPanel/Scroll/Grid/Item0/Element/NameLabel \"Hero\"", strScreen);
 				Assert.Contains("popupUI(Clone)/Text \"The guild \"Wolves\" has been founded.\"", strScreen);
-				Assert.Contains("JPPacketCreateGuildReq", Log(p));
+				Assert.Contains("JPPacketCreateGuildReq", p.Log());
 			}
 		}
 
@@ -57,11 +55,11 @@ namespace Game.Tests
 				// the two parties: the knight and the archer, then the mage
 				p.Tap(POPUP_OK);
 				RegisterWarParty(p, 1, new[] { "ItemButton1", "ItemButton2" });
-				WaitForLog(p, "[server] game party 17: 1002 1001 0 0 0", 0);
+				p.WaitForLog("[server] game party 17: 1002 1001 0 0 0");
 				Assert.Contains("popupUI(Clone)/Text \"The war party was saved.\"", p.WaitFor(POPUP_OK));
 				p.Tap(POPUP_OK);
 				RegisterWarParty(p, 2, new[] { "ItemButton3" });
-				WaitForLog(p, "[server] game party 18: 1003 0 0 0 0", 0);
+				p.WaitForLog("[server] game party 18: 1003 0 0 0 0");
 				strScreen = p.WaitFor(POPUP_OK);
 				Assert.Contains("GuildFormationUI(Clone)/Party1/HeroIcon2/LevelLabel \"Lv.", strScreen);
 				Assert.Contains("GuildFormationUI(Clone)/Party2/HeroIcon1/LevelLabel \"Lv.8\"", strScreen);
@@ -81,8 +79,8 @@ namespace Game.Tests
 				strScreen = p.WaitFor("GuildWarResultUI(Clone)/AttackCountLabel");
 				Assert.Contains("GuildWarResultUI(Clone)/AttackCountLabel \"2/3\"", strScreen);
 				Assert.Contains("GuildWarResultUI(Clone)/EnemyLabel \"Lv.25 Merlin\"", strScreen);
-				Assert.Contains("JPPacketSetGuildWarStartBattleReq", Log(p));
-				Assert.Contains("JPPacketSetGuildWarEndBattleReq", Log(p));
+				Assert.Contains("JPPacketSetGuildWarStartBattleReq", p.Log());
+				Assert.Contains("JPPacketSetGuildWarEndBattleReq", p.Log());
 				p.Tap("GuildWarResultUI(Clone)/OKButton");
 				p.WaitFor("GuildUI(Clone)/GuildMasterPanel/GuildInfo/MyGuildNameLabel \"Knights\"");
 			}
@@ -111,7 +109,7 @@ namespace Game.Tests
 				p.WaitFor(POPUP_OK);
 				p.Tap(POPUP_OK);
 				p.Tap("FormationUI(Clone)/PartyQuitButton");
-				WaitForLog(p, "[server] game party 29: 1001", 0);
+				p.WaitForLog("[server] game party 29: 1001");
 				Assert.Contains("GuildMazeStartUI(Clone)/HeroIcon1/LevelLabel \"Lv.12\"", p.WaitFor("GuildMazeStartUI(Clone)/StartButton"));
 				p.Tap("GuildMazeStartUI(Clone)/StartButton");
 				p.WaitFor(POPUP_YES);
@@ -120,7 +118,7 @@ namespace Game.Tests
 				strScreen = p.WaitFor("RaidResultUI(Clone)/DamageLabel");
 				Assert.Contains("RaidResultUI(Clone)/DamageLabel \"8000\"", strScreen);
 				Assert.Contains("RaidResultUI(Clone)/TotalDamageLabel \"20000\"", strScreen);
-				Assert.Contains("JPPacketGuildMazeEndReq", Log(p));
+				Assert.Contains("JPPacketGuildMazeEndReq", p.Log());
 				p.Tap("RaidResultUI(Clone)/OKButton");
 				p.WaitFor("GuildMazeLobbyUI(Clone)/GuildMazeTitleLabel \"Floor 3\"");
 
@@ -142,7 +140,7 @@ namespace Game.Tests
 				p.Tap("GuildSoldierRegisterUI(Clone)/StartButton");
 				p.WaitFor(POPUP_YES);
 				p.Tap(POPUP_YES);
-				WaitForLog(p, "[server] game party 30: 1001 0", 0);
+				p.WaitForLog("[server] game party 30: 1001 0");
 				p.WaitFor("GuildMazeLobbyUI(Clone)/CheckSoldierButton");
 				p.Tap("GuildMazeLobbyUI(Clone)/CheckSoldierButton");
 				strScreen = p.WaitFor("UIGrid/Element0/Element/Member3/NameLabel");
@@ -160,9 +158,7 @@ namespace Game.Tests
 		[Fact]
 		public void GuildTablesGiveLevelExpBuffsPricesAndTheMazeBoss()
 		{
-			DataManager pData = InProcessDataManager();
-			foreach (string strTable in new[] { "GuildLevelData", "SkillData", "GuildPassive", "BillingInfo", "SpawnData", "GuildMazeMonster", "GuildRewardInfoData" })
-				LoadTable(pData, strTable);
+			DataManager pData = InProcess.Tables("GuildLevelData", "SkillData", "GuildPassive", "BillingInfo", "SpawnData", "GuildMazeMonster", "GuildRewardInfoData");
 
 			Assert.Equal(1000, pData.m_GuildLevelExpDic[2].m_iExpl);
 			Assert.False(pData.m_GuildLevelExpDic.ContainsKey(4));		// the last level has no next one
@@ -189,8 +185,7 @@ namespace Game.Tests
 		[Fact]
 		public void MemberSortOrdersTheMembersBestFirst()
 		{
-			DataManager pData = InProcessDataManager();
-			LoadTable(pData, "CharacterData");
+			DataManager pData = InProcess.Tables("CharacterData");
 			JCNetworkManager pNet = JCNetworkManager.Instance;
 
 			JPPacketGuildMemberAck pAck = new JPPacketGuildMemberAck();
@@ -199,7 +194,7 @@ namespace Game.Tests
 			SetMember(ref pAck.m_Data[1], "High", 30, 100, 1001, 30);
 			SetMember(ref pAck.m_Data[2], "Mid", 12, 500, 1003, 20);
 			pNet.GuildMemberReset(EGUILDMEMBER.E_MYGUILDMEMBER);
-			pNet.RecvGuildMemberAck(Wire(pAck));
+			pNet.RecvGuildMemberAck(InProcess.RoundTrip(pAck));
 			pNet.GuildMemberAdd();
 			List<GuildMemberData> lstMember = pNet.m_lstGuildUserData[(int)EGUILDMEMBER.E_MYGUILDMEMBER];
 			Assert.Equal(3, lstMember.Count);
@@ -219,7 +214,7 @@ namespace Game.Tests
 		[Fact]
 		public void GuildSummariesFillTheListsAndThePlayersGuild()
 		{
-			InProcessDataManager();
+			InProcess.Data();
 			JCNetworkManager pNet = JCNetworkManager.Instance;
 
 			JPPacketGuildSummaryAck pList = new JPPacketGuildSummaryAck();
@@ -230,7 +225,7 @@ namespace Game.Tests
 			pList.m_Data[2].m_GuildUID = 11;
 			pList.m_Data[2].m_GuildName = "Knights II";
 			pNet.GuildDataReset(EGUILDSUMMARY.E_RECOMMEND);
-			pNet.RecvGuildSummaryAck(Wire(pList));
+			pNet.RecvGuildSummaryAck(InProcess.RoundTrip(pList));
 			Assert.Single(pNet.m_lstGuildInfo[(int)EGUILDSUMMARY.E_RECOMMEND]);
 			Assert.Equal("Knights II", pNet.m_lstGuildInfo[(int)EGUILDSUMMARY.E_RECOMMEND][0].m_GuildName);
 
@@ -243,15 +238,15 @@ namespace Game.Tests
 			pMine.m_Data[0].m_MaxMemberCount = 30;
 			pMine.m_Data[0].m_GuildSkill = new byte[] { 2, 0, 1, 0, 0, 0, 0 };
 			pNet.GuildDataReset(EGUILDSUMMARY.E_MYGUILD);
-			pNet.RecvGuildSummaryAck(Wire(pMine));
+			pNet.RecvGuildSummaryAck(InProcess.RoundTrip(pMine));
 			JPPacketGetMyGuildAck pAck = new JPPacketGetMyGuildAck();
 			pAck.m_GuildUID = 12;
-			pNet.RecvGetMyGuildAck(Wire(pAck));
+			pNet.RecvGetMyGuildAck(InProcess.RoundTrip(pAck));
 			Assert.Equal("Dragons", pNet.m_pMyGuild.m_GuildName);
 			Assert.Equal(4, pNet.m_pMyGuild.m_CurrentMemberCount);
 			Assert.Equal(new[] { 2, 0, 1, 0, 0, 0, 0 }, pNet.m_GuildBuff[GuildBuff.MYTEAM].m_iGuildPassiveLevel);
 
-			pNet.RecvGetMyGuildAck(Wire(new JPPacketGetMyGuildAck()));
+			pNet.RecvGetMyGuildAck(InProcess.RoundTrip(new JPPacketGetMyGuildAck()));
 			Assert.Null(pNet.m_pMyGuild);
 			Assert.Equal(new int[7], pNet.m_GuildBuff[GuildBuff.MYTEAM].m_iGuildPassiveLevel);
 		}
@@ -263,7 +258,7 @@ namespace Game.Tests
 			JPPacketCreateGuildReq pCreate = new JPPacketCreateGuildReq();
 			pCreate.m_GuildName = "Wolves";
 			pCreate.m_GuildMark = 3;
-			JPPacketCreateGuildReq pCreate2 = RoundTrip(pCreate, pCreate.Size());
+			JPPacketCreateGuildReq pCreate2 = InProcess.RoundTrip(pCreate);
 			Assert.Equal("Wolves", pCreate2.m_GuildName);
 			Assert.Equal(3, pCreate2.m_GuildMark);
 			Assert.Equal(new JPPacket().Size() + 102, pCreate.Size());
@@ -272,7 +267,7 @@ namespace Game.Tests
 			pMy.m_GuildUID = 11;
 			pMy.m_RemainGuildWarTime = 86400;
 			pMy.m_DelegationState = 1;
-			JPPacketGetMyGuildAck pMy2 = RoundTrip(pMy, new JPPacket().Size() + 15);
+			JPPacketGetMyGuildAck pMy2 = InProcess.RoundTrip(pMy, new JPPacket().Size() + 15);
 			Assert.Equal(new long[] { 11, 86400, 1 }, new long[] { pMy2.m_GuildUID, pMy2.m_RemainGuildWarTime, pMy2.m_DelegationState });
 
 			JPPacketGuildSummaryAck pList = new JPPacketGuildSummaryAck();
@@ -283,7 +278,7 @@ namespace Game.Tests
 			pList.m_Data[1].m_GuildJoinType = (short)EGuildJoinType.EGuildJoinType_Permit;
 			pList.m_Data[1].m_GuildSkill = new byte[] { 1, 2, 3, 4, 5, 6, 7 };
 			pList.m_Data[1].m_MasterNickName = "Merlin";
-			JPPacketGuildSummaryAck pList2 = RoundTrip(pList, pList.Size());
+			JPPacketGuildSummaryAck pList2 = InProcess.RoundTrip(pList);
 			Assert.Equal(2, pList2.m_DataCount);
 			Assert.Equal("Dragons", pList2.m_Data[1].m_GuildName);
 			Assert.Equal("War on Friday", pList2.m_Data[1].m_GuildNotice);
@@ -299,7 +294,7 @@ namespace Game.Tests
 			pField.m_Data[0].m_Level = 25;
 			pField.m_Data[0].m_FieldIndex = 4;
 			pField.m_Data[0].m_BattleState = 2;
-			JPPacketGetGuildWarBattleFieldAck pField2 = RoundTrip(pField, pField.Size());
+			JPPacketGetGuildWarBattleFieldAck pField2 = InProcess.RoundTrip(pField);
 			Assert.Equal(new[] { 1, 875, 1 }, new int[] { pField2.m_MyTeam, pField2.m_EnermyTotalHp, pField2.m_DataCount });
 			Assert.Equal("Merlin", pField2.m_Data[0].m_NickName);
 			Assert.Equal(new[] { 25, 4, 2 }, new int[] { pField2.m_Data[0].m_Level, pField2.m_Data[0].m_FieldIndex, pField2.m_Data[0].m_BattleState });
@@ -312,7 +307,7 @@ namespace Game.Tests
 			pMaze.m_RewardList[5].m_RewardType = 3;
 			pMaze.m_RewardList[5].m_ItemTID = 2004;
 			pMaze.m_RewardList[5].m_Quantity = 3000;
-			GuildMazeLobbyInfo pInfo = new GuildMazeLobbyInfo(RoundTrip(pMaze, pMaze.Size()));
+			GuildMazeLobbyInfo pInfo = new GuildMazeLobbyInfo(InProcess.RoundTrip(pMaze));
 			Assert.Equal(new long[] { 3, 1503, 100000, 64000 }, new long[] { pInfo.m_MazeLevel, pInfo.m_EnemyTID, pInfo.m_MaxHP, pInfo.m_CurHP });
 			Assert.Equal(1, pInfo.GetRewardTypeCount(3));
 			Assert.Equal(2004, pInfo.GetRewardItemID(3, 0));
@@ -323,16 +318,11 @@ namespace Game.Tests
 		// ---- helpers
 
 		// the account's player is the master of Knights (Arthur a member), so the guild's screens open
-		static void MakeHeroMaster(string strDataDir)
-		{
-			string strAccount = Path.Combine(strDataDir, "account.json");
-			string s = File.ReadAllText(strAccount);
-			s = s.Replace("\"m_NickName\": \"Arthur\", \"m_Level\": 20, \"m_MemberType\": 3", "\"m_NickName\": \"Arthur\", \"m_Level\": 20, \"m_MemberType\": 1");
-			s = s.Replace("{ \"m_GuildUID\": 11, \"m_NickName\": \"Gawain\"", "{ \"m_GuildUID\": 11, \"m_NickName\": \"Hero\", \"m_Level\": 8, \"m_MemberType\": 3, \"m_LeaderSlot\": { \"m_TID\": 1001, \"m_Level\": 12 } },\n\t\t{ \"m_GuildUID\": 11, \"m_NickName\": \"Gawain\"");
-			s = s.Replace("\"m_MasterNickName\": \"Arthur\"", "\"m_MasterNickName\": \"Hero\"");
-			s = s.Replace("\"m_CurrentMemberCount\": 2, \"m_MaxMemberCount\": 30, \"m_GuildJoinType\": 0", "\"m_CurrentMemberCount\": 3, \"m_MaxMemberCount\": 30, \"m_GuildJoinType\": 0");
-			File.WriteAllText(strAccount, s);
-		}
+		static readonly Action<string> MakeHeroMaster = PlayerSession.Edit("account.json",
+			"\"m_NickName\": \"Arthur\", \"m_Level\": 20, \"m_MemberType\": 3", "\"m_NickName\": \"Arthur\", \"m_Level\": 20, \"m_MemberType\": 1",
+			"{ \"m_GuildUID\": 11, \"m_NickName\": \"Gawain\"", "{ \"m_GuildUID\": 11, \"m_NickName\": \"Hero\", \"m_Level\": 8, \"m_MemberType\": 3, \"m_LeaderSlot\": { \"m_TID\": 1001, \"m_Level\": 12 } },\n\t\t{ \"m_GuildUID\": 11, \"m_NickName\": \"Gawain\"",
+			"\"m_MasterNickName\": \"Arthur\"", "\"m_MasterNickName\": \"Hero\"",
+			"\"m_CurrentMemberCount\": 2, \"m_MaxMemberCount\": 30, \"m_GuildJoinType\": 0", "\"m_CurrentMemberCount\": 3, \"m_MaxMemberCount\": 30, \"m_GuildJoinType\": 0");
 
 		static void OpenGuild(PlayerSession p)
 		{
@@ -367,53 +357,6 @@ namespace Game.Tests
 		static string[] Names(List<GuildMemberData> lstMember)
 		{
 			return lstMember.ConvertAll(m => m.m_NickName).ToArray();
-		}
-
-		static string Log(PlayerSession p)
-		{
-			lock (p.m_Log) return p.m_Log.ToString();
-		}
-
-		static void WaitForLog(PlayerSession p, string strText, int iFrom)
-		{
-			for (int i = 0; i < 50 && !Log(p).Substring(iFrom).Contains(strText); i++)
-				p.Frames(30);
-			Assert.Contains(strText, Log(p).Substring(iFrom));
-		}
-
-		// a packet as the other side reads it
-		static T Wire<T>(T pPacket) where T : JPPacket, new()
-		{
-			return RoundTrip(pPacket, pPacket.Size());
-		}
-
-		static T RoundTrip<T>(T pPacket, int iSize) where T : JPPacket, new()
-		{
-			Assert.Equal(iSize, pPacket.Size());
-			byte[] pData = new byte[iSize];
-			Assert.Equal(iSize, pPacket.Write(pData, 0));
-			T pRead = new T();
-			Assert.Equal(iSize, pRead.Read(pData, 0));
-			return pRead;
-		}
-
-		// a table of data/ds as the file server packs it and the client reads it
-		static void LoadTable(DataManager pData, string strTable)
-		{
-			long lVersion;
-			byte[] pBytes = Server.DSPacker.Pack(File.ReadAllText(Path.Combine(PlayerSession.Root, "data", "ds", strTable + ".txt")), out lVersion);
-			DSDataFile pFile = new DSDataFile();
-			pFile.SetData(pBytes);
-			typeof(DataManager).GetMethod("ParseDSFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pData, new object[] { strTable, pFile });
-		}
-
-		static DataManager InProcessDataManager()
-		{
-			if (DataManager.Instance() != null) return DataManager.Instance();
-			EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "game-test-guild-" + Guid.NewGuid().ToString("N"));
-			GameObject pLoop = new GameObject("Loop");
-			pLoop.AddComponent<PlugInNegative>();
-			return pLoop.AddComponent<DataManager>();
 		}
 	}
 }

@@ -1,8 +1,4 @@
-using System;
-using System.IO;
 using System.Linq;
-using System.Reflection;
-using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -10,13 +6,16 @@ namespace Game.Tests
 	/// <summary>
 	/// Heroes and items (jobs 22-26) through the program's own start, then the rules they rest on:
 	/// hero stats and power, levels and the soul stone and grade requirements, item prices and
-	/// enhance tables, and the hero and item packets.
+	/// enhance tables, the gear tables (engrave steps, forge routes, smithy stones), and the hero,
+	/// item and gear packets.
 	/// </summary>
 	public class HeroTests
 	{
 		const string HEROES = "HeroUI(Clone)/Scroll/Grid/Item1/Element/";
 		const string INFO = "CharacterInfoUI(Clone)/";
 		const string BAG = "InvenUI(Clone)/ListPanel/Scroll/Grid/Item1/Element/";
+		const string MAGIC = "EquipEnhanceMagicUI(Clone)/";
+		const string FORGE = "ForgeUI(Clone)/";
 
 		[Fact]
 		public void HeroLevelsUpWithExpPotions()
@@ -35,7 +34,7 @@ namespace Game.Tests
 				strScreen = p.WaitFor(INFO + "LevelLabel \"Lv.13\"");
 				Assert.Contains(INFO + "ExpLabel \"7900/21000\"", strScreen);
 				Assert.DoesNotContain("ExpUpPopupUI(Clone)", strScreen);
-				Assert.Contains("JPPacketCharacterLevelReq: heroes 1, pieces 0, given 0, spent 2013x9", Log(p));
+				Assert.Contains("JPPacketCharacterLevelReq: heroes 1, pieces 0, given 0, spent 2013x9", p.Log());
 			}
 		}
 
@@ -54,7 +53,7 @@ namespace Game.Tests
 				Assert.DoesNotContain("InvenSellUI(Clone)", strScreen);
 				Assert.DoesNotContain("Silver Ring", strScreen);
 				Assert.Contains("InvenUI(Clone)/EquipPanel/ItemNameLabel \"[5fe35f]Leather Armor[-] [1FFFFC]+1\"", strScreen);
-				Assert.Contains("JPPacketEquipmentSellReq", Log(p));
+				Assert.Contains("JPPacketEquipmentSellReq", p.Log());
 			}
 		}
 
@@ -78,7 +77,7 @@ namespace Game.Tests
 				// the Iron Sword is back in the list, the Steel Sword gone from it
 				Assert.Contains(INFO + "ItemPanel/Scroll/Grid/Item1/Element/ItemButton2/BoxSprite [EquipIcon2]", strScreen);
 				Assert.DoesNotContain("Element/ItemButton3/BoxSprite [EquipSIcon3]", strScreen);
-				Assert.Contains("JPPacketCharacterEquipmentReq: heroes 1, pieces 2", Log(p));
+				Assert.Contains("JPPacketCharacterEquipmentReq: heroes 1, pieces 2", p.Log());
 			}
 		}
 
@@ -101,14 +100,15 @@ namespace Game.Tests
 				p.Tap("EquipEnhanceNormalUI(Clone)/CloseButton");
 				strScreen = p.WaitFor("InvenUI(Clone)/EquipPanel/EnhanceButton/Label \"Promote\"");
 				Assert.Contains("InvenUI(Clone)/EquipPanel/ItemNameLabel \"[5fe35f]Leather Armor[-] [1FFFFC]+5\"", strScreen);
-				Assert.Contains("JPPacketEquipmentLevelReq: heroes 0, pieces 1, given 0, spent 2017x10", Log(p));
+				Assert.Contains("JPPacketEquipmentLevelReq: heroes 0, pieces 1, given 0, spent 2017x10", p.Log());
 			}
 		}
 
 		[Fact]
-		public void SoulStonesMakeAHeroScroll()
+		public void SoulStonesMakeAHeroScrollAndFuseIntoAnotherHerosStones()
 		{
-			using (PlayerSession p = new PlayerSession("Hero"))
+			// 22 Archer stones: five for the scroll, ten for the fusion
+			using (PlayerSession p = new PlayerSession("Hero", PlayerSession.Edit("account.json", "{ \"m_TID\": 1002, \"m_Count\": 12 }", "{ \"m_TID\": 1002, \"m_Count\": 22 }")))
 			{
 				p.LoginToLobby();
 				p.Tap("LobbyUI(Clone)/InvenButton");
@@ -117,15 +117,110 @@ namespace Game.Tests
 				p.WaitFor("SynthesisUI(Clone)/AllUi/SubButton2/SubLabel \"Silver Badge\"");
 				p.Tap("SynthesisUI(Clone)/AllUi/SubButton2");
 				string strStone = "SynthesisUI(Clone)/AllUi/ChrSelect/Scroll/Grid/Item1/Element/ItemButton1";
-				p.WaitFor(strStone + "/QuantityLabel \"x12\"");
+				p.WaitFor(strStone + "/QuantityLabel \"x22\"");
 				for (int i = 0; i < 5; i++)
 					p.Tap(strStone);
 				string strScreen = p.WaitFor("SynthesisUI(Clone)/AllUi/GaugeLabel \"5/5\"");
 				Assert.Contains("SynthesisUI(Clone)/AllUi/MakeNumLabel \"1\"", strScreen);
 				p.Tap("SynthesisUI(Clone)/AllUi/SynthesisButton");
 				strScreen = p.WaitFor("SynthesisUI(Clone)/AllUi/SynthesisIcon/QuantityLabel \"x1\"");
-				Assert.Contains(strStone + "/QuantityLabel \"x7\"", strScreen);
-				Assert.Contains("JPPacketMakingHeroesScrollReq: heroes 0, pieces 0, given 1, spent 1002x5", Log(p));
+				Assert.Contains(strStone + "/QuantityLabel \"x17\"", strScreen);
+				Assert.Contains("JPPacketMakingHeroesScrollReq: heroes 0, pieces 0, given 1, spent 1002x5", p.Log());
+
+				// back to the lobby, where the alchemist fuses ten Archer stones into a Knight one for 1000 gold
+				p.Tap("SynthesisUI(Clone)/ConfirmButton");
+				p.Tap("SynthesisUI(Clone)/AllUi/CloseButton");
+				p.WaitFor("InvenUI(Clone)/CloseButton");
+				p.Tap("InvenUI(Clone)/CloseButton");
+				p.WaitFor("LobbyUI(Clone)/NickNameLabel");
+				p.Tap("LobbyUI(Clone)/MagicSynthesisButton");
+				p.WaitFor("MagicSynthesisUI(Clone)/MaterialSlot5");
+				p.Tap("MagicSynthesisUI(Clone)/MaterialSlot5");
+				string strKnight = "MagicSynthesisHeroUI(Clone)/CharacterSelectPanel/Panel(Clipped View)/UIGrid/Element0/Element/ItemButton1";
+				p.WaitFor(strKnight + "/NameLabel \"Knight\"");
+				p.Tap(strKnight);
+				p.WaitFor("MagicSynthesisSelectUI(Clone)/RewardButton2/ItemIcon/QuantityLabel \"x17\"");
+				p.Tap("MagicSynthesisSelectUI(Clone)/RewardButton1/AcceptButton");
+				p.WaitFor("MagicSynthesisUI(Clone)/MaterialSlot5/BoxSprite [CharIcon]");
+				p.Tap("MagicSynthesisUI(Clone)/AotoButton");
+				strScreen = p.WaitFor("MagicSynthesisUI(Clone)/MakeNumLabel \"1\"");
+				Assert.Contains("MagicSynthesisUI(Clone)/MaterialSlot1/QuantityLabel \"x10\"", strScreen);
+				Assert.Contains("MagicSynthesisUI(Clone)/PriceLabel \"1000\"", strScreen);
+				p.Tap("MagicSynthesisUI(Clone)/BuyButton");
+				p.WaitFor("popupUI(Clone)/TwoButtons/PopupOKButton");
+				p.Tap("popupUI(Clone)/TwoButtons/PopupOKButton");
+				strScreen = p.WaitFor("MagicSynthesisUI(Clone)/SynthesisResult/ResultSynthesisIcon1/Item1/QuantityLabel \"x1\"");
+				Assert.Contains("ALLBG(Clone)/TopMenu/GoldPoint \"24000\"", strScreen);
+				Assert.Contains("JPPacketSynthesisReq: heroes 0, pieces 0, given 1, spent 1002x10 2004x1000", p.Log());
+			}
+		}
+
+		[Fact]
+		public void EngravingFillsAMagicSlotAndRemovingItEmptiesIt()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				OpenEquipmentBag(p);
+				p.Tap(BAG + "ItemButton2");
+				p.WaitFor("InvenUI(Clone)/EquipPanel/EnchantStatLabel1 \"Magic slot 1\"");
+				p.Tap("InvenUI(Clone)/EquipPanel/EnchantButton");
+				p.WaitFor(MAGIC + "EnchantPanel/Enchant2/ItemIcon1/QuantityLabel \"10/2\"");
+				// armor engraves at step 2: 400 gold and two forge stones
+				p.Tap(MAGIC + "EnchantPanel/Enchant2/EnchantStartButton");
+				p.WaitFor("EnchantPopupUI(Clone)/EnchantPanel/PriceLabel \"400\"");
+				p.Tap("EnchantPopupUI(Clone)/EnchantPanel/PopupOKButton");
+				string strScreen = p.WaitFor(MAGIC + "OriginItemPanel/Info/EnchantStatLabel1 \"Critical : 12\"");
+				Assert.DoesNotContain("EnchantPopupUI(Clone)", strScreen);
+				Assert.Contains(MAGIC + "EnchantPanel/Enchant2/ItemIcon1/QuantityLabel \"8/2\"", strScreen);
+				Assert.Contains("ALLBG(Clone)/TopMenu/GoldPoint \"24600\"", strScreen);
+				Assert.Contains("JPPacketEquipmentMagicalReq: heroes 0, pieces 1, given 0, spent 2004x400 2017x2", p.Log());
+
+				// removing it costs the action's 100 gold
+				p.Tap(MAGIC + "OriginItemPanel/Info/DelButton1");
+				p.WaitFor("PaymentPopupUI(Clone)/PriceBox/PriceLabel \"100\"");
+				p.Tap("PaymentPopupUI(Clone)/TwoButtons/PopupOKButton");
+				strScreen = p.WaitFor(MAGIC + "OriginItemPanel/Info/EnchantStatLabel1 \"Magic slot 1\"");
+				Assert.Contains("ALLBG(Clone)/TopMenu/GoldPoint \"24500\"", strScreen);
+				Assert.Contains("JPPacketEquipmentCancelReq: heroes 0, pieces 1, given 0, spent 2004x100", p.Log());
+			}
+		}
+
+		[Fact]
+		public void ForgeTurnsAPieceAtItsTopLevelIntoTheForgedOne()
+		{
+			// the Leather Armor at its top level, +5, as the forge stones bring it
+			using (PlayerSession p = new PlayerSession("Hero", PlayerSession.Edit("account.json", "\"m_UID\": 3, \"m_TID\": 31007, \"m_State\": 1, \"m_Level\": 1,", "\"m_UID\": 3, \"m_TID\": 31007, \"m_State\": 1, \"m_Level\": 5,")))
+			{
+				p.LoginToLobby();
+				p.Tap("LobbyUI(Clone)/SmithyButton");
+				p.WaitFor(FORGE + "EquipItem");
+				p.Tap(FORGE + "EquipItem");
+				p.WaitFor("ForgeEquipSelectUI(Clone)/SorucePanel/ItemNameLabel \"[5fe35f]Leather Armor[-] [1FFFFC]+5\"");
+				p.Tap("ForgeEquipSelectUI(Clone)/ChoiceButton");
+				p.WaitFor(FORGE + "StoneItemIcon/QuantityLabel \"10/3\"");
+				// the second route: two iron scraps and 800 gold
+				p.Tap(FORGE + "StoneItemIcon");
+				p.WaitFor("ForgePopupUI(Clone)/SelectPopup/Select1/ItemIcon/QuantityLabel \"5/2\"");
+				p.Tap("ForgePopupUI(Clone)/SelectPopup/Select1/SelectButton");
+				p.WaitFor(FORGE + "PriceLabel \"800\"");
+				// two forge stones of 100 EXP fill the gauge of 100
+				p.Tap(FORGE + "Material ItemButton");
+				string strStone = "ForgeMaterialSelectUI(Clone)/Scroll/Grid/Item1/Element/ItemButton1";
+				p.WaitFor(strStone + "/QuantityLabel \"10\"");
+				p.Tap(strStone);
+				p.Tap(strStone);
+				p.WaitFor("ForgeMaterialSelectUI(Clone)/EnhanceCountLabel \"100/100 (100%)\"");
+				p.Tap("ForgeMaterialSelectUI(Clone)/MaterialOkButton");
+				p.WaitFor(FORGE + "Gauge/GaugeLabel \"100%\"");
+				p.Tap(FORGE + "CreatButton");
+				p.WaitFor("popupUI(Clone)/TwoButtons/PopupOKButton");
+				p.Tap("popupUI(Clone)/TwoButtons/PopupOKButton");
+				string strScreen = p.WaitFor(FORGE + "CompleteItemInfo/ItemNameLabel \"[4fa8ff]Steel Armor[-]\"");
+				Assert.Contains(FORGE + "CompleteItemInfo/StatLabel1 \"[FFFFFF]Defense : 15 [1FFFFC]+2\"", strScreen);
+				Assert.Contains("JPPacketForgeUpgradeReq: heroes 0, pieces 1, given 0, spent 3440x2 2004x800 2017x2", p.Log());
+				p.Tap(FORGE + "CompleteItemInfo/OKButton");
+				strScreen = p.WaitFor(FORGE + "messege/Step0Label");
+				Assert.DoesNotContain("CompleteItemInfo", strScreen);
 			}
 		}
 
@@ -138,7 +233,7 @@ namespace Game.Tests
 		[Fact]
 		public void HeroStatsAndPowerFollowLevelRarityGradeAndGear()
 		{
-			DataManager pData = LoadTables("CharacterData", "UpgradeCharacterRequirement", "ItemUpgradeRequirementData", "ItemEquipData");
+			DataManager pData = InProcess.Tables("CharacterData", "UpgradeCharacterRequirement", "ItemUpgradeRequirementData", "ItemEquipData");
 			CharacterData pKnight = pData.GetCharacterData(1001);
 			int[] pStat = new int[(int)ECharStat.MAX];
 			Assert.Equal(1, (int)ECharStat.HP);
@@ -184,7 +279,7 @@ namespace Game.Tests
 		[Fact]
 		public void HeroGrowthFollowsTheExpAndRequirementTables()
 		{
-			DataManager pData = LoadTables("CharacterData", "CharacterExpData", "UpRareCharacterRequirement", "UpgradeCharacterRequirement", "ItemEtcData");
+			DataManager pData = InProcess.Tables("CharacterData", "CharacterExpData", "UpRareCharacterRequirement", "UpgradeCharacterRequirement", "ItemEtcData");
 			int iBegin, iNext;
 			Assert.Equal(12, pData.GetChLV(7000, out iBegin, out iNext));
 			Assert.Equal(6600, iBegin);
@@ -224,7 +319,7 @@ namespace Game.Tests
 		[Fact]
 		public void ItemPricesAndEnhanceStepsComeFromTheTables()
 		{
-			DataManager pData = LoadTables("ItemEquipData", "ItemEtcData", "ItemUpgradeRequirementData", "EquipmentDismantleInfo", "EquipmentLevelData", "SynthesisStone", "HeroScroll", "CharacterData");
+			DataManager pData = InProcess.Tables("ItemEquipData", "ItemEtcData", "ItemUpgradeRequirementData", "EquipmentDismantleInfo", "EquipmentLevelData", "SynthesisStone", "HeroScroll", "CharacterData");
 			ItemEquipData pRing = pData.GetItemEquipData(31101);
 			Assert.Equal(200, pRing.iMoney);
 			Assert.Equal((int)EEquipType.EQUIP_TYPE_ARMOR, pData.GetItemEquipData(31007).iItemType);
@@ -260,7 +355,7 @@ namespace Game.Tests
 		[Fact]
 		public void HeroAndItemPacketsRoundTrip()
 		{
-			LoadTables("CharacterData", "CharacterExpData", "ItemEquipData");
+			InProcess.Tables("CharacterData", "CharacterExpData", "ItemEquipData");
 			JCNetworkManager pNet = JCNetworkManager.Instance;
 			Assert.Equal(70, new DB_EQUIPMENT_DATA().Size());
 			Assert.Equal(366, new DB_CHARACTER_DATA().Size());
@@ -272,7 +367,7 @@ namespace Game.Tests
 			pHeroes.m_Data[0].m_Equipment[2] = new DB_EQUIPMENT_DATA { m_UID = 903, m_TID = 31007, m_State = 1, m_Level = 3 };
 			pHeroes.m_Data[0].m_Equipment[2].Write(new byte[70], 0);
 			pHeroes.m_Data[0].m_Equipment[2].m_DefaultOption[0] = new DB_EQUIPMENT_OPTION_DATA { m_Type = 3, m_Base = 7, m_Expand = 1 };
-			pNet.RecvCharacterDataAck(RoundTrip(pHeroes, new JPPacket().Size() + 2 + 40 * 366));
+			pNet.RecvCharacterDataAck(InProcess.RoundTrip(pHeroes, new JPPacket().Size() + 2 + 40 * 366));
 			JCItemCharacter pMage = pNet.GetCharacterItemTID(1003);
 			Assert.Equal(31007, pMage.m_Equipment[2].m_TID);
 			Assert.Equal(7, pMage.m_Equipment[2].m_DefaultOption[0].m_Base);
@@ -282,37 +377,109 @@ namespace Game.Tests
 			pBag.m_DataCount = 2;
 			pBag.m_Data[0] = new DB_EQUIPMENT_DATA { m_UID = 901, m_TID = 31002, m_State = 1, m_Level = 4, m_Rare = 3 };
 			pBag.m_Data[1] = new DB_EQUIPMENT_DATA { m_UID = 902, m_TID = 31101, m_State = 1, m_Level = 1, m_Rare = 3 };
-			pNet.RecvEquipmentDataAck(RoundTrip(pBag, pBag.Size()));
+			pNet.RecvEquipmentDataAck(InProcess.RoundTrip(pBag, pBag.Size()));
 			Assert.Equal(4, pNet.GetEquipItemInfo(901).m_Level);
 			pBag.m_DataCount = 1;
 			pBag.m_Data[0].m_State = 0;
-			pNet.RecvEquipmentDataAck(RoundTrip(pBag, pBag.Size()));
+			pNet.RecvEquipmentDataAck(InProcess.RoundTrip(pBag, pBag.Size()));
 			Assert.Null(pNet.GetEquipItemInfo(901));
 			Assert.NotNull(pNet.GetEquipItemInfo(902));
 
 			JPPacketEquipmentSellReq pSell = new JPPacketEquipmentSellReq();
 			pSell.m_UID[0] = 902;
 			pSell.m_UID[49] = 7;
-			JPPacketEquipmentSellReq pSold = RoundTrip(pSell, new JPPacket().Size() + 50 * 4);
+			JPPacketEquipmentSellReq pSold = InProcess.RoundTrip(pSell, new JPPacket().Size() + 50 * 4);
 			Assert.Equal(new[] { 902, 7 }, new[] { pSold.m_UID[0], pSold.m_UID[49] });
 
-			JPPacketCharacterEquipmentReq pEquip = RoundTrip(new JPPacketCharacterEquipmentReq { m_CharacterTID = 1003, m_Index = 3, m_EquipmentUID = 902 }, new JPPacket().Size() + 12);
+			JPPacketCharacterEquipmentReq pEquip = InProcess.RoundTrip(new JPPacketCharacterEquipmentReq { m_CharacterTID = 1003, m_Index = 3, m_EquipmentUID = 902 }, new JPPacket().Size() + 12);
 			Assert.Equal(new[] { 1003, 3, 902 }, new[] { pEquip.m_CharacterTID, pEquip.m_Index, pEquip.m_EquipmentUID });
 
 			JPPacketEquipmentDismantleAck pBreak = new JPPacketEquipmentDismantleAck();
 			pBreak.m_DataCount = 1;
 			pBreak.m_Data[0] = new ITEM_BASE_DATA { m_ItemTID = 3440, m_ItemCount = 2 };
-			JPPacketEquipmentDismantleAck pBroken = RoundTrip(pBreak, pBreak.Size());
+			JPPacketEquipmentDismantleAck pBroken = InProcess.RoundTrip(pBreak, pBreak.Size());
 			Assert.Equal(3440, pBroken.m_Data[0].m_ItemTID);
 			Assert.Equal(2, pBroken.m_Data[0].m_ItemCount);
 
 			JPPacketSynthesisReq pSynthesis = new JPPacketSynthesisReq { m_DsIndex = 1 };
 			pSynthesis.m_Target = new ITEM_BASE_DATA { m_ItemTID = 1001, m_ItemCount = 1 };
 			pSynthesis.m_Material[0] = new ITEM_BASE_DATA { m_ItemTID = 1002, m_ItemCount = 10 };
-			JPPacketSynthesisReq pSynthesized = RoundTrip(pSynthesis, pSynthesis.Size());
+			JPPacketSynthesisReq pSynthesized = InProcess.RoundTrip(pSynthesis, pSynthesis.Size());
 			Assert.Equal(1, pSynthesized.m_DsIndex);
 			Assert.Equal(1001, pSynthesized.m_Target.m_ItemTID);
 			Assert.Equal(10, pSynthesized.m_Material[0].m_ItemCount);
+		}
+
+		/// <summary>
+		/// The gear tables the enhance screens read: an engrave step by index and equipment type
+		/// (gold and materials), the forge routes of a piece that goes on at its top level only,
+		/// the smithy stones and transcendence steps by rarity, and an option's rolls by slot.
+		/// </summary>
+		[Fact]
+		public void GearEnhanceStepsComeFromTheTables()
+		{
+			DataManager pData = InProcess.Tables("ItemEquipData", "EquipmentMagicalInfo", "ForgeBase", "TranscendenceItem", "SmithyStone", "EquipmentOptionData");
+			ItemEquipData pArmor = pData.GetItemEquipData(31007);
+			// armor engraves at step 2 only, for 400 gold and two forge stones; weapons also at step 3
+			EquipmentMagicalInfo pStep = pData.GetEquipmentMagicalInfo(2, pArmor.EquipmentType);
+			Assert.Equal(new[] { 400, 2017, 2, 0 }, new[] { pStep.m_GamePoint, pStep.m_ReqMaterial[0].m_ItemTID, pStep.m_ReqMaterial[0].m_ItemCount, pStep.m_ReqMaterial[1].m_ItemTID });
+			Assert.Null(pData.GetEquipmentMagicalInfo(3, pArmor.EquipmentType));
+			pStep = pData.GetEquipmentMagicalInfo(3, pData.GetItemEquipData(31001).EquipmentType);
+			Assert.Equal(new[] { 1000, 3440, 2 }, new[] { pStep.m_GamePoint, pStep.m_ReqMaterial[1].m_ItemTID, pStep.m_ReqMaterial[1].m_ItemCount });
+			Assert.Equal(3, pData.GetEquipmentMagicalListSize());
+
+			// the forge takes the armor at +5, not +4, and never the ring; its two routes
+			ItemUI pItemUI = new ItemUI();
+			Assert.False(pItemUI.IsExistForgeUpgrade(pArmor, 4));
+			Assert.True(pItemUI.IsExistForgeUpgrade(pArmor, 5));
+			Assert.False(pItemUI.IsExistForgeUpgrade(pData.GetItemEquipData(31101), 5));
+			Assert.False(pData.CheckForgeIn(pData.GetItemEquipData(31008)));
+			ForgeBase pForge = pData.GetEquipForgeUpgradeInfo(pArmor);
+			Assert.Equal(new[] { 2017, 3, 100, 1000 }, new[] { pForge.iRequiredMaterial1, pForge.iRequiredMaterialCount1, pForge.iRequiredGuage1, pForge.iPayGoldAmount1 });
+			Assert.Equal(new[] { 3440, 2, 100, 800 }, new[] { pForge.iRequiredMaterial2, pForge.iRequiredMaterialCount2, pForge.iRequiredGuage2, pForge.iPayGoldAmount2 });
+			Assert.Equal("Forge_Info_31007", pForge.InfoDesc);
+
+			// smithy stones by slot, rarity and upgrade type; the step of a rarity-2 piece to +2
+			Assert.Equal(new[] { 3440, 2017, 3440, 0 }, new[] { pData.GetSmithyStone(0, 2, 1), pData.GetSmithyStone(1, 2, 1), pData.GetSmithyStone(0, 3, 1), pData.GetSmithyStone(1, 3, 1) });
+			TranscendenceItem pNext = pData.GetTranscendenceDic().Values.Single(t => t.iGrade == 2 && t.iEquipItemGrade == 2);
+			Assert.Equal(new[] { 3440, 2, 4000, 4000 }, new[] { pNext.iRequiredItem, pNext.iRequiredItemCount, pNext.iRateOfSuccess, pNext.iGoldAmmount });
+
+			// option 1 rolls attack (60%) or magic attack (40%), 10 to 20 and 2 a level; slots past the rows stay empty
+			EquipmentOptionData pOption = pData.GetEquipmentOptionData(1);
+			Assert.Equal(new[] { 2, 10, 20, 2, 6000 }, new[] { pOption.pData[0].m_Type, pOption.pData[0].m_BaseMin, pOption.pData[0].m_BaseMax, pOption.pData[0].m_Expand, pOption.pData[0].m_Probability });
+			Assert.Equal(new[] { 4, 4000, 0 }, new[] { pOption.pData[1].m_Type, pOption.pData[1].m_Probability, pOption.pData[2].m_Type });
+			Assert.Null(pData.GetEquipmentOptionData(3));
+		}
+
+		/// <summary>
+		/// The gear packets keep their widths: an engraving names hero, target and step, its answer
+		/// the slot and the option engraved; a removal names the slot; a forge sends its route, the
+		/// fixed-option flag and 50 materials, and its answer carries the forged 70-byte piece.
+		/// </summary>
+		[Fact]
+		public void GearPacketsRoundTrip()
+		{
+			int iHead = new JPPacket().Size();
+			JPPacketEquipmentMagicalReq pMagical = InProcess.RoundTrip(new JPPacketEquipmentMagicalReq { m_CharacterTID = 1001, m_Target = 1, m_MagicalType = 3 }, iHead + 12);
+			Assert.Equal(new[] { 1001, 1, 3 }, new[] { pMagical.m_CharacterTID, pMagical.m_Target, pMagical.m_MagicalType });
+			JPPacketEquipmentMagicalAck pEngraved = InProcess.RoundTrip(new JPPacketEquipmentMagicalAck { m_OptionIndex = 2, m_OptionType = 8, m_OptionBase = 12, m_OptionExpand = 1 }, iHead + 13);
+			Assert.Equal(new[] { 2, 8, 12, 1 }, new[] { pEngraved.m_OptionIndex, pEngraved.m_OptionType, pEngraved.m_OptionBase, pEngraved.m_OptionExpand });
+			JPPacketEquipmentCancelReq pCancel = InProcess.RoundTrip(new JPPacketEquipmentCancelReq { m_Target = 3, m_OptionIndex = 1 }, iHead + 12);
+			Assert.Equal(new[] { 0, 3, 1 }, new[] { pCancel.m_CharacterTID, pCancel.m_Target, pCancel.m_OptionIndex });
+
+			JPPacketForgeUpgradeReq pForge = new JPPacketForgeUpgradeReq { m_Target = 3, m_ReqIndex = 1, m_FixedOption = 1 };
+			pForge.m_Data[0] = new ITEM_BASE_DATA { m_ItemTID = 2017, m_ItemCount = 2 };
+			pForge.m_Data[49] = new ITEM_BASE_DATA { m_ItemTID = 3440, m_ItemCount = 6 };
+			JPPacketForgeUpgradeReq pForged = InProcess.RoundTrip(pForge, iHead + 13 + 50 * 8);
+			Assert.Equal(new[] { 3, 1, 1, 2017, 2, 3440 }, new[] { pForged.m_Target, pForged.m_ReqIndex, pForged.m_FixedOption, pForged.m_Data[0].m_ItemTID, pForged.m_Data[0].m_ItemCount, pForged.m_Data[49].m_ItemTID });
+
+			JPPacketForgeUpgradeAck pResult = new JPPacketForgeUpgradeAck();
+			pResult.m_Equipment = new DB_EQUIPMENT_DATA { m_UID = 7, m_TID = 31008, m_State = 1, m_Level = 1, m_Rare = 3 };
+			pResult.m_Equipment.Write(new byte[70], 0);
+			pResult.m_Equipment.m_DefaultOption[1] = new DB_EQUIPMENT_OPTION_DATA { m_Type = 1, m_Base = 120, m_Expand = 10 };
+			pResult = InProcess.RoundTrip(pResult, iHead + 4 + 8 + 70);
+			Assert.Equal(new[] { 0, 31008, 3 }, new[] { pResult.m_ItemUID, pResult.m_Equipment.m_TID, (int)pResult.m_Equipment.m_Rare });
+			Assert.Equal(120, pResult.m_Equipment.m_DefaultOption[1].m_Base);
 		}
 
 		static void OpenKnight(PlayerSession p)
@@ -333,47 +500,6 @@ namespace Game.Tests
 			p.Tap("InvenUI(Clone)/SortEquip");
 			p.Tap("InvenUI(Clone)/EquipMenu/SortPart");
 			p.WaitFor(BAG + "ItemButton3/BoxSprite [EquipSIcon3]");
-		}
-
-		static string Log(PlayerSession p)
-		{
-			lock (p.m_Log)
-				return p.m_Log.ToString();
-		}
-
-		static T RoundTrip<T>(T pPacket, int iSize) where T : JPPacket, new()
-		{
-			Assert.Equal(iSize, pPacket.Size());
-			byte[] pData = new byte[iSize];
-			Assert.Equal(iSize, pPacket.Write(pData, 0));
-			T pRead = new T();
-			Assert.Equal(iSize, pRead.Read(pData, 0));
-			return pRead;
-		}
-
-		// tables of data/ds, packed as the file server serves them, read by the one in-process DataManager
-		static DataManager LoadTables(params string[] pNames)
-		{
-			lock (typeof(DataManager))
-			{
-				DataManager pData = DataManager.Instance();
-				if (pData == null)
-				{
-					EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "game-test-hero-" + Guid.NewGuid().ToString("N"));
-					GameObject pLoop = new GameObject("Loop");
-					pLoop.AddComponent<PlugInNegative>();
-					pData = pLoop.AddComponent<DataManager>();
-				}
-				MethodInfo pParse = typeof(DataManager).GetMethod("ParseDSFile", BindingFlags.NonPublic | BindingFlags.Instance);
-				foreach (string strName in pNames)
-				{
-					long lVersion;
-					DSDataFile pFile = new DSDataFile();
-					pFile.SetData(Server.DSPacker.Pack(File.ReadAllText(Path.Combine(PlayerSession.Root, "data", "ds", strName + ".txt")), out lVersion));
-					pParse.Invoke(pData, new object[] { strName, pFile });
-				}
-				return pData;
-			}
 		}
 	}
 }

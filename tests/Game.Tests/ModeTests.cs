@@ -19,6 +19,9 @@ namespace Game.Tests
 	[Collection("ModeTests, alone")]
 	public class ModeTests
 	{
+		// the mode tables of data/ds
+		static readonly string[] TABLES = { "SpawnData", "DropData", "DungeonGroupInfo", "DungeonInfo", "DailyDungeonGroupInfo", "DailyDungeonInfo",
+			"RaidInfo", "RaidReward", "ConquestInfo", "ConquestRaidInfo", "ConquestRecoverInfo" };
 		const string TOWER_PANEL = "NewconquestUI(Clone)/FloorPanels/F\u200BloorInfoPanel";
 
 		[Fact]
@@ -40,11 +43,11 @@ namespace Game.Tests
 				p.Tap("popupUI(Clone)/TwoButtons/PopupOKButton");
 				p.WaitFor("The party is set.");
 				p.Tap("popupUI(Clone)/OneButton/PopupOKButton");
-				int iFrom = Log(p).Length;
+				int iFrom = p.Log().Length;
 				p.Tap("FormationUI(Clone)/PartyQuitButton");
-				WaitForLog(p, "JPPacketCharacterDataAck", iFrom);
-				Assert.Contains("JPPacketDungeonSlotReq", Log(p).Substring(iFrom));
-				Assert.Contains("[server] game party 11: 1003 1002 1001 0 0", Log(p).Substring(iFrom));
+				p.WaitForLog("JPPacketCharacterDataAck", iFrom);
+				Assert.Contains("JPPacketDungeonSlotReq", p.Log().Substring(iFrom));
+				Assert.Contains("[server] game party 11: 1003 1002 1001 0 0", p.Log().Substring(iFrom));
 
 				// the heroes come back from the server's character data in their places
 				p.WaitFor("DungeonStartUI(Clone)/HeroIcon3/LevelLabel \"Lv.12\"");
@@ -91,12 +94,12 @@ namespace Game.Tests
 				strScreen = p.WaitFor("DungeonStartUI(Clone)/ChanceLeftLabel \"Entries left 5/5\"");
 				Assert.Contains("DungeonStartUI(Clone)/HeroIcon1/LevelLabel \"Lv.12\"", strScreen);
 
-				int iFrom = Log(p).Length;
+				int iFrom = p.Log().Length;
 				p.Tap("DungeonStartUI(Clone)/StartButton");
 				p.WaitFor("FriendSelUI(Clone)/StartButton");
 				p.Tap("FriendSelUI(Clone)/StartButton");
 				strScreen = p.WaitFor("DungeonResultUI(Clone)/UserInfo/UerLabel \"Lv.8 Hero\"", 3000);
-				Assert.Matches("send - \\(\\d+\\)JPPacketDungeonStartReq(.|\n)*send - \\(\\d+\\)JPPacketDungeonEndReq", Log(p).Substring(iFrom));
+				Assert.Matches("send - \\(\\d+\\)JPPacketDungeonStartReq(.|\n)*send - \\(\\d+\\)JPPacketDungeonEndReq", p.Log().Substring(iFrom));
 
 				TapResultQuit(p, strScreen, "DungeonResultUI(Clone)");
 				p.WaitFor("DungeonStartUI(Clone)/ChanceLeftLabel", 3000);	// the lobby opens the dungeon again
@@ -126,12 +129,12 @@ namespace Game.Tests
 				p.Frames(10);
 				Assert.DoesNotContain("DailyDungeonSelUI(Clone)", p.Screen());
 
-				int iFrom = Log(p).Length;
+				int iFrom = p.Log().Length;
 				p.Tap("DungeonStartUI(Clone)/StartButton");
 				p.WaitFor("FriendSelUI(Clone)/StartButton");
 				p.Tap("FriendSelUI(Clone)/StartButton");
 				strScreen = p.WaitFor("DungeonResultUI(Clone)/UserInfo/UerLabel", 3000);
-				Assert.Matches("send - \\(\\d+\\)JPPacketDailyDungeonStartReq(.|\n)*send - \\(\\d+\\)JPPacketDailyDungeonEndReq", Log(p).Substring(iFrom));
+				Assert.Matches("send - \\(\\d+\\)JPPacketDailyDungeonStartReq(.|\n)*send - \\(\\d+\\)JPPacketDailyDungeonEndReq", p.Log().Substring(iFrom));
 
 				TapResultQuit(p, strScreen, "DungeonResultUI(Clone)");
 				p.WaitFor("DailyDungeonUI(Clone)/PlayCountLabel", 3000);	// the lobby opens the weekday list again
@@ -161,10 +164,10 @@ namespace Game.Tests
 				Assert.Contains("RaidStartUI(Clone)/RaidPointLabel \"135\"", strScreen);	// 125000 / 1000 + 10
 				Assert.Contains("RaidStartUI(Clone)/HeroIcon1/LevelLabel \"Lv.12\"", strScreen);
 
-				int iFrom = Log(p).Length;
+				int iFrom = p.Log().Length;
 				p.Tap("RaidStartUI(Clone)/StartButton");
 				strScreen = p.WaitFor("RaidResultUI(Clone)/DamageLabel \"42000\"", 3000);
-				Assert.Matches("send - \\(\\d+\\)JPPacketRaidStartReq(.|\n)*send - \\(\\d+\\)JPPacketRaidEndReq", Log(p).Substring(iFrom));
+				Assert.Matches("send - \\(\\d+\\)JPPacketRaidStartReq(.|\n)*send - \\(\\d+\\)JPPacketRaidEndReq", p.Log().Substring(iFrom));
 
 				p.Tap("RaidResultUI(Clone)/QuitButton");
 				p.WaitFor("RaidUI(Clone)/Item1Enable/EnterButton", 3000);
@@ -198,10 +201,10 @@ namespace Game.Tests
 				Assert.Contains("Tooltips/Name03/Tip2Label \"Restores 100% HP and SP.\"", strScreen);
 				p.Tap("ConquestPopupUI(Clone)/UseButton");
 				p.WaitFor("Roll the stones to heal your heroes?");
-				int iFrom = Log(p).Length;
+				int iFrom = p.Log().Length;
 				p.Tap("popupUI(Clone)/TwoButtons/PopupOKButton");
 				strScreen = p.WaitFor("ConquestPopupUI(Clone)/OkButton");
-				Assert.Contains("JPPacketConquestRefreshReq", Log(p).Substring(iFrom));
+				Assert.Contains("JPPacketConquestRefreshReq", p.Log().Substring(iFrom));
 				Assert.Contains("Tooltips/Name04/Tip3Label \"Restores 50% HP and SP.\"", strScreen);	// the server's stone 4
 				Assert.DoesNotContain("Tip2Label", strScreen);
 				p.Tap("ConquestPopupUI(Clone)/OkButton");
@@ -212,10 +215,10 @@ namespace Game.Tests
 				Assert.Contains("ConquestStartUI(Clone)/DescriptionLabel \"The chief of the tower.\"", strScreen);
 				Assert.Contains("ConquestStartUI(Clone)/HeroIcon2/LevelLabel \"Lv.12\"", strScreen);
 
-				iFrom = Log(p).Length;
+				iFrom = p.Log().Length;
 				p.Tap("ConquestStartUI(Clone)/StartButton");
 				strScreen = p.WaitFor("ConquestResultUI(Clone)/ScoreLabel \"3\"", 3000);
-				Assert.Matches("send - \\(\\d+\\)JPPacketConquestStartReq(.|\n)*send - \\(\\d+\\)JPPacketConquestEndReq", Log(p).Substring(iFrom));
+				Assert.Matches("send - \\(\\d+\\)JPPacketConquestStartReq(.|\n)*send - \\(\\d+\\)JPPacketConquestEndReq", p.Log().Substring(iFrom));
 
 				p.Tap("ConquestResultUI(Clone)/QuitButton");
 				p.WaitFor(TOWER_PANEL + "/StartButton", 3000);
@@ -243,9 +246,9 @@ namespace Game.Tests
 				Assert.Contains("ConquestRaidStartUI(Clone)/HeroIcon1/LevelLabel \"Lv.10\"", strScreen);
 
 				// the sixth slot takes a friend's leader
-				int iFrom = Log(p).Length;
+				int iFrom = p.Log().Length;
 				p.Tap("ConquestRaidStartUI(Clone)/HeroIcon6");
-				WaitForLog(p, "JPPacketFriendRecommendListAck", iFrom);	// the slot opens the list, and again with the recommended players
+				p.WaitForLog("JPPacketFriendRecommendListAck", iFrom);	// the slot opens the list, and again with the recommended players
 				p.Frames(30);
 				strScreen = p.WaitFor("FriendSelUI(Clone)/FriendPanel/Scroll/Grid/Item0/Element/TogetherButton");
 				Assert.DoesNotContain("ConquestRaidStartUI(Clone)/HeroIcon6/RareImg", strScreen);	// empty until picked
@@ -254,10 +257,10 @@ namespace Game.Tests
 				p.Frames(10);
 				Assert.DoesNotContain("FriendSelUI(Clone)", p.Screen());	// a pick for a slot closes the list
 
-				iFrom = Log(p).Length;
+				iFrom = p.Log().Length;
 				p.Tap("ConquestRaidStartUI(Clone)/StartButton");
 				p.WaitFor("RaidResultUI(Clone)/DamageLabel \"56000\"", 3000);
-				Assert.Matches("send - \\(\\d+\\)JPPacketConquestSlotReq(.|\n)*send - \\(\\d+\\)JPPacketConquestRaidStartReq(.|\n)*send - \\(\\d+\\)JPPacketConquestRaidEndReq", Log(p).Substring(iFrom));
+				Assert.Matches("send - \\(\\d+\\)JPPacketConquestSlotReq(.|\n)*send - \\(\\d+\\)JPPacketConquestRaidStartReq(.|\n)*send - \\(\\d+\\)JPPacketConquestRaidEndReq", p.Log().Substring(iFrom));
 
 				p.Tap("RaidResultUI(Clone)/QuitButton");
 				p.WaitFor("NewconquestUI(Clone)/CustodianButton", 3000);	// back at the tower
@@ -270,8 +273,7 @@ namespace Game.Tests
 		[Fact]
 		public void ModeKindsAndPartySizesFollowTheSlotType()
 		{
-			InProcessDataManager();
-			DataManager pData = DataManager.Instance();
+			DataManager pData = InProcess.Data();
 			foreach (EPlaySlotType e in Enum.GetValues(typeof(EPlaySlotType)))
 			{
 				int i = (int)e;
@@ -298,7 +300,7 @@ namespace Game.Tests
 		[Fact]
 		public void ModeTablesAreReadAsTheScreensUseThem()
 		{
-			DataManager pData = ModeTables();
+			DataManager pData = InProcess.Tables(TABLES);
 
 			Assert.Equal("Goblin Cave", pData.GetDungeonGroupInfo(0).m_Name);
 			Assert.Equal("Orc Fort", pData.GetDungeonGroupInfo(1).m_Name);
@@ -340,7 +342,7 @@ namespace Game.Tests
 		[Fact]
 		public void ModePushesBecomeOpenTimesAndEntryCounts()
 		{
-			DataManager pData = ModeTables();
+			DataManager pData = InProcess.Tables(TABLES);
 			JCNetworkManager pNet = JCNetworkManager.Instance;
 
 			JPPacketDungeonDataAck pDungeon = new JPPacketDungeonDataAck();
@@ -348,7 +350,7 @@ namespace Game.Tests
 			pDungeon.m_DungeonChangeTime = new long[] { 7200, 3600, 60, 0, 0 };
 			pDungeon.m_DungeonPlayCount = new int[] { 5, 0, 0, 0, 0 };
 			pDungeon.m_DungeonPlayTime = new long[] { 0, 0, 0, 0, 0 };
-			pNet.RecvDungeonDataAck(RoundTrip(pDungeon, 12 + 105));
+			pNet.RecvDungeonDataAck(InProcess.RoundTrip(pDungeon, 12 + 105));
 			Assert.Equal(new byte[] { 1, 1, 0, 0, 0 }, pNet.m_DungeonData.m_DungeonState);
 			Assert.Equal(new[] { 5, 0, 0, 0, 0 }, pNet.m_DungeonData.m_DungeonPlayCount);
 			Assert.InRange(pData.GetRemainTime(pNet.m_DungeonData.m_DungeonChangeTime[0]), 7198, 7200);
@@ -359,7 +361,7 @@ namespace Game.Tests
 			pDaily.m_DailyDungeonPlayCount = 2;
 			pDaily.m_DailyDungeonState = new byte[] { 1, 0, 0, 0, 0 };
 			pDaily.m_DailyDungeonChangeTime = new long[] { 36000, 14400, 0, 0, 0 };
-			pNet.RecvDailyDungeonDataAck(RoundTrip(pDaily, 12 + 5 + 40 + 4));
+			pNet.RecvDailyDungeonDataAck(InProcess.RoundTrip(pDaily, 12 + 5 + 40 + 4));
 			Assert.Equal(2, pNet.m_DailyDungeonData.m_DailyDungeonPlayCount);
 			Assert.Equal(0, pNet.m_DailyDungeonData.m_DailyDungeonState[1]);
 			Assert.InRange(pData.GetRemainTime(pNet.m_DailyDungeonData.m_DailyDungeonChangeTime[1]), 14398, 14400);
@@ -367,7 +369,7 @@ namespace Game.Tests
 			// the raid of TID t sits at place t; the entry limit comes from the table
 			JPPacketRaidDataAck pRaidData = new JPPacketRaidDataAck();
 			pRaidData.m_RaidPlayCount = new[] { 0, 2, 3, 0, 0 };
-			pNet.RecvRaidDataAck(RoundTrip(pRaidData, pRaidData.Size()));
+			pNet.RecvRaidDataAck(InProcess.RoundTrip(pRaidData));
 			JPPacketRaidListAck pList = new JPPacketRaidListAck();
 			pList.m_Data[1].m_RaidTID = 1;
 			pList.m_Data[1].m_OpenType = 1;
@@ -376,7 +378,7 @@ namespace Game.Tests
 			pList.m_Data[1].m_CloseTime = 7200;
 			pList.m_Data[2].m_RaidTID = 2;
 			pList.m_Data[2].m_OpenType = 3;
-			pNet.RecvRaidListAck(RoundTrip(pList, pList.Size()));
+			pNet.RecvRaidListAck(InProcess.RoundTrip(pList));
 			Assert.Equal(2, pNet.GetOpenRaidCount());
 			Assert.Equal(2, pNet.m_pRaidInfos[1].m_RaidPlayCount);
 			Assert.Equal(3, pNet.m_pRaidInfos[1].m_RaidPlayCountMax);
@@ -387,7 +389,7 @@ namespace Game.Tests
 			pPlayer.m_RaidTID = 1;
 			pPlayer.m_Damage = 125000;
 			pPlayer.m_RankPercent = 1250;
-			pNet.RecvRaidPlayerDataAck(RoundTrip(pPlayer, pPlayer.Size()));
+			pNet.RecvRaidPlayerDataAck(InProcess.RoundTrip(pPlayer));
 			Assert.Equal(125000L, pNet.m_pRaidInfos[1].m_MyDamage);
 
 			JPPacketConquestDataAck pTower = new JPPacketConquestDataAck();
@@ -397,7 +399,7 @@ namespace Game.Tests
 			pTower.m_ConquestEnemyHP[1] = 70;
 			pTower.m_RankingData[0].m_NickName = "Champion";
 			pTower.m_RankingData[0].m_Damage = 260000;
-			pNet.RecvConquestDataAck(RoundTrip(pTower, pTower.Size()));
+			pNet.RecvConquestDataAck(InProcess.RoundTrip(pTower));
 			Assert.Equal(2, pNet.m_ConquestData.m_ConquestTID);
 			Assert.Equal(1, pNet.m_ConquestData.m_ConquestRefreshCount);
 			Assert.Equal(3, pNet.m_ConquestData.m_RaidPlayCount);
@@ -406,7 +408,7 @@ namespace Game.Tests
 
 			JPPacketConquestRefreshAck pDice = new JPPacketConquestRefreshAck();
 			pDice.m_EffectIdx = 4;
-			pNet.RecvConquestRefreshAck(RoundTrip(pDice, pDice.Size()));
+			pNet.RecvConquestRefreshAck(InProcess.RoundTrip(pDice));
 			Assert.Equal(4, pNet.m_ConquestData.m_RefreshResult);
 		}
 
@@ -414,7 +416,7 @@ namespace Game.Tests
 		[Fact]
 		public void PartySlotsAreKeptPerModeAndSentInSlotOrder()
 		{
-			InProcessDataManager();
+			InProcess.Data();
 			JCNetworkManager pNet = JCNetworkManager.Instance;
 
 			// three heroes; in the tower the Mage has no HP left
@@ -430,7 +432,7 @@ namespace Game.Tests
 				pHeroes.m_Data[i].m_PlaySlot = new byte[60];
 				pHeroes.m_Data[i].m_PlaySlot[(int)ECharacterPlaySlot.CONQUEST_HP] = (byte)pHP[i];
 			}
-			pNet.RecvCharacterDataAck(RoundTrip(pHeroes, pHeroes.Size()));
+			pNet.RecvCharacterDataAck(InProcess.RoundTrip(pHeroes));
 			JCItemCharacter pKnight = pNet.GetItemCData(1001), pArcher = pNet.GetItemCData(1002), pMage = pNet.GetItemCData(1003);
 			Assert.Equal(0, pMage.m_ConquestHP);
 
@@ -459,26 +461,26 @@ namespace Game.Tests
 
 			// the party requests: TIDs in slot order
 			pNet.SendDungeonSlotReq(null, eDungeon);
-			JPPacketDungeonSlotReq pDungeonReq = RoundTrip(LastSent<JPPacketDungeonSlotReq>(), 12 + 4 + 20);
+			JPPacketDungeonSlotReq pDungeonReq = InProcess.RoundTrip(LastSent<JPPacketDungeonSlotReq>(), 12 + 4 + 20);
 			Assert.Equal((int)eDungeon, pDungeonReq.m_PlaySlotType);
 			Assert.Equal(new[] { 1002, 1001, 1003, 0, 0 }, pDungeonReq.m_Slot);
 
 			pNet.SetPlaySlot(EPlaySlotType.EPlaySlotType_DailyDungeon1, pMage, 2);
 			pNet.SendDailyDungeonSlotReq(null, EPlaySlotType.EPlaySlotType_DailyDungeon1);
-			JPPacketDailyDungeonSlotReq pDailyReq = RoundTrip(LastSent<JPPacketDailyDungeonSlotReq>(), 12 + 4 + 20);
+			JPPacketDailyDungeonSlotReq pDailyReq = InProcess.RoundTrip(LastSent<JPPacketDailyDungeonSlotReq>(), 12 + 4 + 20);
 			Assert.Equal(new[] { 0, 1003, 0, 0, 0 }, pDailyReq.m_Slot);
 
 			pNet.SetPlaySlot(EPlaySlotType.EPlaySlotType_Raid2, pKnight, 8);
 			pNet.SendRaidSlotReq(null, EPlaySlotType.EPlaySlotType_Raid2);
-			JPPacketRaidSlotReq pRaidReq = RoundTrip(LastSent<JPPacketRaidSlotReq>(), 12 + 4 + 32);
+			JPPacketRaidSlotReq pRaidReq = InProcess.RoundTrip(LastSent<JPPacketRaidSlotReq>(), 12 + 4 + 32);
 			Assert.Equal((int)EPlaySlotType.EPlaySlotType_Raid2, pRaidReq.m_PlaySlotType);
 			Assert.Equal(1001, pRaidReq.m_RaidSlot[7]);
 
 			pNet.SendConquestSlotReq(null);
-			Assert.Equal(new[] { 1001, 1002, 1003, 0, 0 }, RoundTrip(LastSent<JPPacketConquestSlotReq>(), 12 + 20).m_Slot);
+			Assert.Equal(new[] { 1001, 1002, 1003, 0, 0 }, InProcess.RoundTrip(LastSent<JPPacketConquestSlotReq>(), 12 + 20).m_Slot);
 			pNet.SetPlaySlot(EPlaySlotType.EPlaySlotType_ConquestRaid, pArcher, 5);
 			pNet.SendConquestRaidSlotReq(null);
-			Assert.Equal(new[] { 0, 0, 0, 0, 1002 }, RoundTrip(LastSent<JPPacketConquestRaidSlotReq>(), 12 + 20).m_Slot);
+			Assert.Equal(new[] { 0, 0, 0, 0, 1002 }, InProcess.RoundTrip(LastSent<JPPacketConquestRaidSlotReq>(), 12 + 20).m_Slot);
 
 			// clearing a place takes the hero out of that party only
 			pNet.SetPlaySlot(eDungeon, pArcher, 0);
@@ -506,18 +508,6 @@ namespace Game.Tests
 				p.Tap(strResult + "/MenuButton/QuitButton");
 			else
 				p.Tap(strResult + "/Defeat/QuitButton");
-		}
-
-		static string Log(PlayerSession p)
-		{
-			lock (p.m_Log) return p.m_Log.ToString();
-		}
-
-		static void WaitForLog(PlayerSession p, string strText, int iFrom)
-		{
-			for (int i = 0; i < 50 && !Log(p).Substring(iFrom).Contains(strText); i++)
-				p.Frames(30);
-			Assert.Contains(strText, Log(p).Substring(iFrom));
 		}
 
 		/// <summary>A change to the copy of the account the session starts with.</summary>
@@ -550,16 +540,6 @@ namespace Game.Tests
 				pFriend["m_HelpTime"] = 1;
 		}
 
-		static T RoundTrip<T>(T pPacket, int iSize) where T : JPPacket, new()
-		{
-			Assert.Equal(iSize, pPacket.Size());
-			byte[] pData = new byte[iSize];
-			Assert.Equal(iSize, pPacket.Write(pData, 0));
-			T pRead = new T();
-			Assert.Equal(iSize, pRead.Read(pData, 0));
-			return pRead;
-		}
-
 		/// <summary>The last request of type T queued to the game server (no socket here: it waits in the send list).</summary>
 		static T LastSent<T>() where T : JPPacket
 		{
@@ -570,40 +550,6 @@ namespace Game.Tests
 				if (pPacket is T) return (T)pPacket;
 			}
 			throw new Exception("nothing sent of " + typeof(T).Name);
-		}
-
-		static DataManager InProcessDataManager()
-		{
-			if (DataManager.Instance() != null) return DataManager.Instance();
-			EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "game-test-mode-" + Guid.NewGuid().ToString("N"));
-			GameObject pLoop = new GameObject("Loop");
-			pLoop.AddComponent<PlugInNegative>();
-			return pLoop.AddComponent<DataManager>();
-		}
-
-		static readonly object s_Lock = new object();
-		static bool s_bTables;
-
-		/// <summary>The mode tables of data/ds (loaded once), packed as the file server serves them and read as the client reads them.</summary>
-		static DataManager ModeTables()
-		{
-			lock (s_Lock)
-			{
-				DataManager pData = InProcessDataManager();
-				if (s_bTables) return pData;
-				MethodInfo pParse = typeof(DataManager).GetMethod("ParseDSFile", BindingFlags.NonPublic | BindingFlags.Instance);
-				foreach (string strName in new[] { "SpawnData", "DropData", "DungeonGroupInfo", "DungeonInfo", "DailyDungeonGroupInfo", "DailyDungeonInfo",
-					"RaidInfo", "RaidReward", "ConquestInfo", "ConquestRaidInfo", "ConquestRecoverInfo" })
-				{
-					long lVersion;
-					byte[] pBytes = Server.DSPacker.Pack(File.ReadAllText(Path.Combine(PlayerSession.Root, "data", "ds", strName + ".txt")), out lVersion);
-					DSDataFile pFile = new DSDataFile();
-					pFile.SetData(pBytes);
-					pParse.Invoke(pData, new object[] { strName, pFile });
-				}
-				s_bTables = true;
-				return pData;
-			}
 		}
 	}
 

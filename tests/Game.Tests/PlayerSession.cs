@@ -124,6 +124,40 @@ namespace Game.Tests
 			throw new Exception("never saw " + strText + " on\n" + strScreen + "\n" + Tail());
 		}
 
+		/// <summary>The program's output so far.</summary>
+		public string Log()
+		{
+			lock (m_Log) return m_Log.ToString();
+		}
+
+		/// <summary>Runs frames until the output after iFrom holds strText, or fails; returns the output.</summary>
+		public string WaitForLog(string strText, int iFrom = 0)
+		{
+			for (int i = 0; ; i++)
+			{
+				string strLog = Log();
+				if (strLog.IndexOf(strText, iFrom, StringComparison.Ordinal) >= 0) return strLog;
+				if (i == 50) throw new Exception("never logged " + strText + "\n" + Tail());
+				Frames(30);
+			}
+		}
+
+		/// <summary>An edit of the copy of data/ a session starts with: in strFile, each old text (it must be there) and the new one in its place.</summary>
+		public static Action<string> Edit(string strFile, params string[] arrOldNew)
+		{
+			return strDataDir =>
+			{
+				string strPath = Path.Combine(strDataDir, strFile);
+				string strText = File.ReadAllText(strPath);
+				for (int i = 0; i < arrOldNew.Length; i += 2)
+				{
+					Xunit.Assert.Contains(arrOldNew[i], strText);
+					strText = strText.Replace(arrOldNew[i], arrOldNew[i + 1]);
+				}
+				File.WriteAllText(strPath, strText);
+			};
+		}
+
 		/// <summary>From launch to the lobby: data download, terms, guest login, server start.</summary>
 		public string LoginToLobby()
 		{

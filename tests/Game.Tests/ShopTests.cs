@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
 using GameDefine;
 using UnityEngine;
@@ -67,8 +66,7 @@ namespace Game.Tests
 				p.Tap(GEMLIST);
 				string strScreen = p.WaitFor("popupUI(Clone)/Text \"The purchase was not completed. Nothing was charged.\"");
 				Assert.Contains("ALLBG(Clone)/TopMenu/GemPoint \"300\"", strScreen);
-				lock (p.m_Log)
-					Assert.Contains("JPPacketBillingVerifyAck PayManager.OnBuyItem EErrorType_BillingFailed", p.m_Log.ToString());
+				Assert.Contains("JPPacketBillingVerifyAck PayManager.OnBuyItem EErrorType_BillingFailed", p.Log());
 			}
 		}
 
@@ -125,41 +123,12 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>An edit of the account a session starts with: each old text and the new one in its place.</summary>
-		static Action<string> Account(params string[] arrOldNew)
-		{
-			return strData =>
-			{
-				string strFile = Path.Combine(strData, "account.json");
-				string strText = File.ReadAllText(strFile);
-				for (int i = 0; i < arrOldNew.Length; i += 2)
-				{
-					Assert.Contains(arrOldNew[i], strText);
-					strText = strText.Replace(arrOldNew[i], arrOldNew[i + 1]);
-				}
-				File.WriteAllText(strFile, strText);
-			};
-		}
-
-		/// <summary>The output so far, once it holds strText (frames run until it does).</summary>
-		static string WaitForLog(PlayerSession p, string strText)
-		{
-			for (int i = 0; i < 50; i++)
-			{
-				lock (p.m_Log)
-					if (p.m_Log.ToString().Contains(strText))
-						return p.m_Log.ToString();
-				p.Frames(30);
-			}
-			throw new Exception("never logged " + strText);
-		}
-
 		[Fact]
 		public void FirstCharacterPullRevealsAHeroToDrawAgainOrKeep()
 		{
 			const string RESULT = "GotchaResultUI(Clone)/Panel/";
 			// the first pull's tutorial (bit 2 of m_Tutorial) not cleared yet: the pull draws a hero
-			using (PlayerSession p = new PlayerSession("Hero", Account("\"m_Tutorial\": 124706271", "\"m_Tutorial\": 124706269")))
+			using (PlayerSession p = new PlayerSession("Hero", PlayerSession.Edit("account.json", "\"m_Tutorial\": 124706271", "\"m_Tutorial\": 124706269")))
 			{
 				p.LoginToLobby();
 				p.Tap("LobbyUI(Clone)/GotchaButton");
@@ -186,7 +155,7 @@ namespace Game.Tests
 				// closing keeps the hero drawn last: the server gives it, the first pull is done
 				p.WaitFor(RESULT + "ItemButton1/NameLabel \"[4fa8ff]Cleric[-]\"");
 				p.Tap(RESULT + "CloseButton");
-				string strLog = WaitForLog(p, "[server] game tutorial 2");
+				string strLog = p.WaitForLog("[server] game tutorial 2");
 				Assert.Contains("JPPacketRandomBoxBuyReq: given 0, spent 2005x150", strLog);
 				Assert.Contains("JPPacketRandomBoxBuyReq: given 0, spent " + Environment.NewLine, strLog);
 				Assert.Contains("JPPacketRandomBoxPickCharacterReq: given 1", strLog);
@@ -198,7 +167,7 @@ namespace Game.Tests
 		[Fact]
 		public void DiceBoardThrowRollsMovesAndPaysTheTileReward()
 		{
-			using (PlayerSession p = new PlayerSession("Hero", Account(
+			using (PlayerSession p = new PlayerSession("Hero", PlayerSession.Edit("account.json",
 				"\"JPPacketMiniGameBoardTypeAck\": { \"m_BoardType\": 1 }", "\"JPPacketMiniGameBoardTypeAck\": { \"m_BoardType\": 2 }",
 				"{ \"m_TID\": 3798, \"m_Count\": 12 },", "{ \"m_TID\": 3798, \"m_Count\": 12 }, { \"m_TID\": 20154, \"m_Count\": 10 },")))
 			{
@@ -210,8 +179,7 @@ namespace Game.Tests
 				string strScreen = p.WaitFor("AcceptAllUI(Clone)/AceptConfirm/Item1/ItemButton1/QuantityLabel \"x10\"");
 				Assert.Contains("ALLBG(Clone)/TopMenu/CoinButton/CoinPoint \"6\"", strScreen);
 				// the dice shown are a pair for a move of one tile (index: move + 4)
-				lock (p.m_Log)
-					Assert.Contains("DiceIndex 5", p.m_Log.ToString());
+				Assert.Contains("DiceIndex 5", p.Log());
 			}
 		}
 
@@ -235,34 +203,12 @@ namespace Game.Tests
 		// ---- rules (in-process: the tables read as the client reads them, no frame loop unless the store answers)
 
 		static readonly object s_Lock = new object();
-
-		/// <summary>The client's data manager with the tables of data/ds these rules read.</summary>
-		static DataManager Tables()
-		{
-			lock (s_Lock)
-			{
-				if (DataManager.Instance() == null)
-					new GameObject("Data").AddComponent<DataManager>();
-				// RandomboxMain is read by these rules alone (others read BillingInfo or ItemEtcData too)
-				if (DataManager.Instance().GetRandomboxMainItem(3) == null)
-				{
-					MethodInfo pParse = typeof(DataManager).GetMethod("ParseDSFile", BindingFlags.NonPublic | BindingFlags.Instance);
-					foreach (string strTable in new[] { "ItemEtcData", "RandomboxMain", "EventData", "BillingInfo" })
-					{
-						long lVersion;
-						DSDataFile pFile = new DSDataFile();
-						pFile.SetData(Server.DSPacker.Pack(File.ReadAllText(Path.Combine(PlayerSession.Root, "data", "ds", strTable + ".txt")), out lVersion));
-						pParse.Invoke(DataManager.Instance(), new object[] { strTable, pFile });
-					}
-				}
-				return DataManager.Instance();
-			}
-		}
+		static readonly string[] TABLES = { "ItemEtcData", "RandomboxMain", "EventData", "BillingInfo" };
 
 		[Fact]
 		public void ActionPricesAndBillingRowsComeFromTheBillingTable()
 		{
-			DataManager pData = Tables();
+			DataManager pData = InProcess.Tables(TABLES);
 
 			PriceData pOne = pData.GetUserActionPrice(EUserActionType.EUserActionType_RandomBoxCharacterOne);
 			PriceData pTen = pData.GetUserActionPrice(EUserActionType.EUserActionType_RandomBoxCharacterTen);
@@ -298,7 +244,7 @@ namespace Game.Tests
 		[Fact]
 		public void PriceFallsBackToItsSecondCurrencyOnlyWhenTheFirstIsShort()
 		{
-			Tables();
+			InProcess.Tables(TABLES);
 			GameMoney.Instance().CashPoint = 300;
 			GameMoney.Instance().GamePoint = 5000;
 			PriceData pPrice = new PriceData();
@@ -318,7 +264,7 @@ namespace Game.Tests
 		[Fact]
 		public void PayManagerEndsAMoneyPurchaseWithoutAStoreProductAndReservesAGemOne()
 		{
-			DataManager pData = Tables();
+			DataManager pData = InProcess.Tables(TABLES);
 			lock (s_Lock)
 			{
 				// a store's market (the shared data manager may hold another test's config)
@@ -353,7 +299,7 @@ namespace Game.Tests
 		[Fact]
 		public void StoreAnswersUnpaidUnlessTheTestSetsItPaid()
 		{
-			DataManager pData = Tables();
+			DataManager pData = InProcess.Tables(TABLES);
 			lock (s_Lock)
 			{
 				pData.m_MarketID = 1;
@@ -395,7 +341,7 @@ namespace Game.Tests
 		[Fact]
 		public void LimitedOffersListTheUnboughtOffersAndBundlesUntilSoldOut()
 		{
-			DataManager pData = Tables();
+			DataManager pData = InProcess.Tables(TABLES);
 			lock (s_Lock)
 			{
 				LimitedItemManager pLimited = LimitedItemManager.Instance();
@@ -442,19 +388,10 @@ namespace Game.Tests
 			}
 		}
 
-		static T RoundTrip<T>(T pOut) where T : JPPacket, new()
-		{
-			byte[] pBytes = new byte[pOut.Size()];
-			Assert.Equal(pBytes.Length, pOut.Write(pBytes, 0));
-			T pIn = new T();
-			Assert.Equal(pBytes.Length, pIn.Read(pBytes, 0));
-			return pIn;
-		}
-
 		[Fact]
 		public void ShopBoxBillingAndEventPacketsReadBackWhatWasWritten()
 		{
-			JPPacketShopBuyReq pBuy = RoundTrip(new JPPacketShopBuyReq { m_ShopType = (int)EShopType.EShopType_Arena, m_ShopIndex = 4 });
+			JPPacketShopBuyReq pBuy = InProcess.RoundTrip(new JPPacketShopBuyReq { m_ShopType = (int)EShopType.EShopType_Arena, m_ShopIndex = 4 });
 			Assert.Equal(1, pBuy.m_ShopType);
 			Assert.Equal(4, pBuy.m_ShopIndex);
 
@@ -463,7 +400,7 @@ namespace Game.Tests
 			pShop.m_Data[2].m_RefreshTime = 7200;
 			pShop.m_Data[2].m_ItemData = new DB_SHOP_ITEM_DATA[6];
 			pShop.m_Data[2].m_ItemData[5] = new DB_SHOP_ITEM_DATA { m_ItemTID = 31101, m_ItemCount = 1, m_PaymentTID = 2008, m_PaymentAmount = 400, m_BuyFlag = 1 };
-			JPPacketShopDataAck pShopIn = RoundTrip(pShop);
+			JPPacketShopDataAck pShopIn = InProcess.RoundTrip(pShop);
 			Assert.Equal(7200, pShopIn.m_Data[2].m_RefreshTime);
 			Assert.Equal(31101, pShopIn.m_Data[2].m_ItemData[5].m_ItemTID);
 			Assert.Equal(400, pShopIn.m_Data[2].m_ItemData[5].m_PaymentAmount);
@@ -471,36 +408,36 @@ namespace Game.Tests
 
 			JPPacketRandomBoxBuyAck pBox = new JPPacketRandomBoxBuyAck { m_Repickable = 1, m_DataCount = 2 };
 			pBox.m_Data[1] = new ITEM_BASE_DATA { m_ItemTID = 1002, m_ItemCount = 999 };
-			JPPacketRandomBoxBuyAck pBoxIn = RoundTrip(pBox);
+			JPPacketRandomBoxBuyAck pBoxIn = InProcess.RoundTrip(pBox);
 			Assert.Equal(1, pBoxIn.m_Repickable);
 			Assert.Equal(2, pBoxIn.m_DataCount);
 			Assert.Equal(999, pBoxIn.m_Data[1].m_ItemCount);
 
-			JPPacketRandomBoxPickCharacterReq pPick = RoundTrip(new JPPacketRandomBoxPickCharacterReq { m_RandomBoxType = 3, m_CharTID = 1004 });
+			JPPacketRandomBoxPickCharacterReq pPick = InProcess.RoundTrip(new JPPacketRandomBoxPickCharacterReq { m_RandomBoxType = 3, m_CharTID = 1004 });
 			Assert.Equal(3, pPick.m_RandomBoxType);
 			Assert.Equal(1004, pPick.m_CharTID);
-			Assert.Equal(999, RoundTrip(new JPPacketRandomBoxPickCharacterAck { m_Data = new ITEM_BASE_DATA { m_ItemTID = 1004, m_ItemCount = 999 } }).m_Data.m_ItemCount);
+			Assert.Equal(999, InProcess.RoundTrip(new JPPacketRandomBoxPickCharacterAck { m_Data = new ITEM_BASE_DATA { m_ItemTID = 1004, m_ItemCount = 999 } }).m_Data.m_ItemCount);
 
 			JPPacketMiniGameThrowAck pThrow = new JPPacketMiniGameThrowAck { m_ActionDataCount = 2 };
 			pThrow.m_ActionData[1] = new MINIGAME_ACTION_DATA { m_ActionType = 1, m_DiceValue = 3, m_ExtraChance = 1, m_MovePos = 9, m_bCatch = 1, m_TargetPos = 4, m_Item = new ITEM_BASE_DATA[2] };
 			pThrow.m_ActionData[1].m_Item[1] = new ITEM_BASE_DATA { m_ItemTID = 2005, m_ItemCount = 10 };
-			JPPacketMiniGameThrowAck pThrowIn = RoundTrip(pThrow);
+			JPPacketMiniGameThrowAck pThrowIn = InProcess.RoundTrip(pThrow);
 			Assert.Equal(2, pThrowIn.m_ActionDataCount);
 			Assert.Equal(1, pThrowIn.m_ActionData[1].m_ExtraChance);
 			Assert.Equal(9, pThrowIn.m_ActionData[1].m_MovePos);
 			Assert.Equal(4, pThrowIn.m_ActionData[1].m_TargetPos);
 			Assert.Equal(10, pThrowIn.m_ActionData[1].m_Item[1].m_ItemCount);
 
-			JPPacketBillingReserveReq pReserve = RoundTrip(new JPPacketBillingReserveReq { m_BillingTID = 54, m_Currency = "USD", m_Price = "0.99" });
+			JPPacketBillingReserveReq pReserve = InProcess.RoundTrip(new JPPacketBillingReserveReq { m_BillingTID = 54, m_Currency = "USD", m_Price = "0.99" });
 			Assert.Equal(54, pReserve.m_BillingTID);
 			Assert.Equal("USD", pReserve.m_Currency);
 			Assert.Equal("0.99", pReserve.m_Price);
-			Assert.Equal("57", RoundTrip(new JPPacketBillingVerifyReq { m_DeviceType = 1, m_PayInfo = "57" }).m_PayInfo);
+			Assert.Equal("57", InProcess.RoundTrip(new JPPacketBillingVerifyReq { m_DeviceType = 1, m_PayInfo = "57" }).m_PayInfo);
 
 			JPPacketEventItemBuyAck pGoods = new JPPacketEventItemBuyAck { m_DataCount = 1 };
 			pGoods.m_Data[0] = new ITEM_BASE_DATA { m_ItemTID = 2022, m_ItemCount = 1 };
-			Assert.Equal(2022, RoundTrip(pGoods).m_Data[0].m_ItemTID);
-			JPPacketEventItemBuyReq pEvent = RoundTrip(new JPPacketEventItemBuyReq { m_EventID = 1, m_ItemIdx = 2 });
+			Assert.Equal(2022, InProcess.RoundTrip(pGoods).m_Data[0].m_ItemTID);
+			JPPacketEventItemBuyReq pEvent = InProcess.RoundTrip(new JPPacketEventItemBuyReq { m_EventID = 1, m_ItemIdx = 2 });
 			Assert.Equal(2, pEvent.m_ItemIdx);
 		}
 	}

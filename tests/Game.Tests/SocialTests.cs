@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -31,12 +30,12 @@ namespace Game.Tests
 				Assert.Contains(strRow + "AcheiveTitleLabel \"Hero Collector\"", strScreen);
 				Assert.Contains("AchievementUI(Clone)/AcheiveCountLabel \"2/2\"", strScreen);
 
-				int iFrom = Log(p).Length;
+				int iFrom = p.Log().Length;
 				p.Tap(strRow + "CompleteButton");
 				strScreen = p.WaitFor("AcceptAllUI(Clone)/AceptConfirm/CloseButton");
 				Assert.Contains("AcceptAllUI(Clone)/AceptConfirm/Item1/ItemButton1/QuantityLabel \"x30\"", strScreen);
-				Assert.Contains("send - ", Log(p).Substring(iFrom));
-				Assert.Contains("JPPacketAchievementReceiveReq", Log(p).Substring(iFrom));
+				Assert.Contains("send - ", p.Log().Substring(iFrom));
+				Assert.Contains("JPPacketAchievementReceiveReq", p.Log().Substring(iFrom));
 
 				p.Tap("AcceptAllUI(Clone)/AceptConfirm/CloseButton");
 				p.WaitFor("AchievementUI(Clone)/AcheiveCountLabel \"1/1\"");
@@ -73,10 +72,10 @@ namespace Game.Tests
 				p.LoginToLobby();
 				p.Tap("LobbyUI(Clone)/AttendButton");
 				p.WaitFor("AttendSelUI(Clone)/AttendButton");
-				int iFrom = Log(p).Length;
+				int iFrom = p.Log().Length;
 				p.Tap("AttendSelUI(Clone)/AttendButton");
 				string strScreen = p.WaitFor("AcceptAllUI(Clone)/AceptConfirm/CloseButton");
-				Assert.Contains("JPPacketAttendanceReq", Log(p).Substring(iFrom));
+				Assert.Contains("JPPacketAttendanceReq", p.Log().Substring(iFrom));
 				Assert.Contains("AttendUI(Clone)/AttendCamera/DayCountLabel \"02/28\"", strScreen);
 				Assert.Contains("AttendUI(Clone)/AttendCamera/Panel/AttendPanel/Scroll/Grid/Item1/Element/ItemButton2/DayLabel \"02\"", strScreen);
 				Assert.Contains("AttendUI(Clone)/EventCamera/EventList1/ItemIcon2/AttendLabel \"Day 2\"", strScreen);
@@ -120,7 +119,7 @@ namespace Game.Tests
 		[Fact]
 		public void MonthlyCardDailyGemsAreTaken()
 		{
-			Action<string> pCard = d => Edit(Path.Combine(d, "account.json"), "\"JPPacketDailyRewardDataAck\": {", "\"JPPacketDailyRewardDataAck\": { \"m_MonthlyCard\": [0, 2592000, 0, 0, 0],");
+			Action<string> pCard = PlayerSession.Edit("account.json", "\"JPPacketDailyRewardDataAck\": {", "\"JPPacketDailyRewardDataAck\": { \"m_MonthlyCard\": [0, 2592000, 0, 0, 0],");
 			using (PlayerSession p = new PlayerSession("Hero", pCard))
 			{
 				p.LoginToLobby();
@@ -148,10 +147,10 @@ namespace Game.Tests
 				Assert.Contains(strRow + "Item1/QuantityLabel \"x30\"", strScreen);
 				Assert.Contains(strRow + "Remain/RemainLabel \"1 hours left\"", strScreen);
 
-				int iFrom = Log(p).Length;
+				int iFrom = p.Log().Length;
 				p.Tap(strRow + "CompleteButton");
 				strScreen = p.WaitFor(strRow + "MailContentLabel \"Welcome to the game! Here is a gift.\"");
-				Assert.Contains("JPPacketMailBoxReceiveReq", Log(p).Substring(iFrom));
+				Assert.Contains("JPPacketMailBoxReceiveReq", p.Log().Substring(iFrom));
 				Assert.Contains("AcceptAllUI(Clone)/AceptConfirm/Item2/ItemButton1/QuantityLabel \"x30\"", strScreen);
 				Assert.Contains("ALLBG(Clone)/TopMenu/GemPoint \"330\"", strScreen);
 				Assert.DoesNotContain("Good luck in the arena!", strScreen);
@@ -179,10 +178,10 @@ namespace Game.Tests
 				Assert.Contains(strRival + "AccessTimeLabel \"Last seen 2 hours ago\"", strScreen);
 				Assert.Contains("FriendUI(Clone)/SortList/ListFriendCountLabel \"2/50\"", strScreen);
 
-				int iFrom = Log(p).Length;
+				int iFrom = p.Log().Length;
 				p.Tap(strRival + "GiftButton");
 				p.WaitFor(strRival + "GiftButton/Label \"11h\"");
-				Assert.Contains("JPPacketFriendGiveReq", Log(p).Substring(iFrom));
+				Assert.Contains("JPPacketFriendGiveReq", p.Log().Substring(iFrom));
 
 				p.Tap("FriendUI(Clone)/SortRequest");
 				string strWanderer = "FriendUI(Clone)/RequestPanel/Scroll/Grid/Item2/Element/ItemButton1/";
@@ -210,13 +209,13 @@ namespace Game.Tests
 				p.Type("FriendUI(Clone)/AddPanel/IDButton", "Drifter\\n");
 				string strScreen = p.WaitFor("popupUI(Clone)/Text \"Your friend request was sent.\"");
 				Assert.Contains("FriendUI(Clone)/AddPanel/IDButton <input \"\">", strScreen);
-				Assert.Contains("JPPacketFriendInviteReq", Log(p));
+				Assert.Contains("JPPacketFriendInviteReq", p.Log());
 				p.Tap("popupUI(Clone)/OneButton/PopupOKButton");
 
-				int iFrom = Log(p).Length;
+				int iFrom = p.Log().Length;
 				p.Type("FriendUI(Clone)/AddPanel/IDButton", "hERO\\n");
 				p.WaitFor("popupUI(Clone)/Text \"That is your own name.\"");
-				Assert.DoesNotContain("JPPacketFriendInviteReq", Log(p).Substring(iFrom));
+				Assert.DoesNotContain("JPPacketFriendInviteReq", p.Log().Substring(iFrom));
 			}
 		}
 
@@ -263,19 +262,19 @@ namespace Game.Tests
 				Assert.Contains(strGrid + "Item2/ChatLabel \"[ffd800]Rival[-] : Anyone up for the raid?\"", strScreen);
 				Assert.Contains(strGrid + "Item4/ChatLabel \"Rival summoned Mage!\"", strScreen);
 
-				int iFrom = Log(p).Length;
+				int iFrom = p.Log().Length;
 				p.Type("ChatUI(Clone)/NormalPanel/ChatInput", "Hello there");
 				p.Tap("ChatUI(Clone)/SendButton");
 				strScreen = p.WaitFor(strGrid + "Item5/ChatLabel \"[ffd800]Hero[-] : Hello there\"");
-				Assert.Contains("JPPacketChatReq", Log(p).Substring(iFrom));
+				Assert.Contains("JPPacketChatReq", p.Log().Substring(iFrom));
 				Assert.Contains("ALLBG(Clone)/ActiveChat/ChatSprite/ChatLabel \"[ffd800]Hero[-] : Hello there\"", strScreen);
 
 				p.Tap(strGrid + "Item3/NameButton");
 				p.WaitFor("ChatPopupUI(Clone)/TitleLabel \"Seeker\"");
-				iFrom = Log(p).Length;
+				iFrom = p.Log().Length;
 				p.Tap("ChatPopupUI(Clone)/AddButton");
 				Assert.Contains("Your friend request was sent.", p.WaitFor("popupUI(Clone)"));
-				Assert.Contains("JPPacketFriendInviteReq", Log(p).Substring(iFrom));
+				Assert.Contains("JPPacketFriendInviteReq", p.Log().Substring(iFrom));
 			}
 		}
 
@@ -290,18 +289,18 @@ namespace Game.Tests
 				string strMenu = "RankingUI(Clone)/MenuPanel/Scroll/Grid/Item0/Element/";
 				Assert.Contains(strMenu + "ButtonArenaWin/SubLabel \"Most wins\"", p.WaitFor(strMenu + "ButtonArenaWin"));
 
-				int iFrom = Log(p).Length;
+				int iFrom = p.Log().Length;
 				p.Tap(strMenu + "ButtonArenaWin");
 				string strRow = "RankingUI(Clone)/ListPanel/Scroll/Grid/Item0/Element/";
 				string strScreen = p.WaitFor(strRow + "UserLabel \"Champion\"");
 				Assert.Contains(strRow + "RankLabel \"1\"", strScreen);
 				Assert.Contains(strRow + "CountLabel \"120\"", strScreen);
 				Assert.Contains("RankingUI(Clone)/RecordMenu/SortDaily (x)", strScreen);
-				Assert.Contains("JPPacketRankRecordReq", Log(p).Substring(iFrom));
+				Assert.Contains("JPPacketRankRecordReq", p.Log().Substring(iFrom));
 
-				iFrom = Log(p).Length;
+				iFrom = p.Log().Length;
 				p.Tap("RankingUI(Clone)/RecordMenu/SortWeekly");
-				WaitForLog(p, "JPPacketRankRecordAck RankingUI.OnRecv", iFrom);
+				p.WaitForLog("JPPacketRankRecordAck RankingUI.OnRecv", iFrom);
 
 				p.Tap(strRow + "VisitButton");
 				Assert.Contains("VisitUI(Clone)/LevelLabel \"Lv.30\"", p.WaitFor("VisitUI(Clone)/NameLabel \"Champion\""));
@@ -318,7 +317,7 @@ namespace Game.Tests
 		[Fact]
 		public void RemainTimeAndItsTexts()
 		{
-			DataManager pData = InProcessDataManager();
+			DataManager pData = InProcess.Data();
 			long lNow = JCNetworkManager.Instance.GetNowTicks();
 			Assert.InRange(pData.GetRemainTime(lNow + 90), 89, 90);
 			Assert.True(pData.GetRemainTime(lNow - 5) < 0);
@@ -348,8 +347,7 @@ namespace Game.Tests
 		[Fact]
 		public void RewardTablesAndAttendanceDays()
 		{
-			DataManager pData = InProcessDataManager();
-			LoadTables(pData, "DailyReward", "ConnectionReward", "SevenDayAttendance", "AttendanceReward");
+			DataManager pData = InProcess.Tables("DailyReward", "ConnectionReward", "SevenDayAttendance", "AttendanceReward");
 
 			DailyReward pStamina = pData.GetDailyReward((int)EDailyRewardType.EDailyRewardType_Energy);
 			Assert.Equal(2, pStamina.iRecvPossibleCount);
@@ -399,7 +397,7 @@ namespace Game.Tests
 		[Fact]
 		public void ChatFilterAndEmojiCheck()
 		{
-			DataManager pData = InProcessDataManager();
+			DataManager pData = InProcess.Data();
 			List<string> lstWords = (List<string>)typeof(DataManager).GetField("m_lstFilterWord", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pData);
 			lstWords.Clear();
 			lstWords.Add("badword");
@@ -426,8 +424,7 @@ namespace Game.Tests
 		[Fact]
 		public void AchievementProgressAndMissionCompletion()
 		{
-			DataManager pData = InProcessDataManager();
-			LoadTables(pData, "AchievementData", "SpecialMission");
+			DataManager pData = InProcess.Tables("AchievementData", "SpecialMission");
 			JCNetworkManager pNet = JCNetworkManager.Instance;
 			pNet.m_AchievementDaily = new ACHIEVEMENT_DATA[200];
 			pNet.m_AchievementDailyShow = new AchievementShow[200];
@@ -467,7 +464,7 @@ namespace Game.Tests
 			pList.m_Data[0].m_ItemTID = new int[] { 2005, 2001, 0, 0, 0, 0, 0, 0, 0 };
 			pList.m_Data[0].m_ItemCount = new int[] { 30, 10, 0, 0, 0, 0, 0, 0, 0 };
 			pList.m_Data[0].m_RemoveTime = 7200;
-			MAIL_BOX_DATA pMail = RoundTrip(pList).m_Data[0];
+			MAIL_BOX_DATA pMail = InProcess.RoundTrip(pList).m_Data[0];
 			Assert.Equal(102, pMail.m_UID);
 			Assert.Equal(1, pMail.m_MailType);
 			Assert.Equal("Rival", pMail.m_Sender);
@@ -478,13 +475,13 @@ namespace Game.Tests
 
 			JPPacketMailBoxReceiveReq pTake = new JPPacketMailBoxReceiveReq();
 			pTake.m_MailBoxUID = 1234567890123;
-			Assert.Equal(1234567890123, RoundTrip(pTake).m_MailBoxUID);
+			Assert.Equal(1234567890123, InProcess.RoundTrip(pTake).m_MailBoxUID);
 			JPPacketMailBoxReceiveAck pTaken = new JPPacketMailBoxReceiveAck();
 			pTaken.m_MailBoxUID = 102;
 			pTaken.m_DataCount = 2;
 			pTaken.m_Data[1].m_ItemTID = 2001;
 			pTaken.m_Data[1].m_ItemCount = 10;
-			JPPacketMailBoxReceiveAck pTaken2 = RoundTrip(pTaken);
+			JPPacketMailBoxReceiveAck pTaken2 = InProcess.RoundTrip(pTaken);
 			Assert.Equal(2, pTaken2.m_DataCount);
 			Assert.Equal(2001, pTaken2.m_Data[1].m_ItemTID);
 			Assert.Equal(10, pTaken2.m_Data[1].m_ItemCount);
@@ -492,14 +489,14 @@ namespace Game.Tests
 			JPPacketFriendReceiveReq pPoints = new JPPacketFriendReceiveReq();
 			pPoints.m_FriendAccountUID = 5001;
 			pPoints.m_ReceiveType = 1;
-			JPPacketFriendReceiveReq pPoints2 = RoundTrip(pPoints);
+			JPPacketFriendReceiveReq pPoints2 = InProcess.RoundTrip(pPoints);
 			Assert.Equal(5001, pPoints2.m_FriendAccountUID);
 			Assert.Equal(1, pPoints2.m_ReceiveType);
 			JPPacketFriendReceiveAck pLeft = new JPPacketFriendReceiveAck();
 			pLeft.m_FriendAccountUID = 5001;
 			pLeft.m_RecvGivePoint = 10;
 			pLeft.m_RecvHelpPoint = 0;
-			Assert.Equal(10, RoundTrip(pLeft).m_RecvGivePoint);
+			Assert.Equal(10, InProcess.RoundTrip(pLeft).m_RecvGivePoint);
 			JPPacketFriendDataAck pFriends = new JPPacketFriendDataAck();
 			pFriends.m_DataCount = 1;
 			pFriends.m_Data[0].m_AccountUID = 5003;
@@ -507,7 +504,7 @@ namespace Game.Tests
 			pFriends.m_Data[0].m_LeaderSlot.m_TID = 1003;
 			pFriends.m_Data[0].m_LoginTime = -600;
 			pFriends.m_Data[0].m_State = (byte)EFriendState.EFriendState_Accept;
-			FRIEND_DATA pFriend = RoundTrip(pFriends).m_Data[0];
+			FRIEND_DATA pFriend = InProcess.RoundTrip(pFriends).m_Data[0];
 			Assert.Equal("Wanderer", pFriend.m_NickName);
 			Assert.Equal(1003, pFriend.m_LeaderSlot.m_TID);
 			Assert.Equal(-600, pFriend.m_LoginTime);
@@ -516,7 +513,7 @@ namespace Game.Tests
 			JPPacketChatReq pSay = new JPPacketChatReq();
 			pSay.m_ChatType = 4;
 			pSay.m_Chat = "こんにちは guild";
-			JPPacketChatReq pSay2 = RoundTrip(pSay);
+			JPPacketChatReq pSay2 = InProcess.RoundTrip(pSay);
 			Assert.Equal(4, pSay2.m_ChatType);
 			Assert.Equal("こんにちは guild", pSay2.m_Chat);
 			JPPacketChatAck pLines = new JPPacketChatAck();
@@ -526,7 +523,7 @@ namespace Game.Tests
 			pLines.m_Data[1].m_NickName = "Seeker";
 			pLines.m_Data[1].m_Chat = "add me!";
 			Assert.Equal(12 + 8 + 80 * 321, pLines.Size());
-			JPPacketChatAck pLines2 = RoundTrip(pLines);
+			JPPacketChatAck pLines2 = InProcess.RoundTrip(pLines);
 			Assert.Equal(2, pLines2.m_TotalCount);
 			Assert.Equal("Seeker", pLines2.m_Data[1].m_NickName);
 			Assert.Equal("add me!", pLines2.m_Data[1].m_Chat);
@@ -534,7 +531,7 @@ namespace Game.Tests
 			JPPacketRankRecordReq pRank = new JPPacketRankRecordReq();
 			pRank.m_RankType = 4;
 			pRank.m_Page = 2;
-			JPPacketRankRecordReq pRank2 = RoundTrip(pRank);
+			JPPacketRankRecordReq pRank2 = InProcess.RoundTrip(pRank);
 			Assert.Equal(4, pRank2.m_RankType);
 			Assert.Equal(2, pRank2.m_Page);
 			JPPacketRankRecordAck pBoard = new JPPacketRankRecordAck();
@@ -544,7 +541,7 @@ namespace Game.Tests
 			pBoard.m_RankRecord[0].m_NickName = "Champion";
 			pBoard.m_RankRecord[0].m_Count = 120;
 			pBoard.m_RankRecord[0].m_LeaderSlot.m_TID = 1003;
-			JPPacketRankRecordAck pBoard2 = RoundTrip(pBoard);
+			JPPacketRankRecordAck pBoard2 = InProcess.RoundTrip(pBoard);
 			Assert.Equal(1, pBoard2.m_DataCount);
 			Assert.Equal("Champion", pBoard2.m_RankRecord[0].m_NickName);
 			Assert.Equal(120, pBoard2.m_RankRecord[0].m_Count);
@@ -553,73 +550,12 @@ namespace Game.Tests
 
 		// ---- helpers
 
-		static string Log(PlayerSession p)
-		{
-			lock (p.m_Log) return p.m_Log.ToString();
-		}
-
-		static void WaitForLog(PlayerSession p, string strText, int iFrom)
-		{
-			for (int i = 0; i < 50 && !Log(p).Substring(iFrom).Contains(strText); i++)
-				p.Frames(30);
-			Assert.Contains(strText, Log(p).Substring(iFrom));
-		}
-
-		static void Edit(string strFile, string strOld, string strNew)
-		{
-			string strText = File.ReadAllText(strFile);
-			Assert.Contains(strOld, strText);
-			File.WriteAllText(strFile, strText.Replace(strOld, strNew));
-		}
-
-		static T RoundTrip<T>(T pPacket) where T : JPPacket, new()
-		{
-			byte[] pData = new byte[pPacket.Size()];
-			Assert.Equal(pData.Length, pPacket.Write(pData, 0));
-			T pRead = new T();
-			Assert.Equal(pData.Length, pRead.Read(pData, 0));
-			return pRead;
-		}
-
 		static JPPacketAchievementDataAck Achievements(params ACHIEVEMENT_DATA[] pData)
 		{
 			JPPacketAchievementDataAck pAck = new JPPacketAchievementDataAck();
 			pAck.m_DataCount = (short)pData.Length;
 			pData.CopyTo(pAck.m_Data, 0);
 			return pAck;
-		}
-
-		static DataManager InProcessDataManager()
-		{
-			DataManager pData = DataManager.Instance();
-			if (pData == null)
-			{
-				EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "game-test-social-" + Guid.NewGuid().ToString("N"));
-				GameObject pLoop = new GameObject("Loop");
-				pLoop.AddComponent<PlugInNegative>();
-				pData = pLoop.AddComponent<DataManager>();
-			}
-			// the game texts these rules format with
-			Dictionary<string, string> pTexts = (Dictionary<string, string>)typeof(DataManager).GetField("m_GameTextDic", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pData);
-			foreach (string strLine in File.ReadAllLines(Path.Combine(PlayerSession.Root, "data", "Resources", "ds_jpn", "gametext_ja.txt")))
-			{
-				int iTab = strLine.IndexOf('\t');
-				if (iTab > 0) pTexts[strLine.Substring(0, iTab)] = strLine.Substring(iTab + 1);
-			}
-			return pData;
-		}
-
-		/// <summary>Tables of data/ds, packed as the file server serves them, read into the data manager.</summary>
-		static void LoadTables(DataManager pData, params string[] pNames)
-		{
-			MethodInfo pParse = typeof(DataManager).GetMethod("ParseDSFile", BindingFlags.NonPublic | BindingFlags.Instance);
-			foreach (string strName in pNames)
-			{
-				long lVersion;
-				DSDataFile pFile = new DSDataFile();
-				pFile.SetData(Server.DSPacker.Pack(File.ReadAllText(Path.Combine(PlayerSession.Root, "data", "ds", strName + ".txt")), out lVersion));
-				pParse.Invoke(pData, new object[] { strName, pFile });
-			}
 		}
 	}
 }

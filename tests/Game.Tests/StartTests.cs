@@ -35,8 +35,8 @@ namespace Game.Tests
 				Assert.Contains("LobbyUI(Clone)/LevelLabel \"8\"", strScreen);
 				Assert.Contains("LobbyUI(Clone)/GoldLabel \"25000\"", strScreen);
 				Assert.Contains("LobbyUI(Clone)/GemLabel \"300\"", strScreen);
-				Assert.Contains("titleUI(Clone)/Panel/VersionLabel", Log(p));
-				Assert.Contains("[server] game register Newbie", Log(p));
+				Assert.Contains("titleUI(Clone)/Panel/VersionLabel", p.Log());
+				Assert.Contains("[server] game register Newbie", p.Log());
 				Assert.True(File.Exists(Path.Combine(p.m_strPersistent, "ds", "CharacterData.bytes")));
 			}
 		}
@@ -53,7 +53,7 @@ namespace Game.Tests
 				Assert.Contains("New game data is available", p.WaitFor("popupUI(Clone)/TwoButtons/PopupOKButton"));
 				p.Tap("popupUI(Clone)/TwoButtons/PopupOKButton");
 				p.WaitFor("LoginUI(Clone)/LoginPanel/LoginButton");
-				string strLog = Log(p);
+				string strLog = p.Log();
 				int iTable = strLog.IndexOf("[server] http patch/ds/CharacterData.bytes 200");
 				int iVoice = strLog.IndexOf("[server] http cvzip/version.json 200");
 				Assert.True(iTable >= 0 && iVoice > iTable, "the voice pass follows the main patch");
@@ -63,7 +63,7 @@ namespace Game.Tests
 					// the same storage: what the first start wrote (not its server settings or preferences: the second start has its own)
 					CopyFiles(p.m_strPersistent, p2.m_strPersistent, "IPConfig.txt PlayerPrefs.json");
 					p2.WaitFor("LoginUI(Clone)/LoginPanel/LoginButton");
-					string strLog2 = Log(p2);
+					string strLog2 = p2.Log();
 					Assert.DoesNotContain("[server] http patch/", strLog2);
 					Assert.DoesNotContain("New game data is available", strLog2);
 					Assert.Contains("[server] http cvzip/version.json 200", strLog2);
@@ -78,12 +78,12 @@ namespace Game.Tests
 			using (PlayerSession p = new PlayerSession("Hero"))
 			{
 				OpenMenu(p);
-				int iFrom = Log(p).Length;
+				int iFrom = p.Log().Length;
 				p.Tap("MenuPopupUI(Clone)/SoundDownloadButton");
 				string strScreen = p.WaitFor("FileUpdateUI(Clone)/OneButton/PopupOKButton");
 				Assert.Contains("FileUpdateUI(Clone)/Text \"Update complete.\"", strScreen);
 				Assert.DoesNotContain("MenuPopupUI(Clone)/OptionButton", strScreen);
-				Assert.Contains("[server] http version_cv.json 200", Log(p).Substring(iFrom));
+				Assert.Contains("[server] http version_cv.json 200", p.Log().Substring(iFrom));
 				p.Tap("FileUpdateUI(Clone)/OneButton/PopupOKButton");
 				p.WaitFor("MenuPopupUI(Clone)/OptionButton");
 				p.Frames(2);
@@ -111,7 +111,7 @@ namespace Game.Tests
 				strScreen = p.WaitFor("serverreconnectui(Clone)/Text");
 				Assert.Contains("serverreconnectui(Clone)/Text \"The connection to the game server was lost.\"", strScreen);
 				Assert.Contains("serverreconnectui(Clone)/OneButton/PopupOKButton/Label \"Retry\"", strScreen);
-				Assert.DoesNotContain("JPPacketPlayerLoginReq", Log(p));
+				Assert.DoesNotContain("JPPacketPlayerLoginReq", p.Log());
 			}
 		}
 
@@ -125,9 +125,9 @@ namespace Game.Tests
 				Assert.Contains("\"AccountID\":\"s:standin-0001\"", File.ReadAllText(Path.Combine(p.m_strPersistent, "PlayerPrefs.json")));
 				p.Tap("LoginUI(Clone)/StartPanel/SignOutButton");
 				Assert.Contains("popupUI(Clone)/Text \"Sign out?\"", p.WaitFor("popupUI(Clone)/TwoButtons/PopupOKButton"));
-				int iFrom = Log(p).Length;
+				int iFrom = p.Log().Length;
 				p.Tap("popupUI(Clone)/TwoButtons/PopupOKButton");
-				WaitForLog(p, "Login Scene Start", iFrom);
+				p.WaitForLog("Login Scene Start", iFrom);
 				string strScreen = p.WaitFor("LoginUI(Clone)/LoginPanel/GuestButton");
 				Assert.DoesNotContain("LoginUI(Clone)/StartPanel", strScreen);
 				Assert.DoesNotContain("AccountID", File.ReadAllText(Path.Combine(p.m_strPersistent, "PlayerPrefs.json")));
@@ -149,7 +149,7 @@ namespace Game.Tests
 				p.Tap("NickRegisterUI(Clone)/PopupOKButton");
 				string strScreen = p.WaitFor("popupUI(Clone)/Text \"This nickname cannot be used.\"");
 				Assert.Contains("NickRegisterUI(Clone)/NickInput <input \"Ab!\">", strScreen);
-				Assert.DoesNotContain("JPPacketPlayerRegisterReq", Log(p));
+				Assert.DoesNotContain("JPPacketPlayerRegisterReq", p.Log());
 			}
 		}
 
@@ -163,17 +163,17 @@ namespace Game.Tests
 				p.Type("NickRegisterUI(Clone)/NickInput", "Hero");
 				p.Tap("NickRegisterUI(Clone)/PopupOKButton");
 				p.WaitFor("StorySelPopupUI(Clone)/Normal");
-				Assert.Contains("[server] game register Hero, tutorial skip 0", Log(p));
+				Assert.Contains("[server] game register Hero, tutorial skip 0", p.Log());
 				p.Tap("StorySelPopupUI(Clone)/Normal");
 				Assert.Contains("popupUI(Clone)/Text \"Play the normal story?\"", p.WaitFor("popupUI(Clone)/TwoButtons/PopupOKButton"));
 				p.Tap("popupUI(Clone)/TwoButtons/PopupOKButton");
 				string strScreen = p.WaitFor("IntroUI(Clone)/Intor1/IntroLabel1 \"");		// the first page's first line
-				Assert.Contains("[server] game story 1", Log(p));
+				Assert.Contains("[server] game story 1", p.Log());
 				Assert.DoesNotContain("LoginUI(Clone)", strScreen);
-				int iFrom = Log(p).Length;
+				int iFrom = p.Log().Length;
 				p.Tap("IntroUI(Clone)/Panel/SkipButton");
-				WaitForLog(p, "Loading Scene End", iFrom);
-				Assert.Matches("Load map_\\w+ Scene", Log(p).Substring(iFrom));		// the first tutorial stage's map
+				p.WaitForLog("Loading Scene End", iFrom);
+				Assert.Matches("Load map_\\w+ Scene", p.Log().Substring(iFrom));		// the first tutorial stage's map
 				Assert.DoesNotContain("IntroUI(Clone)", p.Screen());
 			}
 		}
@@ -194,7 +194,7 @@ namespace Game.Tests
 				strScreen = p.WaitFor("popupUI(Clone)/Text");
 				Assert.Contains("popupUI(Clone)/Text \"Signing in to the service failed. The account is still a guest account.\"", strScreen);
 				Assert.Contains("GuestPopupUI(Clone)/GoogleButton", strScreen);
-				Assert.DoesNotContain("JPPacketAccountSynchronizeReq", Log(p));
+				Assert.DoesNotContain("JPPacketAccountSynchronizeReq", p.Log());
 				Assert.Contains("\"LoginType\":\"s:Guest\"", File.ReadAllText(Path.Combine(p.m_strPersistent, "PlayerPrefs.json")));
 			}
 		}
@@ -217,7 +217,7 @@ namespace Game.Tests
 				p.Type("NickChangeUI(Clone)/NickInput", "Champ");
 				p.Tap("NickChangeUI(Clone)/PopupOKButton");
 				Assert.Contains("popupUI(Clone)/Text \"Your nickname has been changed.\"", p.WaitFor("popupUI(Clone)/OneButton/PopupOKButton"));
-				Assert.Contains("JPPacketNickNameChangeReq", Log(p));
+				Assert.Contains("JPPacketNickNameChangeReq", p.Log());
 				p.Tap("popupUI(Clone)/OneButton/PopupOKButton");
 				p.Tap("InvenUI(Clone)/CloseButton");
 				p.WaitFor("LobbyUI(Clone)/NickNameLabel \"Champ\"");
@@ -239,7 +239,7 @@ namespace Game.Tests
 				p.Type("CouponUI(Clone)/CouponInput", "SPRING2024\\n");
 				p.Tap("CouponUI(Clone)/PopupOKButton");
 				Assert.Contains("popupUI(Clone)/Text \"The coupon was registered.\"", p.WaitFor("popupUI(Clone)/Text \"The coupon"));
-				Assert.Contains("JPPacketCouponUseReq", Log(p));
+				Assert.Contains("JPPacketCouponUseReq", p.Log());
 				p.Tap("popupUI(Clone)/OneButton/PopupOKButton");
 				Assert.Contains("MenuPopupUI(Clone)/CouponButton", p.WaitFor("MenuPopupUI(Clone)/CouponButton"));
 			}
@@ -260,7 +260,7 @@ namespace Game.Tests
 				p.Tap("OptionUI(Clone)/GamePanel/PushCheck");
 				p.Frames(10);
 				Assert.Contains("\"Frame\":\"i:2\"", File.ReadAllText(Path.Combine(p.m_strPersistent, "PlayerPrefs.json")));
-				Assert.Contains("JPPacketGameOptionReq", Log(p));
+				Assert.Contains("JPPacketGameOptionReq", p.Log());
 
 				p.Tap("OptionUI(Clone)/GamePanel/LanguageButton");
 				strScreen = p.WaitFor("LanguageUI(Clone)/CloseButton");
@@ -295,21 +295,21 @@ namespace Game.Tests
 			JPPacketPlayerRegisterReq pReg = new JPPacketPlayerRegisterReq();
 			pReg.m_NickName = "ヒーロー12";
 			pReg.m_TutorialSkip = 1;
-			JPPacketPlayerRegisterReq pReg2 = RoundTrip(pReg, 12 + 64 + 1);
+			JPPacketPlayerRegisterReq pReg2 = InProcess.RoundTrip(pReg, 12 + 64 + 1);
 			Assert.Equal("ヒーロー12", pReg2.m_NickName);
 			Assert.Equal(1, pReg2.m_TutorialSkip);
 
 			JPPacketStorySetReq pStory = new JPPacketStorySetReq();
 			pStory.m_Story = (byte)eStoryType.Comedy;
-			Assert.Equal((byte)2, RoundTrip(pStory, 13).m_Story);
+			Assert.Equal((byte)2, InProcess.RoundTrip(pStory, 13).m_Story);
 
 			JPPacketCouponUseReq pCoupon = new JPPacketCouponUseReq();
 			pCoupon.m_CouponCode = "ABCDEFGH12345678";
-			Assert.Equal("ABCDEFGH12345678", RoundTrip(pCoupon, 12 + 49).m_CouponCode);
+			Assert.Equal("ABCDEFGH12345678", InProcess.RoundTrip(pCoupon, 12 + 49).m_CouponCode);
 
 			JPPacketNickNameChangeReq pNick = new JPPacketNickNameChangeReq();
 			pNick.m_NickName = "NewName";
-			Assert.Equal("NewName", RoundTrip(pNick, pNick.Size()).m_NickName);
+			Assert.Equal("NewName", InProcess.RoundTrip(pNick).m_NickName);
 
 			// a patch answer piece: the text at its offset in the whole
 			JPPacketPatchAck pPatch = new JPPacketPatchAck();
@@ -318,7 +318,7 @@ namespace Game.Tests
 			pPatch.m_ResponseOffset = 8192;
 			pPatch.m_ResponseSize = pText.Length;
 			Buffer.BlockCopy(pText, 0, pPatch.m_Response, 0, pText.Length);
-			JPPacketPatchAck pPatch2 = RoundTrip(pPatch, 12 + 12 + 8192);
+			JPPacketPatchAck pPatch2 = InProcess.RoundTrip(pPatch, 12 + 12 + 8192);
 			Assert.Equal(9000, pPatch2.m_TotalSize);
 			Assert.Equal(8192, pPatch2.m_ResponseOffset);
 			Assert.Equal("{\"P\":\"version\",\"V\":\"3\"}", Encoding.UTF8.GetString(pPatch2.m_Response, 0, pPatch2.m_ResponseSize));
@@ -394,7 +394,7 @@ namespace Game.Tests
 		[Fact]
 		public void DataManagerReadsTheServerConfigAndList()
 		{
-			DataManager pData = InProcessDataManager();
+			DataManager pData = InProcess.Data();
 
 			pData.ReadServerConfig("{\"P\":\"ds/A.bytes\",\"V\":\"2\",\"S\":\"10\"}\n{\"A\":\"1.2.0\",\"I\":\"1.0.0\",\"Market\":\"market://x\",\"AppPath\":\"http://127.0.0.1:9/\",\"Tally\":\"1\"}\n");
 			Assert.Equal("http://127.0.0.1:9/", pData.m_ServerAppPath);
@@ -441,7 +441,7 @@ namespace Game.Tests
 		[Fact]
 		public void PatchListsAreReadAndVersionsCompared()
 		{
-			InProcessDataManager();
+			InProcess.Data();
 			FilePatchManager pPatch = new GameObject("patch").AddComponent<FilePatchManager>();
 			MethodInfo pRead = typeof(FilePatchManager).GetMethod("ReadPatchList", BindingFlags.NonPublic | BindingFlags.Instance);
 			pRead.Invoke(pPatch, new object[] { true,
@@ -472,11 +472,6 @@ namespace Game.Tests
 
 		// ---- helpers
 
-		static string Log(PlayerSession p)
-		{
-			lock (p.m_Log) return p.m_Log.ToString();
-		}
-
 		static void CopyFiles(string strFrom, string strTo, string strSkip)
 		{
 			foreach (string strFile in Directory.GetFiles(strFrom, "*", SearchOption.AllDirectories))
@@ -486,32 +481,6 @@ namespace Game.Tests
 				Directory.CreateDirectory(Path.GetDirectoryName(strTarget));
 				File.Copy(strFile, strTarget, true);
 			}
-		}
-
-		static void WaitForLog(PlayerSession p, string strText, int iFrom)
-		{
-			for (int i = 0; i < 50 && !Log(p).Substring(iFrom).Contains(strText); i++)
-				p.Frames(30);
-			Assert.Contains(strText, Log(p).Substring(iFrom));
-		}
-
-		static T RoundTrip<T>(T pPacket, int iSize) where T : JPPacket, new()
-		{
-			Assert.Equal(iSize, pPacket.Size());
-			byte[] pData = new byte[iSize];
-			Assert.Equal(iSize, pPacket.Write(pData, 0));
-			T pRead = new T();
-			Assert.Equal(iSize, pRead.Read(pData, 0));
-			return pRead;
-		}
-
-		static DataManager InProcessDataManager()
-		{
-			if (DataManager.Instance() != null) return DataManager.Instance();
-			EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "game-test-start-" + Guid.NewGuid().ToString("N"));
-			GameObject pLoop = new GameObject("Loop");
-			pLoop.AddComponent<PlugInNegative>();
-			return pLoop.AddComponent<DataManager>();
 		}
 
 		// data download, terms and the login to the start button
