@@ -15,8 +15,6 @@ namespace Server
 	/// </summary>
 	public abstract class PacketServer
 	{
-		public const int FRAME_MAX = 32767;
-
 		protected string m_strName;
 		TcpListener m_pListener;
 		Thread m_pThread;

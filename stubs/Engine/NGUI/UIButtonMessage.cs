@@ -27,11 +27,6 @@ public class UIButtonMessage : MonoBehaviour
 		if (trigger == (bPressed ? Trigger.OnPress : Trigger.OnRelease)) Send();
 	}
 
-	void OnHover(bool bOver)
-	{
-		if (trigger == (bOver ? Trigger.OnMouseOver : Trigger.OnMouseOut)) Send();
-	}
-
 	void Send()
 	{
 		if (!enabled || string.IsNullOrEmpty(functionName)) return;

@@ -49,8 +49,6 @@ namespace UnityEngine
 			return s != null ? s.clip : null;
 		}
 
-		public bool Play() { return clip != null && Play(clip.name); }
-
 		public bool Play(string animation)
 		{
 			AnimationState s = this[animation];
@@ -60,12 +58,6 @@ namespace UnityEngine
 			s.enabled = true;
 			m_fStart = Time.time;
 			return true;
-		}
-
-		public void Stop()
-		{
-			if (m_pPlaying != null) m_pPlaying.enabled = false;
-			m_pPlaying = null;
 		}
 
 		// a looping clip plays until stopped; another until its length has passed at its speed

@@ -3,7 +3,6 @@ namespace UnityEngine
 {
 	public class Animator : Behaviour
 	{
-		public float speed = 1f;
 		RuntimeAnimatorController m_pController;
 		string m_strState;
 

@@ -8,7 +8,6 @@ namespace UnityEngine
 	{
 		internal static string s_strPersistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Game");
 		internal static bool s_bQuit;
-		internal static string s_strLastURL;
 
 		public static RuntimePlatform platform { get; internal set; } =
 			OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer;
@@ -33,10 +32,9 @@ namespace UnityEngine
 			Debug.Log("Application.Quit");
 		}
 
-		// no browser here: the address is recorded and printed
+		// no browser here: the address is printed
 		public static void OpenURL(string url)
 		{
-			s_strLastURL = url;
 			Debug.Log("Application.OpenURL " + url);
 		}
 	}

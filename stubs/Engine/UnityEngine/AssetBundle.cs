@@ -36,8 +36,6 @@ namespace UnityEngine
 
 		public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
 
-		public T LoadAsset<T>(string name) where T : Object { return LoadAsset(name, typeof(T)) as T; }
-
 		public Object LoadAsset(string name, Type type)
 		{
 			string strName = Path.GetFileNameWithoutExtension(Resources.LastPart(name));

@@ -5,7 +5,6 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public float pitch = 1f;
 		public bool loop;
 		bool m_bPlaying;
 		float m_fStart;
@@ -22,6 +21,5 @@ namespace UnityEngine
 		}
 
 		public void Stop() { m_bPlaying = false; }
-		public void Pause() { m_bPlaying = false; }
 	}
 }

@@ -38,12 +38,6 @@ namespace UnityEngine
 			set { Resources.s_strFolder = value; }
 		}
 
-		public static RuntimePlatform Platform
-		{
-			get { return Application.platform; }
-			set { Application.platform = value; }
-		}
-
 		public static void SetScreenSize(int iWidth, int iHeight)
 		{
 			Screen.width = iWidth;
@@ -53,12 +47,7 @@ namespace UnityEngine
 		// true once the program called Application.Quit
 		public static bool QuitRequested { get { return Application.s_bQuit; } }
 
-		// the last address given to Application.OpenURL (nothing is opened)
-		public static string LastOpenedURL { get { return Application.s_strLastURL; } }
-
 		// ---- input, read by the next frame
-
-		public static void SetMousePosition(float x, float y) { Input.mousePosition = new Vector3(x, y, 0f); }
 
 		public static void SetMouseButton(int iButton, bool bPressed) { SetKey(KeyCode.Mouse0 + iButton, bPressed); }
 
@@ -67,8 +56,6 @@ namespace UnityEngine
 			if (bPressed) Input.s_Keys.Add(key);
 			else Input.s_Keys.Remove(key);
 		}
-
-		public static void SetAxis(string strAxis, float fValue) { Input.s_Axes[strAxis] = fValue; }
 
 		// ---- one frame
 

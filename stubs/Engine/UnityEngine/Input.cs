@@ -7,7 +7,6 @@ namespace UnityEngine
 	{
 		internal static HashSet<KeyCode> s_Keys = new HashSet<KeyCode>();
 		internal static HashSet<KeyCode> s_LastKeys = new HashSet<KeyCode>();
-		internal static Dictionary<string, float> s_Axes = new Dictionary<string, float>();
 
 		public static Vector3 mousePosition { get; internal set; }
 
@@ -19,10 +18,7 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 
-		public static float GetAxis(string axisName)
-		{
-			float f;
-			return s_Axes.TryGetValue(axisName, out f) ? f : 0f;
-		}
+		// no joystick or wheel here: every axis rests
+		public static float GetAxis(string axisName) { return 0f; }
 	}
 }

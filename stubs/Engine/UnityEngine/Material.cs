@@ -18,12 +18,6 @@ namespace UnityEngine
 			name = shader != null ? shader.name : "Default-Material";
 		}
 
-		public Color color
-		{
-			get { return GetColor("_Color"); }
-			set { SetColor("_Color", value); }
-		}
-
 		public Color GetColor(string name) { Color c; return m_ColorDic.TryGetValue(name, out c) ? c : Color.white; }
 		public void SetColor(string name, Color value) { m_ColorDic[name] = value; }
 		public void SetFloat(string name, float value) { m_FloatDic[name] = value; }

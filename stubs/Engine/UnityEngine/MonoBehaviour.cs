@@ -32,7 +32,6 @@ namespace UnityEngine
 		public void StopAllCoroutines() { EngineHost.StopCoroutines(this); }
 
 		public void Invoke(string methodName, float time) { EngineHost.AddInvoke(this, methodName, time); }
-		public void CancelInvoke() { EngineHost.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { EngineHost.CancelInvoke(this, methodName); }
 
 		public static void print(object message) { Debug.Log(message); }

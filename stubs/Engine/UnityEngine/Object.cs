@@ -81,8 +81,6 @@ namespace UnityEngine
 
 		public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
 
-		public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
-
 		// a root object so marked stays when SceneManager loads a scene
 		public static void DontDestroyOnLoad(Object target)
 		{

@@ -36,14 +36,12 @@ namespace UnityEngine
 		public float startSpeed = 1f;
 		public float playbackSpeed = 1f;
 		bool m_bPlaying = true;
-		bool m_bPaused;
 
 		public MainModule main { get { return new MainModule(this); } }
 
 		public bool isPlaying { get { return m_bPlaying; } }
 
-		public void Play() { m_bPlaying = true; m_bPaused = false; }
-		public void Pause() { m_bPlaying = false; m_bPaused = true; }
-		public void Stop() { m_bPlaying = false; m_bPaused = false; }
+		public void Play() { m_bPlaying = true; }
+		public void Pause() { m_bPlaying = false; }
 	}
 }

@@ -7,7 +7,7 @@ namespace UnityEngine
 {
 	public static class PlayerPrefs
 	{
-		internal static Dictionary<string, string> s_Values;	// "i:", "f:" or "s:" before the value
+		internal static Dictionary<string, string> s_Values;	// "i:" or "s:" before the value
 
 		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
 
@@ -33,16 +33,10 @@ namespace UnityEngine
 			Save();
 		}
 
-		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { string v = Get(key, "i:"); return v != null ? int.Parse(v) : defaultValue; }
 		public static void SetInt(string key, int value) { Set(key, "i:" + value); }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { string v = Get(key, "f:"); return v != null ? float.Parse(v, System.Globalization.CultureInfo.InvariantCulture) : defaultValue; }
-		public static void SetFloat(string key, float value) { Set(key, "f:" + value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
-		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Get(key, "s:") ?? defaultValue; }
 		public static void SetString(string key, string value) { Set(key, "s:" + value); }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
 		public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Values)); }
 	}

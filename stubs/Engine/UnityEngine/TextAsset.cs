@@ -9,13 +9,9 @@ namespace UnityEngine
 
 		public TextAsset() : this(new byte[0]) { }
 
-		public TextAsset(string text) : this(Encoding.UTF8.GetBytes(text)) { }
-
 		internal TextAsset(byte[] bytes) { m_pBytes = bytes; }
 
 		public string text { get { return Encoding.UTF8.GetString(m_pBytes); } }
-
-		public byte[] bytes { get { return m_pBytes; } }
 
 		public override string ToString() { return text; }
 	}

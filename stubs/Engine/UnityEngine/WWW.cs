@@ -47,7 +47,6 @@ namespace UnityEngine
 			finally { m_bDone = true; }
 		}
 
-		public string url { get { return m_strURL; } }
 		public bool isDone { get { return m_bDone; } }
 		public string error { get { return m_bDone ? m_strError : null; } }
 		public byte[] bytes { get { return m_bDone && m_strError == null ? m_pBytes : new byte[0]; } }
