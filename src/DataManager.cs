@@ -1118,25 +1118,7 @@ public partial class DataManager : MonoBehaviour
 	/// </summary>
 	public List<IntroData> LoadIntroDS(string strID, eStoryType eType)
 	{
-		List<IntroData> lstIntro = new List<IntroData>();
-		DSDataFile pFile = new DSDataFile();
-		pFile.loadFileName = strID;
-		if (ReadDSBytes(strID, pFile) == false)
-			return lstIntro;
-
-		int iCount;
-		pFile.ReadNumber(out iCount);
-		for (int i = 0; i < iCount; ++i)
-		{
-			int iType;
-			IntroData pData = new IntroData();
-			pFile.ReadNumber(out iType);
-			pFile.ReadString(out pData.m_sTextID);
-			pFile.ReadString(out pData.m_sAudioID);
-			if (iType == (int)eType)
-				lstIntro.Add(pData);
-		}
-		return lstIntro;
+		return LoadScriptDS<IntroData>(strID, eType);
 	}
 
 	/// <summary>
@@ -1144,25 +1126,30 @@ public partial class DataManager : MonoBehaviour
 	/// </summary>
 	public List<StoryData> LoadStoryDS(string strName, eStoryType eType)
 	{
-		List<StoryData> lstStory = new List<StoryData>();
+		return LoadScriptDS<StoryData>("story_" + strName, eType);
+	}
+
+	List<T> LoadScriptDS<T>(string strFile, eStoryType eType) where T : IntroData, new()
+	{
+		List<T> lstScript = new List<T>();
 		DSDataFile pFile = new DSDataFile();
-		pFile.loadFileName = "story_" + strName;
-		if (ReadDSBytes(pFile.loadFileName, pFile) == false)
-			return lstStory;
+		pFile.loadFileName = strFile;
+		if (ReadDSBytes(strFile, pFile) == false)
+			return lstScript;
 
 		int iCount;
 		pFile.ReadNumber(out iCount);
 		for (int i = 0; i < iCount; ++i)
 		{
 			int iType;
-			StoryData pData = new StoryData();
+			T pData = new T();
 			pFile.ReadNumber(out iType);
 			pFile.ReadString(out pData.m_sTextID);
 			pFile.ReadString(out pData.m_sAudioID);
 			if (iType == (int)eType)
-				lstStory.Add(pData);
+				lstScript.Add(pData);
 		}
-		return lstStory;
+		return lstScript;
 	}
 
 	public bool LoadTutorialFile(string strScriptName)

@@ -1,9 +1,7 @@
 
 /// <summary>
-/// One line of a tutorial story script: its game text and its voice.
+/// One line of a tutorial story script: its game text and its voice, as an intro line.
 /// </summary>
-public class StoryData
+public class StoryData : IntroData
 {
-	public string m_sTextID;
-	public string m_sAudioID;
 }

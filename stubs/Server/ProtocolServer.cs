@@ -115,35 +115,19 @@ namespace Server
 			// guild lists go out before the answer, as the client reads them
 			foreach (JPPacket pPush in GuildAnswers.Before(pReq, pAccount, m_pOwner.m_strDataDir))
 				Send(pStream, pPush, PacketTypes.GetType(pPush.GetType()), 0, 0);
-			// social claims and changes are recorded; their pushes go first, and some answers are built there
-			List<JPPacket> lstSocial = new List<JPPacket>();
-			JPPacket pSocial = SocialAnswers.Answer(pReq, m_pOwner, lstSocial);
-			foreach (JPPacket pPush in lstSocial)
-				Send(pStream, pPush, PacketTypes.GetType(pPush.GetType()), 0, 0);
-			if (pSocial != null)
+			// social claims and changes, purchases (price spent, goods given), hero and item changes are
+			// recorded; their pushes (the changed heroes and pieces) go first, and the answer is built there
+			foreach (Func<JPPacket, StandIn, List<JPPacket>, JPPacket> fAnswer in new Func<JPPacket, StandIn, List<JPPacket>, JPPacket>[] { SocialAnswers.Answer, ShopAnswers.Answer, ItemAnswers.Answer })
 			{
-				Send(pStream, pSocial, PacketTypes.GetType(pSocial.GetType()), pReq.m_CallbackID, 0);
-				return;
-			}
-			// purchases are recorded (price spent, goods given); their pushes go first
-			List<JPPacket> lstShop = new List<JPPacket>();
-			JPPacket pShop = ShopAnswers.Answer(pReq, m_pOwner, lstShop);
-			foreach (JPPacket pPush in lstShop)
-				Send(pStream, pPush, PacketTypes.GetType(pPush.GetType()), 0, 0);
-			if (pShop != null)
-			{
-				Send(pStream, pShop, PacketTypes.GetType(pShop.GetType()), pReq.m_CallbackID, 0);
-				return;
-			}
-			// hero and item changes are recorded; the changed heroes and pieces go first
-			List<JPPacket> lstItem = new List<JPPacket>();
-			JPPacket pItem = ItemAnswers.Answer(pReq, m_pOwner, lstItem);
-			foreach (JPPacket pPush in lstItem)
-				Send(pStream, pPush, PacketTypes.GetType(pPush.GetType()), 0, 0);
-			if (pItem != null)
-			{
-				Send(pStream, pItem, PacketTypes.GetType(pItem.GetType()), pReq.m_CallbackID, 0);
-				return;
+				List<JPPacket> lstPush = new List<JPPacket>();
+				JPPacket pAnswer = fAnswer(pReq, m_pOwner, lstPush);
+				foreach (JPPacket pPush in lstPush)
+					Send(pStream, pPush, PacketTypes.GetType(pPush.GetType()), 0, 0);
+				if (pAnswer != null)
+				{
+					Send(pStream, pAnswer, PacketTypes.GetType(pAnswer.GetType()), pReq.m_CallbackID, 0);
+					return;
+				}
 			}
 			// packets the account sends ahead of a request's answer ("m_PushBefore": request name -> packet names)
 			if (pAccount.ContainsKey("m_PushBefore") && pAccount["m_PushBefore"].ContainsKey(pReq.GetType().Name))
