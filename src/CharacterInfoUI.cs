@@ -5,9 +5,10 @@ using System.Collections.Generic;
 /// The hero screen, opened from the hero list for one hero (ChangeUnit): name, level, exp, power,
 /// stars, the nine stats (m_iNowStat base, m_iOptionalStat from equipment), the skills with their
 /// levels, the four worn pieces. Tabs: 0 skills and stats (the default), 1 items, 2 story, 3 skins.
-/// Buttons lead to level up (exp potions), grade up, evolve (soul stones), skill up, leader, the
-/// stat popup, rating, where to find the hero's stones and the worn pieces. Closing hides it
-/// (the lobby keeps it) and shows the hero list again.
+/// The six upgrade sources of the grade are applied one by one ("RequireSlot1".."6").
+/// Buttons lead to level up (exp potions), grade up (once all six are applied), evolve (soul
+/// stones), skill up, leader, the stat popup, rating, where to find the hero's stones and the worn
+/// pieces. Closing hides it (the lobby keeps it) and shows the hero list again.
 /// </summary>
 public class CharacterInfoUI : UIBase
 {
@@ -133,11 +134,13 @@ public class CharacterInfoUI : UIBase
 		}
 
 		RefreshItemInfo();
+		RefreshRequirement();
 
 		bool bOwn = m_pServerUnit != null;
 		SetNewIcon(FindChild("LevelUpButton"), "NewImg", IsLevelUpNew(m_pServerUnit));
 		SetEnabled(FindChild<UIButton>("LevelUpButton"), bOwn);
-		SetEnabled(FindChild<UIButton>("GradeUpButton"), bOwn);
+		// a grade up takes all six upgrade sources of the grade applied
+		SetEnabled(FindChild<UIButton>("GradeUpButton"), DataManager.Instance().IsGradeUpgrade(m_pServerUnit));
 		SetEnabled(FindChild<UIButton>("LeaderButton"), bOwn);
 		for (int i = 0; i < SKILLCOUNT; i++) SetEnabled(FindChild<UIButton>("SkillUpButton" + (i + 1)), bOwn);
 
@@ -167,6 +170,57 @@ public class CharacterInfoUI : UIBase
 			SetIconUI(iTID, pSlot, m_pServerUnit.m_Equipment[i].m_Level);
 			SetIconTip(iTID, pSlot);
 		}
+	}
+
+	/// <summary>
+	/// The six upgrade sources of the hero's grade (UpgradeCharacterRequirement of its class): an
+	/// applied one shows its icon; else the slot shows whether the source is held at the hero level
+	/// it needs (CardSlotAddActive, a tap applies it), held below it (CardSlotAddDeactive) or not held.
+	/// </summary>
+	void RefreshRequirement()
+	{
+		for (int i = 0; i < UpgradeCharacterRequirement.SLOT_COUNT; i++)
+		{
+			GameObject pSlot = FindChild("RequireSlot" + (i + 1));
+			if (pSlot == null) continue;
+
+			int iReqLevel;
+			int iItemID = GetRequirementItem(i, out iReqLevel);
+			bool bApplied = iItemID != 0 && m_pServerUnit.m_Requirement[i] != 0;
+			bool bHave = iItemID != 0 && JCNetworkManager.Instance.GetItemCount(iItemID) > 0;
+			SetActive(pSlot.transform.Find("ItemCard"), bApplied);
+			SetActive(pSlot.transform.Find("BoxSprite"), bApplied);
+			if (bApplied) SetIconUI(iItemID, pSlot);
+
+			Transform pState = pSlot.transform.Find("SlotSprite");
+			SetActive(pState, !bApplied);
+			if (pState != null) pState.GetComponent<UISprite>().spriteName = !bHave ? "CardSlotEmpty" : m_pServerUnit.m_Level >= iReqLevel ? "CardSlotAddActive" : "CardSlotAddDeactive";
+			SetEnabled(pSlot.GetComponent<UIButton>(), IsRequirementReady(i));
+		}
+	}
+
+	/// <summary>
+	/// The upgrade source of slot iSlot at the hero's grade and the hero level it needs; 0 for none.
+	/// </summary>
+	int GetRequirementItem(int iSlot, out int iReqLevel)
+	{
+		iReqLevel = 0;
+		if (m_pServerUnit == null || m_pServerUnit.m_Grade < 1 || m_pServerUnit.m_Grade > UpgradeCharacterRequirement.MAX_GRADE) return 0;
+
+		UpgradeCharacterRequirement pReq = DataManager.Instance().GetCharacterGradeRequirement(m_pClientData.iSubJobType);
+		if (pReq == null) return 0;
+		iReqLevel = pReq.m_ReqLevel[m_pServerUnit.m_Grade - 1, iSlot];
+		return pReq.m_iItems[m_pServerUnit.m_Grade - 1, iSlot];
+	}
+
+	/// <summary>
+	/// Whether slot iSlot's source can be applied: not yet applied, held, and the hero at its level.
+	/// </summary>
+	bool IsRequirementReady(int iSlot)
+	{
+		int iReqLevel;
+		int iItemID = GetRequirementItem(iSlot, out iReqLevel);
+		return iItemID != 0 && m_pServerUnit.m_Requirement[iSlot] == 0 && JCNetworkManager.Instance.GetItemCount(iItemID) > 0 && m_pServerUnit.m_Level >= iReqLevel;
 	}
 
 	/// <summary>
@@ -310,7 +364,7 @@ public class CharacterInfoUI : UIBase
 			if (m_pServerUnit != null) UIManager.Instance().AddUI("ExpUpPopupUI", delegate(UIBase pUI, int iSel) { ((ExpUpPopupUI)pUI).SetHero(m_pServerUnit, m_pClientData); });
 			return;
 		case "GradeUpButton":
-			if (m_pServerUnit != null)
+			if (DataManager.Instance().IsGradeUpgrade(m_pServerUnit))
 			{
 				m_bWaitServer = true;
 				JCNetworkManager.Instance.SendCharacterGradeReq(OnGradeUp, iTID);
@@ -358,6 +412,17 @@ public class CharacterInfoUI : UIBase
 			{
 				m_bWaitServer = true;
 				JCNetworkManager.Instance.SendCharacterSkillLevelReq(OnRefresh, iTID, i);
+				return;
+			}
+		}
+
+		// an upgrade source held at its level is applied to the hero
+		for (int i = 0; i < UpgradeCharacterRequirement.SLOT_COUNT; i++)
+		{
+			if (gs.name == "RequireSlot" + (i + 1) && IsRequirementReady(i))
+			{
+				m_bWaitServer = true;
+				JCNetworkManager.Instance.SendCharacterRequirementReq(OnRefresh, i, iTID);
 				return;
 			}
 		}

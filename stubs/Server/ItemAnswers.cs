@@ -6,8 +6,8 @@ using LitJson;
 namespace Server
 {
 	/// <summary>
-	/// Hero requests (level with EXP potions, summon or evolve with soul stones, grade, skill,
-	/// leader, rating) and item requests (equip, unequip, sell, break, level a piece with forge
+	/// Hero requests (level with EXP potions, summon or evolve with soul stones, upgrade sources,
+	/// grade, skill, leader, rating) and item requests (equip, unequip, sell, break, level a piece with forge
 	/// stones, engrave or empty a magic slot, forge a piece, fuse summon stones, make a hero scroll)
 	/// change the account's "DB_CHARACTER_DATA", "DB_EQUIPMENT_DATA" and materials (Ledger); the
 	/// changed heroes and pieces are pushed before the answer, as the client's answers carry
@@ -51,10 +51,10 @@ namespace Server
 				JsonData pHero = Hero(pAccount, pRare.m_CharacterTID);
 				if (pHero == null)
 				{
-					// a summon: the hero comes at its start rarity for the stones of its tier
+					// a summon: the hero comes at the first rarity step (its start rarity's stars) for the stones of its tier
 					Dictionary<string, string> pData = pOwner.FindRow("CharacterData", "iID", pRare.m_CharacterTID);
 					pLedger.Add(pRare.m_CharacterTID, -StandIn.Int(pOwner.FindRow("UpRareCharacterRequirement", "iTear", StandIn.Int(pData, "iTear")), "m_ReqCount[0]"));
-					pHero = JsonMapper.ToObject(string.Format("{{ \"m_TID\": {0}, \"m_State\": 1, \"m_Level\": 1, \"m_EXP\": 0, \"m_Grade\": 1, \"m_Rare\": {1}, \"m_SkillLevel\": [1, 1] }}", pRare.m_CharacterTID, StandIn.Int(pData, "iStartRare")));
+					pHero = JsonMapper.ToObject(string.Format("{{ \"m_TID\": {0}, \"m_State\": 1, \"m_Level\": 1, \"m_EXP\": 0, \"m_Grade\": 1, \"m_Rare\": 1, \"m_SkillLevel\": [1, 1] }}", pRare.m_CharacterTID));
 					pAccount["DB_CHARACTER_DATA"].Add(pHero);
 				}
 				else
@@ -62,6 +62,16 @@ namespace Server
 					pLedger.Add(pRare.m_EvolutionStone.m_ItemTID, -pRare.m_EvolutionStone.m_ItemCount);
 					pHero["m_Rare"] = (int)pHero["m_Rare"] + 1;
 				}
+				lstHeroes.Add(pHero);
+			}
+			else if (pReq is JPPacketCharacterRequirementReq)
+			{
+				// slot m_Index's upgrade source of the hero's class and grade (UpgradeCharacterRequirement) is spent and applied
+				JPPacketCharacterRequirementReq pRequire = (JPPacketCharacterRequirementReq)pReq;
+				JsonData pHero = Hero(pAccount, pRequire.m_CharacterTID);
+				Dictionary<string, string> pRow = pOwner.FindRow("UpgradeCharacterRequirement", "iSubJobType", StandIn.Int(pOwner.FindRow("CharacterData", "iID", pRequire.m_CharacterTID), "iSubJobType"), "iGrade", (int)pHero["m_Grade"]);
+				pLedger.Add(StandIn.Int(pRow, "item/level[" + pRequire.m_Index * 2 + "]"), -1);
+				Slots(pHero, "m_Requirement", pRequire.m_Index)[pRequire.m_Index] = 1;
 				lstHeroes.Add(pHero);
 			}
 			else if (pReq is JPPacketCharacterGradeReq)

@@ -46,7 +46,7 @@ namespace Server
 			if (iTID == ENERGY_TID)
 				AddPoints("JPPacketEnergyDataAck", "m_Energy", iCount);
 
-			// a hero comes at level 1 and its start rarity, once
+			// a hero comes at level 1 and the first rarity step (its start rarity's stars), once
 			Dictionary<string, string> pHero = iCount >= HERO_COUNT ? m_pOwner.FindRow("CharacterData", "iID", iTID) : null;
 			if (pHero != null)
 			{
@@ -54,7 +54,7 @@ namespace Server
 				for (int i = 0; i < pHeroes.Count; ++i)
 					if ((int)pHeroes[i]["m_TID"] == iTID)
 						return;
-				JsonData pNew = JsonMapper.ToObject(string.Format("{{ \"m_TID\": {0}, \"m_State\": 1, \"m_Level\": 1, \"m_EXP\": 0, \"m_Grade\": 1, \"m_Rare\": {1}, \"m_SkillLevel\": [1, 1] }}", iTID, pHero["iStartRare"]));
+				JsonData pNew = JsonMapper.ToObject(string.Format("{{ \"m_TID\": {0}, \"m_State\": 1, \"m_Level\": 1, \"m_EXP\": 0, \"m_Grade\": 1, \"m_Rare\": 1, \"m_SkillLevel\": [1, 1] }}", iTID));
 				pHeroes.Add(pNew);
 				m_lstHeroes.Add(pNew);
 				return;

@@ -39,6 +39,40 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void HeroIsPromotedOnlyOnceTheSourcesOfItsGradeAreApplied()
+		{
+			// five of the Knight's six sources applied; the sixth, a Silver Badge, held
+			using (PlayerSession p = new PlayerSession("Hero", PlayerSession.Edit("account.json",
+				"\"m_EXP\": 7000, \"m_Grade\": 1,", "\"m_EXP\": 7000, \"m_Grade\": 1, \"m_Requirement\": [1, 1, 1, 1, 1, 0],",
+				"{ \"m_TID\": 3001, \"m_Count\": 3 }", "{ \"m_TID\": 3001, \"m_Count\": 3 }, { \"m_TID\": 3002, \"m_Count\": 1 }")))
+			{
+				OpenKnight(p);
+				Assert.Contains(INFO + "RequireSlot6/SlotSprite [CardSlotAddActive]", p.Screen());
+				Assert.Contains("#disabled", p.Run("tap " + INFO + "GradeUpButton"));
+				p.Tap(INFO + "RequireSlot6");
+				p.WaitFor(INFO + "RequireSlot6/BoxSprite [SourceIcon2]");
+				p.Tap(INFO + "GradeUpButton");
+				p.WaitFor("CharacterEnhanceUI(Clone)/DescriptionLabel \"Promoted to grade D!\"");
+				Assert.Contains("JPPacketCharacterRequirementReq: heroes 1, pieces 0, given 0, spent 3002x1", p.Log());
+			}
+		}
+
+		[Fact]
+		public void SummonedHeroShowsTheSummonScreensStarsInTheList()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				p.LoginToLobby();
+				p.Tap("LobbyUI(Clone)/HeroButton");
+				p.WaitFor(HEROES + "ItemButton1/SummonCountLabel \"25/20\"");
+				p.Tap(HEROES + "ItemButton1");
+				p.WaitFor("SummonCharacterUI(Clone)/CharacterRare [StarLarge3]");
+				string strScreen = p.WaitFor(HEROES + "ItemButton4/NameLabel \"Cleric\"");
+				Assert.Contains(HEROES + "ItemButton4/RareImg [StarSmall3]", strScreen);
+			}
+		}
+
+		[Fact]
 		public void InventorySellsAPieceForItsPrice()
 		{
 			using (PlayerSession p = new PlayerSession("Hero"))
