@@ -381,6 +381,16 @@ public class GameBattleManager
 			iPos++;
 		}
 
+		// 정복 수호자: 시작 요청에 보낸 도우미(친구의 리더)는 스테이지 지원군처럼 처음부터 참전
+		JCFriend pHelper = null;
+		if (eType == EPlaySlotType.EPlaySlotType_ConquestRaid && pNet.m_FriendAccountUID > 0)
+			pNet.m_FriendManager.GetFriend(pNet.m_FriendAccountUID, out pHelper);
+		if (pHelper != null)
+		{
+			SetStageFriend(pHelper.m_LeaderSlot);
+			SpawnFriendUnit();
+		}
+
 		// 적
 		m_SpawnList = GetSpawnList(eType);
 		m_iMaxPhase = 1;

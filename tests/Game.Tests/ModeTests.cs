@@ -259,6 +259,7 @@ namespace Game.Tests
 
 				iFrom = p.Log().Length;
 				p.Tap("ConquestRaidStartUI(Clone)/StartButton");
+				p.WaitFor("GameUI(Clone)/Anchor/ChInfoPanel/ChInfo3/CHLevel");	// the two heroes and the helper
 				p.WaitFor("RaidResultUI(Clone)/DamageLabel \"56000\"", 3000);
 				Assert.Matches("send - \\(\\d+\\)JPPacketConquestSlotReq(.|\n)*send - \\(\\d+\\)JPPacketConquestRaidStartReq(.|\n)*send - \\(\\d+\\)JPPacketConquestRaidEndReq", p.Log().Substring(iFrom));
 
