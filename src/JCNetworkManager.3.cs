@@ -321,6 +321,11 @@ public partial class JCNetworkManager : JCNetworkSocket
 			break;
 		case 816:	// 시간동안에는 기다려라
 			break;
+		case (short)EErrorType.EErrorType_MineCoinShortage:	// no pickaxes: the shortage popup leads to the refill
+			m_InputLockCount = 0;
+			UIManager.Instance().SetUIInteractiveEnable(true, true);
+			UIManager.Instance().OpenPopup(null, null, string.Empty, ePopupType.ePopup_EnoughMoney, ePopupButtonType.eOKCancel, (int)ECurrencyType.eJOINT_POSSESSION);
+			break;
         default:
             {
                 // Error 100 on the login scene also tells the login UI, using code 10.

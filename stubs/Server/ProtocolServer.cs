@@ -125,7 +125,7 @@ namespace Server
 					Send(pStream, pPush, PacketTypes.GetType(pPush.GetType()), 0, 0);
 				if (pAnswer != null)
 				{
-					Send(pStream, pAnswer, PacketTypes.GetType(pAnswer.GetType()), pReq.m_CallbackID, 0);
+					Send(pStream, pAnswer, PacketTypes.GetType(pAnswer.GetType()), pReq.m_CallbackID, pAnswer.m_Error);
 					return;
 				}
 			}

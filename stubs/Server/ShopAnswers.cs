@@ -12,14 +12,16 @@ namespace Server
 	/// (data/ds/BillingInfo), event goods (data/ds/EventData), event board throws (the account's
 	/// "JPPacketMiniGameThrowAck"), mission package rewards (data/ds/MissionPackage), material
 	/// sales and refills (the account's "m_Recharges": per request, its action type and the points
-	/// it adds to named packet sections): the price is spent, the goods are given (Ledger), and the
-	/// answer lists them. Prices of actions come from BillingInfo by action type and index.
+	/// it adds to named packet sections; a mine start without pickaxes is refused): the price is
+	/// spent, the goods are given (Ledger), and the answer lists them. Prices of actions come from BillingInfo by action type and index.
 	/// </summary>
 	public static class ShopAnswers
 	{
 		// EUserActionType of the first shop refresh and of the first box's single pull
 		const int SHOP_REFRESH_ACTION = 16;
 		const int RANDOMBOX_ACTION = 34;
+		// the pickaxes of the mine (ECurrencyType.eJOINT_POSSESSION)
+		const int MINE_COIN_TID = 3799;
 		// ETutorialType_FirstRandomBox, the account's "m_Tutorial" bit of the first pull
 		const int FIRST_RANDOMBOX_TUTORIAL = 2;
 
@@ -187,6 +189,16 @@ namespace Server
 				JPPacketMissionPackageReceiveAck pClaimAck = new JPPacketMissionPackageReceiveAck();
 				pLedger.FillGiven(pClaimAck.m_Data, ref pClaimAck.m_DataCount);
 				pAck = pClaimAck;
+			}
+			else if (pReq is JPPacketMineStartReq)
+			{
+				// a mine floor takes a pickaxe (the counter that the mine refill raises): with none the start is refused as short
+				JsonData pMaterials = pAccount["DB_MATERIAL_DATA"];
+				for (int i = 0; i < pMaterials.Count; ++i)
+					if ((int)pMaterials[i]["m_TID"] == MINE_COIN_TID && (int)pMaterials[i]["m_Count"] > 0)
+						return null;
+				pAck = new JPPacketMineStartAck();
+				pAck.m_Error = (short)EErrorType.EErrorType_MineCoinShortage;
 			}
 			else if (pAccount.ContainsKey("m_Recharges") && pAccount["m_Recharges"].ContainsKey(pReq.GetType().Name))
 			{

@@ -89,13 +89,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void MineFloorIsFoughtForItsReward()
+		public void MinePickaxesAreRefilledAndAFloorFoughtForItsReward()
 		{
-			using (PlayerSession p = new PlayerSession("Hero"))
+			// no pickaxes: the start is refused, and the shortage popup leads to the refill
+			using (PlayerSession p = new PlayerSession("Hero", PlayerSession.Edit("account.json", "{ \"m_TID\": 3799, \"m_Count\": 3 }", "{ \"m_TID\": 3799, \"m_Count\": 0 }")))
 			{
 				ToStageStart(p, "GoldDungeon", 1);
-				Assert.Contains("MapStartUI(Clone)/CoinButton/CoinPoint \"[1FFFFC]3[FFFFFF]/5\"", p.Screen());
+				Assert.Contains("MapStartUI(Clone)/CoinButton/CoinPoint \"[1FFFFC]0[FFFFFF]/5\"", p.Screen());
 				StartFromFriendList(p);
+				p.WaitFor("popupUI(Clone)/TwoButtons/PopupOKButton");
+				p.Tap("popupUI(Clone)/TwoButtons/PopupOKButton");
+				p.WaitFor("PurchasePopupUI(Clone)/TitleLabel \"Refill pickaxes\"");
+				p.Tap("PurchasePopupUI(Clone)/TwoButtons/PopupOKButton");
+				p.WaitFor("MapStartUI(Clone)/CoinButton/CoinPoint \"[1FFFFC]1[FFFFFF]/5\"");
+				Assert.Contains("JPPacketMineRechargeReq: given 1, spent 2005x20", p.Log());
+				p.Tap("FriendSelUI(Clone)/StartButton");
 
 				string strScreen = p.WaitFor("MineResultUI(Clone)/MenuButton/QuitButton", 3000);
 				Assert.Contains("MineResultUI(Clone)/Victory/Reward1/QuantityLabel \"x1\"", strScreen);
