@@ -2,16 +2,15 @@ using UnityEngine;
 
 /// <summary>
 /// A friend standing on a conquest tower floor: name, level, the floor reached and the leader
-/// hero; the visit button opens the friend's profile.
+/// hero; the visit button opens the friend's profile (the raid ranker panel's visit and close).
 /// </summary>
-public class ConquestFriendUI : UIBase
+public class ConquestFriendUI : RaidPartyUI
 {
-	JCFriend m_pFriend = null;
-
 	public void SetInfo(JCFriend pFriend)
 	{
-		m_pFriend = pFriend;
+		m_strVisitName = string.Empty;
 		if (pFriend == null) return;
+		m_strVisitName = pFriend.m_FriendNickName;
 
 		UILabel pLabel = FindChild<UILabel>("NameLabel");
 		if (pLabel != null) pLabel.text = pFriend.m_FriendNickName;
@@ -23,31 +22,5 @@ public class ConquestFriendUI : UIBase
 		if (pLabel != null) pLabel.text = DataManager.Instance().CalcPower(pFriend.m_LeaderSlot).ToString();
 
 		SetUnitSlot(FindChild("HeroIcon"), pFriend.m_LeaderSlot, 0, 0, false);
-	}
-
-	public override void OnClick(GameObject gs)
-	{
-		switch (gs.name)
-		{
-		case "VisitButton":
-			if (m_pFriend != null) JCNetworkManager.Instance.SendUserVisiteReq(m_pFriend.m_FriendNickName, OnVisit);
-			break;
-		case "CloseButton":
-			CloseUI();
-			break;
-		}
-	}
-
-	public void OnVisit(short sError)
-	{
-		if (sError != 0) return;
-		CloseUI();
-		UIManager.Instance().AddUI("VisitUI", null);
-	}
-
-	public override bool CloseUI()
-	{
-		UIManager.Instance().RemoveUI("ConquestFriendUI");
-		return true;
 	}
 }

@@ -711,7 +711,7 @@ public class EquipEnhanceMagicUI : UIBase {
 					string strPop = string.Empty;
 					if(str != null)
 						strPop = string.Format(str, iOpenLevel);
-					UIManager.Instance().OpenPopup(null, UICallback_NotOpenBenefitPopup, strPop, ePopupType.ePopup_Basic, ePopupButtonType.eOK);
+					UIManager.Instance().OpenPopup(null, UICallback_NotOpenBenefitPopup, strPop);
 				}
 			}
 		}
@@ -731,7 +731,7 @@ public class EquipEnhanceMagicUI : UIBase {
 					string strPop = string.Empty;
 					if(str != null)
 						strPop = string.Format(str, iOpenLevel);
-					UIManager.Instance().OpenPopup(null, UICallback_NotOpenBenefitPopup, strPop, ePopupType.ePopup_Basic, ePopupButtonType.eOK);
+					UIManager.Instance().OpenPopup(null, UICallback_NotOpenBenefitPopup, strPop);
 				}
 			}
 		}

@@ -54,7 +54,6 @@ public class GameModelDraw
 	protected float m_fAlpha = 1.0f;
 	protected bool m_bGray;
 	protected Color m_RGBColor = Color.white;
-	protected Color m_NowColor = Color.white;
 	protected float m_fRGBBias;
 
 	protected class Bunshin
@@ -850,10 +849,13 @@ public class GameModelDraw
 	//=================================================================================
 	// 셰이더
 	//=================================================================================
-	// 모델 재질 색 (그림이 없으면 값만 기억)
+	// 모델 재질 색
 	protected void SetColor(Color pColor)
 	{
-		m_NowColor = pColor;
+		if (m_pOwnerModel == null)
+			return;
+		foreach (Renderer pRenderer in m_pOwnerModel.GetComponentsInChildren<Renderer>(true))
+			pRenderer.material.SetColor("_Color", pColor);
 	}
 
 	public bool ChangeObjTexture(string strObjName, Texture2D pTex)

@@ -6,8 +6,8 @@ using UnityEngine;
 /// </summary>
 public class RaidPartyUI : UIBase
 {
-	RAID_RANKING_DATA m_pRanker;
-	bool m_bRanker = false;
+	// the player whom the visit button visits (empty: none)
+	protected string m_strVisitName = string.Empty;
 
 	/// <summary>
 	/// Puts the panel (its "PartyPanel" when there is one) at vPos.
@@ -24,22 +24,22 @@ public class RaidPartyUI : UIBase
 	/// </summary>
 	public void SetUI(JCRaid pRaid, int iSel)
 	{
-		m_bRanker = false;
+		m_strVisitName = string.Empty;
 		if (pRaid == null || iSel < 0 || iSel >= pRaid.m_RankingData.Length) return;
 
-		m_pRanker = pRaid.m_RankingData[iSel];
-		m_bRanker = string.IsNullOrEmpty(m_pRanker.m_NickName) == false;
+		RAID_RANKING_DATA pRanker = pRaid.m_RankingData[iSel];
+		m_strVisitName = pRanker.m_NickName;
 
 		UILabel pLabel = FindChild<UILabel>("RankLabel");
 		if (pLabel != null) pLabel.text = (iSel + 1).ToString();
 		pLabel = FindChild<UILabel>("NameLabel");
-		if (pLabel != null) pLabel.text = m_pRanker.m_NickName;
+		if (pLabel != null) pLabel.text = pRanker.m_NickName;
 		pLabel = FindChild<UILabel>("LevelLabel");
-		if (pLabel != null) pLabel.text = DataManager.Instance().GetGameText("Word_LV") + m_pRanker.m_UserLevel;
+		if (pLabel != null) pLabel.text = DataManager.Instance().GetGameText("Word_LV") + pRanker.m_UserLevel;
 		pLabel = FindChild<UILabel>("DamageLabel");
-		if (pLabel != null) pLabel.text = m_pRanker.m_Damage.ToString();
+		if (pLabel != null) pLabel.text = pRanker.m_Damage.ToString();
 
-		SetEnabled(FindChild<UIButton>("VisitButton"), m_bRanker && m_pRanker.m_NickName != JCNetworkManager.Instance.GetNickName());
+		SetEnabled(FindChild<UIButton>("VisitButton"), string.IsNullOrEmpty(m_strVisitName) == false && m_strVisitName != JCNetworkManager.Instance.GetNickName());
 	}
 
 	public override void OnClick(GameObject gs)
@@ -47,7 +47,7 @@ public class RaidPartyUI : UIBase
 		switch (gs.name)
 		{
 		case "VisitButton":
-			if (m_bRanker) JCNetworkManager.Instance.SendUserVisiteReq(m_pRanker.m_NickName, OnVisit);
+			if (string.IsNullOrEmpty(m_strVisitName) == false) JCNetworkManager.Instance.SendUserVisiteReq(m_strVisitName, OnVisit);
 			break;
 		case "CloseButton":
 			CloseUI();
@@ -64,7 +64,7 @@ public class RaidPartyUI : UIBase
 
 	public override bool CloseUI()
 	{
-		UIManager.Instance().RemoveUI("RaidPartyUI");
+		UIManager.Instance().RemoveUI(m_strUIPanelName);
 		return true;
 	}
 }

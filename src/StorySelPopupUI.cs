@@ -133,7 +133,7 @@ public class StorySelPopupUI : UIBase
 							}
 						});
 				}
-			}, null, sText, ePopupType.ePopup_Basic);
+			}, null, sText);
 		}
 	}
 

@@ -841,13 +841,6 @@ public class UIManager : MonoBehaviour
                 return pClass;
             }
 
-        case "InvenItemUI":
-        case "InveItemUI":
-            {
-                InvenItemUI pClass = new InvenItemUI();
-                return pClass;
-            }
-
 		case "InvenBreakAllUI":
 			{
 				InvenBreakAllUI pClass = new InvenBreakAllUI();
@@ -1209,12 +1202,6 @@ public class UIManager : MonoBehaviour
                 return pClass;
             }
 
-        case "ShopRefreshUI":
-            {
-                ShopRefreshUI pClass = new ShopRefreshUI();
-                return pClass;
-            }
-
         case "ConquestShopUI":
             {
                 ConquestShopUI pClass = new ConquestShopUI();
@@ -1412,12 +1399,6 @@ public class UIManager : MonoBehaviour
 				return pClass;
 			}
 
-		case "ExploreCoinBuyUI":
-			{
-				ExploreCoinBuyUI pClass = new ExploreCoinBuyUI();
-				return pClass;
-			}
-
 		case "ExploreStartUI":
 			{
 				ExploreStartUI pClass = new ExploreStartUI();
@@ -1590,12 +1571,6 @@ public class UIManager : MonoBehaviour
                 return pClass;
             }
 
-		case "ConquestUI":
-            {
-                ConquestUI pClass = new ConquestUI();
-                return pClass;
-            }
-
 		case "ConquestRaidStartUI":
 			{
 				NewconquestRaidStartUI pClass = new NewconquestRaidStartUI();
@@ -1678,12 +1653,6 @@ public class UIManager : MonoBehaviour
 		case "EventNewYearDiceUI":
 			{
 				EventNewYearDiceUI pClass = new EventNewYearDiceUI();
-				return pClass;
-			}
-
-		case "WonderMarbleUI":
-			{
-				WonderMarbleUI pClass = new WonderMarbleUI();
 				return pClass;
 			}
 

@@ -153,14 +153,15 @@ namespace Server
 
 		/// <summary>
 		/// Points the client here: IPConfig.txt in its persistent data folder (marker line, host,
-		/// port; read once when JCLoginNetworkManager is first used, so call this before) and the
-		/// connectivity-check URL.
+		/// port; read once when JCLoginNetworkManager is first used, so call this before), the
+		/// connectivity-check URL and the notice addresses.
 		/// </summary>
 		public void PointClient(string strPersistentDataPath)
 		{
 			WriteIPConfig(strPersistentDataPath, m_iLoginPort);
 			JCNetworkSocket.m_strCheckInternetURL = GetCheckURL();
 			PopupUI.m_strNoticeURL = "http://127.0.0.1:" + m_iHttpPort + "/";
+			Define.NOTICE_URL = PopupUI.m_strNoticeURL + "notice.html";
 		}
 
 		public static void WriteIPConfig(string strPersistentDataPath, int iLoginPort)

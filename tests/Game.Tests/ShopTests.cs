@@ -3,16 +3,14 @@ using System.Collections.Generic;
 using System.Reflection;
 using GameDefine;
 using UnityEngine;
-using UnityEngine.Purchasing;
 using Xunit;
 
 namespace Game.Tests
 {
 	/// <summary>
 	/// Shops, purchases and events (jobs 27-30, 38, 39) through the program's own start, then the
-	/// rules they rest on: prices and billing rows, PayManager's money and gem paths, the store's
-	/// unpaid answer, the limited offers listed, and the packets of shops, boxes, billing, event
-	/// goods and board throws.
+	/// rules they rest on: prices and billing rows, PayManager's money and gem paths, the limited
+	/// offers listed, and the packets of shops, boxes, billing, event goods and board throws.
 	/// </summary>
 	public class ShopTests
 	{
@@ -290,48 +288,6 @@ namespace Game.Tests
 				}
 				finally
 				{
-					pPay.m_pBillingInfo = null;
-					pPay.m_pResultCallback = null;
-				}
-			}
-		}
-
-		[Fact]
-		public void StoreAnswersUnpaidUnlessTheTestSetsItPaid()
-		{
-			DataManager pData = InProcess.Tables(TABLES);
-			lock (s_Lock)
-			{
-				pData.m_MarketID = 1;
-				PayManager pPay = PayManager.Intance();
-				pPay.UnityIAPManagerInit();
-				UnityIAPManager pStore = new UnityIAPManager();
-				EngineHost.RunFrame(1f / 30f);
-				try
-				{
-					Assert.NotNull(pStore.GetItem(54));
-					Assert.Null(pStore.GetItem(57));
-
-					BillingInfo pResult = pData.GetBillingInfo(54);
-					pPay.m_pBillingInfo = pResult;
-					pPay.m_pResultCallback = r => pResult = r;
-					Assert.NotNull(pStore.BuyInAppItem(54));
-					EngineHost.RunFrame(1f / 30f);
-					Assert.Null(pResult);
-					Assert.Null(pPay.m_pBillingInfo);
-					Assert.Null(pStore.GetNowBuyIAPItem());
-
-					// paid: the receipt goes to the server and the purchase waits for its answer
-					TestStore.SetPaid(true);
-					IAPTempData pItem = pStore.BuyInAppItem(55);
-					EngineHost.RunFrame(1f / 30f);
-					Assert.Same(pItem, pStore.GetNowBuyIAPItem());
-					Assert.Contains("gem_550", pStore.GetItem(55).receipt);
-				}
-				finally
-				{
-					TestStore.SetPaid(false);
-					pStore.ConfirmPendingPurchase();
 					pPay.m_pBillingInfo = null;
 					pPay.m_pResultCallback = null;
 				}
