@@ -1,25 +1,22 @@
 using UnityEngine;
 
 /// <summary>
-/// Result of a conquest tower floor: win or defeat, the score handed in, the heroes' state after
-/// the fight and the rewards found ("RewardIcon1".."RewardIcon5"); leaving goes back to the tower.
+/// Result of a conquest tower floor: win or defeat (as RaidResultUI shows it), the score handed in,
+/// the heroes' state after the fight and the rewards found ("RewardIcon1".."RewardIcon5"); leaving
+/// goes back to the tower as RaidResultUI leaves.
 /// </summary>
-public class ConquestResultUI : ResultUI
+public class ConquestResultUI : RaidResultUI
 {
 	public override void SetWinResult(EBattleResultType eResult, int iScore)
 	{
 		base.SetWinResult(eResult, iScore);
-		m_iScore = iScore;
-
-		bool bWin = eResult == EBattleResultType.EBattleResultType_Win;
-		SetActive(FindChild("WinSprite"), bWin);
-		SetActive(FindChild("DefeatSprite"), bWin == false);
 
 		UILabel pLabel = FindChild<UILabel>("ScoreLabel");
 		if (pLabel != null) pLabel.text = iScore.ToString();
 
 		SetConquestHeroInfo(m_pParent);
 
+		bool bWin = eResult == EBattleResultType.EBattleResultType_Win;
 		JCNetworkManager pNet = JCNetworkManager.Instance;
 		for (int i = 0; i < 5; i++)
 		{
@@ -34,25 +31,5 @@ public class ConquestResultUI : ResultUI
 				SetActive(pIcon, false);
 			}
 		}
-	}
-
-	public override void OnClick(GameObject gs)
-	{
-		if (gs.name == "QuitButton" || gs.name == "OKButton")
-		{
-			CloseUI();
-		}
-	}
-
-	public override bool CloseUI()
-	{
-		SceneManager pSceneManager = SceneManager.Instance();
-		if (pSceneManager == null) return true;
-
-		pSceneManager.ChangeScene(SceneType.EScene_Lobby);
-
-		LobbyScene pScene = pSceneManager.GetScene(SceneType.EScene_Lobby) as LobbyScene;
-		if (pScene != null) pScene.m_iReplayStageType = EPlaySlotType.EPlaySlotType_Conquest;
-		return true;
 	}
 }

@@ -1,9 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// Result of a boss fight: raid, conquest guardian raid or guild maze. Shows the damage dealt
-/// (the score handed in), in the guild maze the total damage and the last-blow mark, and the
-/// guardian's reward; leaving goes back to the lobby on the mode played.
+/// Result of a boss fight: raid, conquest guardian raid or guild maze. Shows win or defeat, the
+/// damage dealt (the score handed in), in the guild maze the total damage and the last-blow mark,
+/// and the guardian's reward; leaving goes back to the lobby on the mode played. The tower floor's
+/// and the guild war's results show and leave the same way.
 /// </summary>
 public class RaidResultUI : ResultUI
 {

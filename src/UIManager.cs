@@ -1139,6 +1139,7 @@ public class UIManager : MonoBehaviour
             }
 
 
+        case "EvolutionUI":
         case "SynthesisUI":
 			{
 				SynthesisUI pClass = new SynthesisUI();

@@ -78,6 +78,7 @@ namespace Game.Tests
 				// the battle, its end answer (the attacks left) and back to the guild
 				strScreen = p.WaitFor("GuildWarResultUI(Clone)/AttackCountLabel");
 				Assert.Contains("GuildWarResultUI(Clone)/AttackCountLabel \"2/3\"", strScreen);
+				Assert.Contains("GuildWarResultUI(Clone)/WinSprite [Win]", strScreen);
 				Assert.Contains("GuildWarResultUI(Clone)/EnemyLabel \"Lv.25 Merlin\"", strScreen);
 				Assert.Contains("JPPacketSetGuildWarStartBattleReq", p.Log());
 				Assert.Contains("JPPacketSetGuildWarEndBattleReq", p.Log());
@@ -119,7 +120,7 @@ namespace Game.Tests
 				Assert.Contains("RaidResultUI(Clone)/DamageLabel \"8000\"", strScreen);
 				Assert.Contains("RaidResultUI(Clone)/TotalDamageLabel \"20000\"", strScreen);
 				Assert.Contains("JPPacketGuildMazeEndReq", p.Log());
-				p.Tap("RaidResultUI(Clone)/OKButton");
+				p.Tap("RaidResultUI(Clone)/QuitButton");
 				p.WaitFor("GuildMazeLobbyUI(Clone)/GuildMazeTitleLabel \"Floor 3\"");
 
 				// the guild's records: this floor's damage and ranks

@@ -167,6 +167,9 @@ namespace Game.Tests
 				int iFrom = p.Log().Length;
 				p.Tap("RaidStartUI(Clone)/StartButton");
 				strScreen = p.WaitFor("RaidResultUI(Clone)/DamageLabel \"42000\"", 3000);
+				Assert.Contains("RaidResultUI(Clone)/WinSprite [Win]", strScreen);
+				Assert.DoesNotContain("DefeatSprite", strScreen);
+				Assert.DoesNotContain("RewardIcon", strScreen);	// a raid's result has no reward of its own
 				Assert.Matches("send - \\(\\d+\\)JPPacketRaidStartReq(.|\n)*send - \\(\\d+\\)JPPacketRaidEndReq", p.Log().Substring(iFrom));
 
 				p.Tap("RaidResultUI(Clone)/QuitButton");
@@ -218,6 +221,11 @@ namespace Game.Tests
 				iFrom = p.Log().Length;
 				p.Tap("ConquestStartUI(Clone)/StartButton");
 				strScreen = p.WaitFor("ConquestResultUI(Clone)/ScoreLabel \"3\"", 3000);
+				Assert.Contains("ConquestResultUI(Clone)/WinSprite [Win]", strScreen);
+				Assert.Contains("ConquestResultUI(Clone)/RewardIcon1/QuantityLabel \"100\"", strScreen);	// gold
+				Assert.Contains("ConquestResultUI(Clone)/RewardIcon2/NameLabel \"[ffffff]Bronze Badge[-]\"", strScreen);
+				Assert.Contains("ConquestResultUI(Clone)/RewardIcon2/QuantityLabel \"x1\"", strScreen);
+				Assert.DoesNotContain("RewardIcon3", strScreen);
 				Assert.Matches("send - \\(\\d+\\)JPPacketConquestStartReq(.|\n)*send - \\(\\d+\\)JPPacketConquestEndReq", p.Log().Substring(iFrom));
 
 				p.Tap("ConquestResultUI(Clone)/QuitButton");
@@ -259,7 +267,10 @@ namespace Game.Tests
 
 				iFrom = p.Log().Length;
 				p.Tap("ConquestRaidStartUI(Clone)/StartButton");
-				p.WaitFor("RaidResultUI(Clone)/DamageLabel \"56000\"", 3000);
+				strScreen = p.WaitFor("RaidResultUI(Clone)/DamageLabel \"56000\"", 3000);
+				Assert.Contains("RaidResultUI(Clone)/DefeatSprite [Defeat]", strScreen);
+				Assert.Contains("RaidResultUI(Clone)/RewardIcon/NameLabel \"[c86cff]Gem[-]\"", strScreen);
+				Assert.Contains("RaidResultUI(Clone)/RewardIcon/QuantityLabel \"x20\"", strScreen);
 				Assert.Matches("send - \\(\\d+\\)JPPacketConquestSlotReq(.|\n)*send - \\(\\d+\\)JPPacketConquestRaidStartReq(.|\n)*send - \\(\\d+\\)JPPacketConquestRaidEndReq", p.Log().Substring(iFrom));
 
 				p.Tap("RaidResultUI(Clone)/QuitButton");

@@ -15,6 +15,7 @@ namespace Game.Tests
 	public class ShopTests
 	{
 		const string GOTCHA = "GotchaUI(Clone)/AllPanel/";
+		const string SHORTAGE = "EnoughMoneyPoupUI(Clone)/";
 		const string GEMLIST = "PurchaseGemUI(Clone)/PurchasePanel/Scroll/Grid/Item0/Element/ItemButton1";
 
 		[Fact]
@@ -25,6 +26,18 @@ namespace Game.Tests
 				p.LoginToLobby();
 				p.Tap("LobbyUI(Clone)/GotchaButton");
 				p.WaitFor(GOTCHA + "Button2/Price/PriceLabel \"150\"");
+				// ten pulls cost more gems than there are: the shortage popup; cancel closes it, OK opens the gem shop
+				p.Tap(GOTCHA + "Button1");
+				Assert.Matches("EnoughMoneyPoupUI\\(Clone\\)/Text \".+\"", p.WaitFor(SHORTAGE + "TwoButtons/PopupCancelButton"));
+				p.Tap(SHORTAGE + "TwoButtons/PopupCancelButton");
+				p.Frames(10);
+				Assert.DoesNotContain(SHORTAGE, p.Screen());
+				p.Tap(GOTCHA + "Button1");
+				p.WaitFor(SHORTAGE + "TwoButtons/PopupOKButton");
+				p.Tap(SHORTAGE + "TwoButtons/PopupOKButton");
+				Assert.DoesNotContain(SHORTAGE, p.WaitFor("PurchaseGemUI(Clone)/CloseButton"));
+				p.Tap("PurchaseGemUI(Clone)/CloseButton");
+
 				p.Tap(GOTCHA + "Button2");
 				p.WaitFor("AddCoinPopupUI(Clone)/HaveLabel \"300\"");
 				p.Tap("AddCoinPopupUI(Clone)/TwoButtons/PopupOKButton");
@@ -190,6 +203,9 @@ namespace Game.Tests
 				p.Tap("LobbyUI(Clone)/LuckyBagButton");
 				string strScreen = p.WaitFor("LimitedEdition(Clone)/LimitedPanel1/TitleLabel \"Hero Offer\"");
 				Assert.Contains("LimitedEdition(Clone)/LimitedPanel1/RefundRegulation/RefundRegulation1Label \"Up to 1 a day (bought 0/1).\"", strScreen);
+				// the discounted offer's buy button (ButtonType1's); the store answers unpaid
+				p.Tap("LimitedEdition(Clone)/LimitedPanel1/ButtonType1/VipBuyButton");
+				p.WaitForLog("JPPacketBillingVerifyAck PayManager.OnBuyItem EErrorType_BillingFailed");
 				p.Tap("LimitedEdition(Clone)/LimitedPanel1/CloseButton");
 				p.WaitFor("LimitedEdition(Clone)/LimitedPanel2/RefundRegulationLabel \"A bundle of 2 offers, 1 each a day.\"");
 				p.Tap("LimitedEdition(Clone)/LimitedPanel2/CloseButton");

@@ -2,7 +2,8 @@
 // Each line is one child object (".": the root itself): tabs for its depth under the root, its name, then the types of its components
 // (a word "inactive" makes it start inactive, "tag=X" gives it tag X, "clip=S" gives its Animator a clip of S
 // seconds, "pos=X,Y,Z" places it there under its parent, "clipRange=W,H" gives its UIPanel a clip area of that
-// size, "checked" (after UICheckbox) starts its check box checked; a name with spaces is quoted); "//" lines are comments. Its copies behave as in Unity: what the file doesn't list isn't there.
+// size, "checked" (after UICheckbox) starts its check box checked, "sprite=S" gives its UISprite the sprite S; a name
+// with spaces is quoted); "//" lines are comments. Its copies behave as in Unity: what the file doesn't list isn't there.
 // A level is viewed the same way: levels/<name>.prefab, see Level.
 using System;
 using System.Collections.Generic;
@@ -34,6 +35,7 @@ namespace UnityEngine
 					if (arr[i] == "inactive") go.SetActive(false);
 					else if (arr[i] == "checked") go.GetComponent<UICheckbox>().isChecked = true;
 					else if (arr[i].StartsWith("tag=")) go.tag = arr[i].Substring(4);
+					else if (arr[i].StartsWith("sprite=")) go.GetComponent<UISprite>().spriteName = arr[i].Substring(7);
 					else if (arr[i].StartsWith("clip=")) go.GetComponent<Animator>().runtimeAnimatorController = Clip(go.name, arr[i].Substring(5));
 					else if (arr[i].StartsWith("pos="))
 					{
