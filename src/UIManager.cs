@@ -841,13 +841,6 @@ public class UIManager : MonoBehaviour
                 return pClass;
             }
 
-        case "InvenItemUI":
-        case "InveItemUI":
-            {
-                InvenItemUI pClass = new InvenItemUI();
-                return pClass;
-            }
-
 		case "InvenBreakAllUI":
 			{
 				InvenBreakAllUI pClass = new InvenBreakAllUI();
@@ -1146,6 +1139,7 @@ public class UIManager : MonoBehaviour
             }
 
 
+        case "EvolutionUI":
         case "SynthesisUI":
 			{
 				SynthesisUI pClass = new SynthesisUI();
@@ -1206,12 +1200,6 @@ public class UIManager : MonoBehaviour
         case "ShopUI":
             {
                 ShopUI pClass = new ShopUI();
-                return pClass;
-            }
-
-        case "ShopRefreshUI":
-            {
-                ShopRefreshUI pClass = new ShopRefreshUI();
                 return pClass;
             }
 
@@ -1412,12 +1400,6 @@ public class UIManager : MonoBehaviour
 				return pClass;
 			}
 
-		case "ExploreCoinBuyUI":
-			{
-				ExploreCoinBuyUI pClass = new ExploreCoinBuyUI();
-				return pClass;
-			}
-
 		case "ExploreStartUI":
 			{
 				ExploreStartUI pClass = new ExploreStartUI();
@@ -1590,12 +1572,6 @@ public class UIManager : MonoBehaviour
                 return pClass;
             }
 
-		case "ConquestUI":
-            {
-                ConquestUI pClass = new ConquestUI();
-                return pClass;
-            }
-
 		case "ConquestRaidStartUI":
 			{
 				NewconquestRaidStartUI pClass = new NewconquestRaidStartUI();
@@ -1678,12 +1654,6 @@ public class UIManager : MonoBehaviour
 		case "EventNewYearDiceUI":
 			{
 				EventNewYearDiceUI pClass = new EventNewYearDiceUI();
-				return pClass;
-			}
-
-		case "WonderMarbleUI":
-			{
-				WonderMarbleUI pClass = new WonderMarbleUI();
 				return pClass;
 			}
 

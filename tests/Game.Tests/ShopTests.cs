@@ -3,20 +3,19 @@ using System.Collections.Generic;
 using System.Reflection;
 using GameDefine;
 using UnityEngine;
-using UnityEngine.Purchasing;
 using Xunit;
 
 namespace Game.Tests
 {
 	/// <summary>
 	/// Shops, purchases and events (jobs 27-30, 38, 39) through the program's own start, then the
-	/// rules they rest on: prices and billing rows, PayManager's money and gem paths, the store's
-	/// unpaid answer, the limited offers listed, and the packets of shops, boxes, billing, event
-	/// goods and board throws.
+	/// rules they rest on: prices and billing rows, PayManager's money and gem paths, the limited
+	/// offers listed, and the packets of shops, boxes, billing, event goods and board throws.
 	/// </summary>
 	public class ShopTests
 	{
 		const string GOTCHA = "GotchaUI(Clone)/AllPanel/";
+		const string SHORTAGE = "EnoughMoneyPoupUI(Clone)/";
 		const string GEMLIST = "PurchaseGemUI(Clone)/PurchasePanel/Scroll/Grid/Item0/Element/ItemButton1";
 
 		[Fact]
@@ -27,6 +26,18 @@ namespace Game.Tests
 				p.LoginToLobby();
 				p.Tap("LobbyUI(Clone)/GotchaButton");
 				p.WaitFor(GOTCHA + "Button2/Price/PriceLabel \"150\"");
+				// ten pulls cost more gems than there are: the shortage popup; cancel closes it, OK opens the gem shop
+				p.Tap(GOTCHA + "Button1");
+				Assert.Matches("EnoughMoneyPoupUI\\(Clone\\)/Text \".+\"", p.WaitFor(SHORTAGE + "TwoButtons/PopupCancelButton"));
+				p.Tap(SHORTAGE + "TwoButtons/PopupCancelButton");
+				p.Frames(10);
+				Assert.DoesNotContain(SHORTAGE, p.Screen());
+				p.Tap(GOTCHA + "Button1");
+				p.WaitFor(SHORTAGE + "TwoButtons/PopupOKButton");
+				p.Tap(SHORTAGE + "TwoButtons/PopupOKButton");
+				Assert.DoesNotContain(SHORTAGE, p.WaitFor("PurchaseGemUI(Clone)/CloseButton"));
+				p.Tap("PurchaseGemUI(Clone)/CloseButton");
+
 				p.Tap(GOTCHA + "Button2");
 				p.WaitFor("AddCoinPopupUI(Clone)/HaveLabel \"300\"");
 				p.Tap("AddCoinPopupUI(Clone)/TwoButtons/PopupOKButton");
@@ -192,6 +203,9 @@ namespace Game.Tests
 				p.Tap("LobbyUI(Clone)/LuckyBagButton");
 				string strScreen = p.WaitFor("LimitedEdition(Clone)/LimitedPanel1/TitleLabel \"Hero Offer\"");
 				Assert.Contains("LimitedEdition(Clone)/LimitedPanel1/RefundRegulation/RefundRegulation1Label \"Up to 1 a day (bought 0/1).\"", strScreen);
+				// the discounted offer's buy button (ButtonType1's); the store answers unpaid
+				p.Tap("LimitedEdition(Clone)/LimitedPanel1/ButtonType1/VipBuyButton");
+				p.WaitForLog("JPPacketBillingVerifyAck PayManager.OnBuyItem EErrorType_BillingFailed");
 				p.Tap("LimitedEdition(Clone)/LimitedPanel1/CloseButton");
 				p.WaitFor("LimitedEdition(Clone)/LimitedPanel2/RefundRegulationLabel \"A bundle of 2 offers, 1 each a day.\"");
 				p.Tap("LimitedEdition(Clone)/LimitedPanel2/CloseButton");
@@ -290,48 +304,6 @@ namespace Game.Tests
 				}
 				finally
 				{
-					pPay.m_pBillingInfo = null;
-					pPay.m_pResultCallback = null;
-				}
-			}
-		}
-
-		[Fact]
-		public void StoreAnswersUnpaidUnlessTheTestSetsItPaid()
-		{
-			DataManager pData = InProcess.Tables(TABLES);
-			lock (s_Lock)
-			{
-				pData.m_MarketID = 1;
-				PayManager pPay = PayManager.Intance();
-				pPay.UnityIAPManagerInit();
-				UnityIAPManager pStore = new UnityIAPManager();
-				EngineHost.RunFrame(1f / 30f);
-				try
-				{
-					Assert.NotNull(pStore.GetItem(54));
-					Assert.Null(pStore.GetItem(57));
-
-					BillingInfo pResult = pData.GetBillingInfo(54);
-					pPay.m_pBillingInfo = pResult;
-					pPay.m_pResultCallback = r => pResult = r;
-					Assert.NotNull(pStore.BuyInAppItem(54));
-					EngineHost.RunFrame(1f / 30f);
-					Assert.Null(pResult);
-					Assert.Null(pPay.m_pBillingInfo);
-					Assert.Null(pStore.GetNowBuyIAPItem());
-
-					// paid: the receipt goes to the server and the purchase waits for its answer
-					TestStore.SetPaid(true);
-					IAPTempData pItem = pStore.BuyInAppItem(55);
-					EngineHost.RunFrame(1f / 30f);
-					Assert.Same(pItem, pStore.GetNowBuyIAPItem());
-					Assert.Contains("gem_550", pStore.GetItem(55).receipt);
-				}
-				finally
-				{
-					TestStore.SetPaid(false);
-					pStore.ConfirmPendingPurchase();
 					pPay.m_pBillingInfo = null;
 					pPay.m_pResultCallback = null;
 				}

@@ -1,6 +1,4 @@
-// Billing stand-in (Unity IAP): the store. Every purchase answers unpaid (PaymentDeclined) on the next frame,
-// unless a test has called TestStore.SetPaid(true); then the purchase is paid with a receipt of this store.
-using System;
+// Billing stand-in (Unity IAP): the store. Every purchase answers unpaid (PaymentDeclined) on the next frame.
 
 namespace UnityEngine.Purchasing
 {
@@ -15,13 +13,7 @@ namespace UnityEngine.Purchasing
 
 		public void InitiatePurchase(Product product)
 		{
-			if (!TestStore.s_bPaid)
-			{
-				EngineHost.Later(() => m_pListener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined));
-				return;
-			}
-			product.receipt = "{\"Store\":\"TestStore\",\"TransactionID\":\"" + Guid.NewGuid().ToString("N") + "\",\"Payload\":\"" + product.definition.id + "\"}";
-			EngineHost.Later(() => m_pListener.ProcessPurchase(new PurchaseEventArgs(product)));
+			EngineHost.Later(() => m_pListener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined));
 		}
 
 		public void ConfirmPendingPurchase(Product product)
