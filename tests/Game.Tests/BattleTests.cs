@@ -40,7 +40,14 @@ namespace Game.Tests
 		{
 			using (PlayerSession p = new PlayerSession("Hero"))
 			{
-				ToStageStart(p, "FernanContinent", 1);
+				// stage 3 has 2 stars: no instant clear
+				ToStageStart(p, "FernanContinent", 3);
+				p.Tap("MapStartUI(Clone)/CompletePanel/CompleteButton");
+				Assert.Contains("popupUI(Clone)/Text \"Instant clear needs 3 stars on this stage.\"", p.WaitFor("popupUI(Clone)/OneButton/PopupOKButton"));
+				p.Tap("popupUI(Clone)/OneButton/PopupOKButton");
+				p.Tap("MapStartUI(Clone)/CloseButton");
+				p.Tap("MapSelUI(Clone)/Camera/Panel/Stage1");
+				p.WaitFor("MapStartUI(Clone)/StartButton");
 				p.Tap("MapStartUI(Clone)/CompletePanel/CompleteButton");
 				p.WaitFor("AddCoinPopupUI(Clone)/TwoButtons/PopupOKButton");
 				p.Tap("AddCoinPopupUI(Clone)/TwoButtons/PopupOKButton");

@@ -127,8 +127,15 @@ namespace Game.Tests
 				Assert.Contains(strStone + "/QuantityLabel \"x17\"", strScreen);
 				Assert.Contains("JPPacketMakingHeroesScrollReq: heroes 0, pieces 0, given 1, spent 1002x5", p.Log());
 
-				// back to the lobby, where the alchemist fuses ten Archer stones into a Knight one for 1000 gold
+				// six stones: more than one scroll, short of two
 				p.Tap("SynthesisUI(Clone)/ConfirmButton");
+				for (int i = 0; i < 6; i++)
+					p.Tap(strStone);
+				p.Tap("SynthesisUI(Clone)/AllUi/SynthesisButton");
+				Assert.Contains("popupUI(Clone)/Text \"Add 4 more to make 2 at once.\"", p.WaitFor("popupUI(Clone)/OneButton/PopupOKButton"));
+				p.Tap("popupUI(Clone)/OneButton/PopupOKButton");
+
+				// back to the lobby, where the alchemist fuses ten Archer stones into a Knight one for 1000 gold
 				p.Tap("SynthesisUI(Clone)/AllUi/CloseButton");
 				p.WaitFor("InvenUI(Clone)/CloseButton");
 				p.Tap("InvenUI(Clone)/CloseButton");
