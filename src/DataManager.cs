@@ -235,6 +235,8 @@ public partial class DataManager : MonoBehaviour
 
 	IEnumerator ReadGameTextProc()
 	{
+		// The file is picked a frame later, once the caller has switched the language code.
+		yield return null;
 		string strText = null;
 		yield return ReadLocalText(GetGameTextFile(), (string strRead) => strText = strRead);
 

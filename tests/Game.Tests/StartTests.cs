@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -245,11 +247,12 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>J41: the menu's options: a changed option is saved and sent, the language list, the credits roll, and the web page notice.</summary>
+		/// <summary>J41: the menu's options: a changed option is saved and sent, the language list, the credits roll, the web page notice, and a switch to English and back reads each language's text.</summary>
 		[Fact]
 		public void OptionChangeIsSavedAndTheMenuPagesOpen()
 		{
-			using (PlayerSession p = new PlayerSession("Hero"))
+			// the English text's notice title tells which file was read
+			using (PlayerSession p = new PlayerSession("Hero", PlayerSession.Edit("Resources/ds_jpn/gametext_en.txt", "\nNotice\tNotice\n", "\nNotice\tNotice (en)\n")))
 			{
 				OpenMenu(p);
 				p.Tap("MenuPopupUI(Clone)/OptionButton");
@@ -283,10 +286,50 @@ namespace Game.Tests
 				p.Tap("noticeui(Clone)/CloseButton");
 				p.Frames(10);
 				Assert.DoesNotContain("WebViewObject", p.Screen());
+
+				Assert.Contains("noticeui(Clone)/TitleLabel \"Notice (en)\"", SwitchLanguage(p, "Eng"));
+				Assert.Contains("noticeui(Clone)/TitleLabel \"Notice\"", SwitchLanguage(p, "Jpn"));
 			}
 		}
 
+		// the menu's options, the language screen's check box, its text read (the chat channel follows), back to the menu; the web page notice
+		static string SwitchLanguage(PlayerSession p, string strLanguage)
+		{
+			p.Tap("MenuPopupUI(Clone)/OptionButton");
+			p.WaitFor("OptionUI(Clone)/GamePanel/LanguageButton");
+			p.Tap("OptionUI(Clone)/GamePanel/LanguageButton");
+			p.WaitFor("LanguageUI(Clone)/CloseButton");
+			int iFrom = p.Log().Length;
+			p.Tap("LanguageUI(Clone)/" + strLanguage + "/" + strLanguage);
+			p.WaitForLog("JPPacketEnterChatChannelReq", iFrom);
+			p.Tap("LanguageUI(Clone)/CloseButton");
+			p.Tap("OptionUI(Clone)/CloseButton");
+			p.WaitFor("MenuPopupUI(Clone)/WebSiteButton");
+			p.Tap("MenuPopupUI(Clone)/WebSiteButton");
+			string strScreen = p.WaitFor("noticeui(Clone)/TitleLabel");
+			p.Tap("noticeui(Clone)/CloseButton");
+			return strScreen;
+		}
+
 		// ---- rules these jobs rest on (in-process)
+
+		/// <summary>Every text id that src looks up by a literal has a line in the game text of each language the language screen offers (Jpn, Eng).</summary>
+		[Fact]
+		public void GameTextOfEachLanguageHoldsEveryIdTheCodeLooksUp()
+		{
+			HashSet<string> lstIds = new HashSet<string>();
+			foreach (string strFile in Directory.GetFiles(Path.Combine(PlayerSession.Root, "src"), "*.cs", SearchOption.AllDirectories))
+				foreach (Match m in Regex.Matches(File.ReadAllText(strFile), "\\bGet(?:GameText|WarringText)\\(\\s*\"([^\"]+)\"\\s*\\)"))
+					lstIds.Add(m.Groups[1].Value);
+			Assert.True(lstIds.Count > 500, lstIds.Count + " ids");
+			foreach (string strLanguage in new[] { "ja", "en" })
+			{
+				HashSet<string> lstMissing = new HashSet<string>(lstIds);
+				foreach (string strLine in File.ReadAllLines(Path.Combine(PlayerSession.Root, "data", "Resources", "ds_jpn", "gametext_" + strLanguage + ".txt")))
+					if (strLine.IndexOf('\t') > 0) lstMissing.Remove(strLine.Substring(0, strLine.IndexOf('\t')));
+				Assert.True(lstMissing.Count == 0, strLanguage + " lacks " + string.Join(", ", lstMissing));
+			}
+		}
 
 		/// <summary>The packets of these jobs read back what was written, and Crypt leaves the header and undoes itself.</summary>
 		[Fact]
