@@ -2,7 +2,8 @@
 // Each line is one child object (".": the root itself): tabs for its depth under the root, its name, then the types of its components
 // (a word "inactive" makes it start inactive, "tag=X" gives it tag X, "clip=S" gives its Animator a clip of S
 // seconds, "pos=X,Y,Z" places it there under its parent, "clipRange=W,H" gives its UIPanel a clip area of that
-// size, "checked" (after UICheckbox) starts its check box checked; a name with spaces is quoted); "//" lines are comments. Its copies behave as in Unity: what the file doesn't list isn't there.
+// size whose top left corner is the panel's origin, where a list's first row sits, "checked" (after UICheckbox) starts its check box checked,
+// "radio=NAME" (after UICheckbox) puts it in the radio group of its nearest parent named NAME ("." the root); a name with spaces is quoted); "//" lines are comments. Its copies behave as in Unity: what the file doesn't list isn't there.
 // A level is viewed the same way: levels/<name>.prefab, see Level.
 using System;
 using System.Collections.Generic;
@@ -33,6 +34,7 @@ namespace UnityEngine
 				{
 					if (arr[i] == "inactive") go.SetActive(false);
 					else if (arr[i] == "checked") go.GetComponent<UICheckbox>().isChecked = true;
+					else if (arr[i].StartsWith("radio=")) go.GetComponent<UICheckbox>().radioButtonRoot = Ancestor(go.transform.parent, arr[i].Substring(6));
 					else if (arr[i].StartsWith("tag=")) go.tag = arr[i].Substring(4);
 					else if (arr[i].StartsWith("clip=")) go.GetComponent<Animator>().runtimeAnimatorController = Clip(go.name, arr[i].Substring(5));
 					else if (arr[i].StartsWith("pos="))
@@ -43,7 +45,7 @@ namespace UnityEngine
 					else if (arr[i].StartsWith("clipRange="))
 					{
 						string[] v = arr[i].Substring(10).Split(',');
-						go.GetComponent<UIPanel>().clipRange = new Vector4(0f, 0f, Number(v[0]), Number(v[1]));
+						go.GetComponent<UIPanel>().clipRange = new Vector4(Number(v[0]) / 2f, -Number(v[1]) / 2f, Number(v[0]), Number(v[1]));
 					}
 					else go.AddComponent(FindType(arr[i], strFile));
 				}
@@ -52,6 +54,12 @@ namespace UnityEngine
 				lstDepth.Add(go.transform);
 			}
 			return pRoot;
+		}
+
+		static Transform Ancestor(Transform t, string strName)
+		{
+			while (t.parent != null && t.name != strName) t = t.parent;
+			return t;
 		}
 
 		static float Number(string strValue)
