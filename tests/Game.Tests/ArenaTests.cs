@@ -115,12 +115,16 @@ namespace Game.Tests
 				p.WaitForLog(")JPPacketWorldArenaBanAck", iFrom);
 				p.Tap("VotePopupUI(Clone)/CloseButton");
 
+				// the rankings open on the ranks around mine, then the top ranks, one tab ticked
 				p.Tap("CombineArenaLobbyUI(Clone)/ListButton");
-				p.WaitFor("CombineArenaPopupUI(Clone)/SortTopRanker");
+				s = p.WaitFor("Grid/Item1/Element/ListUserNameLabel \"Neighbor\"");
+				Assert.Contains("Grid/Item0/Element/ListUserNameLabel \"Hero\"", s);
+				Assert.Contains("CombineArenaPopupUI(Clone)/SortMyRank (x)", s);
 				p.Tap("CombineArenaPopupUI(Clone)/SortTopRanker");
-				s = p.WaitFor("ListUserNameLabel \"Valkyrie\"");
+				s = p.WaitFor("Grid/Item1/Element/ListUserNameLabel \"Valkyrie\"");
 				Assert.Contains("Grid/Item0/Element/ListUserNameLabel \"Warlord\"", s);
 				Assert.Contains("Grid/Item0/Element/ListPointLabel \"2600 pts\"", s);
+				Assert.Contains("CombineArenaPopupUI(Clone)/SortMyRank ( )", s);
 				p.Tap("CombineArenaPopupUI(Clone)/CloseButton");
 
 				iFrom = p.Log().Length;

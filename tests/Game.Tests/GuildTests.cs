@@ -127,10 +127,12 @@ namespace Game.Tests
 				p.WaitFor("GuildScriptoriumUI(Clone)/List/List2");
 				p.Tap("GuildScriptoriumUI(Clone)/List/List2");
 				p.Tap("GuildScriptoriumUI(Clone)/MazeNowFloorPanel/AllAlllist");
-				strScreen = p.WaitFor("MazeNowFloorPanel/ListPanel/Scroll/Grid/Item0/Element/TotalPointLabel");
+				strScreen = p.WaitFor("MazeNowFloorPanel/ListPanel/Scroll/Grid/Item1/Element/TotalPointLabel");
 				Assert.Contains("Item0/Element/UserNameLabel \"Arthur\"", strScreen);
 				Assert.Contains("Item0/Element/TodayPointLabel \"15000\\n(15.00%)\"", strScreen);
 				Assert.Contains("Item0/Element/TotalPointLabel \"Rank 1\"", strScreen);
+				Assert.Contains("Item1/Element/UserNameLabel \"Gawain\"", strScreen);
+				Assert.Contains("GuildScriptoriumUI(Clone)/List/List1 ( )", strScreen);
 				p.Tap("GuildScriptoriumUI(Clone)/CloseButton");
 
 				// a helper hero for the guild, then the guild's helpers

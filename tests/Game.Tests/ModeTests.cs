@@ -78,6 +78,7 @@ namespace Game.Tests
 				Assert.Contains("DungeonInfo1/DungeonInfoActive/PlayCountLabel \"Entries 5/5\"", strScreen);
 				Assert.Contains("DungeonInfo1/DungeonTimeLabel \"[ffffff]Closes in", strScreen);
 				Assert.Contains("Item0/Element/ItemButton1/MenuLabel \"Level 1 (Lv.4)\"", strScreen);
+				Assert.Contains("Item1/Element/ItemButton1/MenuLabel \"Level 2 (Lv.6)\"", strScreen);
 
 				// the second group is open but has no entries left
 				p.Tap("DungeonUI(Clone)/DungeonTab2");
@@ -90,7 +91,7 @@ namespace Game.Tests
 
 				p.Tap("DungeonUI(Clone)/DungeonTab1");
 				p.WaitFor("DungeonInfo1/DungeonNameLabel \"Goblin Cave\"");
-				p.Tap("DungeonUI(Clone)/MenuPanel/Scroll/Grid/Item0/Element/ItemButton1");
+				p.Tap("DungeonUI(Clone)/MenuPanel/Scroll/Grid/Item1/Element/ItemButton1");		// level 2
 				strScreen = p.WaitFor("DungeonStartUI(Clone)/ChanceLeftLabel \"Entries left 5/5\"");
 				Assert.Contains("DungeonStartUI(Clone)/HeroIcon1/LevelLabel \"Lv.12\"", strScreen);
 

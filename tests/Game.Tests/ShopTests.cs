@@ -62,9 +62,10 @@ namespace Game.Tests
 			{
 				p.LoginToLobby();
 				p.Tap("ALLBG(Clone)/TopMenu/GemButton");
-				p.WaitFor(GEMLIST + "/NameLabel \"100 Gems\"");
-				p.Tap(GEMLIST);
-				string strScreen = p.WaitFor("popupUI(Clone)/Text \"The purchase was not completed. Nothing was charged.\"");
+				string strScreen = p.WaitFor(GEMLIST + "/NameLabel \"100 Gems\"");
+				Assert.Contains("Grid/Item2/Element/ItemButton1/NameLabel \"Monthly Card\"", strScreen);
+				p.Tap(GEMLIST.Replace("Item0", "Item1"));
+				strScreen = p.WaitFor("popupUI(Clone)/Text \"The purchase was not completed. Nothing was charged.\"");
 				Assert.Contains("ALLBG(Clone)/TopMenu/GemPoint \"300\"", strScreen);
 				Assert.Contains("JPPacketBillingVerifyAck PayManager.OnBuyItem EErrorType_BillingFailed", p.Log());
 			}

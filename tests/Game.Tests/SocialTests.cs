@@ -134,7 +134,7 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>J33: a mail's items are taken (it leaves the box, gems grow), then all friendship points at once.</summary>
+		/// <summary>J33: both mails show, the second one's gold is taken (it leaves the box, gold grows), then all friendship points at once (one tab ticked).</summary>
 		[Fact]
 		public void MailItemsAndFriendshipPointsAreTaken()
 		{
@@ -142,29 +142,32 @@ namespace Game.Tests
 			{
 				p.LoginToLobby();
 				p.Tap("LobbyUI(Clone)/MailButton");
-				string strRow = "MailUI(Clone)/NomalGroup/Scroll/Grid/Item0/Element/";
-				string strScreen = p.WaitFor(strRow + "MailContentLabel \"Good luck in the arena!\"");
-				Assert.Contains(strRow + "Item1/QuantityLabel \"x30\"", strScreen);
-				Assert.Contains(strRow + "Remain/RemainLabel \"1 hours left\"", strScreen);
+				string strRow = "MailUI(Clone)/NomalGroup/Scroll/Grid/Item1/Element/";
+				string strScreen = p.WaitFor(strRow + "MailContentLabel \"Welcome to the game! Here is a gift.\"");
+				Assert.Contains("Grid/Item0/Element/MailContentLabel \"Good luck in the arena!\"", strScreen);
+				Assert.Contains(strRow + "Item1/QuantityLabel \"1000\"", strScreen);
+				Assert.Contains(strRow + "Remain/RemainLabel \"6 days left\"", strScreen);
+				Assert.Contains("MailUI(Clone)/SortNormal (x)", strScreen);
 
 				int iFrom = p.Log().Length;
 				p.Tap(strRow + "CompleteButton");
-				strScreen = p.WaitFor(strRow + "MailContentLabel \"Welcome to the game! Here is a gift.\"");
+				strScreen = p.WaitFor("ALLBG(Clone)/TopMenu/GoldPoint \"26000\"");
 				Assert.Contains("JPPacketMailBoxReceiveReq", p.Log().Substring(iFrom));
-				Assert.Contains("AcceptAllUI(Clone)/AceptConfirm/Item2/ItemButton1/QuantityLabel \"x30\"", strScreen);
-				Assert.Contains("ALLBG(Clone)/TopMenu/GemPoint \"330\"", strScreen);
-				Assert.DoesNotContain("Good luck in the arena!", strScreen);
+				Assert.Contains("AcceptAllUI(Clone)/AceptConfirm/Item1/ItemButton1/QuantityLabel \"1000\"", strScreen);
+				Assert.DoesNotContain("Welcome to the game!", strScreen);
 
 				p.Tap("AcceptAllUI(Clone)/AceptConfirm/CloseButton");
 				p.Tap("MailUI(Clone)/SortEvent");
-				Assert.Contains("MailUI(Clone)/FriendGroup/Scroll/Grid/Item0/Element/MailContentLabel \"Friendship points sent to you\"", p.WaitFor("MailUI(Clone)/FriendGroup"));
+				strScreen = p.WaitFor("MailUI(Clone)/FriendGroup");
+				Assert.Contains("MailUI(Clone)/FriendGroup/Scroll/Grid/Item0/Element/MailContentLabel \"Friendship points sent to you\"", strScreen);
+				Assert.Contains("MailUI(Clone)/SortNormal ( )", strScreen);
 				p.Tap("MailUI(Clone)/AllSend");
 				strScreen = p.WaitFor("AcceptAllUI(Clone)/AceptAll/GaugeLabel \"2 / 2\"");
 				Assert.Contains("ALLBG(Clone)/TopMenu/FriendPoint \"15\"", strScreen);
 			}
 		}
 
-		/// <summary>J34: points go to a friend (the gift button waits for the reset), and a friend request is accepted.</summary>
+		/// <summary>J34: points go to a friend (the gift button waits for the reset), and a friend request is accepted on its tab (one tab ticked).</summary>
 		[Fact]
 		public void FriendGetsPointsAndARequestIsAccepted()
 		{
@@ -185,7 +188,9 @@ namespace Game.Tests
 
 				p.Tap("FriendUI(Clone)/SortRequest");
 				string strWanderer = "FriendUI(Clone)/RequestPanel/Scroll/Grid/Item2/Element/ItemButton1/";
-				Assert.Contains(strWanderer + "UserLabel \"Wanderer\"", p.WaitFor(strWanderer + "AcceptButton"));
+				strScreen = p.WaitFor(strWanderer + "AcceptButton");
+				Assert.Contains(strWanderer + "UserLabel \"Wanderer\"", strScreen);
+				Assert.Contains("FriendUI(Clone)/SortList ( )", strScreen);
 				p.Tap(strWanderer + "AcceptButton");
 				for (int i = 0; i < 20 && p.Screen().Contains("Wanderer"); i++)
 					p.Frames(30);
@@ -278,7 +283,7 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>J37: the arena win ranking, then its weekly board, then a ranked player's profile.</summary>
+		/// <summary>J37: the arena win ranking (every ranker), then its weekly board (one tab ticked), then the third ranker's profile.</summary>
 		[Fact]
 		public void RankingIsShownAndARankedPlayerVisited()
 		{
@@ -291,19 +296,21 @@ namespace Game.Tests
 
 				int iFrom = p.Log().Length;
 				p.Tap(strMenu + "ButtonArenaWin");
-				string strRow = "RankingUI(Clone)/ListPanel/Scroll/Grid/Item0/Element/";
-				string strScreen = p.WaitFor(strRow + "UserLabel \"Champion\"");
-				Assert.Contains(strRow + "RankLabel \"1\"", strScreen);
-				Assert.Contains(strRow + "CountLabel \"120\"", strScreen);
+				p.WaitForLog("JPPacketRankRecordAck RankingUI.OnRecv", iFrom);
+				string strRow = "RankingUI(Clone)/ListPanel/Scroll/Grid/Item2/Element/";
+				string strScreen = p.WaitFor(strRow + "UserLabel \"Rival\"");
+				Assert.Contains("Grid/Item0/Element/UserLabel \"Champion\"", strScreen);
+				Assert.Contains(strRow + "RankLabel \"3\"", strScreen);
+				Assert.Contains(strRow + "CountLabel \"7\"", strScreen);
 				Assert.Contains("RankingUI(Clone)/RecordMenu/SortDaily (x)", strScreen);
-				Assert.Contains("JPPacketRankRecordReq", p.Log().Substring(iFrom));
 
 				iFrom = p.Log().Length;
 				p.Tap("RankingUI(Clone)/RecordMenu/SortWeekly");
 				p.WaitForLog("JPPacketRankRecordAck RankingUI.OnRecv", iFrom);
+				Assert.Contains("RankingUI(Clone)/RecordMenu/SortDaily ( )", p.Screen());
 
 				p.Tap(strRow + "VisitButton");
-				Assert.Contains("VisitUI(Clone)/LevelLabel \"Lv.30\"", p.WaitFor("VisitUI(Clone)/NameLabel \"Champion\""));
+				Assert.Contains("VisitUI(Clone)/LevelLabel \"Lv.9\"", p.WaitFor("VisitUI(Clone)/NameLabel \"Rival\""));
 			}
 		}
 
