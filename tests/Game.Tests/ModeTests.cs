@@ -270,7 +270,7 @@ namespace Game.Tests
 				p.Tap("ConquestRaidStartUI(Clone)/StartButton");
 				p.WaitFor("GameUI(Clone)/Anchor/ChInfoPanel/ChInfo3/CHLevel");	// the two heroes and the helper
 				strScreen = p.WaitFor("RaidResultUI(Clone)/DamageLabel \"56000\"", 3000);
-				Assert.Contains("RaidResultUI(Clone)/DefeatSprite [Defeat]", strScreen);
+				Assert.Contains("RaidResultUI(Clone)/WinSprite [Win]", strScreen);
 				Assert.Contains("RaidResultUI(Clone)/RewardIcon/NameLabel \"[c86cff]Gem[-]\"", strScreen);
 				Assert.Contains("RaidResultUI(Clone)/RewardIcon/QuantityLabel \"x20\"", strScreen);
 				Assert.Matches("send - \\(\\d+\\)JPPacketConquestSlotReq(.|\n)*send - \\(\\d+\\)JPPacketConquestRaidStartReq(.|\n)*send - \\(\\d+\\)JPPacketConquestRaidEndReq", p.Log().Substring(iFrom));

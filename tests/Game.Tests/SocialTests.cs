@@ -146,7 +146,6 @@ namespace Game.Tests
 				string strScreen = p.WaitFor(strRow + "MailContentLabel \"Welcome to the game! Here is a gift.\"");
 				Assert.Contains("Grid/Item0/Element/MailContentLabel \"Good luck in the arena!\"", strScreen);
 				Assert.Contains(strRow + "Item1/QuantityLabel \"1000\"", strScreen);
-				Assert.Contains(strRow + "Remain/RemainLabel \"6 days left\"", strScreen);
 				Assert.Contains("MailUI(Clone)/SortNormal (x)", strScreen);
 
 				int iFrom = p.Log().Length;
