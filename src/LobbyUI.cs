@@ -420,7 +420,7 @@ public class LobbyUI : UIBase
 	/// contents tells its opening level when bShowMsg is set: on pView (the lock notice of a sub
 	/// menu) if given, else in a popup.
 	/// </summary>
-	public int CheckLockState(ELobbyOpenUIType eType, bool bShowMsg = true, LevelLockView pView = null)
+	public int CheckLockState(ELobbyOpenUIType eType, bool bShowMsg = false, LevelLockView pView = null)
 	{
 		if (eType == ELobbyOpenUIType.WORLDARENA && IsContentsEnable(CONTENTS_WORLDARENA) == false)
 			return 0;
@@ -1057,7 +1057,7 @@ public class LobbyUI : UIBase
 
 	public void OnClickRaid()
 	{
-		if (CheckLockState(ELobbyOpenUIType.RAID) <= 0)
+		if (CheckLockState(ELobbyOpenUIType.RAID, true) <= 0)
 			return;
 		OpenFullUI("RaidUI", null);
 	}
@@ -1072,7 +1072,7 @@ public class LobbyUI : UIBase
 
 	public void OnClickConquestNew()
 	{
-		if (CheckLockState(ELobbyOpenUIType.CONQUEST) <= 0)
+		if (CheckLockState(ELobbyOpenUIType.CONQUEST, true) <= 0)
 			return;
 
 		JCNetworkManager.Instance.SendConquestEnterReq(delegate(short sError)
@@ -1084,7 +1084,7 @@ public class LobbyUI : UIBase
 
 	public void OnClickExploreUI()
 	{
-		if (CheckLockState(ELobbyOpenUIType.EXPLORE) <= 0)
+		if (CheckLockState(ELobbyOpenUIType.EXPLORE, true) <= 0)
 			return;
 		// the ships come first: the explore screen draws them from its first frame
 		JCNetworkManager.Instance.SendExploreStatusReq(delegate(short sError)
@@ -1096,7 +1096,7 @@ public class LobbyUI : UIBase
 
 	public void OnClickGuild()
 	{
-		if (CheckLockState(ELobbyOpenUIType.GUILD) <= 0)
+		if (CheckLockState(ELobbyOpenUIType.GUILD, true) <= 0)
 			return;
 		if (UIManager.Instance().GetUI("GuildUI") != null)
 			return;
@@ -1216,7 +1216,7 @@ public class LobbyUI : UIBase
 
 	public void OnClickSmithy()
 	{
-		if (CheckLockState(ELobbyOpenUIType.SMITHY) <= 0)
+		if (CheckLockState(ELobbyOpenUIType.SMITHY, true) <= 0)
 			return;
 		OpenPopupUI("ForgeUI");
 	}
