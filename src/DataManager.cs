@@ -1159,7 +1159,9 @@ public partial class DataManager : MonoBehaviour
 
 	/// <summary>
 	/// The first stage of each ten (after the first) opens the chapter intro the first time it is
-	/// played; pCallback gets the intro screen when it opens.
+	/// played; pCallback gets the intro screen when it opens. Another stage plays its talk
+	/// (stage_&lt;theme&gt;_&lt;stage&gt;, themes counted as GameScene counts them for the stage's end talk) in
+	/// place of the start screen, which the talk opens when it closes.
 	/// </summary>
 	public bool CheckStageIntro(StageInfo pStageInfo, UICallback pCallback = null)
 	{
@@ -1171,7 +1173,16 @@ public partial class DataManager : MonoBehaviour
 			UIManager.Instance().AddUI("IntroUI", pCallback);
 			return true;
 		}
-		return false;
+
+		int iTheme = ((pStageInfo.m_Index - 1) / 10 + 1) % 12;
+		if (iTheme == 0)
+			iTheme = 12;
+		if (JCNetworkManager.Instance.IsSeaonType(pStageInfo, SeasonMapType.SeasonTwoMap))
+			iTheme = 12 + pStageInfo.m_Theme;
+		if (TutorialManager.ExecuteIntroTalk(iTheme, (pStageInfo.m_Index - 1) % 10 + 1) == false)
+			return false;
+		JCNetworkManager.Instance.SetSelStage(pStageInfo.m_Index);
+		return true;
 	}
 	#endregion
 }

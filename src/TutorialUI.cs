@@ -55,6 +55,15 @@ public class TutorialUI : UIBase
 		m_lstStep.Clear();
 		ReadScript(TutorialManager.m_sTutorialXML);
 
+		// Over a battle the game and the battle wait while the guide is up (TutorialManager.Close
+		// lets them go on).
+		GameScene pGS = SceneManager.Instance().GetScene(SceneType.EScene_Game) as GameScene;
+		if (pGS != null && UIManager.Instance().GetUI("GameUI") != null)
+		{
+			pGS.PauseGame();
+			pGS.PauseGameBattle();
+		}
+
 		m_iStep = -1;
 		NextStep();
 	}
@@ -222,9 +231,9 @@ public class TutorialUI : UIBase
 		m_bDragSkillMode = false;
 		m_iStep = m_lstStep.Count;
 
-		// A replay only shows the script again; a first run is recorded as done, here at once and
-		// on the server.
-		if (TutorialManager.IsReplayMode() == false)
+		// A replay only shows the script again, and a stage talk is no guide; a guide's first run is
+		// recorded as done, here at once and on the server.
+		if (TutorialManager.IsReplayMode() == false && TutorialManager.IsStageTalkMode() == false && TutorialManager.m_bIntroTalkMode == false)
 		{
 			JCNetworkManager.Instance.m_Tutorial |= (int)TutorialManager.m_iStep;
 			JCNetworkManager.Instance.SendTutorialClearReq(TutorialManager.m_iStep, null);

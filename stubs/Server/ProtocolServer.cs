@@ -61,6 +61,12 @@ namespace Server
 			}
 			if (pReq is JPPacketPlayerLoginReq)
 			{
+				// An account with no nickname is a new one, to be registered: it starts at level 1 with no EXP.
+				if ((string)pAccount["m_NickName"] == "")
+				{
+					pAccount["m_UserLevel"] = 1;
+					pAccount["m_UserEXP"] = 0;
+				}
 				// The account packets go out before the login answer, so they are in when OnLogin runs.
 				Push(pStream, pAccount["m_lstLoginPush"]);
 			}

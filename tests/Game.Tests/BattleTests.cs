@@ -67,7 +67,12 @@ namespace Game.Tests
 		{
 			using (PlayerSession p = new PlayerSession(null, PlayerSession.Edit("account.json", "\"m_Tutorial\": 124706271", "\"m_Tutorial\": 0")))
 			{
-				p.NewPlayerToLobby("Newbie");
+				// the battle waits while its guide is up
+				p.NewPlayerToLobby("Newbie", "Normal", strGuide =>
+				{
+					p.Frames(1200);
+					Assert.DoesNotContain("GameResultUI(Clone)", p.Screen());
+				});
 
 				// the first battle's guide over the battle; the result that followed it had none
 				string strLog = p.Log();
@@ -79,12 +84,44 @@ namespace Game.Tests
 				Assert.Contains("[server] game tutorial 4", strLog);
 				Assert.DoesNotMatch("JPPacketStageEndReq", strLog);
 
-				// back in the lobby the next guide leads to the stage map
+				// back in the lobby the next guides lead to the stage map, again, then to the heroes
 				Assert.Contains("TutorialUI(Clone)/TalkLabel \"Well done! This is the lobby, your base.\"", p.WaitFor("TutorialUI(Clone)/TalkLabel"));
 				p.Tap("TutorialUI(Clone)/NextButton");
 				p.Tap("LobbyUI(Clone)/StageButton");
-				Assert.DoesNotContain("TutorialUI(Clone)", p.WaitFor("ContinentUI(Clone)"));
+				p.WaitFor("TutorialUI(Clone)/TalkLabel \"The next stage waits. Tap Adventure again.\"");
+				p.Tap("LobbyUI(Clone)/StageButton");
+				p.WaitFor("ContinentUI(Clone)/CloseButton");
+				p.Tap("ContinentUI(Clone)/CloseButton");
+				p.WaitFor("TutorialUI(Clone)/TalkLabel \"Your heroes grow stronger with training. Tap Heroes.\"");
+				p.Tap("LobbyUI(Clone)/HeroButton");
+				Assert.DoesNotContain("TutorialUI(Clone)", p.WaitFor("HeroUI(Clone)"));
 				Assert.Contains("[server] game tutorial 64", p.Log());
+				Assert.Contains("[server] game tutorial 128", p.Log());
+				Assert.Contains("[server] game tutorial 8" + Environment.NewLine, p.Log());
+			}
+		}
+
+		[Fact]
+		public void UnplayedStageHasItsTalksBeforeItAndAtItsEnd()
+		{
+			// stage 2 not cleared yet: its talk comes in place of the start screen, its end talk before the result
+			using (PlayerSession p = new PlayerSession("Hero", PlayerSession.Edit("account.json", "\"m_Score\": [0, 3, 3, 2]", "\"m_Score\": [0, 3, 0, 2]")))
+			{
+				p.LoginToLobby();
+				p.Tap("LobbyUI(Clone)/StageButton");
+				p.WaitFor("ContinentUI(Clone)");
+				p.Tap("ContinentUI(Clone)/FernanContinent");
+				p.WaitFor("MapSelUI(Clone)/Camera/Panel/Stage2");
+				p.Tap("MapSelUI(Clone)/Camera/Panel/Stage2");
+				Assert.Contains("TutorialUI(Clone)/TalkLabel \"The old bridge is ahead. Archers wait on the other side.\"", p.WaitFor("TutorialUI(Clone)/TalkLabel"));
+				p.Tap("TutorialUI(Clone)/NextButton");
+				Assert.Contains("MapStartUI(Clone)/NameLabel \"1-2 Old Bridge\"", p.WaitFor("MapStartUI(Clone)/StartButton"));
+				StartFromFriendList(p);
+				Assert.DoesNotContain("GameResultUI(Clone)", p.WaitFor("TutorialUI(Clone)/TalkLabel \"The bridge is ours. On to the orc camp!\"", 3000));
+				p.Tap("TutorialUI(Clone)/NextButton");
+				p.WaitFor("GameResultUI(Clone)/MenuButton/QuitButton");
+				// talks are no guides: no tutorial is cleared
+				Assert.DoesNotContain("[server] game tutorial", p.Log());
 			}
 		}
 

@@ -165,20 +165,21 @@ namespace Game.Tests
 			return WaitFor("LobbyUI(Clone)/NickNameLabel");
 		}
 
-		/// <summary>A new account from launch to the lobby: the login, the nickname, the normal story, the intro's skip, the first tutorial battle and its guide, the result.</summary>
-		public string NewPlayerToLobby(string strNickName)
+		/// <summary>A new account from launch to the lobby: the login, the nickname, the story style (Normal, Comic, Sexy), the intro's skip, the first tutorial battle and its guide (pAtGuide gets the screen with the guide up), the result.</summary>
+		public string NewPlayerToLobby(string strNickName, string strStory = "Normal", Action<string> pAtGuide = null)
 		{
 			Login();
 			WaitFor("NickRegisterUI(Clone)/PopupOKButton");
 			Type("NickRegisterUI(Clone)/NickInput", strNickName);
 			Tap("NickRegisterUI(Clone)/PopupOKButton");
-			WaitFor("StorySelPopupUI(Clone)/Normal");
-			Tap("StorySelPopupUI(Clone)/Normal");
+			WaitFor("StorySelPopupUI(Clone)/" + strStory);
+			Tap("StorySelPopupUI(Clone)/" + strStory);
 			WaitFor("popupUI(Clone)/TwoButtons/PopupOKButton");
 			Tap("popupUI(Clone)/TwoButtons/PopupOKButton");
 			WaitFor("IntroUI(Clone)/Panel/SkipButton");
 			Tap("IntroUI(Clone)/Panel/SkipButton");
-			WaitFor("TutorialUI(Clone)/TalkLabel");
+			string strGuide = WaitFor("TutorialUI(Clone)/TalkLabel");
+			if (pAtGuide != null) pAtGuide(strGuide);
 			Tap("TutorialUI(Clone)/NextButton");
 			Tap("TutorialUI(Clone)/NextButton");
 			WaitFor("GameResultUI(Clone)/MenuButton/QuitButton", 3000);

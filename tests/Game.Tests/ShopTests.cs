@@ -127,10 +127,17 @@ namespace Game.Tests
 		public void FirstCharacterPullRevealsAHeroToDrawAgainOrKeep()
 		{
 			const string RESULT = "GotchaResultUI(Clone)/Panel/";
-			// the first pull's tutorial (bit 2 of m_Tutorial) not cleared yet: the pull draws a hero
-			using (PlayerSession p = new PlayerSession("Hero", PlayerSession.Edit("account.json", "\"m_Tutorial\": 124706271", "\"m_Tutorial\": 124706269")))
+			// the first pull's tutorial (bit 2 of m_Tutorial) not cleared yet: the pull draws a hero; the guides of
+			// the arena (bit 1024) and of the first pull (bit 256) not read yet
+			using (PlayerSession p = new PlayerSession("Hero", PlayerSession.Edit("account.json", "\"m_Tutorial\": 124706271", "\"m_Tutorial\": 124704989")))
 			{
+				// in the lobby the arena's guide points at its button and is cleared by the tap
 				p.LoginToLobby();
+				p.WaitFor("TutorialUI(Clone)/TalkLabel \"The arena is open. Test your party against other players.\"");
+				p.Tap("LobbyUI(Clone)/ArenaButton");
+				p.WaitFor("PvpSelUI(Clone)/CloseButton");
+				p.WaitForLog("[server] game tutorial 1024");
+				p.Tap("PvpSelUI(Clone)/CloseButton");
 				p.Tap("LobbyUI(Clone)/GotchaButton");
 				p.WaitFor(GOTCHA + "Button2/Price/PriceLabel \"150\"");
 				p.Tap(GOTCHA + "Button2");
@@ -142,6 +149,10 @@ namespace Game.Tests
 				// a touch once the summon has played shows the card; the first pull is drawn again for free
 				p.WaitFor("FxHeroSummonB(Clone)");
 				p.Tap("SummonCharacterUI(Clone)/NameLabel");
+				// the first pull's guide over its result, cleared when read
+				p.WaitFor("TutorialUI(Clone)/TalkLabel \"Your first hero has come. Keep it, or draw once more for free.\"");
+				p.Tap("TutorialUI(Clone)/NextButton");
+				p.WaitForLog("[server] game tutorial 256");
 				strScreen = p.WaitFor(RESULT + "RetryButton");
 				Assert.Contains(RESULT + "ItemButton1/NameLabel \"[4fa8ff]Archer[-]\"", strScreen);
 				Assert.DoesNotContain(RESULT + "ReBuyButton", strScreen);
@@ -155,7 +166,7 @@ namespace Game.Tests
 				// closing keeps the hero drawn last: the server gives it, the first pull is done
 				p.WaitFor(RESULT + "ItemButton1/NameLabel \"[4fa8ff]Cleric[-]\"");
 				p.Tap(RESULT + "CloseButton");
-				string strLog = p.WaitForLog("[server] game tutorial 2");
+				string strLog = p.WaitForLog("[server] game tutorial 2" + Environment.NewLine);
 				Assert.Contains("JPPacketRandomBoxBuyReq: given 0, spent 2005x150", strLog);
 				Assert.Contains("JPPacketRandomBoxBuyReq: given 0, spent " + Environment.NewLine, strLog);
 				Assert.Contains("JPPacketRandomBoxPickCharacterReq: given 1", strLog);

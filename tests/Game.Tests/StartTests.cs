@@ -24,15 +24,18 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>The start as a new user: title, patch and tables, guest login, the nickname registered, the first battle, then the lobby shows that name with the server account's level and currencies.</summary>
+		/// <summary>The start as a new user: title, patch and tables, guest login, the nickname registered with the comic story, the first battle with that story's guide lines, then the lobby shows that name at the first level with the server account's currencies, and the lobby's buttons.</summary>
 		[Fact]
-		public void NewPlayerRegistersAndReachesTheLobbyWithTheServersAccount()
+		public void NewPlayerRegistersAndReachesTheLobbyAtTheFirstLevel()
 		{
 			using (PlayerSession p = new PlayerSession())
 			{
-				string strScreen = p.NewPlayerToLobby("Newbie");
+				string strScreen = p.NewPlayerToLobby("Newbie", "Comic");
+				Assert.Contains("TutorialUI(Clone)/TalkLabel \"Goblins! They smell worse than my socks. Your heroes fight on their own.\"", p.Log());
 				Assert.Contains("LobbyUI(Clone)/NickNameLabel \"Newbie\"", strScreen);
-				Assert.Contains("LobbyUI(Clone)/LevelLabel \"8\"", strScreen);
+				Assert.Contains("LobbyUI(Clone)/LevelLabel \"1\"", strScreen);
+				Assert.Contains("LobbyUI(Clone)/ExpLabel \"0/100\"", strScreen);
+				Assert.Contains("LobbyUI(Clone)/StageButton <button>", strScreen);
 				Assert.Contains("LobbyUI(Clone)/GoldLabel \"25000\"", strScreen);
 				Assert.Contains("LobbyUI(Clone)/GemLabel \"300\"", strScreen);
 				Assert.Contains("titleUI(Clone)/Panel/VersionLabel", p.Log());
