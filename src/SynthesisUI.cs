@@ -1036,7 +1036,7 @@ public class SynthesisUI : UIBase
 			return true;
 		}
 		
-		UIManager.Instance().RemoveUI( m_strUIPanelName );
+		UIManager.Instance().RemoveUI( this.ToString() );
 
 		CharacterInfoUI pCharUI = UIManager.Instance().GetUI("CharacterInfoUI") as CharacterInfoUI;
 		if(pCharUI != null )
