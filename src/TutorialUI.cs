@@ -9,7 +9,7 @@ using UnityEngine;
 /// on the server and closed.
 /// The script (TutorialManager.m_sTutorialXML) is a list of step elements:
 /// &lt;Tutorial&gt;&lt;Step Talk="0" Target="HeroButton" Drag="1"/&gt;...&lt;/Tutorial&gt;
-/// Talk is a line of the loaded story (TutorialManager.m_pListStory) or Text a game text id;
+/// Talk is a line of the loaded story (TutorialManager.m_pListStory);
 /// Target is the object to tap (none: any tap goes on); Drag marks a step that asks for a skill
 /// drag in battle. A script with no steps plays the story lines one per tap.
 /// </summary>
@@ -89,10 +89,6 @@ public class TutorialUI : UIBase
 					{
 						pStep.strText = DataManager.Instance().GetGameText(lstStory[iTalk].m_sTextID);
 						pStep.strAudio = lstStory[iTalk].m_sAudioID;
-					}
-					else if (pElem.HasAttribute("Text"))
-					{
-						pStep.strText = DataManager.Instance().GetGameText(pElem.GetAttribute("Text"));
 					}
 					pStep.strTarget = pElem.GetAttribute("Target");
 					pStep.bDrag = pElem.GetAttribute("Drag") == "1";

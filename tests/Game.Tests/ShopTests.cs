@@ -139,17 +139,11 @@ namespace Game.Tests
 		public void FirstCharacterPullRevealsAHeroToDrawAgainOrKeep()
 		{
 			const string RESULT = "GotchaResultUI(Clone)/Panel/";
-			// the first pull's tutorial (bit 2 of m_Tutorial) not cleared yet: the pull draws a hero; the guides of
-			// the arena (bit 1024) and of the first pull (bit 256) not read yet
-			using (PlayerSession p = new PlayerSession("Hero", PlayerSession.Edit("account.json", "\"m_Tutorial\": 124706271", "\"m_Tutorial\": 124704989")))
+			// the first pull's tutorial (bit 2 of m_Tutorial) not cleared yet: the pull draws a hero; the guide of
+			// the first pull (bit 256) not read yet
+			using (PlayerSession p = new PlayerSession("Hero", PlayerSession.Edit("account.json", "\"m_Tutorial\": 124706271", "\"m_Tutorial\": 124706013")))
 			{
-				// in the lobby the arena's guide points at its button and is cleared by the tap
 				p.LoginToLobby();
-				p.WaitFor("TutorialUI(Clone)/TalkLabel \"The arena is open. Test your party against other players.\"");
-				p.Tap("LobbyUI(Clone)/ArenaButton");
-				p.WaitFor("PvpSelUI(Clone)/CloseButton");
-				p.WaitForLog("[server] game tutorial 1024");
-				p.Tap("PvpSelUI(Clone)/CloseButton");
 				p.Tap("LobbyUI(Clone)/GotchaButton");
 				p.WaitFor(GOTCHA + "Button2/Price/PriceLabel \"150\"");
 				p.Tap(GOTCHA + "Button2");

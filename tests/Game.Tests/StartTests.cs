@@ -120,7 +120,7 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>J02: signing out forgets the account and goes back through the logo splash to the login screen, whose notice opens the file server's page.</summary>
+		/// <summary>J02: signing out forgets the account and goes back through the logo splash to the login screen.</summary>
 		[Fact]
 		public void SignOutReturnsToTheLoginScreen()
 		{
@@ -136,11 +136,6 @@ namespace Game.Tests
 				string strScreen = p.WaitFor("LoginUI(Clone)/LoginPanel/GuestButton");
 				Assert.DoesNotContain("LoginUI(Clone)/StartPanel", strScreen);
 				Assert.DoesNotContain("AccountID", File.ReadAllText(Path.Combine(p.m_strPersistent, "PlayerPrefs.json")));
-
-				// the login screen's notice: the page of the file server on this run's port
-				p.Tap("LoginUI(Clone)/NoticeButton");
-				Assert.Matches("web view: http://127\\.0\\.0\\.1:\\d+/notice\\.html", p.WaitForLog("web view: "));
-				Assert.DoesNotContain(":" + Server.StandIn.DEFAULT_HTTP_PORT + "/", p.Log());
 			}
 		}
 

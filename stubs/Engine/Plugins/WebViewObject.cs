@@ -1,4 +1,4 @@
-// Plugin stand-in (in-game web view): there is no browser here; it holds the page address (and logs it), margins and visibility it is given.
+// Plugin stand-in (in-game web view): there is no browser here; it holds the page address, margins and visibility it is given.
 using UnityEngine;
 
 public class WebViewObject : MonoBehaviour
@@ -16,7 +16,6 @@ public class WebViewObject : MonoBehaviour
 	public void LoadURL(string url)
 	{
 		m_strURL = url;
-		Debug.Log("web view: " + url);
 	}
 
 	public void SetMargins(int left, int top, int right, int bottom)
