@@ -403,7 +403,7 @@ public class GameBattleManager
 		}
 		fHighX = m_iMaxPhase * PHASEDIST + 10.0f;
 
-		if (eType == EPlaySlotType.EPlaySlotType_Arena || eType == EPlaySlotType.EPlaySlotType_WorldArena
+		if (eType == EPlaySlotType.EPlaySlotType_Arena || eType == EPlaySlotType.EPlaySlotType_WorldArena || DataManager.Instance().IsGuildWarType(eType)
 			|| (DataManager.Instance().IsExploreType(eType) && pNet.m_pExploreSearchData.eNowSeach == ExploreSearchData.eSearchType.SearchEnemy))
 			SpawnArenaEnemy(eType);
 		else
@@ -508,14 +508,25 @@ public class GameBattleManager
 		}
 	}
 
-	// 아레나 상대 파티 (탐색에서 만난 적 함대도)
+	// 아레나 상대 파티 (길드전 상대 파티, 탐색에서 만난 적 함대도)
 	protected void SpawnArenaEnemy(EPlaySlotType eType)
 	{
 		DB_CHARACTER_DATA[] pSlots = null;
+		byte[] pHPs = null;
+		byte[] pSPs = null;
 		if (eType == EPlaySlotType.EPlaySlotType_Arena)
 			pSlots = JCNetworkManager.Instance.m_pArenaInfo.m_BattleUser.m_DefenseSlot;
 		else if (eType == EPlaySlotType.EPlaySlotType_WorldArena)
 			pSlots = JCNetworkManager.Instance.m_pWorldArenaInfo.m_BattleUser.m_ArenaSlot;
+		else if (DataManager.Instance().IsGuildWarType(eType))
+		{
+			// 길드전: 고른 상대 파티 (LoadingScene 과 같이), 남은 HP, SP (퍼센트)
+			GuildWarPlayerData pWar = JCNetworkManager.Instance.m_GuildWarPlayerData;
+			bool bFirst = JCNetworkManager.Instance.GetSelStage() == 0;
+			pSlots = bFirst ? pWar.m_EnermySlot1 : pWar.m_EnermySlot2;
+			pHPs = bFirst ? pWar.m_EnemyHP1 : pWar.m_EnemyHP2;
+			pSPs = bFirst ? pWar.m_EnemySP1 : pWar.m_EnemySP2;
+		}
 		else
 		{
 			// 탐색에서 만난 적 함대: 방어 파티와 도우미
@@ -528,13 +539,19 @@ public class GameBattleManager
 		int iPos = 0;
 		for (int i = 0; pSlots != null && i < pSlots.Length; i++)
 		{
-			if (pSlots[i].m_TID == 0)
+			// 이전 공격에 쓰러진 영웅(HP 0)은 나오지 않는다.
+			if (pSlots[i].m_TID == 0 || (pHPs != null && pHPs[i] == 0))
 				continue;
 
 			GameUnitInfo pInfo = MakeServerUnit(ENEMYTEAM, GetSlotX(iPos, false, 3.0f), GetSlotZ(iPos), pSlots[i]);
 			if (pInfo == null)
 				continue;
 
+			if (pHPs != null)
+			{
+				pInfo.SetHPByPercent(pHPs[i] * 0.01f);
+				pInfo.SetSummonerSkillPoint(pSPs[i] * 0.01f);
+			}
 			pInfo.m_iSpawnID = i;
 			pInfo.m_pControlGameUnit.SetUnitUI(true);
 			iPos++;

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Result of a guild war fight: win or defeat (as RaidResultUI shows it), the score handed in, the
-/// opponent and the attacks left; leaving goes back to the lobby on the guild screen as
+/// Result of a guild war fight: win or defeat (as RaidResultUI shows it), the opponent and the
+/// attacks left that the end answer gives; leaving goes back to the lobby on the guild screen as
 /// RaidResultUI leaves.
 /// </summary>
 public class GuildWarResultUI : RaidResultUI
@@ -12,9 +12,7 @@ public class GuildWarResultUI : RaidResultUI
 		base.SetWinResult(eResult, iScore);
 
 		JCNetworkManager pNet = JCNetworkManager.Instance;
-		UILabel pLabel = FindChild<UILabel>("ScoreLabel");
-		if (pLabel != null) pLabel.text = iScore.ToString();
-		pLabel = FindChild<UILabel>("EnemyLabel");
+		UILabel pLabel = FindChild<UILabel>("EnemyLabel");
 		if (pLabel != null) pLabel.text = DataManager.Instance().GetGameText("Word_LV") + pNet.m_GuildWarPlayerData.m_UserLevel + " " + pNet.m_GuildWarPlayerData.m_NickName;
 		pLabel = FindChild<UILabel>("AttackCountLabel");
 		if (pLabel != null) pLabel.text = pNet.m_pGuildWarField.m_MyAttackCount + "/" + pNet.m_pGuildWarField.m_MaxAttackCount;

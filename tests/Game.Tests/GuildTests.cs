@@ -39,11 +39,13 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>J20: the war lobby shows the two guilds; the two war parties are registered, then the enemy's field, an attack on one member and its result.</summary>
+		/// <summary>J20: the war lobby shows the two guilds; the two war parties are registered, then the enemy's field and two attacks on one member: his first party fights back and wins, his weak second party loses.</summary>
 		[Fact]
 		public void GuildWarRegistersTwoPartiesAndAttacksAnEnemyMember()
 		{
-			using (PlayerSession p = new PlayerSession("Hero", MakeHeroMaster))
+			// Merlin's second party: a knight of level 1
+			Action<string> pWeakSecondParty = PlayerSession.Edit("account.json", "\"m_EnermySlot2\": [ { \"m_TID\": 1001, \"m_Level\": 21,", "\"m_EnermySlot2\": [ { \"m_TID\": 1001, \"m_Level\": 1,");
+			using (PlayerSession p = new PlayerSession("Hero", d => { MakeHeroMaster(d); pWeakSecondParty(d); }))
 			{
 				OpenGuild(p);
 				p.Tap("GuildUI(Clone)/GuildMenu/GuildWarButton");
@@ -67,21 +69,32 @@ namespace Game.Tests
 				p.Tap("GuildFormationUI(Clone)/CloseButton");
 
 				p.WaitFor("GuildWarLobbyUI(Clone)/GuildWarButton");
-				p.Tap("GuildWarLobbyUI(Clone)/GuildWarButton");
-				strScreen = p.WaitFor("Position1/Slot1/NickName");
-				Assert.Contains("GuildWarUI(Clone)/Front/Position/Position1/Slot1/NickName \"Lv.25 Merlin\"", strScreen);
+				strScreen = AttackMerlin(p, 1);
 				Assert.Contains("GuildWarUI(Clone)/Enemy/HPPercent \"87.5%\"", strScreen);
-				p.Tap("GuildWarUI(Clone)/Front/Position/Position1/Slot1");
-				Assert.Contains("GuildWarStartUI(Clone)/EnemyLabel \"Lv.25 Merlin\"", p.WaitFor("GuildWarStartUI(Clone)/EnemyLabel"));
-				p.Tap("GuildWarStartUI(Clone)/AttackButton1");
 
-				// the battle, its end answer (the attacks left) and back to the guild
-				strScreen = p.WaitFor("GuildWarResultUI(Clone)/AttackCountLabel");
+				// his first party (levels 24 and 22) is in the battle beside the player's (10 and 12) and wins
+				strScreen = p.WaitFor("GameUI(Clone)/Anchor/ChInfoPanel/ChInfo4/CHLevel");
+				Assert.Contains("GameUI(Clone)/Anchor/ChInfoPanel/ChInfo3/CHLevel \"24\"", strScreen);
+				Assert.Contains("GameUI(Clone)/Anchor/ChInfoPanel/ChInfo4/CHLevel \"22\"", strScreen);
+				Assert.Contains("GameUI(Clone)/Anchor/ArenaPanel/ArenaEnemyLabel \"Merlin\"", strScreen);
+
+				// its end answer (the attacks left) and back to the guild
+				strScreen = p.WaitFor("GuildWarResultUI(Clone)/AttackCountLabel", 6000);
 				Assert.Contains("GuildWarResultUI(Clone)/AttackCountLabel \"2/3\"", strScreen);
-				Assert.Contains("GuildWarResultUI(Clone)/WinSprite [Win]", strScreen);
+				Assert.Contains("GuildWarResultUI(Clone)/DefeatSprite [Defeat]", strScreen);
+				Assert.DoesNotContain("WinSprite", strScreen);
 				Assert.Contains("GuildWarResultUI(Clone)/EnemyLabel \"Lv.25 Merlin\"", strScreen);
 				Assert.Contains("JPPacketSetGuildWarStartBattleReq", p.Log());
 				Assert.Contains("JPPacketSetGuildWarEndBattleReq", p.Log());
+				p.Tap("GuildWarResultUI(Clone)/OKButton");
+				p.WaitFor("GuildUI(Clone)/GuildMasterPanel/GuildInfo/MyGuildNameLabel \"Knights\"");
+
+				// his second party: the lone knight of level 1 loses
+				p.Tap("GuildUI(Clone)/GuildMenu/GuildWarButton");
+				p.WaitFor("GuildWarLobbyUI(Clone)/GuildWarButton");
+				AttackMerlin(p, 2);
+				Assert.Contains("GameUI(Clone)/Anchor/ChInfoPanel/ChInfo3/CHLevel \"1\"", p.WaitFor("GameUI(Clone)/Anchor/ChInfoPanel/ChInfo3/CHLevel"));
+				Assert.Contains("GuildWarResultUI(Clone)/WinSprite [Win]", p.WaitFor("GuildWarResultUI(Clone)/AttackCountLabel", 6000));
 				p.Tap("GuildWarResultUI(Clone)/OKButton");
 				p.WaitFor("GuildUI(Clone)/GuildMasterPanel/GuildInfo/MyGuildNameLabel \"Knights\"");
 			}
@@ -332,6 +345,18 @@ namespace Game.Tests
 			p.LoginToLobby();
 			p.Tap("LobbyUI(Clone)/GuildButton");
 			Assert.Contains("MyGuildNameLabel \"Knights\"", p.WaitFor("GuildUI(Clone)/GuildMenu/GuildWarButton"));
+		}
+
+		// from the war lobby: the enemy's field, Merlin, the attack on his party iParty; the field's screen
+		static string AttackMerlin(PlayerSession p, int iParty)
+		{
+			p.Tap("GuildWarLobbyUI(Clone)/GuildWarButton");
+			string strScreen = p.WaitFor("Position1/Slot1/NickName");
+			Assert.Contains("GuildWarUI(Clone)/Front/Position/Position1/Slot1/NickName \"Lv.25 Merlin\"", strScreen);
+			p.Tap("GuildWarUI(Clone)/Front/Position/Position1/Slot1");
+			Assert.Contains("GuildWarStartUI(Clone)/EnemyLabel \"Lv.25 Merlin\"", p.WaitFor("GuildWarStartUI(Clone)/EnemyLabel"));
+			p.Tap("GuildWarStartUI(Clone)/AttackButton" + iParty);
+			return strScreen;
 		}
 
 		// party iParty of the war: its edit button, the heroes' cards, its confirm button
