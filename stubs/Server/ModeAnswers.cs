@@ -1,4 +1,4 @@
-// Stand-in game server's modes part: records parties (slot requests) in the account heroes and pushes a raid's state on entering it.
+// Stand-in game server's modes part: records parties (slot requests) in the account heroes, pushes a raid's state on entering it and a stage's score at its end.
 using System.Collections.Generic;
 using LitJson;
 
@@ -15,11 +15,28 @@ namespace Server
 		/// Entering a raid (or refreshing its ranking) first brings that raid's state, as the client
 		/// reads it: the raid of "JPPacketRaidListAck" with the requested TID and the ranking
 		/// ("RAID_RANKING_DATA") in JPPacketRaidDetailAck, then the player's damage in
-		/// JPPacketRaidPlayerDataAck.
+		/// JPPacketRaidPlayerDataAck. The end of a stage first brings the stage data, where the
+		/// client takes a stage's score: the stage started (kept as "m_PlayStageTID") takes the end
+		/// answer's m_Score in "JPPacketStageDataAck" when higher (its block, m_StartIndex, is TID / 100).
 		/// </summary>
 		public static List<JPPacket> Before(JPPacket pReq, JsonData pAccount)
 		{
 			List<JPPacket> lstPush = new List<JPPacket>();
+			if (pReq is JPPacketStageStartReq)
+				pAccount["m_PlayStageTID"] = ((JPPacketStageStartReq)pReq).m_StageTID;
+			else if (pReq is JPPacketStageEndReq && pAccount.ContainsKey("m_PlayStageTID"))
+			{
+				int iStage = (int)pAccount["m_PlayStageTID"];
+				JsonData pStages = pAccount["JPPacketStageDataAck"];
+				if (iStage / 100 == (int)pStages["m_StartIndex"])
+				{
+					JsonData pScores = pStages["m_Score"];
+					while (pScores.Count <= iStage % 100)
+						pScores.Add(0);
+					pScores[iStage % 100] = System.Math.Max((int)pScores[iStage % 100], (int)pAccount["JPPacketStageEndAck"]["m_Score"]);
+					lstPush.Add(SocialAnswers.Filled("JPPacketStageDataAck", pAccount));
+				}
+			}
 			int iRaidTID = pReq is JPPacketRaidEnterReq ? ((JPPacketRaidEnterReq)pReq).m_RaidTID
 				: pReq is JPPacketRaidRefreshReq ? ((JPPacketRaidRefreshReq)pReq).m_RaidTID : 0;
 			if (iRaidTID <= 0 || !pAccount.ContainsKey("JPPacketRaidListAck"))

@@ -148,7 +148,7 @@ namespace Server
 				Send(pStream, pExplore, PacketTypes.GetType(pExplore.GetType()), pReq.m_CallbackID, 0);
 				return;
 			}
-			// a party (slot) request is recorded in the account's heroes; a raid's state goes before its entry
+			// a party (slot) request is recorded in the account's heroes; a raid's state goes before its entry, a stage's score before its end
 			ModeAnswers.Record(pReq, pAccount, m_strName);
 			foreach (JPPacket pPush in ModeAnswers.Before(pReq, pAccount))
 				Send(pStream, pPush, PacketTypes.GetType(pPush.GetType()), 0, 0);

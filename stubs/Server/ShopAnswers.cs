@@ -11,9 +11,11 @@ namespace Server
 	/// until the client picks one, which is given then), billing items paid in game currency
 	/// (data/ds/BillingInfo), event goods (data/ds/EventData), event board throws (the account's
 	/// "JPPacketMiniGameThrowAck"), mission package rewards (data/ds/MissionPackage), material
-	/// sales and refills (the account's "m_Recharges": per request, its action type and the points
-	/// it adds to named packet sections; a mine start without pickaxes is refused): the price is
-	/// spent, the goods are given (Ledger), and the answer lists them. Prices of actions come from BillingInfo by action type and index.
+	/// sales, stage sweeps (the goods of the account's "JPPacketStageImmediatelyAck") and refills
+	/// (the account's "m_Recharges": per request, its action type and the points it adds to named
+	/// packet sections; a raid's entries rise to its RaidInfo m_PlayCountMax; a mine start without
+	/// pickaxes is refused): the price is spent, the goods are given (Ledger), and the answer lists
+	/// them. Prices of actions come from BillingInfo by action type and index.
 	/// </summary>
 	public static class ShopAnswers
 	{
@@ -22,6 +24,8 @@ namespace Server
 		const int RANDOMBOX_ACTION = 34;
 		// the pickaxes of the mine (ECurrencyType.eJOINT_POSSESSION)
 		const int MINE_COIN_TID = 3799;
+		// the time scroll a sweep takes before its price (ETEMID.eTEMID_TimeAcc)
+		const int TIME_SCROLL_TID = 2000;
 		// ETutorialType_FirstRandomBox, the account's "m_Tutorial" bit of the first pull
 		const int FIRST_RANDOMBOX_TUTORIAL = 2;
 
@@ -190,13 +194,26 @@ namespace Server
 				pLedger.FillGiven(pClaimAck.m_Data, ref pClaimAck.m_DataCount);
 				pAck = pClaimAck;
 			}
+			else if (pReq is JPPacketStageImmediatelyReq)
+			{
+				// a sweep takes a time scroll when the account holds one, else its price; it gives the
+				// goods of the account's "JPPacketStageImmediatelyAck"
+				if (Count(pAccount, TIME_SCROLL_TID) > 0)
+					pLedger.Add(TIME_SCROLL_TID, -1);
+				else
+					Spend(pOwner, pLedger, (int)GameDefine.EUserActionType.EUserActionType_StageImmediately, 0);
+				JPPacketStageImmediatelyAck pSweep = (JPPacketStageImmediatelyAck)SocialAnswers.Filled("JPPacketStageImmediatelyAck", pAccount);
+				foreach (ITEM_BASE_DATA[] pGoods in new ITEM_BASE_DATA[][] { pSweep.m_RandomReward, pSweep.m_FixedReward })
+					foreach (ITEM_BASE_DATA pItem in pGoods)
+						pLedger.Add(pItem.m_ItemTID, pItem.m_ItemCount);
+				pAck = pSweep;
+			}
 			else if (pReq is JPPacketMineStartReq)
 			{
-				// a mine floor takes a pickaxe (the counter that the mine refill raises): with none the start is refused as short
-				JsonData pMaterials = pAccount["DB_MATERIAL_DATA"];
-				for (int i = 0; i < pMaterials.Count; ++i)
-					if ((int)pMaterials[i]["m_TID"] == MINE_COIN_TID && (int)pMaterials[i]["m_Count"] > 0)
-						return null;
+				// a mine start is only checked: with no pickaxe (the counter that the mine refill raises)
+				// it is refused as short; with one it takes the generic answer, and no pickaxe is spent
+				if (Count(pAccount, MINE_COIN_TID) > 0)
+					return null;
 				pAck = new JPPacketMineStartAck();
 				pAck.m_Error = (short)EErrorType.EErrorType_MineCoinShortage;
 			}
@@ -212,6 +229,14 @@ namespace Server
 					if (strPush != "m_eActionType")
 						foreach (string strKey in pRecharge[strPush].Keys)
 							pLedger.AddPoints(strPush, strKey, (int)pRecharge[strPush][strKey]);
+				// a raid's entries are raised to its RaidInfo m_PlayCountMax, pushed after
+				if (pReq is JPPacketRaidRechargeReq)
+				{
+					int iRaid = ((JPPacketRaidRechargeReq)pReq).m_RaidTID;
+					JsonData pCounts = pAccount["JPPacketRaidDataAck"]["m_RaidPlayCount"];
+					pCounts[iRaid] = System.Math.Max((int)pCounts[iRaid], StandIn.Int(pOwner.FindRow("RaidInfo", "m_Index", iRaid), "m_PlayCountMax"));
+					lstPush.Add(SocialAnswers.Filled("JPPacketRaidDataAck", pAccount));
+				}
 				pAck = (JPPacket)System.Activator.CreateInstance(PacketTypes.GetAnswer(pReq.GetType(), pReq.m_Type));
 			}
 			else
@@ -226,6 +251,16 @@ namespace Server
 				lstPush.Add(pShop);
 			}
 			return pAck;
+		}
+
+		/// <summary>How many of counted item iTID the account holds.</summary>
+		static int Count(JsonData pAccount, int iTID)
+		{
+			JsonData pMaterials = pAccount["DB_MATERIAL_DATA"];
+			for (int i = 0; i < pMaterials.Count; ++i)
+				if ((int)pMaterials[i]["m_TID"] == iTID)
+					return (int)pMaterials[i]["m_Count"];
+			return 0;
 		}
 
 		/// <summary>Spends the price of action iAction at iIndex (BillingInfo).</summary>

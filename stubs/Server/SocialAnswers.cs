@@ -1,4 +1,4 @@
-// Stand-in game server's social part: records claims of mail, achievements, missions, daily rewards and friend points, friend changes and chat lines.
+// Stand-in game server's social part: records claims of mail, achievements, missions, daily rewards, star chests and friend points, friend changes and chat lines.
 using System.Collections;
 using System.Collections.Generic;
 using LitJson;
@@ -10,10 +10,12 @@ namespace Server
 	/// "JPPacketMailBoxListAck"; a claimed achievement or mission is no longer current; a daily
 	/// reward is counted in "JPPacketDailyRewardDataAck" and a connection tier flagged in
 	/// "JPPacketDailyConnectionRewardDataAck"; what they give (the mail's items, else the reward
-	/// its table row names) joins the account through a Ledger, stamina also as m_Energy. Friends
-	/// ("JPPacketFriendDataAck", m_State 1 friend, 2 asking) are accepted, removed or given to; a
-	/// chat line joins the log ("JPPacketChatAck") and comes back to the sender. Pushes go out
-	/// before the answer; Answer returns the answer when it is built here, else null.
+	/// its table row names, as a chapter's star chest its StageClearReward row) joins the account
+	/// through a Ledger, stamina also as m_Energy. Friends ("JPPacketFriendDataAck", m_State 1
+	/// friend, 2 asking) are accepted, removed or given to; a visited player or world arena ranker
+	/// is answered as the account's lists name them; a chat line joins the log ("JPPacketChatAck")
+	/// and comes back to the sender. Pushes go out before the answer; Answer returns the answer
+	/// when it is built here, else null.
 	/// </summary>
 	public static class SocialAnswers
 	{
@@ -97,9 +99,14 @@ namespace Server
 			}
 			else if (pReq is JPPacketFriendAcceptReq)
 			{
+				// the new friend can be given points at once; the list goes out before the answer
 				JsonData pFriend = FindFriend(pAccount, ((JPPacketFriendAcceptReq)pReq).m_FriendAccountUID);
 				if (pFriend != null)
+				{
 					pFriend["m_State"] = 1;
+					pFriend["m_GiveTime"] = 1;
+				}
+				lstPush.Add(Filled("JPPacketFriendDataAck", pAccount));
 			}
 			else if (pReq is JPPacketFriendRemoveReq)
 			{
@@ -150,6 +157,35 @@ namespace Server
 					}
 				}
 				pAck = pVisitAck;
+			}
+			else if (pReq is JPPacketWorldArenaDetailReq)
+			{
+				// the ranker asked for, by account UID, as the account's ranker lists give it: each value m_X
+				// of its entries is the answer's m_TargetX (m_ArenaSlot, the ranker's party, is kept there too)
+				long lAccountUID = ((JPPacketWorldArenaDetailReq)pReq).m_TargetAccountUID;
+				JsonData pTarget = JsonMapper.ToObject("{}");
+				foreach (JsonData pList in new JsonData[] { pAccount["WORLD_ARENA_RANKER_DATA"], pAccount["JPPacketWorldArenaTopRankAck"]["m_Data"], pAccount["JPPacketWorldArenaMyRankAck"]["m_Data"] })
+				{
+					JsonData pRanker = Find(pList, "m_AccountUID", lAccountUID);
+					if (pRanker != null)
+						foreach (string strKey in pRanker.Keys)
+							pTarget["m_Target" + strKey.Substring(2)] = pRanker[strKey];
+				}
+				pAck = new JPPacketWorldArenaDetailAck();
+				PacketFiller.Fill(pAck, pTarget, null);
+			}
+			else if (pReq is JPPacketStageThemeRewardSetReq)
+			{
+				// chest m_RewardIndex (1 to 3) of the chapter's StageClearReward row (world * 12 + theme): its item and count
+				JPPacketStageThemeRewardSetReq pChest = (JPPacketStageThemeRewardSetReq)pReq;
+				JPPacketStageThemeRewardSetAck pChestAck = new JPPacketStageThemeRewardSetAck();
+				PacketFiller.Echo(pChest, pChestAck);
+				Dictionary<string, string> pRow = pOwner.FindRow("StageClearReward", "iID", pChest.m_World * 12 + pChest.m_Theme);
+				int iColumn = (pChest.m_RewardIndex - 1) * 3;
+				pChestAck.m_ItemTID = StandIn.Int(pRow, "star/item/count[" + (iColumn + 1) + "]");
+				pChestAck.m_ItemCount = StandIn.Int(pRow, "star/item/count[" + (iColumn + 2) + "]");
+				Give(pLedger, pAccount, lstPush, pChestAck.m_ItemTID, pChestAck.m_ItemCount);
+				pAck = pChestAck;
 			}
 			else if (pReq is JPPacketEnterChatChannelReq)
 			{

@@ -76,7 +76,7 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>J15: the last season's reward; the world arena lobby shows my grade, the ban votes and the top rankers; a ban vote, the rankings, a battle against the opponent the start answer names, its result, back to the start screen.</summary>
+		/// <summary>J15: the last season's reward; the world arena lobby shows my grade, the ban votes and the top rankers; a ban vote, the rankings with a ranker's party, a battle against the opponent the start answer names, its result, back to the start screen.</summary>
 		[Fact]
 		public void WorldArenaVotesBansShowsRankingsAndStartsABattle()
 		{
@@ -120,11 +120,22 @@ namespace Game.Tests
 				s = p.WaitFor("Grid/Item1/Element/ListUserNameLabel \"Neighbor\"");
 				Assert.Contains("Grid/Item0/Element/ListUserNameLabel \"Hero\"", s);
 				Assert.Contains("CombineArenaPopupUI(Clone)/SortMyRank (x)", s);
+				// a ranker's party is the one of the ranker tapped
+				p.Tap("CombineArenaPopupUI(Clone)/RankList/Panel(Clipped View)/Grid/Item1/Element/ViewButton");
+				s = p.WaitFor("CombineArenaPartyUI(Clone)/LeftPanel/UserLabel \"Lv.9 Neighbor\"");
+				Assert.Contains("CombineArenaPartyUI(Clone)/LeftPanel/HeroIcon2/LevelLabel \"Lv.9\"", s);
+				Assert.DoesNotContain("CombineArenaPartyUI(Clone)/LeftPanel/HeroIcon3/RareImg", s);
+				p.Tap("CombineArenaPartyUI(Clone)/CloseButton");
 				p.Tap("CombineArenaPopupUI(Clone)/SortTopRanker");
 				s = p.WaitFor("Grid/Item1/Element/ListUserNameLabel \"Valkyrie\"");
 				Assert.Contains("Grid/Item0/Element/ListUserNameLabel \"Warlord\"", s);
 				Assert.Contains("Grid/Item0/Element/ListPointLabel \"2600 pts\"", s);
 				Assert.Contains("CombineArenaPopupUI(Clone)/SortMyRank ( )", s);
+				p.Tap("CombineArenaPopupUI(Clone)/RankList/Panel(Clipped View)/Grid/Item1/Element/ViewButton");
+				s = p.WaitFor("CombineArenaPartyUI(Clone)/LeftPanel/UserLabel \"Lv.36 Valkyrie\"");
+				Assert.Contains("CombineArenaPartyUI(Clone)/LeftPanel/HeroIcon1/LevelLabel \"Lv.36\"", s);
+				Assert.Contains("CombineArenaPartyUI(Clone)/LeftPanel/HeroIcon2/LevelLabel \"Lv.34\"", s);
+				p.Tap("CombineArenaPartyUI(Clone)/CloseButton");
 				p.Tap("CombineArenaPopupUI(Clone)/CloseButton");
 
 				iFrom = p.Log().Length;

@@ -50,6 +50,7 @@ namespace Game.Tests
 				p.WaitFor("MapStartUI(Clone)/StartButton");
 				p.Tap("MapStartUI(Clone)/CompletePanel/CompleteButton");
 				p.WaitFor("AddCoinPopupUI(Clone)/TwoButtons/PopupOKButton");
+				Assert.Contains("AddCoinPopupUI(Clone)/PriceBox/PriceLabel \"100\"", p.Screen());
 				p.Tap("AddCoinPopupUI(Clone)/TwoButtons/PopupOKButton");
 				string strScreen = p.WaitFor("StageInstanceCompleteUI(Clone)/MenuButton/QuitButton");
 				Assert.Contains("StageInstanceCompleteUI(Clone)/ScorePanel/BonusScroll/BonusGrid/BonusButton1/QuantityLabel \"x1\"", strScreen);
@@ -58,14 +59,16 @@ namespace Game.Tests
 				// the chapter's chests: 8 of 9 stars claim the first two, not the third
 				p.Tap("StageInstanceCompleteUI(Clone)/MenuButton/QuitButton");
 				p.Tap("MapStartUI(Clone)/CloseButton");
-				p.WaitFor("MapSelUI(Clone)/Camera/Panel/BoxPanel/StageRewardButton/Label \"8/9\"");
+				Assert.Contains("ALLBG(Clone)/TopMenu/GoldPoint \"24900\"", p.WaitFor("MapSelUI(Clone)/Camera/Panel/BoxPanel/StageRewardButton/Label \"8/9\""));	// 25000 less the sweep's 100
 				p.Tap("MapSelUI(Clone)/Camera/Panel/BoxPanel/StageRewardButton");
 				p.WaitFor("StageRewardPopupUI(Clone)/RewardButton1/AcceptButton");
 				p.Tap("StageRewardPopupUI(Clone)/RewardButton3/AcceptButton");
 				p.Frames(10);
 				Assert.DoesNotMatch("JPPacketStageThemeRewardSetReq", p.Log());
-				p.Tap("StageRewardPopupUI(Clone)/RewardButton1/AcceptButton");
-				Assert.Contains("AcceptAllUI(Clone)/AceptConfirm/Item1/ItemButton1/QuantityLabel \"1000\"", p.WaitFor("AcceptAllUI(Clone)/AceptConfirm/Item1"));
+				// the second chest's own row: 20 gems, added to the 300
+				p.Tap("StageRewardPopupUI(Clone)/RewardButton2/AcceptButton");
+				Assert.Contains("AcceptAllUI(Clone)/AceptConfirm/Item1/ItemButton1/QuantityLabel \"x20\"", p.WaitFor("AcceptAllUI(Clone)/AceptConfirm/Item1"));
+				p.WaitFor("ALLBG(Clone)/TopMenu/GemPoint \"320\"");
 			}
 		}
 
@@ -126,9 +129,13 @@ namespace Game.Tests
 				StartFromFriendList(p);
 				Assert.DoesNotContain("GameResultUI(Clone)", p.WaitFor("TutorialUI(Clone)/TalkLabel \"The bridge is ours. On to the orc camp!\"", 3000));
 				p.Tap("TutorialUI(Clone)/NextButton");
-				p.WaitFor("GameResultUI(Clone)/MenuButton/QuitButton");
+				// the first clear gives the stage its score: the result offers the next stage, the map shows 1-2 cleared
+				Assert.Contains("GameResultUI(Clone)/MenuButton/NextButton", p.WaitFor("GameResultUI(Clone)/MenuButton/QuitButton"));
 				// talks are no guides: no tutorial is cleared
 				Assert.DoesNotContain("[server] game tutorial", p.Log());
+				p.Tap("GameResultUI(Clone)/MenuButton/QuitButton");
+				string strScreen = p.WaitFor("MapSelUI(Clone)/Camera/Panel/BoxPanel/StageRewardButton/Label \"8/9\"");
+				Assert.Contains("MapSelUI(Clone)/Camera/Panel/Stage2/MapClearSprite/ClearSprite", strScreen);
 			}
 		}
 

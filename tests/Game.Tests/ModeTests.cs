@@ -145,13 +145,14 @@ namespace Game.Tests
 		[Fact]
 		public void RaidBossIsFoughtFromTheRaidList()
 		{
-			using (PlayerSession p = new PlayerSession("Hero", Edit(a => Party(a, EPlaySlotType.EPlaySlotType_Raid1, 1001, 1002, 1003))))
+			// the first raid's entries are used up
+			using (PlayerSession p = new PlayerSession("Hero", Edit(a => { Party(a, EPlaySlotType.EPlaySlotType_Raid1, 1001, 1002, 1003); a["JPPacketRaidDataAck"]["m_RaidPlayCount"][1] = 0; })))
 			{
 				p.LoginToLobby();
 				p.Tap("LobbyUI(Clone)/RaidButton");
 				string strScreen = p.WaitFor("RaidUI(Clone)/Item1Enable/WorldBossNameLabel \"Orc Warlord\"");
 				Assert.Contains("RaidUI(Clone)/Item1Enable/SummonPercentLabel \"64.00%\"", strScreen);
-				Assert.Contains("RaidUI(Clone)/Item1Enable/PlayCountLabel \"Entries 2/3\"", strScreen);
+				Assert.Contains("RaidUI(Clone)/Item1Enable/PlayCountLabel \"Entries 0/3\"", strScreen);
 				Assert.Contains("RaidUI(Clone)/Item2Disable/WorldBossNameLabel \"Goblin King\"", strScreen);	// timed out
 				Assert.Contains("RaidUI(Clone)/Item2Disable/RankingButton <button>", strScreen);
 				Assert.DoesNotContain("RaidUI(Clone)/Item2Enable", strScreen);
@@ -165,6 +166,12 @@ namespace Game.Tests
 				Assert.Contains("RaidStartUI(Clone)/RaidPointLabel \"135\"", strScreen);	// 125000 / 1000 + 10
 				Assert.Contains("RaidStartUI(Clone)/HeroIcon1/LevelLabel \"Lv.12\"", strScreen);
 
+				// no entry left: the start offers entries for 30 gems, bought up to the raid's three
+				p.Tap("RaidStartUI(Clone)/StartButton");
+				Assert.Contains("PaymentPopupUI(Clone)/PriceBox/PriceLabel \"30\"", p.WaitFor("PaymentPopupUI(Clone)/TwoButtons/PopupOKButton"));
+				p.Tap("PaymentPopupUI(Clone)/TwoButtons/PopupOKButton");
+				p.WaitFor("RaidStartUI(Clone)/PlayCountLabel \"Entries 3/3\"");
+
 				int iFrom = p.Log().Length;
 				p.Tap("RaidStartUI(Clone)/StartButton");
 				strScreen = p.WaitFor("RaidResultUI(Clone)/DamageLabel \"42000\"", 3000);
@@ -175,6 +182,8 @@ namespace Game.Tests
 
 				p.Tap("RaidResultUI(Clone)/QuitButton");
 				p.WaitFor("RaidUI(Clone)/Item1Enable/EnterButton", 3000);
+				p.Tap("RaidUI(Clone)/CloseButton");
+				Assert.Contains("LobbyUI(Clone)/GemLabel \"270\"", p.WaitFor("LobbyUI(Clone)/GemLabel"));
 			}
 		}
 

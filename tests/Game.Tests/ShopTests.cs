@@ -75,6 +75,8 @@ namespace Game.Tests
 				p.Tap("ALLBG(Clone)/TopMenu/GemButton");
 				string strScreen = p.WaitFor(GEMLIST + "/NameLabel \"100 Gems\"");
 				Assert.Contains("Grid/Item2/Element/ItemButton1/NameLabel \"Monthly Card\"", strScreen);
+				Assert.Contains("Grid/Item2/Element/ItemButton1/InfoLabel \"Monthly gem card\"", strScreen);
+				Assert.Contains("Grid/Item2/Element/ItemButton1/DailyLabel \"30Day\"", strScreen);
 				p.Tap(GEMLIST.Replace("Item0", "Item1"));
 				strScreen = p.WaitFor("popupUI(Clone)/Text \"The purchase was not completed. Nothing was charged.\"");
 				Assert.Contains("ALLBG(Clone)/TopMenu/GemPoint \"300\"", strScreen);

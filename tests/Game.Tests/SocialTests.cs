@@ -166,7 +166,7 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>J34: points go to a friend (the gift button waits for the reset), and a friend request is accepted on its tab (one tab ticked).</summary>
+		/// <summary>J34: points go to a friend (the gift button waits for the reset), and a friend request is accepted on its tab (one tab ticked); the new friend can be given points.</summary>
 		[Fact]
 		public void FriendGetsPointsAndARequestIsAccepted()
 		{
@@ -195,7 +195,11 @@ namespace Game.Tests
 					p.Frames(30);
 				Assert.DoesNotContain("Wanderer", p.Screen());
 				p.Tap("FriendUI(Clone)/SortList");
-				Assert.Contains("FriendUI(Clone)/SortList/ListFriendCountLabel \"3/50\"", p.WaitFor("\"Wanderer\""));
+				strScreen = p.WaitFor("\"Wanderer\"");
+				Assert.Contains("FriendUI(Clone)/SortList/ListFriendCountLabel \"3/50\"", strScreen);
+				// the new friend can be given points at once
+				Assert.Contains("FriendUI(Clone)/ListPanel/Scroll/Grid/Item3/Element/ItemButton1/UserLabel \"Wanderer\"", strScreen);
+				Assert.Contains("FriendUI(Clone)/ListPanel/Scroll/Grid/Item3/Element/ItemButton1/GiftButton/Label \"Send\"", strScreen);
 			}
 		}
 
