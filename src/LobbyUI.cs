@@ -249,8 +249,12 @@ public class LobbyUI : UIBase
 
 		RefreshInfo();
 
-		// A guide the player has not had yet starts once the lobby is the screen in front.
-		if (TutorialManager.IsExecuteEvent() && CheckNoInput(false))
+		// A guide the player has not had yet starts once the lobby is the screen in front: no screen
+		// still loading or waiting for the server (as one a tap just asked for), no menu or popup open.
+		UIBase pNoInput = UIManager.Instance().GetUI("NoInput");
+		if (TutorialManager.IsExecuteEvent() && CheckNoInput(false) && UIManager.Instance().IsInputPossible()
+			&& (pNoInput == null || pNoInput.GetActive() == false)
+			&& UIManager.Instance().IsMenuSelUI() && UIManager.Instance().IsExecuteTutorial())
 			TutorialManager.ExecuteEvent(false);
 
 		// The summon screen opens hidden and takes over from the lobby once its model has loaded.

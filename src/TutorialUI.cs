@@ -232,11 +232,16 @@ public class TutorialUI : UIBase
 		m_iStep = m_lstStep.Count;
 
 		// A replay only shows the script again, and a stage talk is no guide; a guide's first run is
-		// recorded as done, here at once and on the server.
-		if (TutorialManager.IsReplayMode() == false && TutorialManager.IsStageTalkMode() == false && TutorialManager.m_bIntroTalkMode == false)
+		// recorded as done, here at once and on the server. The lobby's skill guide only leads to the
+		// heroes: its bit is the hero screen's skill guide's (TutorialManager.ExecuteSkill), recorded there.
+		bool bLobbySkill = TutorialManager.m_iStep == ETutorialType.ETutorialType_Skill && m_pWorkUI is LobbyUI;
+		if (TutorialManager.IsReplayMode() == false && TutorialManager.IsStageTalkMode() == false && TutorialManager.m_bIntroTalkMode == false && bLobbySkill == false)
 		{
 			JCNetworkManager.Instance.m_Tutorial |= (int)TutorialManager.m_iStep;
 			JCNetworkManager.Instance.SendTutorialClearReq(TutorialManager.m_iStep, null);
+			// a forced guide (the first battle's, StorySelPopupUI) is forced for its one run
+			if (TutorialManager.IsForceMode() == TutorialManager.m_iStep)
+				TutorialManager.ClearForceMode();
 		}
 		TutorialManager.Close();
 	}
