@@ -61,19 +61,19 @@ namespace Server
 			}
 			if (pReq is JPPacketPlayerLoginReq)
 			{
-				// An account with no nickname is a new one, to be registered: it starts at level 1 with no EXP.
-				if ((string)pAccount["m_NickName"] == "")
-				{
-					pAccount["m_UserLevel"] = 1;
-					pAccount["m_UserEXP"] = 0;
-				}
 				// The account packets go out before the login answer, so they are in when OnLogin runs.
 				Push(pStream, pAccount["m_lstLoginPush"]);
 			}
 			else if (pReq is JPPacketPlayerRegisterReq)
 			{
+				// The registered account is a new one: level 1, no EXP and, unless the tutorial is skipped, no guide read.
 				pAccount["m_NickName"] = ((JPPacketPlayerRegisterReq)pReq).m_NickName;
+				pAccount["m_UserLevel"] = 1;
+				pAccount["m_UserEXP"] = 0;
+				if (((JPPacketPlayerRegisterReq)pReq).m_TutorialSkip == 0)
+					pAccount["m_Tutorial"] = 0;
 				StandIn.Log(m_strName + " register " + (string)pAccount["m_NickName"] + ", tutorial skip " + ((JPPacketPlayerRegisterReq)pReq).m_TutorialSkip);
+				Push(pStream, JsonMapper.ToObject("[\"JPPacketUserLevelDataAck\", \"JPPacketTutorialDataAck\"]"));
 				// The register answer carries no name: the registered account's login answer goes first, then the mail box it empties.
 				Send(pStream, SocialAnswers.Filled("JPPacketPlayerLoginAck", pAccount), JPPacketPlayerLoginAck.g_Type, 0, 0);
 				Send(pStream, SocialAnswers.Filled("JPPacketMailBoxListAck", pAccount), JPPacketMailBoxListAck.g_Type, 0, 0);
