@@ -72,7 +72,8 @@ namespace Game.Tests
 		[Fact]
 		public void NewPlayerFightsTheTutorialBattleAndIsGuidedFromTheLobby()
 		{
-			using (PlayerSession p = new PlayerSession(null, PlayerSession.Edit("account.json", "\"m_Tutorial\": 124706271", "\"m_Tutorial\": 0")))
+			// the account made by the register has no guide read
+			using (PlayerSession p = new PlayerSession())
 			{
 				// the battle waits while its guide is up
 				p.NewPlayerToLobby("Newbie", "Normal", strGuide =>
@@ -91,10 +92,15 @@ namespace Game.Tests
 				Assert.Contains("[server] game tutorial 4", strLog);
 				Assert.DoesNotMatch("JPPacketStageEndReq", strLog);
 
-				// back in the lobby the next guides lead to the stage map, again, then to the heroes
+				// back in the lobby the next guides lead to the stage map, again, then to the heroes; each waits
+				// until the screen the last one opened is closed
 				Assert.Contains("TutorialUI(Clone)/TalkLabel \"Well done! This is the lobby, your base.\"", p.WaitFor("TutorialUI(Clone)/TalkLabel"));
 				p.Tap("TutorialUI(Clone)/NextButton");
 				p.Tap("LobbyUI(Clone)/StageButton");
+				p.WaitFor("ContinentUI(Clone)/CloseButton");
+				p.Frames(60);
+				Assert.DoesNotContain("TutorialUI(Clone)", p.Screen());
+				p.Tap("ContinentUI(Clone)/CloseButton");
 				p.WaitFor("TutorialUI(Clone)/TalkLabel \"The next stage waits. Tap Adventure again.\"");
 				p.Tap("LobbyUI(Clone)/StageButton");
 				p.WaitFor("ContinentUI(Clone)/CloseButton");
@@ -105,6 +111,41 @@ namespace Game.Tests
 				Assert.Contains("[server] game tutorial 64", p.Log());
 				Assert.Contains("[server] game tutorial 128", p.Log());
 				Assert.Contains("[server] game tutorial 8" + Environment.NewLine, p.Log());
+			}
+		}
+
+		[Fact]
+		public void HeroScreenAndStageStartGuidesComeInTheAccountsStory()
+		{
+			// the skills (16) and time item (131072) guides not read, the comic story chosen, a time item held
+			using (PlayerSession p = new PlayerSession("Hero", PlayerSession.Edit("account.json", "\"m_Tutorial\": 124706271", "\"m_Tutorial\": 124575183",
+				"\"m_InProgress\": 1,", "\"m_InProgress\": 2,", "{ \"m_TID\": 2001, \"m_Count\": 60 },", "{ \"m_TID\": 2001, \"m_Count\": 60 }, { \"m_TID\": 2000, \"m_Count\": 1 },")))
+			{
+				// the lobby's skills guide leads to the heroes; the hero screen's own opens on the first hero shown
+				p.LoginToLobby();
+				p.WaitFor("TutorialUI(Clone)/TalkLabel \"New trick unlocked: skills! Tap Heroes.\"");
+				p.Tap("LobbyUI(Clone)/HeroButton");
+				p.WaitFor("HeroUI(Clone)/Scroll/Grid/Item1/Element/ItemButton2");
+				p.Tap("HeroUI(Clone)/Scroll/Grid/Item1/Element/ItemButton2");
+				p.WaitFor("TutorialUI(Clone)/TalkLabel \"Skill points in, cool moves out.\"");
+				Assert.DoesNotContain("[server] game tutorial", p.Log());
+				p.Tap("TutorialUI(Clone)/NextButton");
+				p.WaitForLog("[server] game tutorial 16");
+				p.Tap("CharacterInfoUI(Clone)/CloseButton");
+				p.WaitFor("HeroUI(Clone)/CloseButton");
+				p.Tap("HeroUI(Clone)/CloseButton");
+
+				// a 3-star stage's start with a time item held
+				p.WaitFor("LobbyUI(Clone)/StageButton");
+				p.Tap("LobbyUI(Clone)/StageButton");
+				p.WaitFor("ContinentUI(Clone)/FernanContinent");
+				Assert.DoesNotContain("TutorialUI(Clone)", p.Screen());
+				p.Tap("ContinentUI(Clone)/FernanContinent");
+				p.WaitFor("MapSelUI(Clone)/Camera/Panel/Stage1");
+				p.Tap("MapSelUI(Clone)/Camera/Panel/Stage1");
+				p.WaitFor("TutorialUI(Clone)/TalkLabel \"Skip the fight, keep the loot: time items!\"");
+				p.Tap("TutorialUI(Clone)/NextButton");
+				p.WaitForLog("[server] game tutorial 131072");
 			}
 		}
 
