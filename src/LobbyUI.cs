@@ -855,7 +855,7 @@ public class LobbyUI : UIBase
 		case ELobbyOpenUIType.EXPLORE: OnClickExploreUI(); break;
 		case ELobbyOpenUIType.ATTEND: OpenSubUI("AttendSelUI"); break;
 		case ELobbyOpenUIType.OPTION: OpenPopupUI("MenuPopupUI"); break;
-		case ELobbyOpenUIType.RANKING: OpenFullUI("RankingUI", null); break;
+		case ELobbyOpenUIType.RANKING: OpenPopupUI("RankingUI"); break;	// the lobby stays under it (its visits hide and show it)
 		case ELobbyOpenUIType.CONNECTIONREWARD: OpenPopupUI("ConnectionRewardUI"); break;
 		case ELobbyOpenUIType.PACKAGESHOP: OpenPopupUI("PackageShopUI"); break;
 		case ELobbyOpenUIType.LEADERBOARDS:

@@ -282,7 +282,7 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>J37: the arena win ranking (every ranker), then its weekly board (one tab ticked), then the third ranker's profile.</summary>
+		/// <summary>J37: the arena win ranking (every ranker), then its weekly board (one tab ticked), then the third ranker's profile; back at the rankings, the power ranking opens on its first class tab; the rankings close back to the lobby.</summary>
 		[Fact]
 		public void RankingIsShownAndARankedPlayerVisited()
 		{
@@ -291,13 +291,15 @@ namespace Game.Tests
 				p.LoginToLobby();
 				p.Tap("LobbyUI(Clone)/RankingButton");
 				string strMenu = "RankingUI(Clone)/MenuPanel/Scroll/Grid/Item0/Element/";
-				Assert.Contains(strMenu + "ButtonArenaWin/SubLabel \"Most wins\"", p.WaitFor(strMenu + "ButtonArenaWin"));
+				string strScreen = p.WaitFor(strMenu + "ButtonArenaWin");
+				Assert.Contains(strMenu + "ButtonArenaWin/SubLabel \"Most wins\"", strScreen);
+				Assert.Contains("LobbyUI(Clone)/NickNameLabel", strScreen);		// the lobby stays under the rankings
 
 				int iFrom = p.Log().Length;
 				p.Tap(strMenu + "ButtonArenaWin");
 				p.WaitForLog("JPPacketRankRecordAck RankingUI.OnRecv", iFrom);
 				string strRow = "RankingUI(Clone)/ListPanel/Scroll/Grid/Item2/Element/";
-				string strScreen = p.WaitFor(strRow + "UserLabel \"Rival\"");
+				strScreen = p.WaitFor(strRow + "UserLabel \"Rival\"");
 				Assert.Contains("Grid/Item0/Element/UserLabel \"Champion\"", strScreen);
 				Assert.Contains(strRow + "RankLabel \"3\"", strScreen);
 				Assert.Contains(strRow + "CountLabel \"7\"", strScreen);
@@ -310,6 +312,19 @@ namespace Game.Tests
 
 				p.Tap(strRow + "VisitButton");
 				Assert.Contains("VisitUI(Clone)/LevelLabel \"Lv.9\"", p.WaitFor("VisitUI(Clone)/NameLabel \"Rival\""));
+				p.Tap("VisitUI(Clone)/CloseButton");
+
+				iFrom = p.Log().Length;
+				p.Tap("RankingUI(Clone)/MenuPanel/Scroll/Grid/Item1/Element/MenuPower");
+				p.WaitForLog("JPPacketRankRecordAck RankingUI.OnRecv", iFrom);
+				strScreen = p.WaitFor("RankingUI(Clone)/PowerMenu/SortAll (x)");
+				Assert.Contains("RankingUI(Clone)/PowerMenu/SortWarrior ( )", strScreen);
+
+				p.Tap("RankingUI(Clone)/CloseButton");
+				p.Frames(2);
+				strScreen = p.Screen();
+				Assert.DoesNotContain("RankingUI(Clone)", strScreen);
+				Assert.Contains("LobbyUI(Clone)/RankingButton <button>", strScreen);
 			}
 		}
 
