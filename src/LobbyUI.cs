@@ -1090,7 +1090,13 @@ public class LobbyUI : UIBase
 		JCNetworkManager.Instance.SendExploreStatusReq(delegate(short sError)
 		{
 			if (IsSuccess(sError))
-				OpenFullUI("ExploreUI", OnInitUI);
+				OpenFullUI("ExploreUI", delegate(UIBase pUI, int iValue)
+				{
+					OnInitUI(pUI, iValue);
+					// its SetActive(true) puts the compasses in the top bar
+					if (pUI != null)
+						pUI.SetActive(true);
+				});
 		});
 	}
 

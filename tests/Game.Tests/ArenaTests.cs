@@ -150,7 +150,7 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>J17: the ships at sea with their loot so far, a sailing ship's party, loot from a finished voyage, a ship sent out.</summary>
+		/// <summary>J17: the ships at sea with their loot so far and the compasses in the top bar, a sailing ship's party, loot from a finished voyage, a ship sent out.</summary>
 		[Fact]
 		public void ExploreShowsShipsCollectsLootAndSendsAShip()
 		{
@@ -163,6 +163,7 @@ namespace Game.Tests
 				Assert.Contains("ExploreUI(Clone)/Info1/ShipButton0/RewardLabel \"2800\"", s);		// 5 of 10 hours at 600, 200 plundered
 				Assert.Contains("ExploreUI(Clone)/Info1/ShipButton0/RemainTimeLabel \"0", s);
 				Assert.Contains("ExploreUI(Clone)/Info2/ShipButton0/RewardImg [PotionIcon]", s);
+				Assert.Contains("ALLBG(Clone)/TopMenu/CoinButton/CoinPoint \"[1FFFFC]90[FFFFFF]/30\"", s);		// the compasses, not the stamina
 
 				p.Tap("ExploreUI(Clone)/Info1/ShipButton0");
 				s = p.WaitFor("ShipInfoUI(Clone)/RewardLabel");
