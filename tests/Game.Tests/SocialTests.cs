@@ -134,6 +134,30 @@ namespace Game.Tests
 			}
 		}
 
+		/// <summary>J32: the play-time reward shows its tiers (items, time left), gives the first one reached (gold grows, the tier is marked taken) and closes.</summary>
+		[Fact]
+		public void PlayTimeRewardShowsItsTiersAndGivesOne()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				p.LoginToLobby();
+				p.Tap("LobbyUI(Clone)/ConnectionRewardButton");
+				string strScreen = p.WaitFor("ConnectionRewardUI(Clone)/Reward3/TimeLabel \"00:2");		// 3600 s of which 1900 are played
+				Assert.Contains("ConnectionRewardUI(Clone)/Reward1/ItemIcon1/QuantityLabel \"1000\"", strScreen);
+				Assert.Contains("ConnectionRewardUI(Clone)/Reward2/ItemIcon2/NameLabel \"[ffffff]Stamina[-]\"", strScreen);
+				Assert.DoesNotContain("CompleteSprite", strScreen);
+
+				p.Tap("ConnectionRewardUI(Clone)/RecvButton");
+				strScreen = p.WaitFor("ConnectionRewardUI(Clone)/Reward1/CompleteSprite [Complete]");
+				Assert.Contains("LobbyUI(Clone)/GoldLabel \"26000\"", strScreen);
+				Assert.DoesNotContain("Reward2/CompleteSprite", strScreen);
+
+				p.Tap("ConnectionRewardUI(Clone)/CloseButton");
+				p.Frames(2);
+				Assert.DoesNotContain("ConnectionRewardUI(Clone)", p.Screen());
+			}
+		}
+
 		/// <summary>J33: both mails show, the second one's gold is taken (it leaves the box, gold grows), then all friendship points at once (one tab ticked).</summary>
 		[Fact]
 		public void MailItemsAndFriendshipPointsAreTaken()
