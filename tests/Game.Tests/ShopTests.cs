@@ -207,6 +207,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void PackageShopOpensOnItsFirstTabAndSwitchesTabs()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				p.LoginToLobby();
+				p.Tap("LobbyUI(Clone)/PackageShopButton");
+				string strScreen = p.WaitFor("PackageShopUI(Clone)/List1 (x)");
+				Assert.Contains("PackageShopUI(Clone)/List2 ( )", strScreen);
+				Assert.Contains("Grid/Item0/Element/ListTitle/ListTitleNameLabel \"Starter Pack\"", strScreen);
+
+				p.Tap("PackageShopUI(Clone)/List2");
+				strScreen = p.WaitFor("Grid/Item0/Element/ListTitle/ListTitleNameLabel \"Booster Pack\"");
+				Assert.Contains("PackageShopUI(Clone)/List1 ( )", strScreen);
+				Assert.Contains("PackageShopUI(Clone)/List2 (x)", strScreen);
+			}
+		}
+
+		[Fact]
 		public void LuckyBagShowsTheLimitedOffersOneAfterAnother()
 		{
 			using (PlayerSession p = new PlayerSession("Hero"))
