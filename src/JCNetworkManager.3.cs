@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public partial class JCNetworkManager : JCNetworkSocket
@@ -888,7 +889,7 @@ public partial class JCNetworkManager : JCNetworkSocket
 	//우선 순서는 클리어되지 않은것, 클리어된 마지막것
 	public StageInfo GetDifferLastClearStageInfo( Int32 iDiffer, SeasonMapType eSeasonType  )
 	{
-		StageInfo[] pList = new StageInfo[DataManager.Instance().GetStageDic().Count];
+		StageInfo[] pList = new StageInfo[DataManager.Instance().GetStageDic().Keys.Max()];
 		foreach (StageInfo cell in DataManager.Instance().GetStageDic().Values)
 		{
 			if (cell.m_World != iDiffer && iDiffer != 0)
@@ -899,8 +900,7 @@ public partial class JCNetworkManager : JCNetworkSocket
                 continue;
             }
 
-			// Each stage goes into slot m_Index - 1, so indexes must start at 1 and stay no higher
-			// than the dictionary count.
+			// Each stage goes into slot m_Index - 1; indexes without a stage leave null holes.
 			pList[cell.m_Index - 1] = cell;
 		}
 

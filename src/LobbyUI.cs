@@ -982,6 +982,13 @@ public class LobbyUI : UIBase
 		if (eDiffer != Differ.NONE)
 			MapSelUI.SetDiffer(eDiffer);
 		MapSelUI.SetChapterAutoPos(bBoss ? ChapterPos.Boss : ChapterPos.Last);
+		// the map finds the last stage in Normal, which the second continent lacks: it opens on the stage reached
+		StageInfo pReached = JCNetworkManager.Instance.GetLastClearStageInfo(eSeason);
+		if (eSeason == SeasonMapType.SeasonTwoMap && bBoss == false && pReached != null)
+		{
+			JCNetworkManager.Instance.SetSelStage(pReached.m_Index);
+			MapSelUI.SetChapterAutoPos(ChapterPos.None);
+		}
 
 		OpenFullUI("MapSelUI", null);
 	}

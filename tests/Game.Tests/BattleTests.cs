@@ -36,6 +36,35 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void SecondContinentMapListsItsChapterAndAStageIsWon()
+		{
+			using (PlayerSession p = new PlayerSession("Hero", PlayerSession.Edit("account.json", "\"m_UserLevel\": 8,\n\t\"m_UserEXP\"", "\"m_UserLevel\": 10,\n\t\"m_UserEXP\"")))
+			{
+				p.LoginToLobby();
+				p.Tap("LobbyUI(Clone)/StageButton");
+				p.WaitFor("ContinentUI(Clone)");
+				p.Tap("ContinentUI(Clone)/PelionContinent");
+				string strScreen = p.WaitFor("MapSelUI(Clone)/Camera/Panel/MapTitleHard/MapTitleLabel \"Chapter 1 Pelion Coast\"");
+				Assert.Contains("MapSelUI(Clone)/Camera/Panel/TitleLabel \"Pelion\"", strScreen);
+				Assert.Contains("MapSelUI(Clone)/Camera/Panel/Stage361/MapActiveSprite/ActiveSprite [StageActiveHard]", strScreen);
+				Assert.Contains("MapSelUI(Clone)/Camera/Panel/Stage362 <button>", strScreen);
+				Assert.Contains("MapSelUI(Clone)/Camera/Panel/Stage363/EffectSprite [StageBoss_Hard]", strScreen);
+				Assert.DoesNotContain("Panel/Stage3 ", strScreen);
+
+				p.Tap("MapSelUI(Clone)/Camera/Panel/Stage361");
+				p.WaitFor("MapStartUI(Clone)/NameLabel \"1-1 Harbor Gate\"");
+				StartFromFriendList(p);
+				strScreen = p.WaitFor("GameResultUI(Clone)/MenuButton/QuitButton", 3000);
+				Assert.Contains("GameResultUI(Clone)/Victory/RewardPanel", strScreen);
+				Assert.Matches("send - \\(\\d+\\)JPPacketStageEndReq", p.Log());
+				p.Tap("GameResultUI(Clone)/MenuButton/QuitButton");
+				p.WaitFor("MapSelUI(Clone)/Camera/Panel/Stage361");
+				p.Tap("MapSelUI(Clone)/TopCamera/CloseButton");
+				p.WaitFor("LobbyUI(Clone)/NickNameLabel");
+			}
+		}
+
+		[Fact]
 		public void ClearedStageIsSweptAndTheChapterChestIsClaimed()
 		{
 			using (PlayerSession p = new PlayerSession("Hero"))
@@ -294,9 +323,12 @@ namespace Game.Tests
 			Assert.Equal("map_field", pData.GetTutorialStageInfo(1).m_StageMapName);
 			Assert.Equal("map_field", pStage3.m_StageMapName);
 
-			// season one holds stages up to 360
+			// season one holds stages up to 360; the second continent's first stage reached in its Hard mode is found though the table holds fewer stages than its index
 			Assert.True(pMap.IsSeaonType(pStage3, SeasonMapType.SeasonOneMap));
 			Assert.False(pMap.IsSeaonType(pStage3, SeasonMapType.SeasonTwoMap));
+			Assert.True(pMap.IsSeaonType(pData.GetStageInfo(361), SeasonMapType.SeasonTwoMap));
+			Assert.Equal(361, JCNetworkManager.Instance.GetDifferLastClearStageInfo((int)Differ.Hard, SeasonMapType.SeasonTwoMap).m_Index);
+			Assert.Null(JCNetworkManager.Instance.GetDifferLastClearStageInfo((int)Differ.Normal, SeasonMapType.SeasonTwoMap));
 		}
 
 		[Fact]
