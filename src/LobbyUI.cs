@@ -859,7 +859,7 @@ public class LobbyUI : UIBase
 		case ELobbyOpenUIType.EXPLORE: OnClickExploreUI(); break;
 		case ELobbyOpenUIType.ATTEND: OpenSubUI("AttendSelUI"); break;
 		case ELobbyOpenUIType.OPTION: OpenPopupUI("MenuPopupUI"); break;
-		case ELobbyOpenUIType.RANKING: OpenFullUI("RankingUI", null); break;
+		case ELobbyOpenUIType.RANKING: OpenPopupUI("RankingUI"); break;	// the lobby stays under it (its visits hide and show it)
 		case ELobbyOpenUIType.CONNECTIONREWARD: OpenPopupUI("ConnectionRewardUI"); break;
 		case ELobbyOpenUIType.PACKAGESHOP: OpenPopupUI("PackageShopUI"); break;
 		case ELobbyOpenUIType.LEADERBOARDS:
@@ -986,6 +986,13 @@ public class LobbyUI : UIBase
 		if (eDiffer != Differ.NONE)
 			MapSelUI.SetDiffer(eDiffer);
 		MapSelUI.SetChapterAutoPos(bBoss ? ChapterPos.Boss : ChapterPos.Last);
+		// the map finds the last stage in Normal, which the second continent lacks: it opens on the stage reached
+		StageInfo pReached = JCNetworkManager.Instance.GetLastClearStageInfo(eSeason);
+		if (eSeason == SeasonMapType.SeasonTwoMap && bBoss == false && pReached != null)
+		{
+			JCNetworkManager.Instance.SetSelStage(pReached.m_Index);
+			MapSelUI.SetChapterAutoPos(ChapterPos.None);
+		}
 
 		OpenFullUI("MapSelUI", null);
 	}
@@ -1094,7 +1101,13 @@ public class LobbyUI : UIBase
 		JCNetworkManager.Instance.SendExploreStatusReq(delegate(short sError)
 		{
 			if (IsSuccess(sError))
-				OpenFullUI("ExploreUI", OnInitUI);
+				OpenFullUI("ExploreUI", delegate(UIBase pUI, int iValue)
+				{
+					OnInitUI(pUI, iValue);
+					// its SetActive(true) puts the compasses in the top bar
+					if (pUI != null)
+						pUI.SetActive(true);
+				});
 		});
 	}
 

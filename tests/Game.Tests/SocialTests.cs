@@ -134,6 +134,30 @@ namespace Game.Tests
 			}
 		}
 
+		/// <summary>J32: the play-time reward shows its tiers (items, time left), gives the first one reached (gold grows, the tier is marked taken) and closes.</summary>
+		[Fact]
+		public void PlayTimeRewardShowsItsTiersAndGivesOne()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				p.LoginToLobby();
+				p.Tap("LobbyUI(Clone)/ConnectionRewardButton");
+				string strScreen = p.WaitFor("ConnectionRewardUI(Clone)/Reward3/TimeLabel \"00:2");		// 3600 s of which 1900 are played
+				Assert.Contains("ConnectionRewardUI(Clone)/Reward1/ItemIcon1/QuantityLabel \"1000\"", strScreen);
+				Assert.Contains("ConnectionRewardUI(Clone)/Reward2/ItemIcon2/NameLabel \"[ffffff]Stamina[-]\"", strScreen);
+				Assert.DoesNotContain("CompleteSprite", strScreen);
+
+				p.Tap("ConnectionRewardUI(Clone)/RecvButton");
+				strScreen = p.WaitFor("ConnectionRewardUI(Clone)/Reward1/CompleteSprite [Complete]");
+				Assert.Contains("LobbyUI(Clone)/GoldLabel \"26000\"", strScreen);
+				Assert.DoesNotContain("Reward2/CompleteSprite", strScreen);
+
+				p.Tap("ConnectionRewardUI(Clone)/CloseButton");
+				p.Frames(2);
+				Assert.DoesNotContain("ConnectionRewardUI(Clone)", p.Screen());
+			}
+		}
+
 		/// <summary>J33: both mails show, the second one's gold is taken (it leaves the box, gold grows), then all friendship points at once (one tab ticked).</summary>
 		[Fact]
 		public void MailItemsAndFriendshipPointsAreTaken()
@@ -286,7 +310,7 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>J37: the arena win ranking (every ranker), then its weekly board (one tab ticked), then the third ranker's profile.</summary>
+		/// <summary>J37: the arena win ranking (every ranker), then its weekly board (one tab ticked), then the third ranker's profile; back at the rankings, the power ranking opens on its first class tab; the rankings close back to the lobby.</summary>
 		[Fact]
 		public void RankingIsShownAndARankedPlayerVisited()
 		{
@@ -295,13 +319,15 @@ namespace Game.Tests
 				p.LoginToLobby();
 				p.Tap("LobbyUI(Clone)/RankingButton");
 				string strMenu = "RankingUI(Clone)/MenuPanel/Scroll/Grid/Item0/Element/";
-				Assert.Contains(strMenu + "ButtonArenaWin/SubLabel \"Most wins\"", p.WaitFor(strMenu + "ButtonArenaWin"));
+				string strScreen = p.WaitFor(strMenu + "ButtonArenaWin");
+				Assert.Contains(strMenu + "ButtonArenaWin/SubLabel \"Most wins\"", strScreen);
+				Assert.Contains("LobbyUI(Clone)/NickNameLabel", strScreen);		// the lobby stays under the rankings
 
 				int iFrom = p.Log().Length;
 				p.Tap(strMenu + "ButtonArenaWin");
 				p.WaitForLog("JPPacketRankRecordAck RankingUI.OnRecv", iFrom);
 				string strRow = "RankingUI(Clone)/ListPanel/Scroll/Grid/Item2/Element/";
-				string strScreen = p.WaitFor(strRow + "UserLabel \"Rival\"");
+				strScreen = p.WaitFor(strRow + "UserLabel \"Rival\"");
 				Assert.Contains("Grid/Item0/Element/UserLabel \"Champion\"", strScreen);
 				Assert.Contains(strRow + "RankLabel \"3\"", strScreen);
 				Assert.Contains(strRow + "CountLabel \"7\"", strScreen);
@@ -314,6 +340,19 @@ namespace Game.Tests
 
 				p.Tap(strRow + "VisitButton");
 				Assert.Contains("VisitUI(Clone)/LevelLabel \"Lv.9\"", p.WaitFor("VisitUI(Clone)/NameLabel \"Rival\""));
+				p.Tap("VisitUI(Clone)/CloseButton");
+
+				iFrom = p.Log().Length;
+				p.Tap("RankingUI(Clone)/MenuPanel/Scroll/Grid/Item1/Element/MenuPower");
+				p.WaitForLog("JPPacketRankRecordAck RankingUI.OnRecv", iFrom);
+				strScreen = p.WaitFor("RankingUI(Clone)/PowerMenu/SortAll (x)");
+				Assert.Contains("RankingUI(Clone)/PowerMenu/SortWarrior ( )", strScreen);
+
+				p.Tap("RankingUI(Clone)/CloseButton");
+				p.Frames(2);
+				strScreen = p.Screen();
+				Assert.DoesNotContain("RankingUI(Clone)", strScreen);
+				Assert.Contains("LobbyUI(Clone)/RankingButton <button>", strScreen);
 			}
 		}
 
