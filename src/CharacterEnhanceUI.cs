@@ -146,7 +146,7 @@ public class CharacterEnhanceUI : UIBase
         int CurRare = pServerUnit.m_Rare;
 
         // The unit's current stats after the promotion or evolution. Both arrays are filled with
-        // the same level and requirement, so only the raised rank changes between them.
+        // the same level, so only the raised rank changes between them.
         DataManager.Instance().SetOriginStat(m_UpStat, pData, pServerUnit.m_Requirement, CurGrade, CurRare, pServerUnit.m_Level, 0, 0, 0);
 
         // Only the rank that was raised steps back one. For example, a grade 6 promotion compares
@@ -157,8 +157,8 @@ public class CharacterEnhanceUI : UIBase
             CurGrade--;
 
         // Stats one step below the current grade or rarity, so each stat gain is the new value
-        // minus this one.
-        DataManager.Instance().SetOriginStat(m_OriginStat, pData, pServerUnit.m_Requirement, CurGrade, CurRare, pServerUnit.m_Level, 0, 0, 0);
+        // minus this one. The grade below was left with all six of its sources applied.
+        DataManager.Instance().SetOriginStat(m_OriginStat, pData, bUpRare ? pServerUnit.m_Requirement : new byte[] { 1, 1, 1, 1, 1, 1 }, CurGrade, CurRare, pServerUnit.m_Level, 0, 0, 0);
 
         // Eight stats shown in the popup. The size must match the 8 in the label loop below.
         int[] iStatID = new int[8];

@@ -5,7 +5,9 @@ using System.Collections.Generic;
 /// The hero screen, opened from the hero list for one hero (ChangeUnit): name, level, exp, power,
 /// stars, the nine stats (m_iNowStat base, m_iOptionalStat from equipment), the skills with their
 /// levels, the four worn pieces. Tabs: 0 skills and stats (the default), 1 items, 2 story, 3 skins.
-/// The six upgrade sources of the grade are applied one by one ("RequireSlot1".."6").
+/// The six upgrade sources of the grade are applied one by one ("RequireSlot1".."6"); one that is
+/// made from materials opens CombineUI. A skill up takes a skill point (shown with the time to the
+/// next); with none left the refill is offered.
 /// Buttons lead to level up (exp potions), grade up (once all six are applied), evolve (soul
 /// stones), skill up, leader, the stat popup, rating, where to find the hero's stones and the worn
 /// pieces. Closing hides it (the lobby keeps it) and shows the hero list again.
@@ -77,7 +79,7 @@ public class CharacterInfoUI : UIBase
 		if (bRefresh) m_pServerUnit = JCNetworkManager.Instance.GetCharacterItemTID(m_pClientData.iID);
 
 		int iLevel = m_pServerUnit != null ? m_pServerUnit.m_Level : 1;
-		int iRare = m_pServerUnit != null ? m_pServerUnit.m_Rare : m_pClientData.iStartRare;
+		int iRare = m_pServerUnit != null ? m_pServerUnit.m_Rare : 1;
 		int iGrade = m_pServerUnit != null ? m_pServerUnit.m_Grade : 1;
 
 		SetLabel("NameLabel", m_pClientData.GetItemColorName());
@@ -135,6 +137,7 @@ public class CharacterInfoUI : UIBase
 
 		RefreshItemInfo();
 		RefreshRequirement();
+		RefreshSkillPoint();
 
 		bool bOwn = m_pServerUnit != null;
 		SetNewIcon(FindChild("LevelUpButton"), "NewImg", IsLevelUpNew(m_pServerUnit));
@@ -144,9 +147,10 @@ public class CharacterInfoUI : UIBase
 		SetEnabled(FindChild<UIButton>("LeaderButton"), bOwn);
 		for (int i = 0; i < SKILLCOUNT; i++) SetEnabled(FindChild<UIButton>("SkillUpButton" + (i + 1)), bOwn);
 
-		// Evolving takes soul stones of the hero (m_ReqCount by rarity).
+		// Evolving takes soul stones of the hero (m_ReqCount by rarity); an unowned hero's are the summon's (m_ReqCount[0]).
 		UpRareCharacterRequirement pEvolve = DataManager.Instance().GetCharacterUpRareRequirement(m_pClientData.iTear);
-		int iNeed = pEvolve != null && iRare < pEvolve.m_ReqCount.Length ? pEvolve.m_ReqCount[iRare] : 0;
+		int iStep = bOwn ? iRare : 0;
+		int iNeed = pEvolve != null && iStep < pEvolve.m_ReqCount.Length ? pEvolve.m_ReqCount[iStep] : 0;
 		int iHave = JCNetworkManager.Instance.GetItemCount(m_pClientData.iID);
 		SetLabel("SoulStoneLabel", iHave + "/" + iNeed);
 		SetEnabled(FindChild<UIButton>("RareUpButton"), bOwn && iNeed > 0 && iHave >= iNeed);
@@ -174,8 +178,10 @@ public class CharacterInfoUI : UIBase
 
 	/// <summary>
 	/// The six upgrade sources of the hero's grade (UpgradeCharacterRequirement of its class): an
-	/// applied one shows its icon; else the slot shows whether the source is held at the hero level
-	/// it needs (CardSlotAddActive, a tap applies it), held below it (CardSlotAddDeactive) or not held.
+	/// applied one shows its icon; else the slot shows whether the source is held (or can be made
+	/// from the materials held) at the hero level it needs (CardSlotAddActive, a tap applies a held
+	/// one), below it (CardSlotAddDeactive) or neither. A tap on one not held that is made from
+	/// materials opens CombineUI for it.
 	/// </summary>
 	void RefreshRequirement()
 	{
@@ -187,7 +193,7 @@ public class CharacterInfoUI : UIBase
 			int iReqLevel;
 			int iItemID = GetRequirementItem(i, out iReqLevel);
 			bool bApplied = iItemID != 0 && m_pServerUnit.m_Requirement[i] != 0;
-			bool bHave = iItemID != 0 && JCNetworkManager.Instance.GetItemCount(iItemID) > 0;
+			bool bHave = iItemID != 0 && (JCNetworkManager.Instance.GetItemCount(iItemID) > 0 || JCNetworkManager.Instance.GetCombineItemCount(iItemID) >= 1);
 			SetActive(pSlot.transform.Find("ItemCard"), bApplied);
 			SetActive(pSlot.transform.Find("BoxSprite"), bApplied);
 			if (bApplied) SetIconUI(iItemID, pSlot);
@@ -195,7 +201,7 @@ public class CharacterInfoUI : UIBase
 			Transform pState = pSlot.transform.Find("SlotSprite");
 			SetActive(pState, !bApplied);
 			if (pState != null) pState.GetComponent<UISprite>().spriteName = !bHave ? "CardSlotEmpty" : m_pServerUnit.m_Level >= iReqLevel ? "CardSlotAddActive" : "CardSlotAddDeactive";
-			SetEnabled(pSlot.GetComponent<UIButton>(), IsRequirementReady(i));
+			SetEnabled(pSlot.GetComponent<UIButton>(), IsRequirementReady(i) || GetRequirementRecipe(i) != null);
 		}
 	}
 
@@ -221,6 +227,30 @@ public class CharacterInfoUI : UIBase
 		int iReqLevel;
 		int iItemID = GetRequirementItem(iSlot, out iReqLevel);
 		return iItemID != 0 && m_pServerUnit.m_Requirement[iSlot] == 0 && JCNetworkManager.Instance.GetItemCount(iItemID) > 0 && m_pServerUnit.m_Level >= iReqLevel;
+	}
+
+	/// <summary>
+	/// Slot iSlot's source when it is not applied, not held and made from materials; else null.
+	/// </summary>
+	ItemUpgradeRequirementData GetRequirementRecipe(int iSlot)
+	{
+		int iReqLevel;
+		int iItemID = GetRequirementItem(iSlot, out iReqLevel);
+		if (iItemID == 0 || m_pServerUnit.m_Requirement[iSlot] != 0 || JCNetworkManager.Instance.GetItemCount(iItemID) > 0) return null;
+
+		ItemUpgradeRequirementData pSource = DataManager.Instance().GetItemUpgradeRequirementData(iItemID);
+		return pSource != null && pSource.iReqItemID[0] != 0 ? pSource : null;
+	}
+
+	/// <summary>
+	/// The skill points held and their most, with the time to the next while below it.
+	/// </summary>
+	void RefreshSkillPoint()
+	{
+		JCNetworkManager pNet = JCNetworkManager.Instance;
+		int iPoint = pNet.GetSkillPoint();
+		int iMax = pNet.GetSkillPointMax();
+		SetLabel("SkillPointLabel", iPoint >= iMax ? iPoint + "/" + iMax : iPoint + "/" + iMax + " (" + DataManager.Instance().GetRemainTimeString(pNet.GetSkillPointTime()) + ")");
 	}
 
 	/// <summary>
@@ -321,6 +351,7 @@ public class CharacterInfoUI : UIBase
 			}
 		}
 		m_pDragPanel.Update(this);
+		RefreshSkillPoint();
 		return true;
 	}
 
@@ -410,21 +441,38 @@ public class CharacterInfoUI : UIBase
 		{
 			if (gs.name == "SkillUpButton" + (i + 1) && m_pServerUnit != null)
 			{
+				// a skill up takes a skill point: with none left, the refill (its price checked first)
+				if (JCNetworkManager.Instance.GetSkillPoint() <= 0)
+				{
+					UIManager.Instance().OpenBuyPopup("PurchasePopupUI", EUserActionType.EUserActionType_SkillPointRecharge, 0, 0, null, null, OnRefresh);
+					return;
+				}
 				m_bWaitServer = true;
 				JCNetworkManager.Instance.SendCharacterSkillLevelReq(OnRefresh, iTID, i);
 				return;
 			}
 		}
 
-		// an upgrade source held at its level is applied to the hero
+		// an upgrade source held at its level is applied to the hero; one made from materials opens CombineUI
 		for (int i = 0; i < UpgradeCharacterRequirement.SLOT_COUNT; i++)
 		{
-			if (gs.name == "RequireSlot" + (i + 1) && IsRequirementReady(i))
+			if (gs.name != "RequireSlot" + (i + 1)) continue;
+
+			ItemUpgradeRequirementData pSource = GetRequirementRecipe(i);
+			if (IsRequirementReady(i))
 			{
 				m_bWaitServer = true;
 				JCNetworkManager.Instance.SendCharacterRequirementReq(OnRefresh, i, iTID);
-				return;
 			}
+			else if (pSource != null)
+			{
+				UIManager.Instance().AddUI("CombineUI", delegate(UIBase pUI, int iSel)
+				{
+					((CombineUI)pUI).SetInfo(m_pServerUnit, m_pClientData, pSource.iReqItemID[0]);
+					((CombineUI)pUI).SetCombineItemInfo(pSource.iReqItemID[1], pSource.iReqItemID[2]);
+				});
+			}
+			return;
 		}
 
 		for (int i = 0; i < EQUIPCOUNT; i++)

@@ -3,8 +3,9 @@ using UnityEngine;
 /// <summary>
 /// Beside the hero screen: making an item the hero needs from three materials (the recipe of the
 /// hero's class and rank). Shows the item, each material ("MaterialButton1".."3") with the count
-/// held; the make button asks the server to make it once every material is there, and a missing
-/// material leads (GoMapUI) to a stage that drops it.
+/// held and the count the item takes (its ItemUpgradeRequirementData, else one); the make button
+/// asks the server to make it once every material is there, and a missing material leads
+/// (GoMapUI) to a stage that drops it.
 /// </summary>
 public class CombineUI : UIBase
 {
@@ -33,11 +34,24 @@ public class CombineUI : UIBase
 		return m_pServerUnit != null ? m_pServerUnit.m_Grade - 1 : 0;
 	}
 
+	/// <summary>
+	/// How many of iMaterial the item takes.
+	/// </summary>
+	int GetNeed(int iMaterial)
+	{
+		ItemUpgradeRequirementData pMake = DataManager.Instance().GetItemUpgradeRequirementData(m_iMakeItem);
+		for (int i = 0; pMake != null && i < pMake.iReqItemID.Length; i++)
+		{
+			if (pMake.iReqItemID[i] == iMaterial) return pMake.iReqItemCount[i];
+		}
+		return 1;
+	}
+
 	bool IsEnough()
 	{
 		for (int i = 0; i < m_iMaterials.Length; i++)
 		{
-			if (m_iMaterials[i] != 0 && JCNetworkManager.Instance.GetItemCount(m_iMaterials[i]) <= 0) return false;
+			if (m_iMaterials[i] != 0 && JCNetworkManager.Instance.GetItemCount(m_iMaterials[i]) < GetNeed(m_iMaterials[i])) return false;
 		}
 		return m_iMakeItem != 0;
 	}
@@ -56,6 +70,9 @@ public class CombineUI : UIBase
 			int iHave = m_iMaterials[i] != 0 ? JCNetworkManager.Instance.GetItemCount(m_iMaterials[i]) : 0;
 			SetIconUI(m_iMaterials[i], pButton, 0, 0, 0, iHave);
 			if (m_iMaterials[i] != 0) SetIconTip(m_iMaterials[i], pButton, iHave);
+			UILabel pCount = FindChild<UILabel>(pButton, "QuantityLabel");
+			SetActive(pCount, m_iMaterials[i] != 0);
+			if (pCount != null) pCount.text = iHave + "/" + GetNeed(m_iMaterials[i]);
 		}
 
 		SetEnabled(FindChild<UIButton>("CombineButton"), IsEnough());
@@ -126,7 +143,7 @@ public class CombineUI : UIBase
 	{
 		for (int i = 0; i < m_iMaterials.Length; i++)
 		{
-			if (m_iMaterials[i] != 0 && JCNetworkManager.Instance.GetItemCount(m_iMaterials[i]) <= 0 && GoMaterial(m_iMaterials[i])) return;
+			if (m_iMaterials[i] != 0 && JCNetworkManager.Instance.GetItemCount(m_iMaterials[i]) < GetNeed(m_iMaterials[i]) && GoMaterial(m_iMaterials[i])) return;
 		}
 	}
 

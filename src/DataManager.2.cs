@@ -895,8 +895,9 @@ public partial class DataManager
 
 	/// <summary>
 	/// Fills pStat (at ECharStat - 1) with the hero's own stats: base plus growth per level, raised
-	/// 10% per evolution step and 5% per grade above 1, plus the stats of the upgrade sources
-	/// applied at its grade. The last three values are added to HP, PATK and PDEF.
+	/// 10% per evolution step and 5% per grade above 1, plus, for a hero (pRequirement given), the
+	/// stats of the upgrade sources: all six of each grade below, and those applied at its grade.
+	/// The last three values are added to HP, PATK and PDEF.
 	/// </summary>
 	public void SetOriginStat(int[] pStat, CharacterData pData, byte[] pRequirement, int iGrade, int iRare, int iLevel, int iAddHP = 0, int iAddAttack = 0, int iAddDefense = 0)
 	{
@@ -911,6 +912,11 @@ public partial class DataManager
 		UpgradeCharacterRequirement pReq = GetCharacterGradeRequirement(pData.iSubJobType);
 		if (pReq != null && pRequirement != null && iGrade >= 1 && iGrade <= UpgradeCharacterRequirement.MAX_GRADE)
 		{
+			for (int iLower = 1; iLower < iGrade; ++iLower)
+			{
+				for (int i = 0; i < UpgradeCharacterRequirement.SLOT_COUNT; ++i)
+					AddSourceStat(pStat, GetItemUpgradeRequirementData(pReq.m_iItems[iLower - 1, i]));
+			}
 			for (int i = 0; i < pRequirement.Length && i < UpgradeCharacterRequirement.SLOT_COUNT; ++i)
 			{
 				if (pRequirement[i] == 0)

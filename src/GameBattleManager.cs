@@ -286,9 +286,6 @@ public class GameBattleManager
 	protected int[] MakeStats(CharacterData pChData, byte[] byRequirement, int iGrade, int iRare, int iLevel, DB_EQUIPMENT_DATA[] pEquipments)
 	{
 		int[] iStats = new int[ServiceStatData.STAT_ARRAY_CNT];
-		if (byRequirement == null)
-			byRequirement = new byte[6];
-
 		DataManager.Instance().SetOriginStat(iStats, pChData, byRequirement, iGrade, iRare, iLevel);
 
 		if (pEquipments != null)

@@ -6,9 +6,10 @@ using LitJson;
 namespace Server
 {
 	/// <summary>
-	/// Hero requests (level with EXP potions, summon or evolve with soul stones, upgrade sources,
-	/// grade, skill, leader, rating) and item requests (equip, unequip, sell, break, level a piece with forge
-	/// stones, engrave or empty a magic slot, forge a piece, fuse summon stones, make a hero scroll)
+	/// Hero requests (level with EXP potions, summon or evolve with soul stones, upgrade sources
+	/// made and applied, grade, skill for a skill point, leader, rating) and item requests (equip,
+	/// unequip, sell, break, level a piece with forge stones, engrave or empty a magic slot, forge
+	/// a piece, fuse summon stones, make a hero scroll)
 	/// change the account's "DB_CHARACTER_DATA", "DB_EQUIPMENT_DATA" and materials (Ledger); the
 	/// changed heroes and pieces are pushed before the answer, as the client's answers carry
 	/// nothing of them. A piece that leaves the bag stays listed with m_State 0, which tells the
@@ -87,7 +88,17 @@ namespace Server
 				JsonData pHero = Hero(pAccount, pSkill.m_CharacterTID);
 				JsonData pLevels = Slots(pHero, "m_SkillLevel", pSkill.m_Index);
 				pLevels[pSkill.m_Index] = (int)pLevels[pSkill.m_Index] + 1;
+				pLedger.AddPoints("JPPacketSkillPointDataAck", "m_SkillPoint", -1);
 				lstHeroes.Add(pHero);
+			}
+			else if (pReq is JPPacketMakingRequirementReq)
+			{
+				// an upgrade source made from its materials (ItemUpgradeRequirementData item/count pairs)
+				int iTID = ((JPPacketMakingRequirementReq)pReq).m_MaterialTID;
+				Dictionary<string, string> pRow = pOwner.FindRow("ItemUpgradeRequirementData", "iID", iTID);
+				for (int i = 0; i < 6; ++i)
+					pLedger.Add(StandIn.Int(pRow, "item/count[" + i * 2 + "]"), -StandIn.Int(pRow, "item/count[" + (i * 2 + 1) + "]"));
+				pLedger.Add(iTID, 1);
 			}
 			else if (pReq is JPPacketCharacterLeaderReq)
 			{

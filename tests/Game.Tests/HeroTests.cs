@@ -50,10 +50,60 @@ namespace Game.Tests
 				Assert.Contains(INFO + "RequireSlot6/SlotSprite [CardSlotAddActive]", p.Screen());
 				Assert.Contains("#disabled", p.Run("tap " + INFO + "GradeUpButton"));
 				p.Tap(INFO + "RequireSlot6");
-				p.WaitFor(INFO + "RequireSlot6/BoxSprite [SourceIcon2]");
+				Assert.Contains(INFO + "SkillPanel/StatLabel1 \"3324\"", p.WaitFor(INFO + "RequireSlot6/BoxSprite [SourceIcon2]"));
 				p.Tap(INFO + "GradeUpButton");
-				p.WaitFor("CharacterEnhanceUI(Clone)/DescriptionLabel \"Promoted to grade D!\"");
+				// the grade's sources stay counted: HP rises by the 5% the popup tells
+				string strScreen = p.WaitFor("CharacterEnhanceUI(Clone)/DescriptionLabel \"Promoted to grade D!\"");
+				Assert.Contains("CharacterEnhanceUI(Clone)/StatLabel1 \"+126\"", strScreen);
+				Assert.Contains(INFO + "SkillPanel/StatLabel1 \"3450\"", strScreen);
 				Assert.Contains("JPPacketCharacterRequirementReq: heroes 1, pieces 0, given 0, spent 3002x1", p.Log());
+			}
+		}
+
+		[Fact]
+		public void SourceMadeFromItsMaterialsIsApplied()
+		{
+			using (PlayerSession p = new PlayerSession("Hero"))
+			{
+				// slot 3's Silver Badge isn't held; three Bronze Badges make it
+				OpenKnight(p);
+				Assert.Contains(INFO + "RequireSlot3/SlotSprite [CardSlotAddActive]", p.Screen());
+				p.Tap(INFO + "RequireSlot3");
+				Assert.Contains("CombineUI(Clone)/MakeItemButton/BoxSprite [SourceIcon2]", p.WaitFor("CombineUI(Clone)/MaterialButton1/QuantityLabel \"3/3\""));
+				p.Tap("CombineUI(Clone)/CombineButton");
+				p.WaitFor("popupUI(Clone)/Text \"Crafting complete.\"");
+				Assert.Contains("JPPacketMakingRequirementReq: heroes 0, pieces 0, given 1, spent 3001x3", p.Log());
+				p.Tap("popupUI(Clone)/OneButton/PopupOKButton");
+				p.Tap(INFO + "RequireSlot3");
+				Assert.Contains(INFO + "SkillPanel/StatLabel3 \"171\"", p.WaitFor(INFO + "RequireSlot3/BoxSprite [SourceIcon2]"));
+
+				// slot 4's needs three more: a stage that drops them
+				p.Tap(INFO + "RequireSlot4");
+				p.WaitFor("CombineUI(Clone)/MaterialButton1/QuantityLabel \"0/3\"");
+				Assert.Contains("#disabled", p.Run("tap CombineUI(Clone)/CombineButton"));
+				p.Tap("CombineUI(Clone)/MaterialButton1");
+				p.WaitFor("MapStartUI(Clone)/NameLabel \"1-2 Old Bridge\"");
+			}
+		}
+
+		[Fact]
+		public void SkillUpWithNoPointLeftOffersTheRefill()
+		{
+			using (PlayerSession p = new PlayerSession("Hero", PlayerSession.Edit("account.json", "\"m_SkillPoint\": 10,", "\"m_SkillPoint\": 1,")))
+			{
+				OpenKnight(p);
+				Assert.Contains(INFO + "SkillPanel/SkillPointLabel \"1/18 (00:", p.Screen());
+				p.Tap(INFO + "SkillPanel/SkillUpButton1");
+				Assert.Contains(INFO + "SkillPanel/SkillPointLabel \"0/18 (00:", p.WaitFor(INFO + "SkillPanel/SkillLevelLabel1 \"Lv.2\""));
+				// none left: the refill for 10 gems
+				p.Tap(INFO + "SkillPanel/SkillUpButton1");
+				Assert.Contains("PurchasePopupUI(Clone)/TitleLabel \"Refill skill points\"", p.WaitFor("PurchasePopupUI(Clone)/GemLabel \"10\""));
+				p.Tap("PurchasePopupUI(Clone)/TwoButtons/PopupOKButton");
+				string strScreen = p.WaitFor(INFO + "SkillPanel/SkillPointLabel \"18/18\"");
+				Assert.Contains("ALLBG(Clone)/TopMenu/GemPoint \"290\"", strScreen);
+				Assert.Contains(INFO + "SkillPanel/SkillLevelLabel1 \"Lv.2\"", strScreen);
+				p.Tap(INFO + "SkillPanel/SkillUpButton1");
+				Assert.Contains(INFO + "SkillPanel/SkillPointLabel \"17/18 (00:", p.WaitFor(INFO + "SkillPanel/SkillLevelLabel1 \"Lv.3\""));
 			}
 		}
 
@@ -284,12 +334,20 @@ namespace Game.Tests
 			Assert.Equal(3024, pStat[(int)ECharStat.HP - 1]);
 			Assert.Equal(302, pStat[(int)ECharStat.PATK - 1]);
 			Assert.Equal(1140, pStat[(int)ECharStat.HIT - 1]);
-			// grade 2 is 5% more; the Bronze Badge of grade 1's first slot adds HP 100 and attack 10
-			pData.SetOriginStat(pStat, pKnight, new byte[6], 2, 3, 12);
-			Assert.Equal(3150, pStat[(int)ECharStat.HP - 1]);
+			// the Bronze Badge of grade 1's first slot adds HP 100 and attack 10
 			pData.SetOriginStat(pStat, pKnight, new byte[] { 1, 0, 0, 0, 0, 0 }, 1, 3, 12);
 			Assert.Equal(3124, pStat[(int)ECharStat.HP - 1]);
 			Assert.Equal(312, pStat[(int)ECharStat.PATK - 1]);
+
+			// promoted over two grades: a grade adds 5% and keeps all six sources of the grades below
+			// (HP, attack, defence with all six applied, then at the next grade with none yet)
+			byte[] pAll = { 1, 1, 1, 1, 1, 1 };
+			int[][] pSteps = { new[] { 1, 3324, 332, 211 }, new[] { 2, 3450, 345, 217 }, new[] { 2, 4350, 435, 277 }, new[] { 3, 4476, 447, 283 } };
+			for (int i = 0; i < pSteps.Length; i++)
+			{
+				pData.SetOriginStat(pStat, pKnight, i % 2 == 0 ? pAll : new byte[6], pSteps[i][0], 3, 12);
+				Assert.Equal(pSteps[i].Skip(1), new[] { pStat[(int)ECharStat.HP - 1], pStat[(int)ECharStat.PATK - 1], pStat[(int)ECharStat.PDEF - 1] });
+			}
 
 			// the Iron Sword +2: attack 15 and 2 a level; an engraved option goes to the optional stats
 			DB_EQUIPMENT_DATA pSword = new DB_EQUIPMENT_DATA { m_TID = 31001, m_Level = 2 };
