@@ -27,15 +27,17 @@ namespace Server
 			else if (pReq is JPPacketStageEndReq && pAccount.ContainsKey("m_PlayStageTID"))
 			{
 				int iStage = (int)pAccount["m_PlayStageTID"];
-				JsonData pStages = pAccount["JPPacketStageDataAck"];
-				if (iStage / 100 == (int)pStages["m_StartIndex"])
-				{
-					JsonData pScores = pStages["m_Score"];
-					while (pScores.Count <= iStage % 100)
-						pScores.Add(0);
-					pScores[iStage % 100] = System.Math.Max((int)pScores[iStage % 100], (int)pAccount["JPPacketStageEndAck"]["m_Score"]);
-					lstPush.Add(SocialAnswers.Filled("JPPacketStageDataAck", pAccount));
-				}
+				// a block other than the account's first is kept beside it ("JPPacketStageDataAck.3")
+				string strBlock = iStage / 100 == (int)pAccount["JPPacketStageDataAck"]["m_StartIndex"] ? "JPPacketStageDataAck" : "JPPacketStageDataAck." + iStage / 100;
+				if (!pAccount.ContainsKey(strBlock))
+					pAccount[strBlock] = JsonMapper.ToObject("{ \"m_StartIndex\": " + iStage / 100 + ", \"m_Score\": [] }");
+				JsonData pScores = pAccount[strBlock]["m_Score"];
+				while (pScores.Count <= iStage % 100)
+					pScores.Add(0);
+				pScores[iStage % 100] = System.Math.Max((int)pScores[iStage % 100], (int)pAccount["JPPacketStageEndAck"]["m_Score"]);
+				JPPacket pStages = PacketTypes.Create("JPPacketStageDataAck");
+				PacketFiller.Fill(pStages, pAccount[strBlock], pAccount);
+				lstPush.Add(pStages);
 			}
 			int iRaidTID = pReq is JPPacketRaidEnterReq ? ((JPPacketRaidEnterReq)pReq).m_RaidTID
 				: pReq is JPPacketRaidRefreshReq ? ((JPPacketRaidRefreshReq)pReq).m_RaidTID : 0;

@@ -56,9 +56,9 @@ namespace Game.Tests
 				StartFromFriendList(p);
 				strScreen = p.WaitFor("GameResultUI(Clone)/MenuButton/QuitButton", 3000);
 				Assert.Contains("GameResultUI(Clone)/Victory/RewardPanel", strScreen);
-				Assert.Matches("send - \\(\\d+\\)JPPacketStageEndReq", p.Log());
+				Assert.Contains("GameResultUI(Clone)/MenuButton/NextButton", strScreen);
 				p.Tap("GameResultUI(Clone)/MenuButton/QuitButton");
-				p.WaitFor("MapSelUI(Clone)/Camera/Panel/Stage361");
+				Assert.Contains("MapSelUI(Clone)/Camera/Panel/Stage361/MapClearSprite/ClearSprite", p.WaitFor("MapSelUI(Clone)/Camera/Panel/Stage361"));
 				p.Tap("MapSelUI(Clone)/TopCamera/CloseButton");
 				p.WaitFor("LobbyUI(Clone)/NickNameLabel");
 			}
