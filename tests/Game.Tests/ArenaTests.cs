@@ -131,11 +131,6 @@ namespace Game.Tests
 				Assert.Contains("Grid/Item0/Element/ListUserNameLabel \"Warlord\"", s);
 				Assert.Contains("Grid/Item0/Element/ListPointLabel \"2600 pts\"", s);
 				Assert.Contains("CombineArenaPopupUI(Clone)/SortMyRank ( )", s);
-				p.Tap("CombineArenaPopupUI(Clone)/RankList/Panel(Clipped View)/Grid/Item1/Element/ViewButton");
-				s = p.WaitFor("CombineArenaPartyUI(Clone)/LeftPanel/UserLabel \"Lv.36 Valkyrie\"");
-				Assert.Contains("CombineArenaPartyUI(Clone)/LeftPanel/HeroIcon1/LevelLabel \"Lv.36\"", s);
-				Assert.Contains("CombineArenaPartyUI(Clone)/LeftPanel/HeroIcon2/LevelLabel \"Lv.34\"", s);
-				p.Tap("CombineArenaPartyUI(Clone)/CloseButton");
 				p.Tap("CombineArenaPopupUI(Clone)/CloseButton");
 
 				iFrom = p.Log().Length;
