@@ -24,6 +24,13 @@ namespace Game.Tests
 				p.LoginToLobby();
 				p.Tap("LobbyUI(Clone)/GuildButton");
 				Assert.Contains("GuildNameLabel \"Knights\"", p.WaitFor("GuildUI(Clone)/GuildNonePanel/RecommendPanel/Scroll/Grid/Item0/Element/GuildNameLabel"));
+				// a listed guild's details: its members to visit, the join button, back to the list
+				p.Tap("GuildUI(Clone)/GuildNonePanel/RecommendPanel/Scroll/Grid/Item0/Element/InfoButton");
+				string strInfo = p.WaitFor("GuildInfoUI(Clone)/Member2/NameLabel");
+				Assert.Contains("GuildInfoUI(Clone)/Member2/NameLabel \"Gawain\"", strInfo);
+				Assert.Contains("GuildInfoUI(Clone)/Member2/VisitButton <button>", strInfo);
+				Assert.Contains("GuildInfoUI(Clone)/JoinButton <button>", strInfo);
+				p.Tap("GuildInfoUI(Clone)/CloseButton");
 				p.Tap("GuildUI(Clone)/GuildNonePanel/GuildCreateButton");
 				Assert.Contains("GuildUI(Clone)/GuildCreatePanel/PriceLabel \"100\"", p.WaitFor("GuildUI(Clone)/GuildCreatePanel/GuildCreateButton"));
 				p.Tap("GuildUI(Clone)/GuildCreatePanel/GuildCreateButton");
@@ -39,7 +46,7 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>J20: the war lobby shows the two guilds; the two war parties are registered, then the enemy's field and two attacks on one member: his first party fights back and wins, his weak second party loses.</summary>
+		/// <summary>J20: the war lobby shows the two guilds; the two war parties are registered, then the enemy's field and two attacks on one member from his start screen: his first party fights back and wins against the player's first, his weak second party loses to the player's second; a member of the player's camp shows his parties.</summary>
 		[Fact]
 		public void GuildWarRegistersTwoPartiesAndAttacksAnEnemyMember()
 		{
@@ -89,14 +96,31 @@ namespace Game.Tests
 				p.Tap("GuildWarResultUI(Clone)/OKButton");
 				p.WaitFor("GuildUI(Clone)/GuildMasterPanel/GuildInfo/MyGuildNameLabel \"Knights\"");
 
-				// his second party: the lone knight of level 1 loses
+				// his second party: the lone knight of level 1 loses to the player's mage of level 8
 				p.Tap("GuildUI(Clone)/GuildMenu/GuildWarButton");
 				p.WaitFor("GuildWarLobbyUI(Clone)/GuildWarButton");
 				AttackMerlin(p, 2);
-				Assert.Contains("GameUI(Clone)/Anchor/ChInfoPanel/ChInfo3/CHLevel \"1\"", p.WaitFor("GameUI(Clone)/Anchor/ChInfoPanel/ChInfo3/CHLevel"));
+				strScreen = p.WaitFor("GameUI(Clone)/Anchor/ChInfoPanel/ChInfo2/CHLevel");
+				Assert.Contains("GameUI(Clone)/Anchor/ChInfoPanel/ChInfo1/CHLevel \"8\"", strScreen);
+				Assert.Contains("GameUI(Clone)/Anchor/ChInfoPanel/ChInfo2/CHLevel \"1\"", strScreen);
 				Assert.Contains("GuildWarResultUI(Clone)/WinSprite [Win]", p.WaitFor("GuildWarResultUI(Clone)/AttackCountLabel", 6000));
 				p.Tap("GuildWarResultUI(Clone)/OKButton");
 				p.WaitFor("GuildUI(Clone)/GuildMasterPanel/GuildInfo/MyGuildNameLabel \"Knights\"");
+
+				// the player's camp: his own slot shows his parties, its close goes back to the field
+				p.Tap("GuildUI(Clone)/GuildMenu/GuildWarButton");
+				p.WaitFor("GuildWarLobbyUI(Clone)/GuildWarButton");
+				p.Tap("GuildWarLobbyUI(Clone)/GuildWarButton");
+				p.WaitFor("GuildWarUI(Clone)/CampButton");
+				p.Tap("GuildWarUI(Clone)/CampButton");
+				p.WaitFor("Position2/Slot2/NickName \"Lv.8 Hero\"");
+				p.Tap("GuildWarUI(Clone)/Front/Position/Position2/Slot2");
+				strScreen = p.WaitFor("GuildWarFriendInfoPopupUI(Clone)/CloseButton");
+				Assert.Contains("GuildWarFriendInfoPopupUI(Clone)/NameLabel \"Lv.8 Hero\"", strScreen);
+				Assert.Contains("GuildWarFriendInfoPopupUI(Clone)/Party1Hero1/LevelLabel \"Lv.", strScreen);
+				Assert.Contains("GuildWarFriendInfoPopupUI(Clone)/Party2Hero1/HPSprite [HPBar]", strScreen);
+				p.Tap("GuildWarFriendInfoPopupUI(Clone)/CloseButton");
+				Assert.DoesNotContain("GuildWarFriendInfoPopupUI", p.WaitFor("GuildWarUI(Clone)/EnemyCampButton"));
 			}
 		}
 
@@ -347,14 +371,26 @@ namespace Game.Tests
 			Assert.Contains("MyGuildNameLabel \"Knights\"", p.WaitFor("GuildUI(Clone)/GuildMenu/GuildWarButton"));
 		}
 
-		// from the war lobby: the enemy's field, Merlin, the attack on his party iParty; the field's screen
+		// from the war lobby: the enemy's field, Merlin's start screen (his parties with their HP and SP, the player's), the
+		// player's party iParty picked and the attack on his party iParty; the field's screen
 		static string AttackMerlin(PlayerSession p, int iParty)
 		{
 			p.Tap("GuildWarLobbyUI(Clone)/GuildWarButton");
 			string strScreen = p.WaitFor("Position1/Slot1/NickName");
 			Assert.Contains("GuildWarUI(Clone)/Front/Position/Position1/Slot1/NickName \"Lv.25 Merlin\"", strScreen);
 			p.Tap("GuildWarUI(Clone)/Front/Position/Position1/Slot1");
-			Assert.Contains("GuildWarStartUI(Clone)/EnemyLabel \"Lv.25 Merlin\"", p.WaitFor("GuildWarStartUI(Clone)/EnemyLabel"));
+			string strStart = p.WaitFor("GuildWarStartUI(Clone)/AttackButton" + iParty);
+			Assert.Contains("GuildWarStartUI(Clone)/EnemyLabel \"Lv.25 Merlin\"", strStart);
+			Assert.Contains("GuildWarStartUI(Clone)/Enemy1Hero1/LevelLabel \"Lv.24\"", strStart);
+			Assert.Contains("GuildWarStartUI(Clone)/Enemy1Hero2/HPSprite [HPBar]", strStart);
+			Assert.DoesNotContain("Enemy1Hero2/SPSprite", strStart);		// his archer has no SP left
+			Assert.Contains("GuildWarStartUI(Clone)/Enemy2Hero1/LevelLabel \"Lv.1\"", strStart);
+			Assert.Contains("GuildWarStartUI(Clone)/MyParty1/My1Hero2/LevelLabel \"Lv.12\"", strStart);
+			Assert.Contains("GuildWarStartUI(Clone)/MyParty2/My2Hero1/LevelLabel \"Lv.8\"", strStart);
+			p.Tap("GuildWarStartUI(Clone)/MyParty" + iParty);
+			strStart = p.Screen();
+			Assert.Contains("GuildWarStartUI(Clone)/MyParty" + iParty + "/MyParty" + iParty + "Select [PartySelect]", strStart);
+			Assert.DoesNotContain("MyParty" + (3 - iParty) + "Select", strStart);
 			p.Tap("GuildWarStartUI(Clone)/AttackButton" + iParty);
 			return strScreen;
 		}
