@@ -96,15 +96,15 @@ public class VisitPartySlotList
             if (pLabels[i].name == "DeckNameLabel")
             {
                 if (slot == EPlaySlotType.EPlaySlotType_Arena)
-                    pLabels[i].text = "Visit_Partyinfo_Tab1";
+                    pLabels[i].text = DataManager.Instance().GetGameText("Visit_Partyinfo_Tab1");
                 else if (slot == EPlaySlotType.EPlaySlotType_WorldArena)
-                    pLabels[i].text = "Visit_Partyinfo_Tab1";
+                    pLabels[i].text = DataManager.Instance().GetGameText("Visit_Partyinfo_Tab1");
                 else if (slot == EPlaySlotType.EPlaySlotType_Raid1)
-                    pLabels[i].text = "Visit_Partyinfo_Tab2";
+                    pLabels[i].text = DataManager.Instance().GetGameText("Visit_Partyinfo_Tab2");
                 else if (slot == EPlaySlotType.EPlaySlotType_Raid2)
-                    pLabels[i].text = "Visit_Partyinfo_Tab3";
+                    pLabels[i].text = DataManager.Instance().GetGameText("Visit_Partyinfo_Tab3");
                 else if (slot == EPlaySlotType.EPlaySlotType_Raid3)
-                    pLabels[i].text = "Visit_Partyinfo_Tab4";
+                    pLabels[i].text = DataManager.Instance().GetGameText("Visit_Partyinfo_Tab4");
                 break;
             }
         }

@@ -251,7 +251,7 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>J35: a friend's profile and teams are visited; closing goes back to the friend list.</summary>
+		/// <summary>J35: a friend's profile and teams are visited (the decks' names, a hero's stats); closing goes back to the friend list.</summary>
 		[Fact]
 		public void FriendsProfileAndTeamsAreVisited()
 		{
@@ -271,6 +271,18 @@ namespace Game.Tests
 				strScreen = p.WaitFor("VisitPartyInfoUI(Clone)/NameLabel");
 				Assert.Contains("VisitPartyInfoUI(Clone)/NameLabel \"[4fa8ff]Archer[-]\"", strScreen);
 				Assert.Contains("VisitPartyInfoUI(Clone)/LevelLabel \"Lv.11\"", strScreen);
+				Assert.Contains("VisitPartyInfoUI(Clone)/DeckGrid/Item1/DeckNameLabel \"Arena party\"", strScreen);
+				Assert.Contains("VisitPartyInfoUI(Clone)/Deck0/HeroIcon2/RareImg [StarSmall5]", strScreen);
+
+				// the stage party's second hero and its stats
+				p.Tap("VisitPartyInfoUI(Clone)/Deck0/HeroIcon2");
+				p.Tap("VisitPartyInfoUI(Clone)/InfoButton");
+				strScreen = p.WaitFor("CharacterPopupUI(Clone)/TitleLabel \"Knight\"");
+				Assert.Contains("CharacterPopupUI(Clone)/LevelLabel \"Lv.10\"", strScreen);
+				Assert.Contains("CharacterPopupUI(Clone)/StatLabel1 \"2736\"", strScreen);
+				p.Tap("CharacterPopupUI(Clone)/CloseButton");
+				p.Frames(2);
+				Assert.DoesNotContain("CharacterPopupUI(Clone)", p.Screen());
 
 				p.Tap("VisitPartyInfoUI(Clone)/CloseButton");
 				p.WaitFor("VisitUI(Clone)/CloseButton");
