@@ -968,7 +968,7 @@ public class LobbyUI : UIBase
 
 	/// <summary>
 	/// The stage map of season eSeason (STAGE/STAGE2): bBoss opens at the last boss stage, else at
-	/// the last cleared one; eDiffer other than NONE picks the difficulty.
+	/// the last cleared one, of difficulty eDiffer (NONE: any).
 	/// </summary>
 	public void OnClickStage(bool bBoss, Differ eDiffer, SeasonMapType eSeason, LevelLockView pView = null)
 	{
@@ -983,16 +983,9 @@ public class LobbyUI : UIBase
 
 		JCNetworkManager.Instance.m_bMineMapMode = false;
 		JCNetworkManager.Instance.m_eStagePlayType = eSelStageType.NormalStage;
-		if (eDiffer != Differ.NONE)
-			MapSelUI.SetDiffer(eDiffer);
+		// NONE: the map looks its stage up in every difficulty (the second continent has no Normal)
+		MapSelUI.SetDiffer(eDiffer);
 		MapSelUI.SetChapterAutoPos(bBoss ? ChapterPos.Boss : ChapterPos.Last);
-		// the map finds the last stage in Normal, which the second continent lacks: it opens on the stage reached
-		StageInfo pReached = JCNetworkManager.Instance.GetLastClearStageInfo(eSeason);
-		if (eSeason == SeasonMapType.SeasonTwoMap && bBoss == false && pReached != null)
-		{
-			JCNetworkManager.Instance.SetSelStage(pReached.m_Index);
-			MapSelUI.SetChapterAutoPos(ChapterPos.None);
-		}
 
 		OpenFullUI("MapSelUI", null);
 	}

@@ -2054,6 +2054,7 @@ public class MapSelUI : UIBase
 	}
 	public static void SetDiffer(Differ eDiffer)
 	{
+		m_eSettingDiffer = eDiffer;
 	}
 
 	/// <summary>

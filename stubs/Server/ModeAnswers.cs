@@ -17,7 +17,8 @@ namespace Server
 		/// ("RAID_RANKING_DATA") in JPPacketRaidDetailAck, then the player's damage in
 		/// JPPacketRaidPlayerDataAck. The end of a stage first brings the stage data, where the
 		/// client takes a stage's score: the stage started (kept as "m_PlayStageTID") takes the end
-		/// answer's m_Score in "JPPacketStageDataAck" when higher (its block, m_StartIndex, is TID / 100).
+		/// answer's m_Score in "JPPacketStageDataAck" when higher (its block, m_StartIndex, is TID / 100),
+		/// whatever the outcome: JPPacketStageEndReq carries none, so a first try that is lost shows cleared.
 		/// </summary>
 		public static List<JPPacket> Before(JPPacket pReq, JsonData pAccount)
 		{

@@ -47,6 +47,7 @@ namespace Game.Tests
 				string strScreen = p.WaitFor("MapSelUI(Clone)/Camera/Panel/MapTitleHard/MapTitleLabel \"Chapter 1 Pelion Coast\"");
 				Assert.Contains("MapSelUI(Clone)/Camera/Panel/TitleLabel \"Pelion\"", strScreen);
 				Assert.Contains("MapSelUI(Clone)/Camera/Panel/Stage361/MapActiveSprite/ActiveSprite [StageActiveHard]", strScreen);
+				Assert.Contains("MapSelUI(Clone)/Camera/Panel/Stage361/FxStageActive(Clone) [FxStageActive]", strScreen);	// the next stage's mark
 				Assert.Contains("MapSelUI(Clone)/Camera/Panel/Stage362 <button>", strScreen);
 				Assert.Contains("MapSelUI(Clone)/Camera/Panel/Stage363/EffectSprite [StageBoss_Hard]", strScreen);
 				Assert.DoesNotContain("Panel/Stage3 ", strScreen);
@@ -58,7 +59,11 @@ namespace Game.Tests
 				Assert.Contains("GameResultUI(Clone)/Victory/RewardPanel", strScreen);
 				Assert.Contains("GameResultUI(Clone)/MenuButton/NextButton", strScreen);
 				p.Tap("GameResultUI(Clone)/MenuButton/QuitButton");
-				Assert.Contains("MapSelUI(Clone)/Camera/Panel/Stage361/MapClearSprite/ClearSprite", p.WaitFor("MapSelUI(Clone)/Camera/Panel/Stage361"));
+				strScreen = p.WaitFor("MapSelUI(Clone)/Camera/Panel/Stage361");
+				Assert.Contains("MapSelUI(Clone)/Camera/Panel/Stage361/MapClearSprite/ClearSprite", strScreen);
+				Assert.Contains("MapSelUI(Clone)/Camera/Panel/Stage361/Star3 [StageStar]", strScreen);	// the end answer's 3 stars
+				Assert.Contains("MapSelUI(Clone)/Camera/Panel/Stage362/FxStageActive(Clone) [FxStageActive]", strScreen);
+				Assert.DoesNotContain("Stage362/Star1", strScreen);
 				p.Tap("MapSelUI(Clone)/TopCamera/CloseButton");
 				p.WaitFor("LobbyUI(Clone)/NickNameLabel");
 			}
@@ -96,7 +101,9 @@ namespace Game.Tests
 				Assert.DoesNotMatch("JPPacketStageThemeRewardSetReq", p.Log());
 				// the second chest's own row: 20 gems, added to the 300
 				p.Tap("StageRewardPopupUI(Clone)/RewardButton2/AcceptButton");
-				Assert.Contains("AcceptAllUI(Clone)/AceptConfirm/Item1/ItemButton1/QuantityLabel \"x20\"", p.WaitFor("AcceptAllUI(Clone)/AceptConfirm/Item1"));
+				strScreen = p.WaitFor("AcceptAllUI(Clone)/AceptConfirm/Item1");
+				Assert.Contains("AcceptAllUI(Clone)/AceptConfirm/Item1/ItemButton1/QuantityLabel \"x20\"", strScreen);
+				Assert.Contains("StageRewardPopupUI(Clone)/RewardButton2/RewardClear [RewardClear]", strScreen);
 				p.WaitFor("ALLBG(Clone)/TopMenu/GemPoint \"320\"");
 			}
 		}
@@ -129,7 +136,7 @@ namespace Game.Tests
 				Assert.Contains("TutorialUI(Clone)/TalkLabel \"Well done! This is the lobby, your base.\"", p.WaitFor("TutorialUI(Clone)/TalkLabel"));
 				p.Tap("TutorialUI(Clone)/NextButton");
 				p.Tap("LobbyUI(Clone)/StageButton");
-				p.WaitFor("ContinentUI(Clone)/CloseButton");
+				Assert.Contains("ContinentUI(Clone)/PelionContinent/LockSprite [Lock]", p.WaitFor("ContinentUI(Clone)/CloseButton"));
 				p.Frames(60);
 				Assert.DoesNotContain("TutorialUI(Clone)", p.Screen());
 				p.Tap("ContinentUI(Clone)/CloseButton");

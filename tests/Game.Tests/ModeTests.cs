@@ -68,7 +68,9 @@ namespace Game.Tests
 		[Fact]
 		public void GroupDungeonIsPlayedFromTheLobbyToItsResult()
 		{
-			using (PlayerSession p = new PlayerSession("Hero", Edit(a => Party(a, EPlaySlotType.EPlaySlotType_Dungeon1, 1001, 1002, 1003))))
+			// level 2 in two waves (spawn group 3), so the first wave's drops land while the second fights
+			Action<string> pTwoWaves = PlayerSession.Edit("ds/DungeonInfo.txt", "map_field\t\t5\t2", "map_field\t\t3\t2");
+			using (PlayerSession p = new PlayerSession("Hero", d => { Edit(a => Party(a, EPlaySlotType.EPlaySlotType_Dungeon1, 1001, 1002, 1003))(d); pTwoWaves(d); }))
 			{
 				p.LoginToLobby();
 				p.Tap("LobbyUI(Clone)/DungeonButton");
@@ -99,6 +101,8 @@ namespace Game.Tests
 				p.Tap("DungeonStartUI(Clone)/StartButton");
 				p.WaitFor("FriendSelUI(Clone)/StartButton");
 				p.Tap("FriendSelUI(Clone)/StartButton");
+				// the start answer's drops land from the first wave's treasure boxes: 320 gold and an item
+				Assert.Contains("RewardBox/GoldLabel \"320\"", p.WaitFor("GameUI(Clone)/Anchor/NormalPanel/RewardBox/ChestLabel \"1\"", 3000));
 				strScreen = p.WaitFor("DungeonResultUI(Clone)/UserInfo/UerLabel \"Lv.8 Hero\"", 3000);
 				Assert.Matches("send - \\(\\d+\\)JPPacketDungeonStartReq(.|\n)*send - \\(\\d+\\)JPPacketDungeonEndReq", p.Log().Substring(iFrom));
 
@@ -156,6 +160,17 @@ namespace Game.Tests
 				Assert.Contains("RaidUI(Clone)/Item2Disable/WorldBossNameLabel \"Goblin King\"", strScreen);	// timed out
 				Assert.Contains("RaidUI(Clone)/Item2Disable/RankingButton <button>", strScreen);
 				Assert.DoesNotContain("RaidUI(Clone)/Item2Enable", strScreen);
+
+				// the raid's rules: one copy with its lines, closed back to the list
+				p.Tap("RaidUI(Clone)/RuleButton");
+				p.Frames(30);
+				strScreen = p.Screen();
+				Assert.Single(Regex.Matches(strScreen, "^RuleUI\\(Clone\\)$", RegexOptions.Multiline));
+				Assert.Contains("RuleUI(Clone)/Panel/Grid/Item0/Element/UserLabel \"Raid bosses appear", strScreen);
+				Assert.Contains("RuleUI(Clone)/Panel/Grid/Item3/Element/UserLabel \"Rewards follow", strScreen);
+				p.Tap("RuleUI(Clone)/CloseButton");
+				p.Frames(10);
+				Assert.DoesNotContain("RuleUI(Clone)", p.Screen());
 
 				p.Tap("RaidUI(Clone)/Item1Enable/EnterButton");
 				strScreen = p.WaitFor("RaidStartUI(Clone)/NameLabel \"Orc Warlord\"");
