@@ -137,7 +137,6 @@ public class CharacterInfoUI : UIBase
 
 		RefreshItemInfo();
 		RefreshRequirement();
-		RefreshSkillPoint();
 
 		bool bOwn = m_pServerUnit != null;
 		SetNewIcon(FindChild("LevelUpButton"), "NewImg", IsLevelUpNew(m_pServerUnit));

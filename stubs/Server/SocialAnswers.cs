@@ -1,4 +1,4 @@
-// Stand-in game server's social part: records claims of mail, achievements, missions, daily rewards, star chests and friend points, friend changes and chat lines.
+// Stand-in game server's social part: records claims of mail, achievements, missions, daily rewards and friend points, friend changes and chat lines; gives star chests (their claims are not recorded).
 using System.Collections;
 using System.Collections.Generic;
 using LitJson;

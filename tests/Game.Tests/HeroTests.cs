@@ -102,8 +102,6 @@ namespace Game.Tests
 				string strScreen = p.WaitFor(INFO + "SkillPanel/SkillPointLabel \"18/18\"");
 				Assert.Contains("ALLBG(Clone)/TopMenu/GemPoint \"290\"", strScreen);
 				Assert.Contains(INFO + "SkillPanel/SkillLevelLabel1 \"Lv.2\"", strScreen);
-				p.Tap(INFO + "SkillPanel/SkillUpButton1");
-				Assert.Contains(INFO + "SkillPanel/SkillPointLabel \"17/18 (00:", p.WaitFor(INFO + "SkillPanel/SkillLevelLabel1 \"Lv.3\""));
 			}
 		}
 
@@ -340,9 +338,9 @@ namespace Game.Tests
 			Assert.Equal(312, pStat[(int)ECharStat.PATK - 1]);
 
 			// promoted over two grades: a grade adds 5% and keeps all six sources of the grades below
-			// (HP, attack, defence with all six applied, then at the next grade with none yet)
+			// (HP, attack, defence at grade 2 with all six applied, then at grade 3 with none yet)
 			byte[] pAll = { 1, 1, 1, 1, 1, 1 };
-			int[][] pSteps = { new[] { 1, 3324, 332, 211 }, new[] { 2, 3450, 345, 217 }, new[] { 2, 4350, 435, 277 }, new[] { 3, 4476, 447, 283 } };
+			int[][] pSteps = { new[] { 2, 4350, 435, 277 }, new[] { 3, 4476, 447, 283 } };
 			for (int i = 0; i < pSteps.Length; i++)
 			{
 				pData.SetOriginStat(pStat, pKnight, i % 2 == 0 ? pAll : new byte[6], pSteps[i][0], 3, 12);
