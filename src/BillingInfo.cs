@@ -15,6 +15,9 @@ public class BillingInfo
 	public string m_NameID;
 	public int m_PriceItemID;
 	public int m_PriceValue;
+	/// <summary>The price paid when too little of the first is held (0: none).</summary>
+	public int m_PriceItemID2;
+	public int m_PriceValue2;
 	public string m_PriceString;
 	public int m_DisplayID;
 	public int m_VIPEXP;
@@ -45,6 +48,8 @@ public class BillingInfo
 		pFile.ReadString(out m_NameID);
 		pFile.ReadNumber(out m_PriceItemID);
 		pFile.ReadNumber(out m_PriceValue);
+		pFile.ReadNumber(out m_PriceItemID2);
+		pFile.ReadNumber(out m_PriceValue2);
 		pFile.ReadString(out m_PriceString);
 		pFile.ReadNumber(out m_DisplayID);
 		pFile.ReadNumber(out m_VIPEXP);

@@ -443,7 +443,7 @@ public class CharacterInfoUI : UIBase
 				// a skill up takes a skill point: with none left, the refill (its price checked first)
 				if (JCNetworkManager.Instance.GetSkillPoint() <= 0)
 				{
-					UIManager.Instance().OpenBuyPopup("PurchasePopupUI", EUserActionType.EUserActionType_SkillPointRecharge, 0, 0, null, null, OnRefresh);
+					UIManager.Instance().OpenBuyPopup(EUserActionType.EUserActionType_SkillPointRecharge, 0, null, null, OnRefresh);
 					return;
 				}
 				m_bWaitServer = true;

@@ -1479,7 +1479,8 @@ public partial class DataManager
 		PriceData pPrice = new PriceData();
 		pPrice.m_Type = pInfo.m_PriceItemID;
 		pPrice.m_Amount = pInfo.m_PriceValue;
-		pPrice.m_Type2 = (int)E_RES_TYPE.NONE;
+		pPrice.m_Type2 = pInfo.m_PriceItemID2;
+		pPrice.m_Amount2 = pInfo.m_PriceValue2;
 		return pPrice;
 	}
 

@@ -107,6 +107,13 @@ namespace Server
 				m_lstPoints.Add(strPacket);
 		}
 
+		/// <summary>Sets point strKey of section strPacket to iValue, pushed as AddPoints does.</summary>
+		public void SetPoints(string strPacket, string strKey, int iValue)
+		{
+			AddPoints(strPacket, strKey, 0);
+			m_pOwner.m_Account[strPacket][strKey] = iValue;
+		}
+
 		/// <summary>Adds the items of BillingInfo row pRow (m_ContainItem[0..5]).</summary>
 		public void AddContents(Dictionary<string, string> pRow)
 		{

@@ -13,9 +13,10 @@ namespace Server
 	/// "JPPacketMiniGameThrowAck"), mission package rewards (data/ds/MissionPackage), material
 	/// sales, stage sweeps (the goods of the account's "JPPacketStageImmediatelyAck") and refills
 	/// (the account's "m_Recharges": per request, its action type and the points it adds to named
-	/// packet sections; a raid's entries rise to its RaidInfo m_PlayCountMax; a mine start without
-	/// pickaxes is refused): the price is spent, the goods are given (Ledger), and the answer lists
-	/// them. Prices of actions come from BillingInfo by action type and index.
+	/// packet sections; a raid's entries rise to its RaidInfo m_PlayCountMax, skill points to the
+	/// level's most; a mine start without pickaxes is refused): the price is spent, the goods are
+	/// given (Ledger), and the answer lists them. Prices of actions come from BillingInfo by action
+	/// type and index.
 	/// </summary>
 	public static class ShopAnswers
 	{
@@ -24,8 +25,6 @@ namespace Server
 		const int RANDOMBOX_ACTION = 34;
 		// the pickaxes of the mine (ECurrencyType.eJOINT_POSSESSION)
 		const int MINE_COIN_TID = 3799;
-		// the time scroll a sweep takes before its price (ETEMID.eTEMID_TimeAcc)
-		const int TIME_SCROLL_TID = 2000;
 		// ETutorialType_FirstRandomBox, the account's "m_Tutorial" bit of the first pull
 		const int FIRST_RANDOMBOX_TUTORIAL = 2;
 
@@ -196,12 +195,9 @@ namespace Server
 			}
 			else if (pReq is JPPacketStageImmediatelyReq)
 			{
-				// a sweep takes a time scroll when the account holds one, else its price; it gives the
+				// a sweep takes its price (a time scroll while one is held, else gems); it gives the
 				// goods of the account's "JPPacketStageImmediatelyAck"
-				if (Count(pAccount, TIME_SCROLL_TID) > 0)
-					pLedger.Add(TIME_SCROLL_TID, -1);
-				else
-					Spend(pOwner, pLedger, (int)GameDefine.EUserActionType.EUserActionType_StageImmediately, 0);
+				Spend(pOwner, pLedger, (int)GameDefine.EUserActionType.EUserActionType_StageImmediately, 0);
 				JPPacketStageImmediatelyAck pSweep = (JPPacketStageImmediatelyAck)SocialAnswers.Filled("JPPacketStageImmediatelyAck", pAccount);
 				foreach (ITEM_BASE_DATA[] pGoods in new ITEM_BASE_DATA[][] { pSweep.m_RandomReward, pSweep.m_FixedReward })
 					foreach (ITEM_BASE_DATA pItem in pGoods)
@@ -237,6 +233,9 @@ namespace Server
 					pCounts[iRaid] = System.Math.Max((int)pCounts[iRaid], StandIn.Int(pOwner.FindRow("RaidInfo", "m_Index", iRaid), "m_PlayCountMax"));
 					lstPush.Add(SocialAnswers.Filled("JPPacketRaidDataAck", pAccount));
 				}
+				// skill points are filled to the level's most (UserExpData Benefit[17], as GetSkillPointMax)
+				if (pReq is JPPacketSkillPointRechargeReq)
+					pLedger.SetPoints("JPPacketSkillPointDataAck", "m_SkillPoint", StandIn.Int(pOwner.FindRow("UserExpData", "iID", (int)pAccount["m_UserLevel"]), "Benefit[17]"));
 				pAck = (JPPacket)System.Activator.CreateInstance(PacketTypes.GetAnswer(pReq.GetType(), pReq.m_Type));
 			}
 			else
@@ -263,11 +262,15 @@ namespace Server
 			return 0;
 		}
 
-		/// <summary>Spends the price of action iAction at iIndex (BillingInfo).</summary>
+		/// <summary>
+		/// Spends the price of action iAction at iIndex (BillingInfo): its second price when too
+		/// little of the first is held and it has one (as the client's PriceData picks).
+		/// </summary>
 		public static void Spend(StandIn pOwner, Ledger pLedger, int iAction, int iIndex)
 		{
 			Dictionary<string, string> pRow = pOwner.FindRow("BillingInfo", "m_eActionType", iAction, "m_iActionIndex", iIndex);
-			pLedger.Add(StandIn.Int(pRow, "m_PriceItemID"), -StandIn.Int(pRow, "m_PriceValue"));
+			string strPrice = Count(pOwner.m_Account, StandIn.Int(pRow, "m_PriceItemID")) < StandIn.Int(pRow, "m_PriceValue") && StandIn.Int(pRow, "m_PriceItemID2") != 0 ? "2" : "";
+			pLedger.Add(StandIn.Int(pRow, "m_PriceItemID" + strPrice), -StandIn.Int(pRow, "m_PriceValue" + strPrice));
 		}
 	}
 }

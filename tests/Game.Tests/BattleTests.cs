@@ -76,10 +76,11 @@ namespace Game.Tests
 				p.Tap("popupUI(Clone)/OneButton/PopupOKButton");
 				p.Tap("MapStartUI(Clone)/CloseButton");
 				p.Tap("MapSelUI(Clone)/Camera/Panel/Stage1");
-				p.WaitFor("MapStartUI(Clone)/StartButton");
+				// no time scroll held: the sweep costs its second price, 10 gems, on the screen, the confirm and the charge
+				Assert.Contains("MapStartUI(Clone)/CompletePanel/PriceLabel \"10\"", p.WaitFor("MapStartUI(Clone)/StartButton"));
 				p.Tap("MapStartUI(Clone)/CompletePanel/CompleteButton");
 				p.WaitFor("AddCoinPopupUI(Clone)/TwoButtons/PopupOKButton");
-				Assert.Contains("AddCoinPopupUI(Clone)/PriceBox/PriceLabel \"100\"", p.Screen());
+				Assert.Contains("AddCoinPopupUI(Clone)/PriceBox/PriceLabel \"10\"", p.Screen());
 				p.Tap("AddCoinPopupUI(Clone)/TwoButtons/PopupOKButton");
 				string strScreen = p.WaitFor("StageInstanceCompleteUI(Clone)/MenuButton/QuitButton");
 				Assert.Contains("StageInstanceCompleteUI(Clone)/ScorePanel/BonusScroll/BonusGrid/BonusButton1/QuantityLabel \"x1\"", strScreen);
@@ -88,16 +89,16 @@ namespace Game.Tests
 				// the chapter's chests: 8 of 9 stars claim the first two, not the third
 				p.Tap("StageInstanceCompleteUI(Clone)/MenuButton/QuitButton");
 				p.Tap("MapStartUI(Clone)/CloseButton");
-				Assert.Contains("ALLBG(Clone)/TopMenu/GoldPoint \"24900\"", p.WaitFor("MapSelUI(Clone)/Camera/Panel/BoxPanel/StageRewardButton/Label \"8/9\""));	// 25000 less the sweep's 100
+				Assert.Contains("ALLBG(Clone)/TopMenu/GemPoint \"290\"", p.WaitFor("MapSelUI(Clone)/Camera/Panel/BoxPanel/StageRewardButton/Label \"8/9\""));	// 300 less the sweep's 10
 				p.Tap("MapSelUI(Clone)/Camera/Panel/BoxPanel/StageRewardButton");
 				p.WaitFor("StageRewardPopupUI(Clone)/RewardButton1/AcceptButton");
 				p.Tap("StageRewardPopupUI(Clone)/RewardButton3/AcceptButton");
 				p.Frames(10);
 				Assert.DoesNotMatch("JPPacketStageThemeRewardSetReq", p.Log());
-				// the second chest's own row: 20 gems, added to the 300
+				// the second chest's own row: 20 gems, added to the 290
 				p.Tap("StageRewardPopupUI(Clone)/RewardButton2/AcceptButton");
 				Assert.Contains("AcceptAllUI(Clone)/AceptConfirm/Item1/ItemButton1/QuantityLabel \"x20\"", p.WaitFor("AcceptAllUI(Clone)/AceptConfirm/Item1"));
-				p.WaitFor("ALLBG(Clone)/TopMenu/GemPoint \"320\"");
+				p.WaitFor("ALLBG(Clone)/TopMenu/GemPoint \"310\"");
 			}
 		}
 

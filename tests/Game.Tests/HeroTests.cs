@@ -89,17 +89,20 @@ namespace Game.Tests
 		[Fact]
 		public void SkillUpWithNoPointLeftOffersTheRefill()
 		{
-			using (PlayerSession p = new PlayerSession("Hero", PlayerSession.Edit("account.json", "\"m_SkillPoint\": 10,", "\"m_SkillPoint\": 1,")))
+			// a level-1 player: 11 skill points at most
+			using (PlayerSession p = new PlayerSession("Hero", PlayerSession.Edit("account.json", "\"m_UserLevel\": 8,", "\"m_UserLevel\": 1,", "\"m_SkillPoint\": 10,", "\"m_SkillPoint\": 1,")))
 			{
 				OpenKnight(p);
-				Assert.Contains(INFO + "SkillPanel/SkillPointLabel \"1/18 (00:", p.Screen());
+				Assert.Contains(INFO + "SkillPanel/SkillPointLabel \"1/11 (00:", p.Screen());
 				p.Tap(INFO + "SkillPanel/SkillUpButton1");
-				Assert.Contains(INFO + "SkillPanel/SkillPointLabel \"0/18 (00:", p.WaitFor(INFO + "SkillPanel/SkillLevelLabel1 \"Lv.2\""));
-				// none left: the refill for 10 gems
+				Assert.Contains(INFO + "SkillPanel/SkillPointLabel \"0/11 (00:", p.WaitFor(INFO + "SkillPanel/SkillLevelLabel1 \"Lv.2\""));
+				// none left: the refill to the most, for 10 gems
 				p.Tap(INFO + "SkillPanel/SkillUpButton1");
-				Assert.Contains("PurchasePopupUI(Clone)/TitleLabel \"Refill skill points\"", p.WaitFor("PurchasePopupUI(Clone)/GemLabel \"10\""));
-				p.Tap("PurchasePopupUI(Clone)/TwoButtons/PopupOKButton");
-				string strScreen = p.WaitFor(INFO + "SkillPanel/SkillPointLabel \"18/18\"");
+				string strScreen = p.WaitFor("PaymentPopupUI(Clone)/PriceBox/PriceLabel \"10\"");
+				Assert.Contains("PaymentPopupUI(Clone)/TitleLabel \"Refill skill points\"", strScreen);
+				Assert.Contains("PaymentPopupUI(Clone)/Text \"Refill your skill points?\"", strScreen);
+				p.Tap("PaymentPopupUI(Clone)/TwoButtons/PopupOKButton");
+				strScreen = p.WaitFor(INFO + "SkillPanel/SkillPointLabel \"11/11\"");
 				Assert.Contains("ALLBG(Clone)/TopMenu/GemPoint \"290\"", strScreen);
 				Assert.Contains(INFO + "SkillPanel/SkillLevelLabel1 \"Lv.2\"", strScreen);
 			}
@@ -411,12 +414,12 @@ namespace Game.Tests
 		/// <summary>
 		/// What the item screens show and charge from the tables: a piece's sell price, the gold of
 		/// a break by rarity and required level, the EXP of a forge stone and each piece level,
-		/// a counted item's sell gold, the synthesis and hero scroll recipes.
+		/// a counted item's sell gold, the synthesis, hero scroll and combine recipes.
 		/// </summary>
 		[Fact]
 		public void ItemPricesAndEnhanceStepsComeFromTheTables()
 		{
-			DataManager pData = InProcess.Tables("ItemEquipData", "ItemEtcData", "ItemUpgradeRequirementData", "EquipmentDismantleInfo", "EquipmentLevelData", "SynthesisStone", "HeroScroll", "CharacterData");
+			DataManager pData = InProcess.Tables("ItemEquipData", "ItemEtcData", "ItemUpgradeRequirementData", "EquipmentDismantleInfo", "EquipmentLevelData", "SynthesisStone", "HeroScroll", "CharacterData", "CombineItem", "DropData", "StageInfo");
 			ItemEquipData pRing = pData.GetItemEquipData(31101);
 			Assert.Equal(200, pRing.iMoney);
 			Assert.Equal((int)EEquipType.EQUIP_TYPE_ARMOR, pData.GetItemEquipData(31007).iItemType);
@@ -438,6 +441,10 @@ namespace Game.Tests
 			// a Silver Badge crafts from three Bronze ones; the Archer's scroll takes 5 stones
 			ItemUpgradeRequirementData pBadge = pData.GetItemUpgradeRequirementData(3002);
 			Assert.Equal(new[] { 3001, 3, 0 }, new[] { pBadge.iReqItemID[0], pBadge.iReqItemCount[0], pBadge.iReqItemID[1] });
+			// every class makes its sources: the Mage's Silver Badge at grade 1, the Cleric's Gold Badge at D, whose Silver Badge stage 1-3 drops
+			Assert.Equal(3002, pData.GetCombineItem(3, 0, 3001, 0, 0));
+			Assert.Equal(3003, pData.GetCombineItem(4, 1, 3002, 3440, 0));
+			Assert.Equal(new[] { 3 }, LocationUI.FindDropStages(3002).ConvertAll(i => i.m_Index).ToArray());
 			HeroScroll pScroll = pData.GetHeroScrollDic()[2];
 			Assert.Equal(new[] { 3002, 2, 5 }, new[] { pScroll.iMakeItem, pScroll.iJobType, pScroll.iReqCount });
 			SynthesisStone pRecipe = pData.GeSynthesisStoneList()[0];
