@@ -42,14 +42,17 @@ namespace Server
 			StandIn pStandIn = new StandIn();
 			pStandIn.m_strDataDir = Path.GetFullPath(strDataDir);
 			pStandIn.m_Account = JsonMapper.ToObject(File.ReadAllText(Path.Combine(pStandIn.m_strDataDir, "account.json")));
-			pStandIn.m_iLoginPort = iLoginPort != 0 ? iLoginPort : FreePort();
-			pStandIn.m_iGamePort = iGamePort != 0 ? iGamePort : FreePort();
-			pStandIn.m_iHttpPort = iHttpPort != 0 ? iHttpPort : FreePort();
-			pStandIn.m_pDownPort = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-			pStandIn.m_pDownPort.Bind(new IPEndPoint(IPAddress.Loopback, 0));
+			// the free ports are held until all three are picked, and the down port is bound after the servers, so none is picked twice
+			List<TcpListener> lstHeld = new List<TcpListener>();
+			pStandIn.m_iLoginPort = iLoginPort != 0 ? iLoginPort : FreePort(lstHeld);
+			pStandIn.m_iGamePort = iGamePort != 0 ? iGamePort : FreePort(lstHeld);
+			pStandIn.m_iHttpPort = iHttpPort != 0 ? iHttpPort : FreePort(lstHeld);
+			lstHeld.ForEach(pHeld => pHeld.Stop());
 			pStandIn.m_pFileServer = new FileServer(pStandIn.m_strDataDir, pStandIn.m_iHttpPort);
 			pStandIn.m_pLoginServer = new ProtocolServer(pStandIn, "login", pStandIn.m_iLoginPort);
 			pStandIn.m_pGameServer = new ProtocolServer(pStandIn, "game", pStandIn.m_iGamePort);
+			pStandIn.m_pDownPort = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+			pStandIn.m_pDownPort.Bind(new IPEndPoint(IPAddress.Loopback, 0));
 			Log(string.Format("login 127.0.0.1:{0}, game 127.0.0.1:{1}, http 127.0.0.1:{2}, data {3}", pStandIn.m_iLoginPort, pStandIn.m_iGamePort, pStandIn.m_iHttpPort, pStandIn.m_strDataDir));
 			return pStandIn;
 		}
@@ -175,13 +178,12 @@ namespace Server
 			Console.WriteLine("[server] " + strText);
 		}
 
-		static int FreePort()
+		static int FreePort(List<TcpListener> lstHeld)
 		{
 			TcpListener pListener = new TcpListener(IPAddress.Loopback, 0);
 			pListener.Start();
-			int iPort = ((IPEndPoint)pListener.LocalEndpoint).Port;
-			pListener.Stop();
-			return iPort;
+			lstHeld.Add(pListener);
+			return ((IPEndPoint)pListener.LocalEndpoint).Port;
 		}
 	}
 }
