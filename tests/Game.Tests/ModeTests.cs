@@ -68,9 +68,7 @@ namespace Game.Tests
 		[Fact]
 		public void GroupDungeonIsPlayedFromTheLobbyToItsResult()
 		{
-			// level 2 in two waves (spawn group 3), so the first wave's drops land while the second fights
-			Action<string> pTwoWaves = PlayerSession.Edit("ds/DungeonInfo.txt", "map_field\t\t5\t2", "map_field\t\t3\t2");
-			using (PlayerSession p = new PlayerSession("Hero", d => { Edit(a => Party(a, EPlaySlotType.EPlaySlotType_Dungeon1, 1001, 1002, 1003))(d); pTwoWaves(d); }))
+			using (PlayerSession p = new PlayerSession("Hero", Edit(a => Party(a, EPlaySlotType.EPlaySlotType_Dungeon1, 1001, 1002, 1003))))
 			{
 				p.LoginToLobby();
 				p.Tap("LobbyUI(Clone)/DungeonButton");
@@ -101,7 +99,7 @@ namespace Game.Tests
 				p.Tap("DungeonStartUI(Clone)/StartButton");
 				p.WaitFor("FriendSelUI(Clone)/StartButton");
 				p.Tap("FriendSelUI(Clone)/StartButton");
-				// the start answer's drops land from the first wave's treasure boxes: 320 gold and an item
+				// level 2 comes in two waves: the first wave's treasure box lands while the second fights
 				Assert.Contains("RewardBox/GoldLabel \"320\"", p.WaitFor("GameUI(Clone)/Anchor/NormalPanel/RewardBox/ChestLabel \"1\"", 3000));
 				strScreen = p.WaitFor("DungeonResultUI(Clone)/UserInfo/UerLabel \"Lv.8 Hero\"", 3000);
 				Assert.Matches("send - \\(\\d+\\)JPPacketDungeonStartReq(.|\n)*send - \\(\\d+\\)JPPacketDungeonEndReq", p.Log().Substring(iFrom));
