@@ -156,7 +156,7 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>J17: the ships at sea with their loot so far and the compasses in the top bar, a sailing ship's party, loot from a finished voyage, a ship sent out.</summary>
+		/// <summary>J17: the ships at sea with their loot so far and the compasses in the top bar, a sailing ship's party, loot from a finished voyage, a ship sent out, the repeat options of a search.</summary>
 		[Fact]
 		public void ExploreShowsShipsCollectsLootAndSendsAShip()
 		{
@@ -170,6 +170,7 @@ namespace Game.Tests
 				Assert.Contains("ExploreUI(Clone)/Info1/ShipButton0/RemainTimeLabel \"0", s);
 				Assert.Contains("ExploreUI(Clone)/Info2/ShipButton0/RewardImg [PotionIcon]", s);
 				Assert.Contains("ALLBG(Clone)/TopMenu/CoinButton/CoinPoint \"[1FFFFC]90[FFFFFF]/30\"", s);		// the compasses, not the stamina
+				Assert.Contains("ALLBG(Clone)/TopMenu/ExploreCoinSprite [ExploreCoinIcon]", s);		// explore's search is priced in paid gems
 
 				p.Tap("ExploreUI(Clone)/Info1/ShipButton0");
 				s = p.WaitFor("ShipInfoUI(Clone)/RewardLabel");
@@ -201,6 +202,9 @@ namespace Game.Tests
 				Assert.Contains("[server] game voyage 101 area 1 hours type 1", p.Log().Substring(iFrom));
 				Assert.Contains("ExploreUI(Clone)/Info1/ShipButton0/RemainTimeLabel \"0", s);
 				Assert.Contains("ExploreUI(Clone)/ShipHoldLabel \"1/3\"", s);		// ship 103, back from its voyage
+
+				p.Tap("ExploreUI(Clone)/Info1/OptionButton");
+				p.WaitFor("ContinueOptionOtherUI(Clone)/ContinentCountSlot/LevelLabel \"1\"");		// the first sea's repeat options: one search
 			}
 		}
 

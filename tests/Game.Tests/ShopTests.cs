@@ -256,8 +256,6 @@ namespace Game.Tests
 			Assert.Equal(150, pOne.m_Amount);
 			Assert.Equal(1350, pTen.m_Amount);
 			Assert.Equal(2004, pData.GetUserActionPrice(EUserActionType.EUserActionType_ShopLobbyRefresh).m_Type);
-			// explore's search is priced in paid gems: its top bar shows compasses
-			Assert.Equal(2279, pData.GetUserActionPrice(EUserActionType.EUserActionType_ExplorePoint).m_Type);
 			// an index past the last step costs as the last step
 			Assert.Equal(60, pData.GetUserActionPrice(EUserActionType.EUserActionType_EnergyRecharge, 7).m_Amount);
 			Assert.Null(pData.GetUserActionPrice(EUserActionType.EUserActionType_RandomBoxEvent1One));

@@ -190,7 +190,7 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>J34: points go to a friend (the gift button waits for the reset), and a friend request is accepted on its tab (one tab ticked); the new friend can be given points.</summary>
+		/// <summary>J34: points go to a friend (the gift button waits for the reset), and a friend request is accepted on its tab (one tab ticked); the new friend can be given points, and is given them by the send-to-all run.</summary>
 		[Fact]
 		public void FriendGetsPointsAndARequestIsAccepted()
 		{
@@ -224,6 +224,8 @@ namespace Game.Tests
 				// the new friend can be given points at once
 				Assert.Contains("FriendUI(Clone)/ListPanel/Scroll/Grid/Item3/Element/ItemButton1/UserLabel \"Wanderer\"", strScreen);
 				Assert.Contains("FriendUI(Clone)/ListPanel/Scroll/Grid/Item3/Element/ItemButton1/GiftButton/Label \"Send\"", strScreen);
+				p.Tap("FriendUI(Clone)/GiftAllButton");
+				p.WaitFor("FriendGiftAllUi(Clone)/CountLabel \"1/1\"");		// sent to all: the one friend left to give to
 			}
 		}
 
