@@ -26,7 +26,7 @@ public class GuildInfoUI : UIBase
 		SetLabel("GuildMemberLabel", pGuild.m_CurrentMemberCount + "/" + pGuild.m_MaxMemberCount);
 		SetLabel("GuildMasterLabel", pGuild.m_MasterNickName);
 		SetLabel("GuildGreetingLabel", DataManager.Instance().FilteringChattingMessage(pGuild.m_GuildGreeting));
-		SetLabel("GuildPointLabel", pGuild.m_GuildPoint.ToString());
+		SetLabel("GuildPointLabel", pGuild.m_GuildExp.ToString());
 
 		UITexture pFlag = FindChild<UITexture>("GuildFlag");
 		if (pFlag != null)

@@ -87,6 +87,7 @@ namespace Player
 					GameObject pInput = Resolve(arr[1]);
 					pInput.SendMessage("OnSelect", true, SendMessageOptions.DontRequireReceiver);
 					pInput.SendMessage("OnInput", arr.Length > 2 ? arr[2].Replace("\\n", "\n") : string.Empty, SendMessageOptions.DontRequireReceiver);
+					EngineHost.InputHandled();
 					break;
 				case "screen":
 					Console.Write(Screen());
@@ -165,6 +166,7 @@ namespace Player
 				pLoop.SendMessage("OnRelease", pObj, SendMessageOptions.DontRequireReceiver);
 				pLoop.SendMessage("OnClick", pObj, SendMessageOptions.DontRequireReceiver);
 			}
+			EngineHost.InputHandled();
 			UICamera.touchCount = 0;
 			UICamera.hoveredObject = null;
 			RunFrames(1);

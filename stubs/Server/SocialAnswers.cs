@@ -145,11 +145,11 @@ namespace Server
 				lstPush.Add(Filled("JPPacketUserCharacterAck", pAccount));
 				JPPacketUserVisiteAck pVisitAck = (JPPacketUserVisiteAck)Filled("JPPacketUserVisiteAck", pAccount);
 				pVisitAck.m_UserNickName = ((JPPacketUserVisiteReq)pReq).m_NickName;
-				// the level the account's friend, recommended or ranked lists give that player
-				string[,] pLists = { { "JPPacketFriendDataAck", "m_Data", "m_UserLevel" }, { "JPPacketFriendRecommendListAck", "m_Data", "m_UserLevel" }, { "JPPacketRankRecordAck", "m_RankRecord", "m_Level" } };
+				// the level the account's friend, recommended, ranked or guild member lists give that player
+				string[,] pLists = { { "JPPacketFriendDataAck", "m_Data", "m_UserLevel" }, { "JPPacketFriendRecommendListAck", "m_Data", "m_UserLevel" }, { "JPPacketRankRecordAck", "m_RankRecord", "m_Level" }, { "GUILD_MEMBER_SUMMARY", "", "m_Level" } };
 				for (int i = 0; i < pLists.GetLength(0); ++i)
 				{
-					JsonData pPlayer = pAccount.ContainsKey(pLists[i, 0]) ? FindName(pAccount[pLists[i, 0]][pLists[i, 1]], pVisitAck.m_UserNickName) : null;
+					JsonData pPlayer = pAccount.ContainsKey(pLists[i, 0]) ? FindName(pLists[i, 1].Length > 0 ? pAccount[pLists[i, 0]][pLists[i, 1]] : pAccount[pLists[i, 0]], pVisitAck.m_UserNickName) : null;
 					if (pPlayer != null && pPlayer.ContainsKey(pLists[i, 2]))
 					{
 						pVisitAck.m_UserLevel = (int)pPlayer[pLists[i, 2]];

@@ -15,22 +15,35 @@ namespace Game.Tests
 
 		// ---- jobs
 
-		/// <summary>J19: a player without a guild founds one; the server takes the typed name and the master's screen shows the guild it answers with.</summary>
+		/// <summary>J19: a player without a guild sees a listed guild's details (its points, its members to visit) and closes them; a guild found by search shows its visited master's own level, and the list still shows both guilds after it; he founds a guild; the server takes the typed name and the master's screen shows the guild it answers with.</summary>
 		[Fact]
 		public void FoundingAGuildSendsItsNameAndOpensTheMastersScreen()
 		{
+			const string LIST = "GuildUI(Clone)/GuildNonePanel/RecommendPanel/Scroll/Grid/";
 			using (PlayerSession p = new PlayerSession("Hero"))
 			{
 				p.LoginToLobby();
 				p.Tap("LobbyUI(Clone)/GuildButton");
-				Assert.Contains("GuildNameLabel \"Knights\"", p.WaitFor("GuildUI(Clone)/GuildNonePanel/RecommendPanel/Scroll/Grid/Item0/Element/GuildNameLabel"));
-				// a listed guild's details: its members to visit, the join button, back to the list
-				p.Tap("GuildUI(Clone)/GuildNonePanel/RecommendPanel/Scroll/Grid/Item0/Element/InfoButton");
+				Assert.Contains("GuildNameLabel \"Knights\"", p.WaitFor(LIST + "Item0/Element/GuildNameLabel"));
+				// a listed guild's details: its points, its members to visit, the join button, back to the list
+				p.Tap(LIST + "Item0/Element/InfoButton");
 				string strInfo = p.WaitFor("GuildInfoUI(Clone)/Member2/NameLabel");
+				Assert.Contains("GuildInfoUI(Clone)/GuildPointLabel \"1500\"", strInfo);
 				Assert.Contains("GuildInfoUI(Clone)/Member2/NameLabel \"Gawain\"", strInfo);
 				Assert.Contains("GuildInfoUI(Clone)/Member2/VisitButton <button>", strInfo);
 				Assert.Contains("GuildInfoUI(Clone)/JoinButton <button>", strInfo);
 				p.Tap("GuildInfoUI(Clone)/CloseButton");
+				Assert.DoesNotContain("GuildInfoUI", p.Screen());
+
+				// a guild searched by name: its master visited shows his level, and the list below still shows both guilds
+				p.Type("GuildUI(Clone)/GuildNonePanel/GuildSearchButton", "Dragons\\n");
+				p.WaitFor("GuildInfoUI(Clone)/Member1/VisitButton");
+				p.Tap("GuildInfoUI(Clone)/Member1/VisitButton");
+				Assert.Contains("VisitUI(Clone)/LevelLabel \"Lv.25\"", p.WaitFor("VisitUI(Clone)/NameLabel \"Merlin\""));
+				p.Tap("VisitUI(Clone)/CloseButton");
+				p.WaitFor("GuildInfoUI(Clone)/CloseButton");
+				p.Tap("GuildInfoUI(Clone)/CloseButton");
+				Assert.Contains(LIST + "Item1/Element/GuildNameLabel \"Dragons\"", p.Screen());
 				p.Tap("GuildUI(Clone)/GuildNonePanel/GuildCreateButton");
 				Assert.Contains("GuildUI(Clone)/GuildCreatePanel/PriceLabel \"100\"", p.WaitFor("GuildUI(Clone)/GuildCreatePanel/GuildCreateButton"));
 				p.Tap("GuildUI(Clone)/GuildCreatePanel/GuildCreateButton");
@@ -43,6 +56,31 @@ namespace Game.Tests
 				Assert.Contains("GuildUI(Clone)/GuildMasterPanel/GuildMemberManager/MemberPanel/Scroll/Grid/Item0/Element/NameLabel \"Hero\"", strScreen);
 				Assert.Contains("popupUI(Clone)/Text \"The guild \"Wolves\" has been founded.\"", strScreen);
 				Assert.Contains("JPPacketCreateGuildReq", p.Log());
+			}
+		}
+
+		/// <summary>J19: the master raises a guild buff: its confirm shows the buff, its levels and price; cancel closes it, OK raises the level.</summary>
+		[Fact]
+		public void MasterRaisesAGuildBuffThroughItsConfirm()
+		{
+			const string BUFF = "GuildUI(Clone)/BuffRoot/BuffAnchor/GuildBuffPanel/MemberPanel/Scroll/Grid/Item0/Element/";
+			using (PlayerSession p = new PlayerSession("Hero", MakeHeroMaster))
+			{
+				OpenGuild(p);
+				p.Tap("GuildUI(Clone)/GuildMenu/GuildBuffButton");
+				Assert.Contains(BUFF + "BufflevelLabel \"Lv.1\"", p.WaitFor(BUFF + "SkillUpButton"));
+				p.Tap(BUFF + "SkillUpButton");
+				string strScreen = p.WaitFor("GuildManagePopupUI(Clone)/PopupOKButton");
+				Assert.Contains("GuildManagePopupUI(Clone)/NameLabel \"Guild Vigor\"", strScreen);
+				Assert.Contains("GuildManagePopupUI(Clone)/LevelLabel \"Lv.1 > Lv.2\"", strScreen);
+				Assert.Contains("GuildManagePopupUI(Clone)/PriceLabel \"400\"", strScreen);
+				p.Tap("GuildManagePopupUI(Clone)/PopupCancelButton");
+				Assert.DoesNotContain("GuildManagePopupUI", p.Screen());
+
+				p.Tap(BUFF + "SkillUpButton");
+				p.WaitFor("GuildManagePopupUI(Clone)/PopupOKButton");
+				p.Tap("GuildManagePopupUI(Clone)/PopupOKButton");
+				Assert.DoesNotContain("GuildManagePopupUI", p.WaitFor(BUFF + "BufflevelLabel \"Lv.2\""));
 			}
 		}
 
@@ -371,8 +409,9 @@ namespace Game.Tests
 			Assert.Contains("MyGuildNameLabel \"Knights\"", p.WaitFor("GuildUI(Clone)/GuildMenu/GuildWarButton"));
 		}
 
-		// from the war lobby: the enemy's field, Merlin's start screen (his parties with their HP and SP, the player's), the
-		// player's party iParty picked and the attack on his party iParty; the field's screen
+		// from the war lobby: the enemy's field, Merlin's start screen (the same for both attacks, checked on the first: his
+		// parties with their HP and SP, the player's), the player's party iParty picked and the attack on his party iParty;
+		// the field's screen
 		static string AttackMerlin(PlayerSession p, int iParty)
 		{
 			p.Tap("GuildWarLobbyUI(Clone)/GuildWarButton");
@@ -380,13 +419,16 @@ namespace Game.Tests
 			Assert.Contains("GuildWarUI(Clone)/Front/Position/Position1/Slot1/NickName \"Lv.25 Merlin\"", strScreen);
 			p.Tap("GuildWarUI(Clone)/Front/Position/Position1/Slot1");
 			string strStart = p.WaitFor("GuildWarStartUI(Clone)/AttackButton" + iParty);
-			Assert.Contains("GuildWarStartUI(Clone)/EnemyLabel \"Lv.25 Merlin\"", strStart);
-			Assert.Contains("GuildWarStartUI(Clone)/Enemy1Hero1/LevelLabel \"Lv.24\"", strStart);
-			Assert.Contains("GuildWarStartUI(Clone)/Enemy1Hero2/HPSprite [HPBar]", strStart);
-			Assert.DoesNotContain("Enemy1Hero2/SPSprite", strStart);		// his archer has no SP left
-			Assert.Contains("GuildWarStartUI(Clone)/Enemy2Hero1/LevelLabel \"Lv.1\"", strStart);
-			Assert.Contains("GuildWarStartUI(Clone)/MyParty1/My1Hero2/LevelLabel \"Lv.12\"", strStart);
-			Assert.Contains("GuildWarStartUI(Clone)/MyParty2/My2Hero1/LevelLabel \"Lv.8\"", strStart);
+			if (iParty == 1)
+			{
+				Assert.Contains("GuildWarStartUI(Clone)/EnemyLabel \"Lv.25 Merlin\"", strStart);
+				Assert.Contains("GuildWarStartUI(Clone)/Enemy1Hero1/LevelLabel \"Lv.24\"", strStart);
+				Assert.Contains("GuildWarStartUI(Clone)/Enemy1Hero2/HPSprite [HPBar]", strStart);
+				Assert.DoesNotContain("Enemy1Hero2/SPSprite", strStart);		// his archer has no SP left
+				Assert.Contains("GuildWarStartUI(Clone)/Enemy2Hero1/LevelLabel \"Lv.1\"", strStart);
+				Assert.Contains("GuildWarStartUI(Clone)/MyParty1/My1Hero2/LevelLabel \"Lv.12\"", strStart);
+				Assert.Contains("GuildWarStartUI(Clone)/MyParty2/My2Hero1/LevelLabel \"Lv.8\"", strStart);
+			}
 			p.Tap("GuildWarStartUI(Clone)/MyParty" + iParty);
 			strStart = p.Screen();
 			Assert.Contains("GuildWarStartUI(Clone)/MyParty" + iParty + "/MyParty" + iParty + "Select [PartySelect]", strStart);

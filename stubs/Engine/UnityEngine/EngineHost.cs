@@ -57,6 +57,10 @@ namespace UnityEngine
 			else Input.s_Keys.Remove(key);
 		}
 
+		// the host has handed an input to its handler: in the engine that runs inside a frame whose end destroys
+		// what the handler removed, so those destroys are done now, before the next frame rebuilds beside them
+		public static void InputHandled() { RunDestroys(); }
+
 		// ---- one frame
 
 		// advances Time by fStep seconds (game time scaled by Time.timeScale), finishes the scene loads asked last
