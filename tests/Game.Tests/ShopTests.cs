@@ -45,6 +45,22 @@ namespace Game.Tests
 				string strScreen = p.WaitFor("GotchaResultUI(Clone)/Panel/ReBuyButton/CountLabel \"150\"");
 				Assert.Contains("GotchaResultUI(Clone)/Panel/ItemButton1/NameLabel \"[5fe35f]Leather Armor[-]\"", strScreen);
 				Assert.Contains("ALLBG(Clone)/TopMenu/GemPoint \"150\"", strScreen);
+
+				// ten pulls of the gold box: the special piece among them is shown on its own, a touch closes it and the cards go on
+				p.Tap("GotchaResultUI(Clone)/Panel/CloseButton");
+				p.WaitFor(GOTCHA + "NextButton");
+				p.Frames(60);	// the summoner takes taps again once back at rest
+				p.Tap(GOTCHA + "NextButton");
+				p.WaitFor(GOTCHA + "Button1/Price/PriceLabel \"9000\"");
+				p.Tap(GOTCHA + "Button1");
+				p.WaitFor("AddCoinPopupUI(Clone)/TwoButtons/PopupOKButton");
+				p.Tap("AddCoinPopupUI(Clone)/TwoButtons/PopupOKButton");
+				strScreen = p.WaitFor("SpecialEquipUI(Clone)/ItemButton1/NameLabel \"[4fa8ff]Steel Sword[-]\"");
+				Assert.Contains("SpecialEquipUI(Clone)/ItemButton1/BoxSprite [EquipSIcon3]", strScreen);
+				p.Tap("SpecialEquipUI(Clone)/ItemButton1");
+				strScreen = p.WaitFor("GotchaResultUI(Clone)/Panel/ReBuyButton/CountLabel \"9000\"");
+				Assert.DoesNotContain("SpecialEquipUI", strScreen);
+				Assert.Contains("GotchaResultUI(Clone)/Panel/ItemButton6/NameLabel \"[4fa8ff]Steel Sword[-]\"", strScreen);
 			}
 		}
 
