@@ -219,6 +219,19 @@ namespace Game.Tests
 				Assert.Contains("FloorNumber/NumberLabel \"Floor 3\"", strScreen);
 				Assert.Contains("FloorNumber/FloorNumberIcon [ImgOpen]", strScreen);
 
+				// a friend on this floor: the leader's card, closed, then visited
+				p.Tap(TOWER_PANEL + "/Friends/30/FriendButton");
+				strScreen = p.WaitFor("ConquestFriendUI(Clone)/HeroIcon/LevelLabel \"Lv.11\"");
+				Assert.Contains("ConquestFriendUI(Clone)/NameLabel \"Rival\"", strScreen);
+				Assert.Contains("ConquestFriendUI(Clone)/HeroIcon/RareImg [StarSmall5]", strScreen);
+				p.Tap("ConquestFriendUI(Clone)/CloseButton");
+				Assert.DoesNotContain("ConquestFriendUI", p.Screen());
+				p.Tap(TOWER_PANEL + "/Friends/30/FriendButton");
+				p.WaitFor("ConquestFriendUI(Clone)/VisitButton");
+				p.Tap("ConquestFriendUI(Clone)/VisitButton");
+				p.WaitFor("VisitUI(Clone)/NameLabel \"Rival\"");
+				p.Tap("VisitUI(Clone)/CloseButton");
+
 				// the guardian waits until every floor is cleared
 				p.Tap("NewconquestUI(Clone)/CustodianButton");
 				p.WaitFor("popupUI(Clone)/Text \"Clear all 3 floors to face the guardian.\"");
