@@ -19,7 +19,7 @@ namespace Game.Tests
 		const string GEMLIST = "PurchaseGemUI(Clone)/PurchasePanel/Scroll/Grid/Item0/Element/ItemButton1";
 
 		[Fact]
-		public void GachaSinglePullSpendsGemsAndRevealsTheCard()
+		public void GachaSinglePullSpendsGemsAndATenPullShowsItsSpecialPiece()
 		{
 			using (PlayerSession p = new PlayerSession("Hero"))
 			{
