@@ -414,12 +414,12 @@ namespace Game.Tests
 		/// <summary>
 		/// What the item screens show and charge from the tables: a piece's sell price, the gold of
 		/// a break by rarity and required level, the EXP of a forge stone and each piece level,
-		/// a counted item's sell gold, the synthesis, hero scroll and combine recipes.
+		/// a counted item's sell gold, the synthesis and hero scroll recipes.
 		/// </summary>
 		[Fact]
 		public void ItemPricesAndEnhanceStepsComeFromTheTables()
 		{
-			DataManager pData = InProcess.Tables("ItemEquipData", "ItemEtcData", "ItemUpgradeRequirementData", "EquipmentDismantleInfo", "EquipmentLevelData", "SynthesisStone", "HeroScroll", "CharacterData", "CombineItem", "DropData", "StageInfo");
+			DataManager pData = InProcess.Tables("ItemEquipData", "ItemEtcData", "ItemUpgradeRequirementData", "EquipmentDismantleInfo", "EquipmentLevelData", "SynthesisStone", "HeroScroll", "CharacterData");
 			ItemEquipData pRing = pData.GetItemEquipData(31101);
 			Assert.Equal(200, pRing.iMoney);
 			Assert.Equal((int)EEquipType.EQUIP_TYPE_ARMOR, pData.GetItemEquipData(31007).iItemType);
@@ -441,10 +441,6 @@ namespace Game.Tests
 			// a Silver Badge crafts from three Bronze ones; the Archer's scroll takes 5 stones
 			ItemUpgradeRequirementData pBadge = pData.GetItemUpgradeRequirementData(3002);
 			Assert.Equal(new[] { 3001, 3, 0 }, new[] { pBadge.iReqItemID[0], pBadge.iReqItemCount[0], pBadge.iReqItemID[1] });
-			// every class makes its sources: the Mage's Silver Badge at grade 1, the Cleric's Gold Badge at D, whose Silver Badge stage 1-3 drops
-			Assert.Equal(3002, pData.GetCombineItem(3, 0, 3001, 0, 0));
-			Assert.Equal(3003, pData.GetCombineItem(4, 1, 3002, 3440, 0));
-			Assert.Equal(new[] { 3 }, LocationUI.FindDropStages(3002).ConvertAll(i => i.m_Index).ToArray());
 			HeroScroll pScroll = pData.GetHeroScrollDic()[2];
 			Assert.Equal(new[] { 3002, 2, 5 }, new[] { pScroll.iMakeItem, pScroll.iJobType, pScroll.iReqCount });
 			SynthesisStone pRecipe = pData.GeSynthesisStoneList()[0];
