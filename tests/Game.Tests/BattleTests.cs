@@ -32,6 +32,12 @@ namespace Game.Tests
 				// quit: back to the chapter map
 				p.Tap("GameResultUI(Clone)/MenuButton/QuitButton");
 				Assert.Contains("MapSelUI(Clone)/Camera/Panel/MapTitle/MapTitleLabel \"Chapter 1 Green Forest\"", p.WaitFor("MapSelUI(Clone)/Camera/Panel/Stage3"));
+
+				// Hard picked: its chapter 1, whose first stage is the next; then Normal again
+				strScreen = PickMode(p, "Normal", "Hard", "MapSelUI(Clone)/Camera/Panel/MapTitleHard/MapTitleLabel \"Chapter 1 Green Forest\"");
+				Assert.Contains("MapSelUI(Clone)/Camera/Panel/Stage121/FxStageActive(Clone) [FxStageActive]", strScreen);
+				Assert.DoesNotContain("Panel/Stage3", strScreen);
+				Assert.Contains("MapSelUI(Clone)/Camera/Panel/Stage3/Star3 [StageStar]", PickMode(p, "Hard", "Normal", "MapSelUI(Clone)/Camera/Panel/MapTitle/MapTitleLabel"));
 			}
 		}
 
@@ -181,7 +187,7 @@ namespace Game.Tests
 				p.WaitFor("ContinentUI(Clone)/FernanContinent");
 				Assert.DoesNotContain("TutorialUI(Clone)", p.Screen());
 				p.Tap("ContinentUI(Clone)/FernanContinent");
-				p.WaitFor("MapSelUI(Clone)/Camera/Panel/Stage1");
+				PickMode(p, "Hard", "Normal", "MapSelUI(Clone)/Camera/Panel/Stage1 ");
 				p.Tap("MapSelUI(Clone)/Camera/Panel/Stage1");
 				p.WaitFor("TutorialUI(Clone)/TalkLabel \"Skip the fight, keep the loot: time items!\"");
 				p.Tap("TutorialUI(Clone)/NextButton");
@@ -418,16 +424,28 @@ namespace Game.Tests
 
 		// ---- helpers
 
-		// lobby, the continent's map (FernanContinent: story, GoldDungeon: mine), the stage's start screen
+		// lobby, the continent's map (FernanContinent: story, opened on the furthest stage reached, Hard 1-1, so Normal is picked;
+		// GoldDungeon: mine), the stage's start screen
 		static void ToStageStart(PlayerSession p, string strContinent, int iStage)
 		{
 			p.LoginToLobby();
 			p.Tap("LobbyUI(Clone)/StageButton");
 			p.WaitFor("ContinentUI(Clone)");
 			p.Tap("ContinentUI(Clone)/" + strContinent);
+			if (strContinent == "FernanContinent")
+				PickMode(p, "Hard", "Normal", "MapSelUI(Clone)/Camera/Panel/Stage" + iStage + " ");
 			p.WaitFor("MapSelUI(Clone)/Camera/Panel/Stage" + iStage);
 			p.Tap("MapSelUI(Clone)/Camera/Panel/Stage" + iStage);
 			p.WaitFor("MapStartUI(Clone)/StartButton");
+		}
+
+		// the map's difficulty: the shown one's mark opens the choice, a box of it picks another; the screen once it holds strShown
+		static string PickMode(PlayerSession p, string strFrom, string strTo, string strShown)
+		{
+			p.WaitFor("MapSelUI(Clone)/TopCamera/ModeSelect/" + strFrom + "Button");
+			p.Tap("MapSelUI(Clone)/TopCamera/ModeSelect/" + strFrom + "Button");
+			p.Tap("MapSelUI(Clone)/TopCamera/ModeSelectPopup/" + strTo + "Button");
+			return p.WaitFor(strShown);
 		}
 
 		static void StartFromFriendList(PlayerSession p)
