@@ -35,6 +35,15 @@ namespace Game.Tests
 				Assert.Contains(INFO + "ExpLabel \"7900/21000\"", strScreen);
 				Assert.DoesNotContain("ExpUpPopupUI(Clone)", strScreen);
 				Assert.Contains("JPPacketCharacterLevelReq: heroes 1, pieces 0, given 0, spent 2013x9", p.Log());
+
+				// where its soul stones drop: drop group 1's stages, the second continent's not reached; a row opens its stage
+				p.Tap(INFO + "LocationButton");
+				strScreen = p.WaitFor("LocationUI(Clone)/StageButton2/StageNameLabel \"1-2 Old Bridge\"");
+				Assert.Contains("LocationUI(Clone)/ItemNameLabel \"[4fa8ff]Knight[-]\"", strScreen);
+				Assert.Contains("LocationUI(Clone)/StageButton4/ChapterLabel \"Chapter 1 Pelion Coast\"", strScreen);
+				Assert.Contains("#disabled", p.Run("tap LocationUI(Clone)/StageButton4"));
+				p.Tap("LocationUI(Clone)/StageButton2");
+				p.WaitFor("MapStartUI(Clone)/NameLabel \"1-2 Old Bridge\"");
 			}
 		}
 
