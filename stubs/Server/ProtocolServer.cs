@@ -66,14 +66,16 @@ namespace Server
 			}
 			else if (pReq is JPPacketPlayerRegisterReq)
 			{
-				// The registered account is a new one: level 1, no EXP and, unless the tutorial is skipped, no guide read.
+				// The registered account is a new one: level 1, no EXP, no stage cleared, in its first story round and, unless the tutorial is skipped, no guide read.
 				pAccount["m_NickName"] = ((JPPacketPlayerRegisterReq)pReq).m_NickName;
 				pAccount["m_UserLevel"] = 1;
 				pAccount["m_UserEXP"] = 0;
+				pAccount["JPPacketStageDataAck"]["m_Score"] = JsonMapper.ToObject("[]");
+				pAccount["JPPacketStorySetAck"]["m_Rotation"] = 1;
 				if (((JPPacketPlayerRegisterReq)pReq).m_TutorialSkip == 0)
 					pAccount["m_Tutorial"] = 0;
 				StandIn.Log(m_strName + " register " + (string)pAccount["m_NickName"] + ", tutorial skip " + ((JPPacketPlayerRegisterReq)pReq).m_TutorialSkip);
-				Push(pStream, JsonMapper.ToObject("[\"JPPacketUserLevelDataAck\", \"JPPacketTutorialDataAck\"]"));
+				Push(pStream, JsonMapper.ToObject("[\"JPPacketUserLevelDataAck\", \"JPPacketTutorialDataAck\", \"JPPacketStageDataAck\"]"));
 				// The register answer carries no name: the registered account's login answer goes first, then the mail box it empties.
 				Send(pStream, SocialAnswers.Filled("JPPacketPlayerLoginAck", pAccount), JPPacketPlayerLoginAck.g_Type, 0, 0);
 				Send(pStream, SocialAnswers.Filled("JPPacketMailBoxListAck", pAccount), JPPacketMailBoxListAck.g_Type, 0, 0);

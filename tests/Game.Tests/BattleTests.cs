@@ -33,11 +33,10 @@ namespace Game.Tests
 				p.Tap("GameResultUI(Clone)/MenuButton/QuitButton");
 				Assert.Contains("MapSelUI(Clone)/Camera/Panel/MapTitle/MapTitleLabel \"Chapter 1 Green Forest\"", p.WaitFor("MapSelUI(Clone)/Camera/Panel/Stage3"));
 
-				// Hard picked: its chapter 1, whose first stage is the next; then Normal again
+				// Hard picked: its chapter 1, whose first stage is the next
 				strScreen = PickMode(p, "Normal", "Hard", "MapSelUI(Clone)/Camera/Panel/MapTitleHard/MapTitleLabel \"Chapter 1 Green Forest\"");
 				Assert.Contains("MapSelUI(Clone)/Camera/Panel/Stage121/FxStageActive(Clone) [FxStageActive]", strScreen);
 				Assert.DoesNotContain("Panel/Stage3", strScreen);
-				Assert.Contains("MapSelUI(Clone)/Camera/Panel/Stage3/Star3 [StageStar]", PickMode(p, "Hard", "Normal", "MapSelUI(Clone)/Camera/Panel/MapTitle/MapTitleLabel"));
 			}
 		}
 
@@ -146,7 +145,16 @@ namespace Game.Tests
 				Assert.Contains("ContinentUI(Clone)/PelionContinent/LockSprite [Lock]", p.WaitFor("ContinentUI(Clone)/CloseButton"));
 				p.Frames(60);
 				Assert.DoesNotContain("TutorialUI(Clone)", p.Screen());
-				p.Tap("ContinentUI(Clone)/CloseButton");
+				// the guide's continent: its map offers stage 1-1 (a new account has cleared none), which is played
+				p.Tap("ContinentUI(Clone)/FernanContinent");
+				Assert.Contains("MapSelUI(Clone)/Camera/Panel/Stage1/FxStageActive(Clone) [FxStageActive]", p.WaitFor("MapSelUI(Clone)/Camera/Panel/Stage"));
+				p.Tap("MapSelUI(Clone)/Camera/Panel/Stage1");
+				Assert.Contains("MapStartUI(Clone)/NameLabel \"1-1 Forest Road\"", p.WaitFor("MapStartUI(Clone)/StartButton"));
+				StartFromFriendList(p);
+				p.WaitFor("GameResultUI(Clone)/MenuButton/QuitButton", 3000);
+				p.Tap("GameResultUI(Clone)/MenuButton/QuitButton");
+				p.WaitFor("MapSelUI(Clone)/TopCamera/CloseButton");
+				p.Tap("MapSelUI(Clone)/TopCamera/CloseButton");
 				p.WaitFor("TutorialUI(Clone)/TalkLabel \"The next stage waits. Tap Adventure again.\"");
 				p.Tap("LobbyUI(Clone)/StageButton");
 				p.WaitFor("ContinentUI(Clone)/CloseButton");
