@@ -201,13 +201,9 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TowerFloorIsFoughtAndTheTowerDiceRolled()
+		public void TowerFloorIsFoughtTheDiceRolledAndAFriendsCardVisited()
 		{
-			Action<JsonObject> pEdit = a =>
-			{
-				a["JPPacketConquestDataAck"]["m_ConquestTID"] = 3;	// the top floor is the one to fight
-				Party(a, EPlaySlotType.EPlaySlotType_Conquest, 1001, 1002);
-			};
+			Action<JsonObject> pEdit = a => Party(a, EPlaySlotType.EPlaySlotType_Conquest, 1001, 1002);
 			using (PlayerSession p = new PlayerSession("Hero", Edit(pEdit)))
 			{
 				p.LoginToLobby();
