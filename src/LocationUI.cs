@@ -40,11 +40,12 @@ public class LocationUI : UIBase
 	}
 
 	/// <summary>
-	/// A stage can be played once it is cleared or the one before it is.
+	/// A stage can be played once it is cleared or the one before it is; a block's first stage
+	/// (stage 1 among them) once the player's level reaches the stage's.
 	/// </summary>
 	public static bool IsPlayable(StageInfo pStage)
 	{
-		return JCNetworkManager.Instance.GetStageScore(pStage.m_Index) > 0 || JCNetworkManager.Instance.IsGoNextStage(pStage.m_Index) || pStage.m_Index == 1;
+		return JCNetworkManager.Instance.GetStageScore(pStage.m_Index) > 0 || JCNetworkManager.Instance.IsGoNextStage(pStage.m_Index) || ((pStage.m_Index - 1) % 120 == 0 && pStage.m_UserLevel <= JCNetworkManager.Instance.m_UserLevel);
 	}
 
 	public void MakeStagePanel(int iItemID)

@@ -18,7 +18,7 @@ namespace Game.Tests
 		const string FORGE = "ForgeUI(Clone)/";
 
 		[Fact]
-		public void HeroLevelsUpWithExpPotions()
+		public void HeroLevelsUpWithExpPotionsAndShowsWhereSoulStonesDrop()
 		{
 			using (PlayerSession p = new PlayerSession("Hero"))
 			{
@@ -36,14 +36,23 @@ namespace Game.Tests
 				Assert.DoesNotContain("ExpUpPopupUI(Clone)", strScreen);
 				Assert.Contains("JPPacketCharacterLevelReq: heroes 1, pieces 0, given 0, spent 2013x9", p.Log());
 
-				// where its soul stones drop: drop group 1's stages, the second continent's not reached; a row opens its stage
+				// where its soul stones drop: drop group 1's stages, the second continent's not reached
 				p.Tap(INFO + "LocationButton");
 				strScreen = p.WaitFor("LocationUI(Clone)/StageButton2/StageNameLabel \"1-2 Old Bridge\"");
 				Assert.Contains("LocationUI(Clone)/ItemNameLabel \"[4fa8ff]Knight[-]\"", strScreen);
 				Assert.Contains("LocationUI(Clone)/StageButton4/ChapterLabel \"Chapter 1 Pelion Coast\"", strScreen);
 				Assert.Contains("#disabled", p.Run("tap LocationUI(Clone)/StageButton4"));
-				p.Tap("LocationUI(Clone)/StageButton2");
-				p.WaitFor("MapStartUI(Clone)/NameLabel \"1-2 Old Bridge\"");
+
+				// the Archer's: 1-3 and the Hard stages; a row opens its stage, Hard 1-1 (recommended power 800) by level, no stage being before it
+				p.Tap("LocationUI(Clone)/CloseButton");
+				p.Tap(INFO + "CloseButton");
+				p.WaitFor(HEROES + "ItemButton3/NameLabel \"Archer\"");
+				p.Tap(HEROES + "ItemButton3");
+				p.WaitFor(INFO + "LevelLabel \"Lv.10\"");
+				p.Tap(INFO + "LocationButton");
+				p.WaitFor("LocationUI(Clone)/StageButton2/StageNameLabel \"1-1 Forest Road\"");
+				Assert.DoesNotContain("#disabled", p.Run("tap LocationUI(Clone)/StageButton2"));
+				Assert.Contains("MapStartUI(Clone)/PowerPanel/RPNumber1 [8_Blue]", p.WaitFor("MapStartUI(Clone)/NameLabel \"1-1 Forest Road\""));
 			}
 		}
 
