@@ -399,7 +399,7 @@ public class GuildUI : UIBase
 			case "GuildLevelLabel": pLabels[i].text = DataManager.Instance().GetGameText("Guild_level01") + pGuild.m_GuildLevel; break;
 			case "MemberLabel": pLabels[i].text = pGuild.m_CurrentMemberCount + "/" + pGuild.m_MaxMemberCount; break;
 			case "MasterLabel": pLabels[i].text = pGuild.m_MasterNickName; break;
-			case "GuildPointLabel": pLabels[i].text = pGuild.m_GuildPoint.ToString(); break;
+			case "GuildPointLabel": pLabels[i].text = pGuild.m_GuildExp.ToString(); break;
 			}
 		}
 

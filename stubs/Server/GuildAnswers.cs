@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using GameDefine;
 using LitJson;
 
 namespace Server
@@ -19,7 +20,7 @@ namespace Server
 		const int MASTER = 3;
 		const int SUBMASTER = 4;
 
-		public static List<JPPacket> Before(JPPacket pReq, JsonData pAccount, string strDataDir)
+		public static List<JPPacket> Before(JPPacket pReq, JsonData pAccount, StandIn pOwner)
 		{
 			List<JPPacket> lstPush = new List<JPPacket>();
 			if (!pAccount.ContainsKey("GUILD_SUMMARY"))
@@ -160,12 +161,23 @@ namespace Server
 				// command 1 raises the skill one level, 0 takes every level back; the answer is the guild's update
 				JPPacketSetGuildSkillReq pSkill = (JPPacketSetGuildSkillReq)pReq;
 				JsonData pLevels = Section(pMine, "m_GuildSkill");
-				int iSlot = PassiveSlot(strDataDir, pSkill.m_SkillID);
+				int iSlot = PassiveSlot(pOwner.m_strDataDir, pSkill.m_SkillID);
 				for (int i = pLevels.Count; i < 7; ++i)
 					pLevels.Add(0);
+				// a raise costs guild skill points: the price at the skill's base level plus its level (as GuildManagePopupUI shows it)
+				if (pSkill.m_CommandType == 1 && iSlot >= 0)
+					pMine["m_GuildSP"] = (int)pMine["m_GuildSP"] - Price(pOwner, EUserActionType.EUserActionType_GuildSkillLevelUp, StandIn.Int(pOwner.FindRow("SkillData", "iID", pSkill.m_SkillID), "iBaseLevel") + (int)pLevels[iSlot]);
 				for (int i = 0; i < 7; ++i)
 					if (pSkill.m_CommandType == 0 || i == iSlot)
 						pLevels[i] = pSkill.m_CommandType == 0 ? 0 : (int)pLevels[i] + 1;
+				pAccount["JPPacketGuildInfoUpdateAck"] = pMine;
+				pMine["m_MemberCount"] = pMine["m_CurrentMemberCount"];
+			}
+			else if (pReq is JPPacketGuildLevelUpReq && pMine != null)
+			{
+				// the guild rises a level for its price in guild exp (at its level, as GuildBuffPanel reads it); the answer is the guild's update
+				pMine["m_GuildExp"] = (int)pMine["m_GuildExp"] - Price(pOwner, EUserActionType.EUserActionType_GuildLevelUp, (int)pMine["m_GuildLevel"]);
+				pMine["m_GuildLevel"] = (int)pMine["m_GuildLevel"] + 1;
 				pAccount["JPPacketGuildInfoUpdateAck"] = pMine;
 				pMine["m_MemberCount"] = pMine["m_CurrentMemberCount"];
 			}
@@ -368,6 +380,16 @@ namespace Server
 				}
 			}
 			return pData[strKey];
+		}
+
+		/// <summary>
+		/// The price of action eAction at index iIndex (BillingInfo rows in index order); past the last row the last price holds, as DataManager.GetUserActionPrice reads it.
+		/// </summary>
+		static int Price(StandIn pOwner, EUserActionType eAction, int iIndex)
+		{
+			List<Dictionary<string, string>> lstRow = pOwner.ReadTable("BillingInfo").FindAll(r => StandIn.Int(r, "m_eActionType") == (int)eAction);
+			lstRow.Sort((x, y) => StandIn.Int(x, "m_iActionIndex").CompareTo(StandIn.Int(y, "m_iActionIndex")));
+			return lstRow.Count == 0 ? 0 : StandIn.Int(lstRow[Math.Max(0, Math.Min(iIndex, lstRow.Count - 1))], "m_PriceValue");
 		}
 
 		/// <summary>

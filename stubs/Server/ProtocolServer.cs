@@ -119,7 +119,7 @@ namespace Server
 				}
 			}
 			// guild lists go out before the answer, as the client reads them
-			foreach (JPPacket pPush in GuildAnswers.Before(pReq, pAccount, m_pOwner.m_strDataDir))
+			foreach (JPPacket pPush in GuildAnswers.Before(pReq, pAccount, m_pOwner))
 				Send(pStream, pPush, PacketTypes.GetType(pPush.GetType()), 0, 0);
 			// social claims and changes, purchases (price spent, goods given), hero and item changes are
 			// recorded; their pushes (the changed heroes and pieces) go first, and the answer is built there
@@ -160,7 +160,7 @@ namespace Server
 
 		void Answer(NetworkStream pStream, JPPacket pReq)
 		{
-			Type pType = PacketTypes.GetAnswer(pReq.GetType(), pReq.m_Type);
+			Type pType = pReq is JPPacketGuildLevelUpReq ? typeof(JPPacketGuildInfoUpdateAck) : PacketTypes.GetAnswer(pReq.GetType(), pReq.m_Type);
 			JPPacket pAck = pType == null ? new JPPacket() : (JPPacket)Activator.CreateInstance(pType);
 			if (pType != null)
 			{

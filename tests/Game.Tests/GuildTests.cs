@@ -15,7 +15,7 @@ namespace Game.Tests
 
 		// ---- jobs
 
-		/// <summary>J19: a player without a guild sees a listed guild's details (its points, its members to visit) and closes them; a guild found by search shows its visited master's own level, and the list still shows both guilds after it; he founds a guild; the server takes the typed name and the master's screen shows the guild it answers with.</summary>
+		/// <summary>J19: a player without a guild sees a listed guild's details (its points, its members to visit) and closes them; a guild found by search shows its visited master's own level, and the list still shows both guilds after it; the ranking rows show each guild's points; he founds a guild; the server takes the typed name and the master's screen shows the guild it answers with.</summary>
 		[Fact]
 		public void FoundingAGuildSendsItsNameAndOpensTheMastersScreen()
 		{
@@ -28,7 +28,7 @@ namespace Game.Tests
 				// a listed guild's details: its points, its members to visit, the join button, back to the list
 				p.Tap(LIST + "Item0/Element/InfoButton");
 				string strInfo = p.WaitFor("GuildInfoUI(Clone)/Member2/NameLabel");
-				Assert.Contains("GuildInfoUI(Clone)/GuildPointLabel \"1500\"", strInfo);
+				Assert.Contains("GuildInfoUI(Clone)/GuildPointLabel \"3500\"", strInfo);
 				Assert.Contains("GuildInfoUI(Clone)/Member2/NameLabel \"Gawain\"", strInfo);
 				Assert.Contains("GuildInfoUI(Clone)/Member2/VisitButton <button>", strInfo);
 				Assert.Contains("GuildInfoUI(Clone)/JoinButton <button>", strInfo);
@@ -44,6 +44,10 @@ namespace Game.Tests
 				p.WaitFor("GuildInfoUI(Clone)/CloseButton");
 				p.Tap("GuildInfoUI(Clone)/CloseButton");
 				Assert.Contains(LIST + "Item1/Element/GuildNameLabel \"Dragons\"", p.Screen());
+				p.Tap("GuildUI(Clone)/GuildNonePanel/SortRanking");
+				string strRank = p.WaitFor("RankingPanel/Scroll/Grid/Item1/Element/GuildPointLabel");
+				Assert.Contains("RankingPanel/Scroll/Grid/Item0/Element/GuildPointLabel \"3500\"", strRank);
+				Assert.Contains("RankingPanel/Scroll/Grid/Item1/Element/GuildPointLabel \"3200\"", strRank);
 				p.Tap("GuildUI(Clone)/GuildNonePanel/GuildCreateButton");
 				Assert.Contains("GuildUI(Clone)/GuildCreatePanel/PriceLabel \"100\"", p.WaitFor("GuildUI(Clone)/GuildCreatePanel/GuildCreateButton"));
 				p.Tap("GuildUI(Clone)/GuildCreatePanel/GuildCreateButton");
@@ -59,11 +63,12 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>J19: the master raises a guild buff: its confirm shows the buff, its levels and price; cancel closes it, OK raises the level.</summary>
+		/// <summary>J19: the master raises a guild buff: its confirm shows the buff, its levels and price; cancel closes it, OK raises the level for the guild's skill points; then the guild's level through its confirm, for the guild's exp.</summary>
 		[Fact]
 		public void MasterRaisesAGuildBuffThroughItsConfirm()
 		{
-			const string BUFF = "GuildUI(Clone)/BuffRoot/BuffAnchor/GuildBuffPanel/MemberPanel/Scroll/Grid/Item0/Element/";
+			const string PANEL = "GuildUI(Clone)/BuffRoot/BuffAnchor/GuildBuffPanel/";
+			const string BUFF = PANEL + "MemberPanel/Scroll/Grid/Item0/Element/";
 			using (PlayerSession p = new PlayerSession("Hero", MakeHeroMaster))
 			{
 				OpenGuild(p);
@@ -80,7 +85,20 @@ namespace Game.Tests
 				p.Tap(BUFF + "SkillUpButton");
 				p.WaitFor("GuildManagePopupUI(Clone)/PopupOKButton");
 				p.Tap("GuildManagePopupUI(Clone)/PopupOKButton");
-				Assert.DoesNotContain("GuildManagePopupUI", p.WaitFor(BUFF + "BufflevelLabel \"Lv.2\""));
+				strScreen = p.WaitFor(BUFF + "BufflevelLabel \"Lv.2\"");
+				Assert.DoesNotContain("GuildManagePopupUI", strScreen);
+				Assert.Contains(PANEL + "NeedGuildPointLabel \"100\"", strScreen);		// 500 skill points less the 400
+
+				p.Tap(PANEL + "GuildLevelUpButton");
+				strScreen = p.WaitFor("GuildManagePopupUI(Clone)/PopupOKButton");
+				Assert.Contains("GuildManagePopupUI(Clone)/LevelLabel \"Lv.2 > 3\"", strScreen);
+				Assert.Contains("GuildManagePopupUI(Clone)/PriceLabel \"3000\"", strScreen);
+				p.Tap("GuildManagePopupUI(Clone)/PopupOKButton");
+				p.WaitFor("MyGuildLevelLabel \"Lv.3\"");
+				// the buff panel shows the guild's level and exp when opened again
+				p.Tap(PANEL + "CloseButton");
+				p.Tap("GuildUI(Clone)/GuildMenu/GuildBuffButton");
+				Assert.Contains(PANEL + "GuildPointLabel \"500\"", p.WaitFor(PANEL + "GuildLevelLabel \"3\""));		// 3500 exp less the 3000
 			}
 		}
 
