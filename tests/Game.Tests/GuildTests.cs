@@ -73,9 +73,11 @@ namespace Game.Tests
 			{
 				OpenGuild(p);
 				p.Tap("GuildUI(Clone)/GuildMenu/GuildBuffButton");
-				Assert.Contains(BUFF + "BufflevelLabel \"Lv.1\"", p.WaitFor(BUFF + "SkillUpButton"));
+				string strScreen = p.WaitFor(BUFF + "SkillUpButton");
+				Assert.Contains(BUFF + "BufflevelLabel \"Lv.1\"", strScreen);
+				Assert.Contains(PANEL + "MyGuildMemberLabel \"3000\"", strScreen);		// the level-up's price at Lv.2
 				p.Tap(BUFF + "SkillUpButton");
-				string strScreen = p.WaitFor("GuildManagePopupUI(Clone)/PopupOKButton");
+				strScreen = p.WaitFor("GuildManagePopupUI(Clone)/PopupOKButton");
 				Assert.Contains("GuildManagePopupUI(Clone)/NameLabel \"Guild Vigor\"", strScreen);
 				Assert.Contains("GuildManagePopupUI(Clone)/LevelLabel \"Lv.1 > Lv.2\"", strScreen);
 				Assert.Contains("GuildManagePopupUI(Clone)/PriceLabel \"400\"", strScreen);
@@ -256,7 +258,7 @@ namespace Game.Tests
 		{
 			DataManager pData = InProcess.Tables("GuildLevelData", "SkillData", "GuildPassive", "BillingInfo", "SpawnData", "GuildMazeMonster", "GuildRewardInfoData");
 
-			Assert.Equal(1000, pData.m_GuildLevelExpDic[2].m_iExpl);
+			Assert.Equal(3000, pData.m_GuildLevelExpDic[2].m_iExpl);
 			Assert.False(pData.m_GuildLevelExpDic.ContainsKey(4));		// the last level has no next one
 
 			Assert.Equal(new[] { 301, 302, 0, 0, 0, 0, 0 }, pData.m_iGuildPassiveIDs);
