@@ -383,13 +383,11 @@ namespace Server
 		}
 
 		/// <summary>
-		/// The price of action eAction at index iIndex (BillingInfo rows in index order); past the last row the last price holds, as DataManager.GetUserActionPrice reads it.
+		/// The price of action eAction at index iIndex (its BillingInfo row).
 		/// </summary>
 		static int Price(StandIn pOwner, EUserActionType eAction, int iIndex)
 		{
-			List<Dictionary<string, string>> lstRow = pOwner.ReadTable("BillingInfo").FindAll(r => StandIn.Int(r, "m_eActionType") == (int)eAction);
-			lstRow.Sort((x, y) => StandIn.Int(x, "m_iActionIndex").CompareTo(StandIn.Int(y, "m_iActionIndex")));
-			return lstRow.Count == 0 ? 0 : StandIn.Int(lstRow[Math.Max(0, Math.Min(iIndex, lstRow.Count - 1))], "m_PriceValue");
+			return StandIn.Int(pOwner.FindRow("BillingInfo", "m_eActionType", (int)eAction, "m_iActionIndex", iIndex), "m_PriceValue");
 		}
 
 		/// <summary>
