@@ -724,9 +724,9 @@ public class AcceptAllUI : UIBase
 		}
 		if( m_bCallSummonItem == false && m_lstSummonItemID.Count > 0 )
 		{
-			// The result of GetUI is only null-checked here, so the SummonCharacterUI cast applies
+			// The result of GetUI is only null-checked here, so the SpecialEquipUI cast applies
 			// only when the lookup returns null or a matching type.
-			SummonCharacterUI pUI = (SummonCharacterUI)UIManager.Instance().GetUI("SpecialEquipUI");
+			SpecialEquipUI pUI = (SpecialEquipUI)UIManager.Instance().GetUI("SpecialEquipUI");
 			if( pUI == null )
 			{
 				UIManager.Instance().AddUI("SpecialEquipUI", SummonItemUI_Callback);
