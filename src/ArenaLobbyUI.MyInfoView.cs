@@ -24,8 +24,8 @@ public class CombineArenaLobbyUI_MyInfoView
         UISprite sprite;
         UILabel lb;
 
-        // Dereferenced in the loop below before the null check further down, so m_MyData must be
-        // set before Create.
+        // May be null; the loop below then binds the under-10-games row and the unranked fallback
+        // further down fills the labels.
         CWorldArenaPlayerData pMyRankInfo = JCNetworkManager.Instance.m_pWorldArenaInfo.m_MyData;
 
         for (int i = 0; i < childArray.Length; ++i)
@@ -63,7 +63,7 @@ public class CombineArenaLobbyUI_MyInfoView
                     case "MyRankLabel":
                         {
                             // 10판을 모두 진행했을 경우에는 순위를 보여 준다.
-                            if (pMyRankInfo.m_WeeklyTotal >= 10)
+                            if (pMyRankInfo != null && pMyRankInfo.m_WeeklyTotal >= 10)
                             {
                                 // 10판을 모두 진행했을때
                                 if (lb.transform.parent != null && lb.transform.parent.name == "3Line")
@@ -83,7 +83,7 @@ public class CombineArenaLobbyUI_MyInfoView
                     case "MyWinLoseLabel":
                         {
                             // 10판을 모두 진행했을 경우에는 승률을 보여 준다.
-                            if (pMyRankInfo.m_WeeklyTotal >= 10)
+                            if (pMyRankInfo != null && pMyRankInfo.m_WeeklyTotal >= 10)
                             {
                                 if (lb.transform.parent != null && lb.transform.parent.name == "3Line")
                                 {
@@ -101,7 +101,7 @@ public class CombineArenaLobbyUI_MyInfoView
                         break;
                     case "MyWinningRateLabel":
                         {
-                            if (pMyRankInfo.m_WeeklyTotal >= 10)
+                            if (pMyRankInfo != null && pMyRankInfo.m_WeeklyTotal >= 10)
                             {
                                 if (lb.transform.parent != null && lb.transform.parent.name == "3Line")
                                 {
@@ -132,7 +132,7 @@ public class CombineArenaLobbyUI_MyInfoView
                     case "4Line":
                         {
                             // 10판을 모두 진행했을 경우에는 순위를 보여 준다.
-                            if (pMyRankInfo.m_WeeklyTotal >= 10)
+                            if (pMyRankInfo != null && pMyRankInfo.m_WeeklyTotal >= 10)
                             {
                                 childArray[i].gameObject.SetActive(false);
                             }
@@ -145,7 +145,7 @@ public class CombineArenaLobbyUI_MyInfoView
                     case "3Line":
                         {
                             // 10판을 모두 진행했을 경우에는 순위를 보여 준다.
-                            if (pMyRankInfo.m_WeeklyTotal >= 10)
+                            if (pMyRankInfo != null && pMyRankInfo.m_WeeklyTotal >= 10)
                             {
                                 childArray[i].gameObject.SetActive(true);
                             }
