@@ -237,6 +237,7 @@ public class ArenaRankingUI : UIBase
 				if (uiTex != null)
 				{
 		            allKotoAni[i].SetCustomTexture(uiTex);
+		            allKotoAni[i].gameObject.SetActive(true);
 				}
 	 		}
 	 	}

@@ -298,7 +298,7 @@ public class ArenaUI: UIBase
 			if( textures[i].name == "ItemCard" )
 			{
                 // The card texture is hidden first, so a leader with no character data leaves no
-                // stale icon behind. This code never re-enables it.
+                // stale icon behind. It is shown again once the leader's icon is set.
                 textures[i].gameObject.SetActive(false);
             
 				CharacterData pData2 = DataManager.Instance().GetCharacterData( pData.m_LeaderSlot.m_TID ) ;
@@ -309,6 +309,7 @@ public class ArenaUI: UIBase
 				{
                     textures[i].m_OriginColor = new Color(1.0f, 1.0f, 1.0f);
                     textures[i].SetCustomTexture( pUITexInfo ) ; 
+                    textures[i].gameObject.SetActive(true);
 				}
 			}
 		}
