@@ -219,6 +219,7 @@ public class ArenaRecordUI : UIBase
 				if (uiTex != null)
 				{
 		            allKotoAni[i].SetCustomTexture(uiTex);
+		            allKotoAni[i].gameObject.SetActive(true);
 				}
 	 		}
 	 	}
