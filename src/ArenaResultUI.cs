@@ -13,8 +13,8 @@ public class ArenaResultUI : ResultUI
     protected eAniType m_eType;
     protected CharacterData m_pClientData = new CharacterData();
     /// <summary>
-    /// Static so the rank from before the battle survives between screens; zero means no earlier
-    /// rank is known, and the current rank is then stored here.
+    /// Static; the arena end answer stores the rank reached here. Zero means no battle has ended
+    /// yet, and the current rank is then stored here.
     /// </summary>
     public static int m_iChangeRank = 0;
 
@@ -39,8 +39,8 @@ public class ArenaResultUI : ResultUI
         }
         else
         {
-            // Example: stored 120, current 100 gives -20, shown with the up marker as "▲-20"; the
-            // sign is not adjusted here.
+            // The end answer stores the rank reached; m_MyData still holds the rank before the
+            // battle. Example: 42 before, 4 reached gives 38, shown as "▲38"; a drop shows "▼".
             rankChange = JCNetworkManager.Instance.m_pArenaInfo.m_MyData.m_ArenaRank - m_iChangeRank;
         }
 
@@ -64,9 +64,13 @@ public class ArenaResultUI : ResultUI
                 {
                     pLabels[i].text = "-";
                 }
-                else
+                else if (rankChange > 0)
                 {
                     pLabels[i].text = "[88f513]▲" + rankChange;
+                }
+                else
+                {
+                    pLabels[i].text = "▼" + (-rankChange);
                 }         
             }
         }
