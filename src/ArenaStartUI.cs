@@ -222,7 +222,7 @@ public class ArenaStartUI : UIBase
         {
             if (pItem[i].name == "LeaderItemCard")
             {
-                // The card is hidden and a texture set on it, but it is never shown again here.
+                // The card is hidden until the leader's icon has been set on it.
                 pItem[i].gameObject.SetActive(false);
 
                 CharacterData pRefData = DataManager.Instance().GetCharacterData(m_TargetData.m_LeaderSlot.m_TID);
@@ -232,7 +232,10 @@ public class ArenaStartUI : UIBase
 
                 UITextureInfo pInfo = UIManager.Instance().GetUITex(GetIconPath(pRefData.iIconID));
                 if (pInfo != null)
+                {
                     pItem[i].SetCustomTexture(pInfo);
+                    pItem[i].gameObject.SetActive(true);
+                }
             }
         }
     }
