@@ -647,6 +647,14 @@ public class ArenaUI: UIBase
 				power += DataManager.Instance().CalcPower(pPlayCharacter) ;
 			}
 			
+			for( int i=0; i<transforms.Length; i++ )
+			{
+				if( transforms[i].name == "PowBox" && transforms[i].parent.name == "Info" )
+				{
+					SetPowerLabel( transforms[i].gameObject, power ) ;
+				}
+			}
+			
 			UIBase	pLobbyUI = UIManager.Instance().GetUI( "LobbyUI") ;
             if (pLobbyUI != null && pLobbyUI.GetActive() == true)
             {
