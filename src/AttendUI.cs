@@ -653,7 +653,10 @@ public class AttendUI : UIBase
 					AttendanceReward reward = GetRewardInfo(JCNetworkManager.Instance.m_iAttendanceMonth, idx+1);
 					AttendanceReward rewardVIP = GetRewardVIPInfo(JCNetworkManager.Instance.m_iAttendanceMonth, idx+1);
 
-					SetRewardBox (reward.m_pItems[0].m_ItemTID, reward.m_pItems[0].m_ItemCount, reward.m_iDay);
+					if (reward != null)
+					{
+						SetRewardBox (reward.m_pItems[0].m_ItemTID, reward.m_pItems[0].m_ItemCount, reward.m_iDay);
+					}
 			}
 		}
 	}
