@@ -95,7 +95,7 @@ public class CharacterUI : UIBase
 	private int				m_iBeginEventRot = 0;
 
 	private List<History> m_HistoryList = new List<History>();
-	private int m_HistoryIndex = 0;
+	private int m_HistoryIndex = -1;
 	private int m_HistoryMax = 0;
 	private int	m_HistoryEnable = 0;
 	private int m_HistorySave = 0;
@@ -984,7 +984,7 @@ public class CharacterUI : UIBase
 
 		// Play-list runner: when the current clip ends, the next entry plays and the index wraps
 		// to 0 once past the end.
-		if ( m_bPlayAnim && !m_pUnitDraw.IsPlayAnimation() )
+		if ( m_bPlayAnim && !m_pUnitDraw.IsPlayAnimation() && m_pAniPlayList.Count > 0 )
 		{
 			if ( m_pAniPlayList.Count <= m_PlayIndex )
 			{
@@ -1669,7 +1669,7 @@ public class CharacterUI : UIBase
 						{
 							if ( m_pLoopEffects.TryGetValue( pParam.m_StrParam4 , out pEff ) )
 							{
-								return ;
+								break ;
 							}
 							
 							bFlag = true;
@@ -2132,11 +2132,11 @@ public class CharacterUI : UIBase
 
 			EventParam pNewParam = m_pEvent.GetEventAni(m_iEventNum);
 			
-			pNewParam.m_eEventType = m_pDragEventParam.m_eEventType;
-			pNewParam.m_StrParam = m_pDragEventParam.m_StrParam;
-			pNewParam.m_StrParam2 = m_pDragEventParam.m_StrParam2;
-			pNewParam.m_StrParam3 = m_pDragEventParam.m_StrParam3;
-			pNewParam.m_StrParam4 = m_pDragEventParam.m_StrParam4;
+			pNewParam.m_eEventType = pParam.m_eEventType;
+			pNewParam.m_StrParam = pParam.m_StrParam;
+			pNewParam.m_StrParam2 = pParam.m_StrParam2;
+			pNewParam.m_StrParam3 = pParam.m_StrParam3;
+			pNewParam.m_StrParam4 = pParam.m_StrParam4;
 
 			SetAniEvent( );
 			HistorySaveReserve( History.HISTORY_TYPE.ANI_INFO );
@@ -4793,7 +4793,7 @@ public class CharacterUI : UIBase
 		}
 
 		// Playing or stopping a different animation than the last step records an ANI_SEL step.
-		if ( m_HistoryList[m_HistoryIndex].Index != (int)m_eNowAniType )
+		if ( m_HistoryList.Count == 0 || m_HistoryList[m_HistoryIndex].Index != (int)m_eNowAniType )
 		{
 			HistorySaveReserve( History.HISTORY_TYPE.ANI_SEL );
 		}
@@ -4808,7 +4808,7 @@ public class CharacterUI : UIBase
 			m_pAniSpeedSlider.sliderValue = 0.0f;
 		}
 
-		if ( m_HistoryList[m_HistoryIndex].Index != (int)m_eNowAniType )
+		if ( m_HistoryList.Count == 0 || m_HistoryList[m_HistoryIndex].Index != (int)m_eNowAniType )
 		{
 			HistorySaveReserve( History.HISTORY_TYPE.ANI_SEL );
 		}
