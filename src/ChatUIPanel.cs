@@ -188,8 +188,8 @@ public class ChatUIPanel {
 
 		if (m_bClear)
 		{
-			// Destruction starts at index 1; the whole list is still emptied afterwards.
-			for (i = 1; i < m_pChatUIS.Count; ++i)
+			// Every row is destroyed; the whole list is then emptied.
+			for (i = 0; i < m_pChatUIS.Count; ++i)
 			{
 				GameObject.Destroy(m_pChatUIS[i]);
 				m_pChatUIS[i] = null;
