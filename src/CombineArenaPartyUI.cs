@@ -175,6 +175,7 @@ public class CombineArenaPartyUI : UIBase
 		int i = 0;
 		int index = 0;
 		int slotCount = 5;
+		this.m_sNickName = pData.m_NickName;
 		Transform[] componentsInChildren = this.m_pParent.GetComponentsInChildren<Transform>(true);
 		index = 0;
 		while (index < componentsInChildren.Length)
@@ -239,6 +240,7 @@ public class CombineArenaPartyUI : UIBase
 	public void SetPanelPosition(bool bLeft, EXPLORE_BATTLERECORD_DETAIL pData, string strNick, int iLevel, Vector3 vPos)
 	{
 		this.m_bLeft = bLeft;
+		this.m_sNickName = strNick;
 		int i = 0;
 		int index = 0;
 		Transform[] componentsInChildren = this.m_pParent.GetComponentsInChildren<Transform>(true);
