@@ -134,6 +134,7 @@ public class CombineArenaPopupUI : UIBase
 		base.InitUI();
 		// Asks for the nearby ranking on open; the result is drawn by ReceiveList.
 		this.RequestList(0);
+		this.m_SortType = global::CombineArenaPopupUI.ERANKVIEW.EMYRANK;
 	}
 
 	public override void Release()
