@@ -202,13 +202,8 @@ public class ConquestUI : UIBase {
 		}
 
 		// 스테이지 위치 맞춰주기
+		// Uses the base x values captured in InitUI, so the offset is not added twice.
 		SetAutoPos(m_iCurrStage);
-		// Base x values taken after re-centring. Later SetAutoPos calls add their offsets to
-		// these.
-		m_fPanelBGX = m_pPanelBG.transform.localPosition.x;
-		m_fPanelStageX = m_pPanelStage.transform.localPosition.x;
-		m_fCameraX = m_pCamera.transform.localPosition.x;
-		m_fEffectX = m_pPanelFX.transform.localPosition.x;
 
 		// 상자 위치 맞춰주기
 		RefreshRewardBox();
@@ -839,7 +834,10 @@ public class ConquestUI : UIBase {
 		m_bServerWait = false;
 		if(Error != 0) {
 			// On a server error, the unit snaps back to where the walk started.
-			m_pUnit.SetPosition(-10000 - 6 + m_fStartX, ABS_Y + m_fStartY, 0f);
+			if(m_pUnit != null) {
+				m_pUnit.SetPosition(-10000 - 6 + m_fStartX, ABS_Y + m_fStartY, 0f);
+			}
+			UIManager.Instance().SetUIInteractiveEnable(true);
 			return;
 		}
 
