@@ -626,7 +626,8 @@ public class CostumeListPanel
                                 int iSkillLevelCountDest = 0;
                                 iSkillLevelCountDest = DataManager.Instance().GetSkillLevelCount(pDest.pServerData.m_SkillLevel, iGrade, pDest.pClientData);
 
-                                // The same iStat and iAddValue arrays are reused for pDest.
+                                // The same iStat array is reused for pDest; iAddValue starts empty again.
+                                iAddValue = new int[9];
                                 DataManager.Instance().SetOriginStat(iStat, pDest.pClientData,
                                                                      pDest.pServerData.m_Requirement, (int)pDest.pServerData.m_Grade,
                                                                      (int)pDest.pServerData.m_Rare, (int)pDest.pServerData.m_Level);
