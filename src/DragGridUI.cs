@@ -208,12 +208,13 @@ public class DragGridUI : UIBase
 				int num = RowIndex * this.GetColumn() + i;
 				if (num >= this.GetCount())
 				{
-					// Cells past the item count are hidden. They are not re-shown here when
+					// Cells past the item count are hidden. They are re-shown here when
 					// reused.
 					transform.gameObject.SetActive(false);
 				}
 				else
 				{
+					transform.gameObject.SetActive(true);
 					this.SetColumnInfo(transform.gameObject, num);
 				}
 			}
@@ -252,9 +253,17 @@ public class DragGridUI : UIBase
 	{
 		for (int i = 0; i < this.GetColumn(); i++)
 		{
-			// GetChild is used even for one column, so every row must have at least GetColumn()
-			// children. A missing child throws instead of returning null.
-			Transform transform = Object.transform.GetChild(i);
+			// With one column the element itself is the cell. Otherwise every row must have at
+			// least GetColumn() children. A missing child throws instead of returning null.
+			Transform transform;
+			if (this.GetColumn() == 1)
+			{
+				transform = Object.transform;
+			}
+			else
+			{
+				transform = Object.transform.GetChild(i);
+			}
 			if (!(transform == null))
 			{
 				int num = RowIndex * this.GetColumn() + i;
