@@ -782,7 +782,7 @@ public class DragPanel
         }
 
         // Sign differs from the Y version because the horizontal axis is not flipped.
-        float fDistance = pObj.transform.localPosition.x + (m_fStartPointX + m_pOwnerGrid.transform.parent.transform.localPosition.x);
+        float fDistance = pObj.transform.localPosition.x + (m_pOwnerGrid.transform.parent.transform.localPosition.x - m_fStartPointX);
 
         return fDistance;
     }
@@ -864,6 +864,24 @@ public class DragPanel
         if (iCount < 0 || m_Panels.Count <= iCount)
         {
             return;
+        }
+
+        if (m_Panels[iCount].pPanelRootObj == null)
+        {
+            // Rows are built in order, as Update builds them, so the grid keeps their places.
+            for (int i = 0; i <= iCount; i++)
+            {
+                if (m_Panels[i].pPanelRootObj == null)
+                {
+                    SettingPanelInfo(m_Panels[i], i + 1);
+                }
+            }
+            Reposition(false, false);
+
+            if (m_Panels[iCount].pPanelRootObj == null)
+            {
+                return;
+            }
         }
 
         UILabel[] labels = m_Panels[iCount].pPanelRootObj.GetComponentsInChildren<UILabel>(true);
