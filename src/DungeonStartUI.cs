@@ -50,9 +50,9 @@ public class DungeonStartUI : UIBase
         {
             if (tls[i].name == "ChanceLeftLabel")
             {
-                // The group index is used straight as an array index with no range check. It must
-                // lie within m_DungeonPlayCount.
-                int iPlayCount = JCNetworkManager.Instance.m_DungeonData.m_DungeonPlayCount[pInfo.m_Group];
+                // Daily dungeons show the shared daily count. For normal dungeons the group index is
+                // used straight as an array index with no range check. It must lie within m_DungeonPlayCount.
+                int iPlayCount = m_bDailyDungeon ? (int)JCNetworkManager.Instance.m_DailyDungeonData.m_DailyDungeonPlayCount : (int)JCNetworkManager.Instance.m_DungeonData.m_DungeonPlayCount[pInfo.m_Group];
                 string strDesc = DataManager.Instance().GetGameText("BossStage_RemainCount");
                 if (strDesc != null)
                     tls[i].text = string.Format(strDesc, iPlayCount, 5);
