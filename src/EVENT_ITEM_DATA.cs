@@ -41,7 +41,14 @@ public struct EVENT_ITEM_DATA
 		num = 0;
 		while (num < 10)
 		{
-			this.m_Item[num].Set(pIn.m_Item[num]);
+			if (pIn.m_Item == null)
+			{
+				this.m_Item[num] = default(ITEM_BASE_DATA);
+			}
+			else
+			{
+				this.m_Item[num].Set(pIn.m_Item[num]);
+			}
 			num++;
 		}
 	}
