@@ -239,7 +239,7 @@ public class Eff_Chain : Eff_Base
 				
 				if (pNewElement == null || pNewElement.m_pEffectLink == null)
 				{
-					continue;
+					break;
 				}
 
 #region		// 이펙트 부모 오브젝트 지정
