@@ -69,8 +69,8 @@ public class Eff_RandomTransInBox : Eff_Base
 	//-------------------------------------------------------------------------
 	void Update()
 	{
-		// Translate moves along the object's own axes, while the limits below test local position.
-		transform.Translate(new Vector3(fXspeed, fYspeed, fZspeed) * GetDeltaTime());
+		// The motion is applied in the parent's axes, the same axes the limits below test.
+		transform.localPosition += new Vector3(fXspeed, fYspeed, fZspeed) * GetDeltaTime();
 
 		// Abs sets the sign toward the box instead of flipping it, so an object just past the edge
 		// cannot flip back and forth and get stuck outside.
