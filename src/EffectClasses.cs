@@ -161,10 +161,11 @@ public class GameSkillEvent
 					attachTransform = pGameUnit.GetDraw().FindAttachBone(bType);
 				}
 
-				// If the previous target has no bone, the method returns false, but the entry was
-				// already added to the list above.
+				// If the previous target has no bone, the entry added above is taken out of the
+				// list and the method returns false.
 				if (attachTransform == null)
 				{
+					m_EventLists.Remove(newInfo);
 					return false;
 				}
 
