@@ -575,7 +575,7 @@ class EffectManager : MonoBehaviour
 
 		if(pEffectElement.m_bLinfEffect && pEffectElement.m_pRefTransForm != null)
 		{
-			SetEffectAttachTrans(pEffectElement, pEffectElement.m_pRefTransForm);
+			SetEffectAttachTrans(pEffectElement, pEffectElement.m_pRefTransForm, pEffectElement.m_vRefOffset);
 		}
 	}
 
