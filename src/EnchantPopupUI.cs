@@ -276,7 +276,7 @@ public class EnchantPopupUI:UIBase
 
 		PlayEnchantEffect();        
 
-		m_bRemoveEnchant = false;
+		m_bRemoveEnchant = true;
     }
 //-------------------------------------------------------------------------------
     public void SetBreakItem(ITEM_BASE_DATA[] pData, int pDataCount)
