@@ -175,8 +175,8 @@ public class EnoughMoneyPoupUI : PopupUI
                         pAllBGUI.PurchaseMine();
                         break;
                     }
-                // TID_TIME_SCROLL has a ticket panel in SetPaymentInfo but no case here, so OK
-                // does nothing for it except return true.
+                // TID_TIME_SCROLL has a ticket panel in SetPaymentInfo and, like the tickets,
+                // opens the package shop.
                 case TID_SHOP_REFRESH_TICKET:
                 case TID_RAID_RETIME_TICKET:
                 case TID_RAID_ENTRY_TICKET:
@@ -195,6 +195,7 @@ public class EnoughMoneyPoupUI : PopupUI
             case TID_KEY_3:
             case TID_KEY_4:
             case TID_OWNERSHIP_TICKET:
+            case TID_TIME_SCROLL:
             {
                         // The callback runs once PackageShopUI exists. It hides every screen that
                         // can raise a ticket shortage so the shop is not drawn over them.
