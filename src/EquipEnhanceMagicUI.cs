@@ -600,8 +600,11 @@ public class EquipEnhanceMagicUI : UIBase {
 	}
 	public void RefreshEnchantPanel() {
 		UITexture[] pTexture = m_pEnchantPanel.GetComponentsInChildren<UITexture>(true);
+		if(m_pTextureDesc == null && pTexture.Length > 0) {
+			m_pTextureDesc = pTexture[0];
+		}
 		UITextureInfo pTextureInfo = UIManager.Instance().GetUITex("equip/icon_" + string.Format("{0:0000}", m_pItemData.iIconID));
-		if(pTextureInfo != null) {
+		if(pTextureInfo != null && m_pTextureDesc != null) {
 			m_pTextureDesc.m_OriginColor = Color.white;
 			m_pTextureDesc.SetCustomTexture(pTextureInfo);
 		}
@@ -621,8 +624,10 @@ public class EquipEnhanceMagicUI : UIBase {
 			return ;
 		}
 		m_iEqupSlot = pTutorial.iItemType;
-		// pData, pDefault and pExpand are still null when passed here, so SetMyItemUI would
-		// dereference null once it gets past its panel lookup.
+		pData = pTutorial;
+		pDefault = pStat;
+		pExpand = pStat1;
+		// The tutorial item is shown with empty default and expand options.
 		SetMyItemUI(m_pOriginPanel, pData, iLevel, pDefault, pExpand);
 	}
 	/// <summary>
