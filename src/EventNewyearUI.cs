@@ -1793,11 +1793,23 @@ public class EventNewyearUI : UIBase
             return true;
         }
 
-        ModelRelease(m_pDicePlayer.pModel);
-        ModelRelease(m_pDiceEnemy.pModel);
+        if (m_pDicePlayer != null)
+        {
+            ModelRelease(m_pDicePlayer.pModel);
+        }
+        if (m_pDiceEnemy != null)
+        {
+            ModelRelease(m_pDiceEnemy.pModel);
+        }
 
-        ModelManager.Instance().RemoveModel(m_pDicePlayer.pResoureceFileName);
-        ModelManager.Instance().RemoveModel(m_pDiceEnemy.pResoureceFileName);
+        if (m_pDicePlayer != null)
+        {
+            ModelManager.Instance().RemoveModel(m_pDicePlayer.pResoureceFileName);
+        }
+        if (m_pDiceEnemy != null)
+        {
+            ModelManager.Instance().RemoveModel(m_pDiceEnemy.pResoureceFileName);
+        }
         
         m_pDicePlayer = null;
         m_pDiceEnemy = null;
