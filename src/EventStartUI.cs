@@ -423,6 +423,14 @@ public class EventStartUI : UIBase
         if (bOK == false)
             return;
 
+        if (JCNetworkManager.Instance.m_EventStageID >= MAX_STEP)
+        {
+            UIManager.Instance().OpenPopup(null, null
+                , DataManager.Instance().GetGameText("EErrorType_EventDungeonAllSuccess")
+                , ePopupType.ePopup_Basic, ePopupButtonType.eOK);
+            return;
+        }
+
         StartGame();
     }
 
