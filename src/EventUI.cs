@@ -348,9 +348,9 @@ public class EventUI : UIBase
 					// value.
 					for (num = 0; num < 10; num++)
 					{
-						// The null check indexes by j, the button's position in the search, while
-						// the store indexes by num, the slot number.
-						if (!(m_pSelDisplay.m_Eventbuttons[j] != null) && componentsInChildren4[j].name == "EventIcon" + (num + 1))
+						// The null check and the store both index by num, the slot number, so the
+						// first button found for a slot keeps it.
+						if (!(m_pSelDisplay.m_Eventbuttons[num] != null) && componentsInChildren4[j].name == "EventIcon" + (num + 1))
 						{
 							m_pSelDisplay.m_Eventbuttons[num] = componentsInChildren4[j];
 							// Z of -1 places the icons in front of the panel's other widgets.
