@@ -192,9 +192,8 @@ public class ExploreRecordUI : UIBase
 		
 		for(int i=0; i<JCNetworkManager.Instance.m_pExploreRecord.m_DataCount; i++)
 		{
-			// Each record is inserted at the front, so a reply's records end up in reverse order
-			// above all older ones.
-			m_lstRecord.Insert(0, JCNetworkManager.Instance.m_pExploreRecord.m_BattleRecord[i]);
+			// Each record is appended, so a reply's records keep their order below all older ones.
+			m_lstRecord.Add(JCNetworkManager.Instance.m_pExploreRecord.m_BattleRecord[i]);
 		}
 	}
 	
