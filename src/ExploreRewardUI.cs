@@ -193,7 +193,7 @@ public class ExploreRewardUI : UIBase
         {
             iCount = JCNetworkManager.Instance.m_pExploreSearchData.m_Data.Length;
         }
-        else
+        else if (m_eReward != EExploreReward.E_continue)
         {
             iCount = JCNetworkManager.Instance.m_pExploreEndReward.m_Data.Length;
         }
