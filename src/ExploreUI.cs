@@ -271,7 +271,7 @@ public class ExploreUI : UIBase
 		m_iNowShipCount = 0;
 
 		//배 갯수 갱신
-		if (null != m_pShipCountLabel)
+		if (null != m_pShipCountLabel && null != JCNetworkManager.Instance.m_pExploreMyData)
 		{
 			for (j = 0; j < 5; ++j)
 			{
