@@ -568,6 +568,8 @@ public class ForgeMaterialSelectUI : UIBase
 			int trans = m_TransNum/MAX_SACRIFICEITEM + 1;
 			for(int i=0; i<trans; ++i)
 			{
+				if(m_iSacrificeNumber[m_iRemoveSlot] <= 0)
+					break;
 				RemoveSacrifice(m_iRemoveSlot);
 				m_pSacrificeDragPanel.UnuseItem(m_iRemoveSelLine, m_iRemoveSelIndex);
 			}
@@ -794,7 +796,7 @@ public class ForgeMaterialSelectUI : UIBase
 			if(m_iSacrificeItemsID[i] == pMat.m_TID)
 			{
 				// Adds no more than the player owns (m_Count) and no more than MAX_SACRIFICE_COUNT
-				// per slot. When the inventory limit is reached, it returns the slot index without
+				// per slot. When the inventory limit is reached, it returns -1 without
 				// adding anything.
 				if(m_iSacrificeNumber[i] < pMat.m_Count)
 				{
@@ -804,6 +806,8 @@ public class ForgeMaterialSelectUI : UIBase
 					m_iSacrificeNumber[i]++;
 					RefreshButton(m_pSacrificeItems[i], null, pData, m_iSacrificeNumber[i]);
 				}
+				else
+					return -1;
 				ProcEnchance();
 				return i;
 			}
@@ -896,9 +900,9 @@ public class ForgeMaterialSelectUI : UIBase
 
 		m_bEquipMaxLevel = false;
 		JCEquipmentLevelData pMaxLevelData = DataManager.Instance().GetEquipmentLevelData(m_pEquipData.iUpgradeMaxLevel);
-		// Experience above the required gauge is capped to the gauge. Reaching past it sets the
+		// Experience above the required gauge is capped to the gauge. Reaching it sets the
 		// max flag, which turns on the OK button and blocks further adding.
-		if(pMaxLevelData != null && iExp > m_iUpgradeGauge)
+		if(pMaxLevelData != null && iExp >= m_iUpgradeGauge)
 		{
 			iExp = m_iUpgradeGauge;
 			m_bEquipMaxLevel = true;

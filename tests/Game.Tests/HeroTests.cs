@@ -313,7 +313,7 @@ namespace Game.Tests
 				p.WaitFor("ForgePopupUI(Clone)/SelectPopup/Select1/ItemIcon/QuantityLabel \"5/2\"");
 				p.Tap("ForgePopupUI(Clone)/SelectPopup/Select1/SelectButton");
 				p.WaitFor(FORGE + "PriceLabel \"800\"");
-				// two forge stones of 100 EXP fill the gauge of 100
+				// one forge stone of 100 EXP fills the gauge of 100; a second one is not added
 				p.Tap(FORGE + "Material ItemButton");
 				string strStone = "ForgeMaterialSelectUI(Clone)/Scroll/Grid/Item1/Element/ItemButton1";
 				p.WaitFor(strStone + "/QuantityLabel \"10\"");
@@ -327,7 +327,7 @@ namespace Game.Tests
 				p.Tap("popupUI(Clone)/TwoButtons/PopupOKButton");
 				string strScreen = p.WaitFor(FORGE + "CompleteItemInfo/ItemNameLabel \"[4fa8ff]Steel Armor[-]\"");
 				Assert.Contains(FORGE + "CompleteItemInfo/StatLabel1 \"[FFFFFF]Defense : 15 [1FFFFC]+2\"", strScreen);
-				Assert.Contains("JPPacketForgeUpgradeReq: heroes 0, pieces 1, given 0, spent 3440x2 2004x800 2017x2", p.Log());
+				Assert.Contains("JPPacketForgeUpgradeReq: heroes 0, pieces 1, given 0, spent 3440x2 2004x800 2017x1", p.Log());
 				p.Tap(FORGE + "CompleteItemInfo/OKButton");
 				strScreen = p.WaitFor(FORGE + "messege/Step0Label");
 				Assert.DoesNotContain("CompleteItemInfo", strScreen);
