@@ -221,7 +221,7 @@ public class ForgeUI : UIBase
 					m_pButtonCreate = pButton;
 					SetEnabled(m_pButtonCreate, false);
 				}
-				else if (pButton.name == "OkButton")
+				else if (string.Equals(pButton.name, "OkButton", StringComparison.OrdinalIgnoreCase))
 				{
 					m_pButtonOk = pButton;
 				}
@@ -552,7 +552,7 @@ public class ForgeUI : UIBase
 		// name matched earlier.
 		if (m_bResultPopupMode)
 		{
-			if (gs.name == "OKButton")
+			if (string.Equals(gs.name, "OKButton", StringComparison.OrdinalIgnoreCase))
 			{
 				HideResultPopup();
 				m_pSpeechBoxUI.SetSpeech(SpeechBoxUI.ESPEECH.E_BUY);
