@@ -1158,8 +1158,8 @@ public class GameUnit
             return;
 
         int i = 0;
-        // Scans only the first 5 target slots, while damage handling uses 10.
-        for (i = 0; i < 5; i++)
+        // Scans all 10 target slots, the same as damage handling.
+        for (i = 0; i < 10; i++)
         {
             if (m_NowDmgInfo.iTargetIDs[i] == 0)
                 continue;
