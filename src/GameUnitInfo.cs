@@ -490,15 +490,15 @@ public class GameUnitInfo
 		}
 		else if( IsBuff( 148 ) )		// TID 148 일경우 공격을 받으면 대미지를 감소대신 팀에게 동일 한 대미지 공유 
 		{
-			// Team size is the divisor, so an empty team list would throw. Every unit, this one
-			// included, takes its share through AddHP.
+			// Team size is the divisor, so an empty team list would throw. Every other unit takes
+			// its share through AddHP; this one takes it in the returned damage.
 			int SahreDmg = (int)((nDmg*GetActionBaseParam(148))*0.0001f)/m_pTeam.m_UnitInfos.Count;	// 대미지 공유량
 			
 			for( int i = 0 ; i < m_pTeam.m_UnitInfos.Count ; i++ )
 			{
-				m_pTeam.m_UnitInfos[i].AddHP( SahreDmg );
 				if( m_pTeam.m_UnitInfos[i].m_iUID == m_iUID )	// 자신은 패스
 					continue;
+				m_pTeam.m_UnitInfos[i].AddHP( SahreDmg );
 
 				m_pTeam.m_UnitInfos[i].m_pControlGameUnit.PlayDmg( SahreDmg );
 			}
@@ -705,7 +705,7 @@ public class GameUnitInfo
 				}
 
 				long iAfterHP = GetHP();
-				if(iAfterHP > 0 && iDmg < 0 && iBeforeHP != iAfterHP)
+				if(iAfterHP > 0 && iDmg < 0 && iBeforeHP != iAfterHP && pActor != null)
 				{
 					m_pSkillTrigger.Setting_HPPerDown(iBeforeHP, iAfterHP, pActor.m_iUID);
 				}
@@ -750,7 +750,8 @@ public class GameUnitInfo
 
 						if( iBeforeHP > 0 )
 						{
-							m_pSkillTrigger.Setting_Dead( pActor.m_iUID );
+							if( pActor != null )
+								m_pSkillTrigger.Setting_Dead( pActor.m_iUID );
 
 							if( pActor != null && pActor.m_iUnitState != UNITSTATE_DYING )
 							{
@@ -795,7 +796,7 @@ public class GameUnitInfo
 				{
 					if( iDmg < 0 )
 					{	// 어그로 증가
-						if( !m_pTeam.IsFriend(pActor.m_pTeam.m_iTeamID) )
+						if( pActor != null && !m_pTeam.IsFriend(pActor.m_pTeam.m_iTeamID) )
 						{
 							// Threat gained is the percent of max HP lost. Example: 300 damage on
 							// 1000 max HP gives 30. Taunt is applied by whole hundreds through
