@@ -26,7 +26,8 @@ internal class GotchaTopMenuDragGrid : DragGridUI
     {
 		// Builds the same path used in SetColumnInfo so that the released texture is the one that
 		// was loaded for this column.
-		UIManager.Instance().RemoveTextureAsset("gotchashop_" + DataManager.Instance().m_Language.ToLower() + "/subbanner/" + m_RandomboxMainList[Index].GetSubImageFile());
+		if(null != m_RandomboxMainList[Index])
+			UIManager.Instance().RemoveTextureAsset("gotchashop_" + DataManager.Instance().m_Language.ToLower() + "/subbanner/" + m_RandomboxMainList[Index].GetSubImageFile());
     }
 	//===================================================
 	//===================================================
@@ -38,6 +39,10 @@ internal class GotchaTopMenuDragGrid : DragGridUI
 			if( null != pRandomboxMain)
 			{
 				m_RandomboxMainList.Add(pRandomboxMain);
+			}
+			else
+			{
+				m_RandomboxMainList.Add(null);
 			}
 		}
 
@@ -200,6 +205,8 @@ internal class GotchaTopMenuDragGrid : DragGridUI
 	protected override void UpdateColumnUI(GameObject Object, int Index)
     {
 		RandomboxMain pRandomboxMain = DataManager.Instance().GetRandomboxMainItem(JCNetworkManager.Instance.m_RandomBoxOrderDataList[Index]);
+		if(null == pRandomboxMain)
+			return;
 
 		#region 2020-06-29 ContinuousLogin
 		int iCount = 0;
