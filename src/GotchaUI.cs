@@ -353,13 +353,13 @@ public class GotchaUI : UIBase
 				delegate(bool bOk)
 				{
 					if (bOk)
-						SetGotcha(1, pPriceData, pActionType, pEOpenType);
+						SetGotcha(ItemCut, pPriceData, pActionType, pEOpenType);
 				}
 			   , null, DataManager.Instance().GetGameText("MileageCaution"));
 		}
 		else
 		{
-			SetGotcha(1, pPriceData, pActionType, pEOpenType);
+			SetGotcha(ItemCut, pPriceData, pActionType, pEOpenType);
 		}
 	}
 
@@ -1427,7 +1427,7 @@ public class GotchaUI : UIBase
 	/// </summary>
 	public void SetGotchaRetry()
 	{
-		// Repeats the last pull, but BuyGotchaClick always passes 1 as the count to SetGotcha.
+		// Repeats the last pull with the same count passed on to SetGotcha.
 		BuyGotchaClick(m_pNowGotchaData.m_iItemCnt, m_pNowGotchaData.m_pPriceData, m_eSelectActionType, m_pNowGotchaData.m_eOpenType);
 	}
 
