@@ -139,8 +139,11 @@ public class GuildBuffPanel
         }
 
         // m_pSkillDragPanel is created by RefreshSkillPanel, which runs when the panel is first
-        // shown.
-        m_pSkillDragPanel.Update();
+        // shown but returns before creating it when there is no guild.
+        if (m_pSkillDragPanel != null)
+        {
+            m_pSkillDragPanel.Update();
+        }
     }
 
     public void Update_Texture()
