@@ -111,8 +111,7 @@ public class GuildCreate
     /// </summary>
     public void RefreshBanner()
     {
-        // Holds only twelve names, but D_BANNERMAXCNT is 20. Any banner index of 12 or more reads
-        // past the end of this array.
+        // Holds one name for each of the D_BANNERMAXCNT banners.
         string[] strName =
         { 
             "Guild0",  
@@ -126,7 +125,15 @@ public class GuildCreate
             "Guild8",  
             "Guild9", 
             "Guild10", 
-            "Guild11" 
+            "Guild11", 
+            "Guild12", 
+            "Guild13", 
+            "Guild14", 
+            "Guild15", 
+            "Guild16", 
+            "Guild17", 
+            "Guild18", 
+            "Guild19" 
         };
 
         int DragUICount = (int)(GuildCreate.D_BANNERMAXCNT / GuildCreate.D_LINEITEMMAXCNT);
