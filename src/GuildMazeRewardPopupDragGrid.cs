@@ -47,6 +47,10 @@ using UnityEngine;
 			}
 			// Row Index maps to modify entry Index + 1.
 			GuildMazeModify guildMazeModiItem = DataManager.Instance().GetGuildMazeModiItem(Index + 1);
+			if (guildMazeModiItem == null)
+			{
+				return;
+			}
 			UILabel[] componentsInChildren = Object.GetComponentsInChildren<UILabel>(true);
 			for (int j = 0; j < (int)componentsInChildren.Length; j++)
 			{
