@@ -42,6 +42,7 @@ public class GuildNone
     private UIInput m_pGuildSearchButton = null;
     private string m_pSerchGuildName = null;
     private string m_pJoinGuildName = null;
+    private string m_pDeleteGuildName = null;
 
     private bool m_bInputLabelSetting;
 
@@ -522,6 +523,7 @@ public class GuildNone
                         UIManager.Instance().OpenPopup( new PopupCallBack(PopupCallBack_JoinGuild), null, str, ePopupType.ePopup_Basic, ePopupButtonType.eOKCancel, 0, 0);
                         return true;
                     case (int)EGuildNoneButtonIdx.E_JOIN_DELETE:
+                        m_pDeleteGuildName = sGuildName;
                         JCNetworkManager.Instance.SendJoinGuildReq(sGuildName, (int)EGuildJoinReqType.EGuildJoinReqType_Reject, JCRecvFunc_InviteGuildDelete);
                         return true;
                     default:
@@ -652,7 +654,7 @@ public class GuildNone
         int nSelectData = -1;
         for (int i = 0; i < lstGuildInfo.Count; i++)
         {
-            if (lstGuildInfo[i].m_GuildName == lstGuildInfo[m_nSelectSlot].m_GuildName)
+            if (lstGuildInfo[i].m_GuildName == m_pDeleteGuildName)
             {
                 nSelectData = i;
                 break;
