@@ -1022,8 +1022,8 @@ public class GuildScriptoriumUI : UIBase
 			return;
 		}
 		
-		m_pPanelGroup[m_ListPanelIndex].gameObject.SetActive(false);
-		m_pPanelGroup[Index].gameObject.SetActive(true);
-		m_pPanelGroup[m_ListPanelIndex].gameObject.SetActive(true);
+		m_pPanelGroup[m_ListPanelIndex].isChecked = false;
+		m_ListPanelIndex = Index;
+		m_pPanelGroup[m_ListPanelIndex].isChecked = true;
 	}
 }
