@@ -277,6 +277,11 @@ class GuildTestSoldierDragGrid : DragGridUI
 	/// </summary>
 	protected override void UpdateColumnUI(GameObject Object, int Index)
 	{
+		if (m_MazeHelperSlot == null || Index >= m_MazeHelperSlot.Length)
+		{
+			return;
+		}
+
 		UILabel[] m_ObjectLabel = Object.GetComponentsInChildren<UILabel>();
 		for (int i = 0; i < m_ObjectLabel.Length; ++i)
 		{
