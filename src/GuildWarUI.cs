@@ -512,6 +512,14 @@ public class GuildWarUI : UIBase
 			{
 				pStartUI.SetActive(true);
 				pStartUI.Refresh();
+				for(int i = 0; i < MAX_PLAYER; ++i)
+				{
+					if(m_pBattleEffect[i] != null)
+					{
+						UIManager.Instance().Destroy2DEffect(m_pBattleEffect[i]);
+						m_pBattleEffect[i] = null;
+					}
+				}
 				SetActive(false);
 			}
 		}
