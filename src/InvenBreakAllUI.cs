@@ -131,10 +131,11 @@ public class InvenBreakAllUI : UIBase
 			if (Time.time - this.m_fTimer > 0.2f)
 			{
 				this.m_iCurrCount++;
-				// Equality check: with an item count of zero, m_iCurrCount passes zero on the
-				// first tick and count mode never ends.
-				if (this.m_iCurrCount == this.m_iItemCount)
+				// Count mode ends once m_iCurrCount reaches the item count, which also covers an
+				// item count of zero.
+				if (this.m_iCurrCount >= this.m_iItemCount)
 				{
+					this.m_iCurrCount = this.m_iItemCount;
 					this.m_bCountMode = false;
 				}
 				this.RefreshList();
