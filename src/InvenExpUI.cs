@@ -22,6 +22,8 @@ internal class InvenExpUI : UIBase
 	protected int m_iSendCount;
 	protected int m_iUseCount;
 	protected bool m_bSendServer;
+	protected JCItemCharacter m_pSendCharacter;
+	protected int m_iSendUseCount;
 
 	protected UnitListPanel m_pUnitPanel = new UnitListPanel();
 	protected List<LevelUpChangeInfo> m_pExpChanges = new List<LevelUpChangeInfo>();
@@ -167,6 +169,9 @@ internal class InvenExpUI : UIBase
 						if(m_pEXPSound == m_pLevelUpSound)
 							m_pLevelUpSound = null;
 					}
+					m_bSendServer = true;
+					m_pSendCharacter = m_pUnitData.pServerData;
+					m_iSendUseCount = m_iUseCount;
 					JCNetworkManager.Instance.SendCharacterLevelReq(OnItemUse, m_iItemID, m_pUnitData.pServerData.m_TID, m_iUseCount);
 				}
 
@@ -416,6 +421,9 @@ internal class InvenExpUI : UIBase
 				return;
 			}
 
+			m_bSendServer = true;
+			m_pSendCharacter = m_pUnitData.pServerData;
+			m_iSendUseCount = 1;
 			JCNetworkManager.Instance.SendCharacterLevelReq(OnItemUse, m_iItemID, m_pUnitData.pServerData.m_TID, 1);
 			SoundManager.Instance().PlayEffect("EXP_POTION");
 		}
@@ -453,9 +461,9 @@ internal class InvenExpUI : UIBase
 
 		for(int iChange = 0; iChange < m_pExpChanges.Count; iChange++)
 		{
-			if(m_pExpChanges[iChange].pServer == m_pUnitData.pServerData)
+			if(m_pExpChanges[iChange].pServer == m_pSendCharacter)
 			{
-				m_pExpChanges[iChange].iUseCount += m_iUseCount;
+				m_pExpChanges[iChange].iUseCount += m_iSendUseCount;
 				if(!m_pExpChanges[iChange].bChange)
 				{
 					// Start the gauge from the cached pre-use state only when no animation is
