@@ -288,6 +288,7 @@ public class InvenPopupUI : UIBase
 		// The selected IDs are passed in so the sort can keep the checked marks on the items that
 		// are already selected.
 		m_pDragPanel.SortMaterialItem(ref m_pInfoMaterialList, m_iSelectIDList, m_iSortType, bReposition, !m_OrderCheckState);
+		RefreshSelectIndexList();
 		
 		if(m_pInfoMaterialList.Count == 0) 
 		{
@@ -419,6 +420,7 @@ public class InvenPopupUI : UIBase
 		}
 		
 		m_pDragPanel.SortEquipItem(m_pInfoEquipList, m_iSelectIDList, m_iSortType, bReposition, false);
+		RefreshSelectIndexList();
 
 		if(m_pInfoEquipList.Count == 0)
 		{
@@ -499,6 +501,14 @@ public class InvenPopupUI : UIBase
 		}
 		
 		SelectEtcSlot(-1);
+	}
+	
+	private void RefreshSelectIndexList()
+	{
+		for(int i = 0; i < m_iSelectIDList.Count && i < m_iSelectIndexList.Count; i++)
+		{
+			m_iSelectIndexList[i] = GetFindSlot(m_iSelectIDList[i]);
+		}
 	}
 	
 	private void SetSelectIcon(int iItemIndex)
@@ -664,7 +674,7 @@ public class InvenPopupUI : UIBase
 			for(int i = 0; i < m_iSelectIDList.Count; )
 			{
 				int iID	= m_iSelectIDList[i];
-				int iIndex = m_iSelectIndexList[i];
+				int iIndex = GetFindSlot(iID);
 				SetSelectIcon(iIndex);
 			}
 			m_iSelectIDList.Clear();
