@@ -2637,8 +2637,13 @@ public class InvenUI : UIBase
                 else
                 {
                     // With no equipment sort checked, Grade is checked instead, and the list is
-                    // not rebuilt in this branch.
+                    // rebuilt with the grade sort.
+                    m_iSortType = SORT_GRADE;
+                    m_iMenuIndex = MENU_EQUIP;
                     m_pCheckEquipGrade.isChecked = true;
+
+                    RefreshEquip(true);
+                    SelectEquipSlot(0);
                 }
 
                 m_pPanelSortSource.gameObject.SetActive(false);
