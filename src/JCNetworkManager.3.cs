@@ -203,7 +203,8 @@ public partial class JCNetworkManager : JCNetworkSocket
             if (GetSocketState() == ESocketState.Update)
             {
                 pContinueUI = UIManager.Instance().GetUI("ContinueUI") as ContinueUI;
-                ((ContinueUI)pContinueUI).ContinueDelay(false);
+                if (pContinueUI != null)
+                    ((ContinueUI)pContinueUI).ContinueDelay(false);
                 m_bContinueUIStopPrc = false;
                 yield break;
             }
@@ -223,7 +224,8 @@ public partial class JCNetworkManager : JCNetworkSocket
             if (GetSocketState() == ESocketState.Update)
             {
                 pContinueUI = UIManager.Instance().GetUI("ContinueUI") as ContinueUI;
-                ((ContinueUI)pContinueUI).ContinueDelay(false);
+                if (pContinueUI != null)
+                    ((ContinueUI)pContinueUI).ContinueDelay(false);
                 m_bContinueUIStopPrc = false;
                 yield break;
             }
@@ -1487,8 +1489,8 @@ public partial class JCNetworkManager : JCNetworkSocket
 			if (pCharacterData == null )
 				continue;
 
-			// m_pWorldArenaInfo is read here without a null check.
-			if (Instance.m_pWorldArenaInfo.IsBanCharacter(pCharacterData.iID) == true)
+			// Ban checks apply only once m_pWorldArenaInfo has been received.
+			if (Instance.m_pWorldArenaInfo != null && Instance.m_pWorldArenaInfo.IsBanCharacter(pCharacterData.iID) == true)
 				continue;
 
 			++iActiveCharacterCount;
