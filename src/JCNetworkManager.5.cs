@@ -237,10 +237,11 @@ public partial class JCNetworkManager : JCNetworkSocket
         for (int j = 0; j < PacketAck.m_TotalCount; j++)
         {
             // Entries with a null text are skipped, except types 5 and 6, which show a fixed game
-            // text instead of the message. Note that continue skips the i++ further down, so the
-            // same index is read again on the next pass.
+            // text instead of the message. The index is advanced before continue, so the next pass
+            // reads the next entry.
             if (PacketAck.m_Data[i].m_Chat == null && PacketAck.m_Data[i].m_ChatType != 5 && PacketAck.m_Data[i].m_ChatType != 6)
             {
+                i = (i + 1) % PacketAck.m_TotalCount;
                 continue;
             }
 
@@ -445,6 +446,7 @@ public partial class JCNetworkManager : JCNetworkSocket
                 continue;
             }
             ItemName = ItemData.pItemName;
+            sStr = null;
   
 			if (String.IsNullOrEmpty(PacketAck.m_Data[i].m_NickName) == true)
 			{
@@ -565,8 +567,8 @@ public partial class JCNetworkManager : JCNetworkSocket
                     break;
             }
 
-			// sStr keeps the previous entry's text when the action type sets none. An entry with
-			// an unmatched type is therefore formatted with that earlier text.
+			// sStr is cleared for each entry, so an entry whose action type sets no text is
+			// skipped.
 			if (String.IsNullOrEmpty(sStr) == true)
 			{
 				continue;
@@ -1053,7 +1055,12 @@ PacketAck.m_Data[i].m_ItemRare );
     public void RecvMineEndAck(JPPacket Packet)
     {
         JPPacketMineEndAck PacketAck = (JPPacketMineEndAck)Packet;
-        // The score and rewards are applied without checking m_Error.
+        // The score and rewards are applied only when m_Error reports success.
+        if (PacketAck.m_Error != (int)EServerError.Success)
+        {
+            return;
+        }
+
         m_iEndGameScore = PacketAck.m_Score;
 
         int i;
