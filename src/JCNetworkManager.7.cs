@@ -646,9 +646,9 @@ public partial class JCNetworkManager : JCNetworkSocket
         m_pGuildWarField.m_EnermyGuildInfo = default(GUILDWARGUILD);// 길드전만료 시 안나오는 불상사가 발생할수 있어서 clear.
         for(int i=0; i<kCallPacket.m_DataCount; ++i)
         {
-            // m_pMyGuild is dereferenced here before the null check inside the branch, so that
-            // check only helps when this comparison itself does not throw.
-            if(kCallPacket.m_Data[i].m_GuildName == m_pMyGuild.m_GuildName)
+            // m_pMyGuild is checked for null before its name is compared, so an entry only counts
+            // as our own guild when one is loaded.
+            if(m_pMyGuild != null && kCallPacket.m_Data[i].m_GuildName == m_pMyGuild.m_GuildName)
             {
                 if(m_pMyGuild == null)
                     m_pMyGuild = new GuildData(); 
