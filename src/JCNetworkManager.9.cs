@@ -940,6 +940,11 @@ public partial class JCNetworkManager : JCNetworkSocket
 			{
 				bIngredientCheck = false;
 
+				if(null == pCheckItem)
+				{
+					return 0;
+				}
+
 				// 제조준비가 가능한지 체크
 				for(iIngredientIndex = 0; iIngredientIndex < 4; iIngredientIndex++)
 				{
