@@ -65,8 +65,8 @@ public class LimitedEdition : UIBase
 	
 	public void AddLimitItemInfo( LimitItemData[] pLimitItemInfo, LimitMonthItemData[] pLimitMonthItem )
 	{
-		// Returns early only when both arrays are empty; if just one is null, the loop over it
-		// below still runs.
+		// Returns early only when both arrays are empty; a null array is skipped by the loops
+		// below.
 		if( pLimitItemInfo == null || pLimitItemInfo.Length <= 0 )
 		{
 			if( pLimitMonthItem == null || pLimitMonthItem.Length <= 0 )
@@ -75,12 +75,12 @@ public class LimitedEdition : UIBase
 			}
 		}
 		
-		for( int j = 0; j < pLimitMonthItem.Length; j++ )
+		for( int j = 0; pLimitMonthItem != null && j < pLimitMonthItem.Length; j++ )
 		{
 			m_lstLimitMonthItem.Add( pLimitMonthItem[j] );
 		}
 		
-		for( int i = 0; i < pLimitItemInfo.Length; i++ )
+		for( int i = 0; pLimitItemInfo != null && i < pLimitItemInfo.Length; i++ )
 		{
 			m_lstLimitItem.Add( pLimitItemInfo[i] );
 		}
