@@ -62,6 +62,8 @@ public class ListPanelAttend : DragPanel
 
 		base.ResetUICount(m_iRow, bCreateUIForce);
 
+        m_pItemInfo.Clear();
+
         for(int i = 0; i < m_iRow; i++)
         {
             AttendItemInfo pInfo = new AttendItemInfo();
