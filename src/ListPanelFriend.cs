@@ -361,7 +361,7 @@ public class ListPanelFriend : DragPanel
 						if( (pUITex != null) && pUITex.IsLoad() ) 
 						{
 							m_Panels[i].bIconLoad[k] = true;			    
-							m_Panels[i].pIconTexture[k].m_OriginColor = Color.clear;
+							m_Panels[i].pIconTexture[k].m_OriginColor = Color.white;
 							m_Panels[i].pIconTexture[k].SetCustomTexture(pUITex);
 						}
 						else
