@@ -47,11 +47,11 @@ public class ListPanelAchievement : DragPanel
 
         base.ResetUICount(m_iRow, bCreateUIForce);
 
+        m_pItemInfo.Clear();
+
         for (int i = 0; i < m_iRow; ++i)
         {
             AchievementItemInfo pInfo = new AchievementItemInfo();
-            // Appends without clearing, so calling this again adds rows after the existing ones
-            // instead of replacing them.
             m_pItemInfo.Add(pInfo);
 
             pInfo.pItemBase = new ItemBase[m_iIconCnt];

@@ -57,6 +57,8 @@ public class ListPanelArenaRanking : DragPanel
 		// m_iIconCnt entries side by side.
 		base.ResetUICount(m_iRow, bCreateUIForce);
 
+        m_pItemInfo.Clear();
+
         // One info object is added per row, with one array slot per column, indexed [row][column]
         // by Update.
         for(int i = 0; i < m_iRow; i++)

@@ -41,8 +41,7 @@ public class ListPanelEquipEnhance : DragPanel
         if (m_iNumber % m_iIconCnt > 0) m_iRow++;
         base.ResetUICount(m_iRow, bCreateUIForce);
 
-        // Rows are appended without clearing, so calling this again keeps the earlier rows in
-        // front of the new ones.
+        m_pItemInfo.Clear();
         for (int a = 0; a < m_iRow; a++)
         {
             ItemInfoEquipEnhance pInfo = new ItemInfoEquipEnhance();

@@ -24,9 +24,8 @@ public class ListPanelFriend : DragPanel
 
 		base.ResetUICount(m_iRow, bCreateUIForce);
 
-		// Rows are appended and the list is never cleared here, so calling this again adds rows
-		// after the old ones. Row indexes used by SetInfo and Update then point at the earlier
-		// entries.
+		m_pItemInfo.Clear();
+
 		for ( int i = 0; i < m_iRow; ++i )
 		{
 			FriendItemInfo pInfo = new FriendItemInfo();

@@ -37,6 +37,8 @@ public class ListPanelFriendSel : DragPanel
 
 		base.ResetUICount(m_iRow, bCreateUIForce);
 
+		m_pItemInfo.Clear();
+
 		for ( int i = 0; i < m_iRow; ++i )
 		{
 			FriendSelItemInfo pInfo = new FriendSelItemInfo();
