@@ -32,9 +32,9 @@ public class ListPanelInven : DragPanel
 		if(m_iNumber % m_iIconCnt > 0) m_iRow++;
 		base.ResetUICount(m_iRow, bCreateUIForce);	
 
-		// Rows are appended without clearing m_pItemInfo first, so after a repeated call the row
-		// lists keep earlier entries and row i here is not the newly added one. Every slot array
-		// is sized to m_iIconCnt, so a column index at or above it throws.
+		// Row data is cleared first so each call rebuilds m_pItemInfo with exactly m_iRow entries.
+		// Every slot array is sized to m_iIconCnt, so a column index at or above it throws.
+		m_pItemInfo.Clear();
 		for(int i=0; i<m_iRow; i++)
 		{
 			InvenItemInfo info = new InvenItemInfo();
@@ -863,12 +863,14 @@ public class ListPanelInven : DragPanel
 		return iCompare;
 	}
 	/// <summary>
-	/// Orders by rare and then ID. No null check is made on the looked-up etc data.
+	/// Orders by rare and then ID. Returns 0 when either item has no etc data.
 	/// </summary>
 	public int SortItemGrade(JCItemMaterial dest, JCItemMaterial sour)
 	{
 		ItemEtcData destData	= DataManager.Instance().GetItemEtcData(dest.m_TID);
 		ItemEtcData sourData	= DataManager.Instance().GetItemEtcData(sour.m_TID);
+
+		if(destData == null || sourData == null) return 0;
 
 		int iCompare = 0;
 		if(m_bOrder)
