@@ -242,6 +242,7 @@ public class LoadingScene : SceneBase
 		m_eBeginScene = m_eChangeScene;
 		m_eChangeScene = eChangeScene;
 		m_bLoadingSuccess = false;
+		m_bDoneLevel = false;
 		m_iLoadingStep = 0;
 
 		m_pLoadScene = SceneManager.Instance().GetScene(eChangeScene);
