@@ -705,9 +705,14 @@ public class MailUI : UIBase
 								case EMAILMODE.E_BUY:	Post = m_lstBuyItem[nIdx];	break;
 								default: break;
 							}
-							// A zero UID counts as no mail, so no request is sent; m_bWaitServer
-							// stays true and the loop does not send again.
-							if (Post.m_UID == 0) break;
+							// A zero UID counts as no mail, so no request is sent and the claim
+							// ends as a failed one.
+							if (Post.m_UID == 0)
+							{
+								m_bWaitServer = false;
+								OnMailReceiveFail();
+								break;
+							}
 
 							m_clSendItemInfo.m_bSummonCharater = new bool[9];
 
