@@ -1843,6 +1843,13 @@ public class MapSelUI : UIBase
 			}
 		}
 
+		// 남은 스테이지 버튼 숨김
+		for(; i < STAGEBUTTON_MAXCOUNT; ++ i)
+		{
+			if(m_pChangeStageButton[i] != null && m_pChangeStageButton[i].GetButton() != null)
+				m_pChangeStageButton[i].GetButton().gameObject.SetActive(false);
+		}
+
 		if(objStageSelectActivate == false)
 		{
 			if(m_pEffectActiveStage != null && m_pEffectActiveStage.m_pEffect != null)
