@@ -1186,7 +1186,7 @@ public class MapStartUI : UIBase
     /// <summary>
     /// Snapshots level and experience before the request so the result screen can show the change.
     /// Only non-mine stages send a request, so in a mine stage m_bServerWait and
-    /// m_bStageInstanceComplete stay set and OnClick keeps ignoring clicks.
+    /// m_bStageInstanceComplete are cleared again at once and OnClick keeps taking clicks.
     /// </summary>
     public void SendComplete()
     {
@@ -1222,6 +1222,11 @@ public class MapStartUI : UIBase
             {
                 JCNetworkManager.Instance.SendStageImmediatelyReq(OnLeave, 1, DataManager.Instance().m_bBoosterItem_GetExp[(int)eDifficulty], DataManager.Instance().m_bBoosterItem_GetItem[(int)eDifficulty]);
             }
+        }
+        else
+        {
+            m_bServerWait = false;
+            m_bStageInstanceComplete = false;
         }
     }
 
