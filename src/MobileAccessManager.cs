@@ -15,16 +15,17 @@ public class MobileAccessManager : MonoBehaviour
 	}
 	// 유니티 싱글톤 패턴방식
 	
-	private int m_iCreateCount = 0;
+	private static int m_iCreateCount = 0;
 	
 	/// <summary>
-	/// m_iCreateCount is never incremented here, so every instance takes the first branch and none
-	/// is destroyed.
+	/// m_iCreateCount is shared by all instances, so only the first one takes the first branch and
+	/// later ones are destroyed.
 	/// </summary>
 	private void Awake()
 	{
 		if( m_iCreateCount == 0)
 		{
+			m_iCreateCount++;
 			DontDestroyOnLoad(this.gameObject);
 			
 			if( Application.platform == RuntimePlatform.Android )
