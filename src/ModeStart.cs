@@ -238,6 +238,7 @@ public class ModeStart
 		{
 			this.m_iRewardID[i] = 0;
 			this.m_iRewardType[i] = 0;
+			this.m_iRewardCount[i] = 0;
 		}
 		for (int j = 0; j < ModeStart.SPAWNUNIT_MAX; j++)
 		{
@@ -828,7 +829,6 @@ public class ModeStart
 						if (gs.name == "HeroIcon6")
 						{
 							this.OnClickFriend();
-							UIManager.Instance().AddUI("FriendSelUI", new UICallback(this.Callback_FriendSelUI), 0);
 							break;
 						}
 					}

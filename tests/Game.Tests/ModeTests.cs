@@ -288,7 +288,7 @@ namespace Game.Tests
 				// the sixth slot takes a friend's leader
 				int iFrom = p.Log().Length;
 				p.Tap("ConquestRaidStartUI(Clone)/HeroIcon6");
-				p.WaitForLog("JPPacketFriendRecommendListAck", iFrom);	// the slot opens the list, and again with the recommended players
+				p.WaitForLog("JPPacketFriendRecommendListAck", iFrom);	// the slot opens the list once the recommended players come
 				p.Frames(30);
 				strScreen = p.WaitFor("FriendSelUI(Clone)/FriendPanel/Scroll/Grid/Item0/Element/TogetherButton");
 				Assert.DoesNotContain("ConquestRaidStartUI(Clone)/HeroIcon6/RareImg", strScreen);	// empty until picked
