@@ -288,6 +288,7 @@ internal class ModelManager : MonoBehaviour
 					if( pInfo.m_bUnLoads[i] && pInfo.m_pAssetObjs[i] != null )
 					{
 						string pFilename = GetModelAssetFile( pInfo, i );
+						AssetManager.Instance().RemoveData( pFilename );
 						pInfo.m_pAssetObjs[i].m_pObjs = null;
 						pInfo.m_pAssetObjs[i] = null;
 						pInfo.m_bUnLoads[i] = false;
