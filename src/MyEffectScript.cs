@@ -111,7 +111,7 @@ public class Eff_MaterialAlphaFader : Eff_Base
         {
             if (m_fBeginTintAlpha >= m_fSaveBeforeAlpha && m_bLoop)
             {
-                m_fBeginTintAlpha = m_fSaveBeforeAlpha;
+                m_fBeginTintAlpha = 0;
             }
         }
     }
@@ -448,7 +448,7 @@ public class Eff_MoveTarget : Eff_Base
 		// after SetTarget.
 		float radian = RotateTowardsPosition(m_OrderPos,m_TargetPos) * Mathf.Deg2Rad;
         float fRetx = Mathf.Cos(radian) * m_BezierPos.x - Mathf.Sin(radian) * m_BezierPos.z;
-        float fRetz = Mathf.Sin(radian) * m_BezierPos.x - Mathf.Cos(radian) * m_BezierPos.z;
+        float fRetz = Mathf.Sin(radian) * m_BezierPos.x + Mathf.Cos(radian) * m_BezierPos.z;
 
         m_eMoveType = eMoveTargetType.eMove_Bezier;
         m_BezierPos = new Vector3(m_OrderPos.x + fRetx, m_OrderPos.y + m_BezierPos.y, m_OrderPos.z + fRetz);
@@ -503,7 +503,7 @@ public class Eff_MoveTarget : Eff_Base
         float fDist = Vector3.Distance(m_OriginPos, m_TargetPos);
 
         // Distances under 1 use a fixed 0.01 factor instead of the speed; the result is then
-        // clamped to 0.1..2 seconds, but m_fRemainTime keeps the unclamped value.
+        // clamped to 0.1..2 seconds, and m_fRemainTime starts at the clamped value.
         if (fDist < 1.0f)
         {
             fResult = fDist * 0.01f;
@@ -514,9 +514,6 @@ public class Eff_MoveTarget : Eff_Base
         }
 
         m_fTargetArriveTime = fResult;
-        // Remaining time is taken before the clamp, so e.g. a 3s result flies with a 2s arrive
-        // time while counting down from 3.
-        m_fRemainTime = fResult;
 
         if (m_fTargetArriveTime > 2f)
         {
@@ -526,6 +523,8 @@ public class Eff_MoveTarget : Eff_Base
         {
             m_fTargetArriveTime = 0.1f;
         }
+        // Remaining time is taken after the clamp, so progress starts at the origin.
+        m_fRemainTime = m_fTargetArriveTime;
 
         GetVelocitiy(m_TargetPos);
     }
