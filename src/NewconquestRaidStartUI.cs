@@ -361,6 +361,14 @@ public class NewconquestRaidStartUI : UIBase
 			i++;
 		}
 		this.SetRaidRaking(conquestData.m_RaidRank);
+		for (int k = 0; k < conquestData.m_RaidRank.Length; k++)
+		{
+			if (conquestData.m_RaidRank[k].m_NickName == JCNetworkManager.Instance.GetNickName())
+			{
+				this.iMyRank = k + 1;
+				break;
+			}
+		}
 		float summonRate = 0f;
 		UILabel[] componentsInChildren2 = this.m_pParent.GetComponentsInChildren<UILabel>(true);
 		i = 0;
