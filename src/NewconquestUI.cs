@@ -208,7 +208,7 @@ public class NewconquestUI : UIBase
                 // fDir flips the sign so that vPosUI.y * fDir is always -|y|. Alpha and scale
                 // therefore depend only on distance, not on direction.
                 float fDir = (vPosUI.y > 0) ? -1 : 1;
-                float fAlpha = (1f - (vPosUI.y * fDir) / -m_PosMoveTowerUI);
+                float fAlpha = (1f - (vPosUI.y * fDir) / m_PosMoveTowerUI);
                 for (int i = 0; i < pUIPanels.Length; i++)
                 {
                     pUIPanels[i].alpha = fAlpha;
