@@ -4,6 +4,7 @@
 /// </summary>
 public class NickChangeUI : UIBase {
     protected UIInput m_pNickUI;
+    private bool m_bNickReqPending;
     public NickChangeUI() {
     }
     public override void Create() {
@@ -37,9 +38,10 @@ public class NickChangeUI : UIBase {
                     UIManager.Instance().OpenPopup(null, null, DataManager.Instance().GetGameText("EErrorType_AccountIDLength"), ePopupType.ePopup_Basic, ePopupButtonType.eOK);
                 } else if (DataManager.Instance().CheckingSpecialText(m_pNickUI.text) || DataManager.Instance().IsInEmojiString(m_pNickUI.text, true)) {
                     UIManager.Instance().OpenPopup(null, null, DataManager.Instance().GetGameText("EErrorType_NickNameProhibition"), ePopupType.ePopup_Basic, ePopupButtonType.eOK);
-                } else {
-                    // Nothing blocks a second press while the request is pending, so repeated taps
-                    // can send more than one change request.
+                } else if (!m_bNickReqPending) {
+                    // Further presses are ignored while the request is pending, so only one change
+                    // request is sent at a time.
+                    m_bNickReqPending = true;
                     JCNetworkManager.Instance.SendNickNameChangeReq(OnRegisterNIck, m_pNickUI.text);
                 }
             }
@@ -51,6 +53,7 @@ public class NickChangeUI : UIBase {
     /// Any non-zero error code is ignored here and the popup stays open for another attempt.
     /// </summary>
     public void OnRegisterNIck(short sError) {
+        m_bNickReqPending = false;
         if (sError == 0) {
             CloseUI();
             // Refreshes the inventory because the reselected etc slot may be the rename item used
