@@ -1044,10 +1044,7 @@ public class PackageShopUI : UIBase
 		UILabel pLabel;
 		string pInfo = string.Empty, pInfoText = string.Empty;
 
-		// Prices and discount are filled only for entries with limit data; other entries leave the
-		// button as it is.
-		if(pPackageItem.m_pLimitData == null)
-			return;
+		// Prices and discount are filled for every entry; the previous price needs limit data.
 		
 		for(int i = 0; i < pBuButton.Length; i++)
 		{
@@ -1097,7 +1094,7 @@ public class PackageShopUI : UIBase
 					}
 					else if(pLabel.name == "PriceLabel1")
 					{
-						pLabel.text = LimitedItemPanel.GetPrvPrice(pPackageItem.m_pLimitData);
+						pLabel.text = pPackageItem.m_pLimitData != null ? LimitedItemPanel.GetPrvPrice(pPackageItem.m_pLimitData) : string.Empty;
 					}
 					else if(pLabel.name == "VipPointValueLabel")
 					{
@@ -1404,9 +1401,9 @@ public class PackageShopUI : UIBase
 					m_pListCheckBox[i].isChecked = true;
 
 					// Scroll position 0..1 for entry k in that tab's full list; with 5 entries,
-					// k=2 gives 2/4 = 0.5. A tab with one entry divides by zero and yields NaN,
+					// k=2 gives 2/4 = 0.5. A tab with one entry uses 0,
 					// and this uses the unfiltered list, so it can differ from what Refresh shows.
-					m_RepositionIndex = (float)k /(float)(DataManager.Instance().m_PackageItemInfo[i].Count - 1);
+					m_RepositionIndex = DataManager.Instance().m_PackageItemInfo[i].Count > 1 ? (float)k /(float)(DataManager.Instance().m_PackageItemInfo[i].Count - 1) : 0f;
 					// Countdown read by Update: Reposition runs when the count reaches 3 and again
 					// at 0, giving the grid frames to lay out after the tab switch first.
 					m_RepositionCount = 5;
