@@ -1036,8 +1036,7 @@ public class PopupUI : UIBase
 
         // A downloaded file containing "//" anywhere is treated as no notice, and the empty string
         // is passed on so the caller shows the built-in shutdown text instead. An empty download
-        // calls nothing, so m_ReadbShutdownMessageComplete stays false and the shutdown buttons
-        // stay locked.
+        // is treated the same way.
         if (www.isDone == true && string.IsNullOrEmpty(www.error))
         {
             if (string.IsNullOrEmpty(www.text) == false)
@@ -1050,6 +1049,10 @@ public class PopupUI : UIBase
                 {
                     pCallback(www.text);
                 }
+            }
+            else
+            {
+                pCallback(pOutText);
             }
         }
         else if(string.IsNullOrEmpty(www.error) == false)
