@@ -111,8 +111,8 @@ public class PurchaseEventUI : UIBase
 			m_iPrevEventCoin = GetEventCoinCount();
 
 			// Other clicks are ignored until the server answers. On success this flag is reset in
-			// OnAddItemInfo, only when AcceptAllUI is newly added. On error it is reset in
-			// OnEventItemBuy.
+			// OnAddItemInfo when AcceptAllUI is newly added, or in OnEventItemBuy when it already
+			// exists. On error it is reset in OnEventItemBuy.
 			m_bWaitServer = true;
 			JCNetworkManager.Instance.SendEventItemBuyReq(new JCCallbackFunc(OnEventItemBuy), m_iSelEventIndex, m_iSelGoodsIndex);
 		}
@@ -221,6 +221,7 @@ public class PurchaseEventUI : UIBase
 				}
 				
 				m_pRewardReceived.Clear();
+				m_bWaitServer = false;
 			}
 
 			LobbyUI pLobbyUI = UIManager.Instance().GetUI("LobbyUI") as LobbyUI;
