@@ -568,10 +568,10 @@ public class RaidStartUI : UIBase
 				}
 			}
 			// m_RaidTID doubles as a 1-based index into the three buff labels, so a TID of 1 shows
-			// label 0 and TID 3 shows label 2. A TID above 3 throws IndexOutOfRange. Only labels
+			// label 0 and TID 3 shows label 2. A TID above 3 hides the buff panel. Only labels
 			// 02 and 03 are looked up above, so slot 0 stays null and a TID of 1 hides the buff
 			// panel.
-			if (this.m_pBossBuffLabel[this.m_pSelRaid.pData.m_RaidTID - 1] != null)
+			if (this.m_pSelRaid.pData.m_RaidTID <= this.m_pBossBuffLabel.Length && this.m_pBossBuffLabel[this.m_pSelRaid.pData.m_RaidTID - 1] != null)
 			{
 				this.SetActive(this.m_pBossBuffLabel[this.m_pSelRaid.pData.m_RaidTID - 1], true);
 				this.SetActive(this.m_pBossBuff, true);
