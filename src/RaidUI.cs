@@ -379,8 +379,8 @@ public class RaidUI : UIBase
                         continue;
 
                     JCNetworkManager.Instance.m_PlayStageType = EPlaySlotType.EPlaySlotType_Raid1 + l;
-                    m_pSelRaid = pRaid;
-                    JCNetworkManager.Instance.SendRaidEnterReq(OnRecvRaid, pRaid.pData.m_RaidTID);
+                    m_iRefreshTID = pRaid.pData.m_RaidTID;
+                    OnRefresh((short)NetErrorCheck.ERROR_SUCCESS);
                     return;
                 }
             }
