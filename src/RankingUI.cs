@@ -576,15 +576,12 @@ public class RankingUI : UIBase
 					m_pPanelRecord.gameObject.SetActive(false);
 					m_pPanelEmpty.gameObject.SetActive(true);
 					
-					// If Daily is already ticked, the request is sent here; if not, ticking it
-					// fires OnActivate, which sends the request instead. Real-time arena does not
-					// go through that path.
-					if (m_pCheckDaily.isChecked)
-					{
-						m_bServerWait = true;
-						JCNetworkManager.Instance.SendRankRecordReq(new JCCallbackFunc(OnRecv), 1, 1);
-					}
-					else
+					// For win and lose, if Daily is already ticked the request is sent here; if
+					// not, ticking it fires OnActivate, which sends the request instead. Real-time
+					// arena always sends here, and ticks Daily while waiting so that toggle is ignored.
+					m_bServerWait = true;
+					JCNetworkManager.Instance.SendRankRecordReq(new JCCallbackFunc(OnRecv), 1, 1);
+					if (!m_pCheckDaily.isChecked)
 					{
 						m_pCheckDaily.isChecked = true;
 					}
