@@ -289,6 +289,9 @@ public class RewardUI : UIBase
 		if(pInfo == null || pInfo.pParent == null)
 			return;
 
+        pInfo.pCheckSprites.Clear();
+        pInfo.pDeactiveSprites.Clear();
+
         Transform[] pChildList = pInfo.pParent.GetComponentsInChildren<Transform>(true);
         for (int iLoop = 0; iLoop < pChildList.Length; ++iLoop)
         {
@@ -660,7 +663,7 @@ public class RewardUI : UIBase
 				}
 
                 // An expired card is rebuilt every frame, which re-scans its children and
-                // re-appends its sprite lists.
+                // refills its sprite lists.
                 SetDailyUIData(iLoop);
             }
         }
