@@ -92,6 +92,7 @@ public class RollingBanner : UIBase
         {
             if(m_TextureInfoList[i] != null)
             {
+                m_TextureInfoList[i].ReleaseData();
                 UIManager.Instance().RemoveTextureAsset(m_TextureInfoList[i].GetFileName());
             }
         }
@@ -168,14 +169,6 @@ public class RollingBanner : UIBase
         if (State.INPUT == m_State)
         {
             m_State = State.WAIT;
-        }
-
-        for (int i = 0; i < m_TextureInfoList.Length; i++)
-        {
-            if(m_TextureInfoList[i] != null)
-            {
-                m_TextureInfoList[i].ReleaseData();
-            }
         }
     }
     /// <summary>
