@@ -72,9 +72,9 @@ public class SearchStartUI : UIBase {
 			if(label[i].name == "UserLabel") {
 				m_EnemyUserLabel = label[i];
 			} else if(label[i].name == "ExploreEnemy") {
+				m_pSerchTypeLabel = label[i];
 				if( JCNetworkManager.Instance.m_pExploreSearchData.eNowSeach == ExploreSearchData.eSearchType.SearchPirate ) {
-					// m_pSerchTypeLabel is never assigned in this class, so this line relies on it
-					// being set elsewhere before Create runs.
+					// m_pSerchTypeLabel is bound to the ExploreEnemy label just above.
 					m_pSerchTypeLabel.text = DataManager.Instance().GetGameText("PirateDiscovery");
 				}
 				else {
