@@ -39,7 +39,7 @@ public class SevenDayAttendUI
 			return;
 		}
 		// Claimed-day count converted to a row index; 0 claimed gives -1, which skips the
-		// DailyReward icons and the reward popup.
+		// reward popup.
 		int iIndex = JCNetworkManager.Instance.m_iSevenDayGetReward - 1;
 
 		m_pParentUI = pParentUI;
@@ -55,17 +55,12 @@ public class SevenDayAttendUI
 		Transform[] ts = pUI.GetComponentsInChildren<Transform>(true);
 		for (int i = 0; i < ts.Length; ++i)
 		{
-			// The DailyReward icons read the claimed row at columns 1 and 2, so they change as
-			// days are claimed rather than always showing the last day.
+			// The DailyReward icons read the last day's row at columns 1 and 2, so they always
+			// show the final-day extra prizes.
 			if (ts[i].name == "ItemIcon1" && ts[i].parent.name == "DailyReward")
 			{
-				if (iIndex < 0)
-				{
-					continue;
-				}
-
-				int iTID = JCNetworkManager.Instance.m_iSevenDayRewardID[iIndex,1];
-				int iCount = JCNetworkManager.Instance.m_iSevenDayRewardCount[iIndex,1];
+				int iTID = JCNetworkManager.Instance.m_iSevenDayRewardID[DAYBYWEEK - 1,1];
+				int iCount = JCNetworkManager.Instance.m_iSevenDayRewardCount[DAYBYWEEK - 1,1];
 				ItemBase pItem = DataManager.Instance().GetItemData(iTID);
 				if (pItem != null)
 				{
@@ -87,13 +82,8 @@ public class SevenDayAttendUI
 			}
 			else if (ts[i].name == "ItemIcon2" && ts[i].parent.name == "DailyReward")
 			{
-				if (iIndex < 0)
-				{
-					continue;
-				}
-
-				int iTID = JCNetworkManager.Instance.m_iSevenDayRewardID[iIndex,2];
-				int iCount = JCNetworkManager.Instance.m_iSevenDayRewardCount[iIndex,2];
+				int iTID = JCNetworkManager.Instance.m_iSevenDayRewardID[DAYBYWEEK - 1,2];
+				int iCount = JCNetworkManager.Instance.m_iSevenDayRewardCount[DAYBYWEEK - 1,2];
 				ItemBase pItem = DataManager.Instance().GetItemData(iTID);
 				if (pItem != null)
 				{
