@@ -329,9 +329,9 @@ public class ShopItemUI : UIBase
 				string pTemp = DataManager.Instance().GetGameText("OwnItem");
 				// Owned count for stackable groups comes from the material inventory; none owned
 				// shows 0.
-				if (pBase.iItemGroup == (int)JcTableManager.E_ItemGroupType.ITEM_MATERIAL ||
+				if (pBase != null && (pBase.iItemGroup == (int)JcTableManager.E_ItemGroupType.ITEM_MATERIAL ||
 					pBase.iItemGroup == (int)JcTableManager.E_ItemGroupType.ITEM_CHARGRADEREQ ||
-				    pBase.iItemGroup == (int)JcTableManager.E_ItemGroupType.ITEM_SUMMONCHARACTER)
+				    pBase.iItemGroup == (int)JcTableManager.E_ItemGroupType.ITEM_SUMMONCHARACTER))
 				{
 					JCItemMaterial pItem = JCNetworkManager.Instance.GetItemMaterialInfo(shopItem.m_ItemTID);
 					if (pItem == null)
@@ -357,7 +357,7 @@ public class ShopItemUI : UIBase
 						}
 					}
 				}
-				else if (pBase.iItemGroup == (int)JcTableManager.E_ItemGroupType.ITEM_EQUIP)
+				else if (pBase != null && pBase.iItemGroup == (int)JcTableManager.E_ItemGroupType.ITEM_EQUIP)
 				{
 					Dictionary<int, JCItemEquip> dic = JCNetworkManager.Instance.GetEquipItemMaterialDic();
 					int iEquipCount = 0;
