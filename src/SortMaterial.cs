@@ -109,10 +109,12 @@ public class SortMaterial
         ItemUpgradeRequirementData DestItem = DataManager.Instance().GetItemUpgradeRequirementData(dest.m_TID);
         ItemUpgradeRequirementData SourItem = DataManager.Instance().GetItemUpgradeRequirementData(sour.m_TID);
 
-        // Items without upgrade data compare as equal to everything, so their place relative to
-        // others is not fixed.
+        // Items without upgrade data are placed after all others and compare as equal among
+        // themselves.
         if (DestItem == null || SourItem == null)
         {
+            if (DestItem != null) return -1;
+            if (SourItem != null) return 1;
             return 0;
         }
 
@@ -214,6 +216,8 @@ public class SortMaterial
 
         if (destInfo == null || sourInfo == null)
         {
+            if (destInfo != null) return -1;
+            if (sourInfo != null) return 1;
             return 0;
         }
 
