@@ -520,6 +520,7 @@ class SoundManager : MonoBehaviour
 
         if (pData.pClip != null)
         {
+            m_pAudioSounds[0] = null;
             m_pAudioSources[0].Stop();
             m_pAudioSources[0].loop = true;
             m_pAudioSources[0].clip = pData.pClip;
@@ -642,6 +643,7 @@ class SoundManager : MonoBehaviour
             return;
         }
         m_pAudioSources[0].Stop();
+        m_pAudioSounds[0] = null;
         m_CurrentBGM = string.Empty;
     }
 
@@ -780,7 +782,9 @@ class SoundManager : MonoBehaviour
     {
         if (bEnable == false)
         {
+            string strBGM = m_CurrentBGM;
             StopBGM();
+            m_CurrentBGM = strBGM;
         }
         else
         {
