@@ -800,14 +800,20 @@ public class StageInstanceCompleteUI : ResultUI
 								{
 									// m_bServerWait is set before sending, which marks that a
 									// replay request is waiting on the server.
-									m_bServerWait = true;
-									uiMapStart.SendComplete();
+									if (uiMapStart != null)
+									{
+										m_bServerWait = true;
+										uiMapStart.SendComplete();
+									}
 								}
 							}
 							else
 							{
-								m_bServerWait = true;
-								uiMapStart.SendComplete();
+								if (uiMapStart != null)
+								{
+									m_bServerWait = true;
+									uiMapStart.SendComplete();
+								}
 							}
 						}
 					}
