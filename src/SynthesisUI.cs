@@ -831,6 +831,7 @@ public class SynthesisUI : UIBase
 		if( pMat != null )
 		{
 			m_iDisplayCounts[iNum] = pMat.m_Count - m_iSetStoneCounts[iNum];
+			SetItemCount( iStoneID, m_iDisplayCounts[iNum] );
 		}
 
 		SetProgress( );
