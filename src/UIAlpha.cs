@@ -98,23 +98,23 @@ public class UIAlpha : MonoBehaviour
             {
                 if ((pTex = m_lstAlphaGroup[i].pObj as UITexture) != null)
                 {
-                    bFinish = SetAlphaValue(pTex.alpha, m_lstAlphaGroup[i].fOriginAlpha, out fResultAlpha);
+                    bFinish &= SetAlphaValue(pTex.alpha, m_lstAlphaGroup[i].fOriginAlpha, out fResultAlpha);
                     pTex.alpha = fResultAlpha;
                 }
                 else if ((pSpr = m_lstAlphaGroup[i].pObj as UISprite) != null)
                 {
-                    bFinish = SetAlphaValue(pSpr.alpha, m_lstAlphaGroup[i].fOriginAlpha, out fResultAlpha);
+                    bFinish &= SetAlphaValue(pSpr.alpha, m_lstAlphaGroup[i].fOriginAlpha, out fResultAlpha);
                     pSpr.alpha = fResultAlpha;
                 }
                 else if ((pLab = m_lstAlphaGroup[i].pObj as UILabel) != null)
                 {
-                    bFinish = SetAlphaValue(pLab.alpha, m_lstAlphaGroup[i].fOriginAlpha, out fResultAlpha);
+                    bFinish &= SetAlphaValue(pLab.alpha, m_lstAlphaGroup[i].fOriginAlpha, out fResultAlpha);
                     pLab.alpha = fResultAlpha;
                 }
             }
         }
 
-        // The fade stops when the element last checked reports it has reached its limit.
+        // The fade stops when every element checked reports it has reached its limit.
         if (bFinish)
         {
             m_eMoveType = eNowMoveUIType.None;
