@@ -146,8 +146,7 @@ public class UIFade : MonoBehaviour {
 	/// </summary>
 	public void Hide( )
 	{
-        // Each Hide adds one pending transition, even for NONE, which no branch here ever
-        // completes.
+        // Each Hide adds one pending transition; NONE lowers it straight back below.
         ++m_iCount;
         m_fTimer = UnityEngine.Time.realtimeSinceStartup;
         
@@ -155,6 +154,10 @@ public class UIFade : MonoBehaviour {
 		
 		switch( m_iType )
 		{
+		case NONE:
+			if( m_iCount > 0 ) --m_iCount;
+			m_bCompleted = true;
+			break;
 		case LEFTIN:
 			MoveOut( LEFTOUT , m_fw );
 			break;
@@ -171,7 +174,7 @@ public class UIFade : MonoBehaviour {
 			ScaleOut( m_fz);
 			break;
 		case ZOOMOUT:
-			ScaleIn( m_fz );
+			ScaleOut( 1.0f / m_fz );
 			break;
 		// A dropped panel leaves by sliding down the same height it fell from.
 		case DROP:
