@@ -190,7 +190,7 @@ class UIProgress : MonoBehaviour
 
 			m_fTimer = Time.time;
 
-			if (m_fPercentPos <= 0.0f && m_pSprite.gameObject.activeSelf)
+			if (m_fPercentPos <= 0.0f && !m_bProcessing && m_pSprite.gameObject.activeSelf)
             {
 				m_pSprite.gameObject.SetActive(false);
 			}
