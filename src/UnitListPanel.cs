@@ -175,7 +175,7 @@ public class UnitListPanel
 
 				// When the not-owned cards are collapsed, every line below the division header is
 				// kept hidden.
-				if (m_bHeroUiHaveUnitShow && index > m_iDivisionLine)
+				if (m_bHeroUiHaveUnitShow && m_iDivisionLine >= 0 && index > m_iDivisionLine)
 				{
 					pTempInfo.pHideObj.gameObject.SetActive(false);
 				}
@@ -264,7 +264,7 @@ public class UnitListPanel
 								}
 								else if (m_ePlaySlotType == EPlaySlotType.EPlaySlotType_GuildMazeHelper ||m_ePlaySlotType == EPlaySlotType.EPlaySlotType_GuildMaze)
 								{
-									for( int jj=0 ; jj<JCNetworkManager.Instance.m_pExploreMyData.m_ExploreShipDesc.Length ; jj++)
+									for( int jj=0 ; JCNetworkManager.Instance.m_pExploreMyData.m_ExploreShipDesc != null && jj<JCNetworkManager.Instance.m_pExploreMyData.m_ExploreShipDesc.Length ; jj++)
 									{
 										if( JCNetworkManager.Instance.m_pExploreMyData.m_ExploreShipDesc[jj] == null )
 										{
@@ -1036,10 +1036,9 @@ public class UnitListPanel
 			{
 				if (pServerUnit == null)
 				{
-					// The button needs strictly more than the required count, while the "Summon"
-					// object below needs at least the required count. The two disagree when the
-					// counts are exactly equal.
-					if (iDiff > iOrigin)
+					// The button, like the "Summon" object below, needs at least the required
+					// count.
+					if (iDiff >= iOrigin)
 					{
 						mTempButton[i].gameObject.SetActive(true);
 					}
