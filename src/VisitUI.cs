@@ -448,8 +448,9 @@ public class VisitUI : UIBase
         m_bLoadWait = false;
 
         // Each frame, a unit whose model has finished loading but is not yet active is started
-        // with the idle animation. m_bLoadWait stays true while any unit is still in that state,
-        // and CloseUI refuses to close until a frame passes with none left.
+        // with the idle animation. m_bLoadWait stays true while any unit, other than a tent still
+        // waiting for its banner, is in that state, and CloseUI refuses to close until a frame
+        // passes with none left.
         for (int i = 0; i < m_iSlotCount; ++i)
         {
             if (m_pSlotUnits[i] != null)
@@ -462,7 +463,8 @@ public class VisitUI : UIBase
                         m_pSlotUnits[i].GetDraw().PlayAnimAction(eAniType.eAni_Idle1, false, false);
                     }
 
-                    m_bLoadWait = true;
+                    if (i != m_iSlotCount - 1 || m_bChangeGuildFlag)
+                        m_bLoadWait = true;
                 }
 
                 // The last slot is the guild tent placed by RefreshSlotUnits. Its flag texture is
