@@ -417,13 +417,23 @@ internal class VotePopupUI : UIBase
 	{
 		ResetBan();
 
-		bool bAllSelect = false;
+		int iNowCount = m_pUnitPanel.GetNowSortUnitCount();
+		int iSelectable = 0;
+		for (int i = 0; i < iNowCount; ++i)
+		{
+			UnitSortInfo pUnit = m_pUnitPanel.GetUnitSortInfo(i);
+			if (pUnit != null && !JCNetworkManager.Instance.m_pWorldArenaInfo.IsBanCharacter(pUnit.iTID) && m_pUnitPanel.GetUnitUI(i) != null)
+				++iSelectable;
+		}
+		int iTargetCount = Mathf.Min(3, iSelectable);
+
+		bool bAllSelect = (iTargetCount <= 0);
 		while (bAllSelect == false)
 		{
 			// Retries until 3 picks are made, skipping heroes already banned and heroes already
-			// picked. If fewer than 3 heroes qualify, the loop never ends; it stops only when
-			// GetUnitSortInfo returns null.
-			int iRandomCount = UnityEngine.Random.Range(0, m_pUnitPanel.GetNowSortUnitCount());
+			// picked. If fewer than 3 heroes qualify, it stops once all of them are picked; it
+			// also stops when GetUnitSortInfo returns null.
+			int iRandomCount = UnityEngine.Random.Range(0, iNowCount);
 
 			UnitSortInfo pRandomUnit = m_pUnitPanel.GetUnitSortInfo(iRandomCount);
 			if (pRandomUnit == null)
@@ -444,7 +454,7 @@ internal class VotePopupUI : UIBase
 			JCNetworkManager.Instance.m_pWorldArenaInfo.m_BanNowSelect[m_iBanCount] = pRandomUnit.iTID;
 			++m_iBanCount;
 
-			if (3 <= m_iBanCount)
+			if (iTargetCount <= m_iBanCount)
 				bAllSelect = true;
 		}
 
