@@ -553,7 +553,10 @@ public class WonderMable {
 		{
 			if (m_iMoveCount <= 0)
 			{
-				m_pUnit.GetDraw().PlayAnimAction(eAniType.eAni_Idle1, false, false, 0.3f);
+				if (m_pUnit != null)
+				{
+					m_pUnit.GetDraw().PlayAnimAction(eAniType.eAni_Idle1, false, false, 0.3f);
+				}
 
 				m_iLand = m_iMovingBoardID;
 				m_bMove = false;
@@ -570,6 +573,16 @@ public class WonderMable {
 				return true;
 			}
 
+
+			if (m_pUnit == null)
+			{
+				m_iMoveCount--;
+				if( m_iMoveCount>0)
+				{
+					PlayNextBoard(m_pMarble.GetBoard(m_iMovingBoardID));
+				}
+				return true;
+			}
 
 			// 움직인다..
 
@@ -654,12 +667,18 @@ public class WonderMable {
 				m_vNextPos = pNextBoard.m_pBoardObj.transform.position;
 				m_fMoveDist = Vector2.Distance(new Vector2(pBoard.m_pBoardObj.transform.position.x, pBoard.m_pBoardObj.transform.position.z), new Vector2(pNextBoard.m_pBoardObj.transform.position.x, pNextBoard.m_pBoardObj.transform.position.z));
 				
-				m_fMoveRot = AbsRot(m_pUnit.RotateTowardsPosition(m_vNextPos));
+				if (m_pUnit != null)
+				{
+					m_fMoveRot = AbsRot(m_pUnit.RotateTowardsPosition(m_vNextPos));
+				}
 				
 				
 				m_iMovingBoardID = pNextBoard.m_iID;
 				
-				m_pUnit.SetTargetRotation((int)m_fMoveRot);
+				if (m_pUnit != null)
+				{
+					m_pUnit.SetTargetRotation((int)m_fMoveRot);
+				}
 			}
 		}
 
