@@ -50,7 +50,7 @@ public class WonderMarbleUI : UIBase {
 				pChild[iCount].name = "BOX_0";
 			}
 			
-			for( iBoxCount=1; iBoxCount<= 15; iBoxCount++)
+			for( iBoxCount=0; iBoxCount<= 15; iBoxCount++)
 			{
 				
 				if( pChild[iCount].name == "BOX_"+ iBoxCount.ToString())
