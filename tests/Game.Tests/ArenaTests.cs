@@ -73,6 +73,16 @@ namespace Game.Tests
 				p.WaitForLog(")JPPacketArenaEndBattleReq", iFrom);
 				p.Tap("ArenaResultUI(Clone)/QuitButton");
 				p.WaitFor("ArenaUI(Clone)/ListPanel/Item1/BattleButton");
+
+				// the mage back in the team on the start screen: the arena screen shown again has the power of three (1733 for two)
+				p.Tap("ArenaUI(Clone)/ListPanel/Item1/BattleButton");
+				p.WaitFor("ArenaStartUI(Clone)/Panel/UserLabel");
+				p.Tap("ArenaStartUI(Clone)/HeroIcon3");
+				p.WaitFor("Grid/Item1/Element/ItemButton3/NameLabel \"Mage\"");
+				p.Tap("FormationUI(Clone)/PartyEditPanel/Scroll/Grid/Item1/Element/ItemButton3");
+				p.WaitFor("ArenaStartUI(Clone)/HeroIcon3/LevelLabel \"Lv.12\"");
+				p.Tap("ArenaStartUI(Clone)/CloseButton");
+				Assert.Matches("Info/PowBox/Number1 \\[2\\]\n.*Number2 \\[5\\]\n.*Number3 \\[4\\]\n.*Number4 \\[2\\]", p.WaitFor("ArenaUI(Clone)/ListPanel/Item1/BattleButton"));
 			}
 		}
 
