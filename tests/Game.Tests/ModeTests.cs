@@ -128,7 +128,8 @@ namespace Game.Tests
 				Assert.Contains("#disabled", p.Run("tap DailyDungeonSelUI(Clone)/DungeonButton2"));	// above the player's level
 
 				p.Tap("DailyDungeonSelUI(Clone)/DungeonButton1");
-				p.WaitFor("DungeonStartUI(Clone)/NameLabel \"Monday Dungeon\"");
+				strScreen = p.WaitFor("DungeonStartUI(Clone)/NameLabel \"Monday Dungeon\"");
+				Assert.Contains("DungeonStartUI(Clone)/ChanceLeftLabel \"Entries left 2/", strScreen);	// the shared weekday count, not the stage dungeon's 5
 				p.Frames(10);
 				Assert.DoesNotContain("DailyDungeonSelUI(Clone)", p.Screen());
 
