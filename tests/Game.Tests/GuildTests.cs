@@ -221,6 +221,8 @@ namespace Game.Tests
 				// the guild's records: this floor's damage and ranks
 				p.Tap("GuildMazeLobbyUI(Clone)/ScriptoriumButton");
 				p.WaitFor("GuildScriptoriumUI(Clone)/List/List2");
+				// the lobby opens the records on this floor's tab
+				Assert.Contains("GuildScriptoriumUI(Clone)/MazeNowFloorPanel/AllAlllist", p.WaitFor("GuildScriptoriumUI(Clone)/List/List2 (x)"));
 				p.Tap("GuildScriptoriumUI(Clone)/List/List2");
 				p.Tap("GuildScriptoriumUI(Clone)/MazeNowFloorPanel/AllAlllist");
 				strScreen = p.WaitFor("MazeNowFloorPanel/ListPanel/Scroll/Grid/Item1/Element/TotalPointLabel");
