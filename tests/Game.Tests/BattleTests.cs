@@ -239,6 +239,7 @@ namespace Game.Tests
 			{
 				ToStageStart(p, "GoldDungeon", 1);
 				Assert.Contains("MapStartUI(Clone)/CoinButton/CoinPoint \"[1FFFFC]0[FFFFFF]/5\"", p.Screen());
+				p.Tap("MapStartUI(Clone)/CompletePanel/CompleteButton");	// a mine stage sends no instant clear, and the screen still takes taps
 				StartFromFriendList(p);
 				p.WaitFor("popupUI(Clone)/TwoButtons/PopupOKButton");
 				p.Tap("popupUI(Clone)/TwoButtons/PopupOKButton");
