@@ -196,6 +196,10 @@ namespace Game.Tests
 
 				p.Tap("RaidResultUI(Clone)/QuitButton");
 				p.WaitFor("RaidUI(Clone)/Item1Enable/EnterButton", 3000);
+
+				// the timed-out raid's ranking button shows its ranking, not the start screen
+				p.Tap("RaidUI(Clone)/Item2Disable/RankingButton");
+				Assert.DoesNotContain("RaidStartUI(Clone)", p.WaitFor("RaidRankingUI(Clone)/TitleLabel \"Goblin King\""));
 				p.Tap("RaidUI(Clone)/CloseButton");
 				Assert.Contains("LobbyUI(Clone)/GemLabel \"270\"", p.WaitFor("LobbyUI(Clone)/GemLabel"));
 			}
