@@ -222,13 +222,13 @@ public class ArenaRankingUI : UIBase
 			}
 		}   
 		
-		UITexture[] allKotoAni = pRootObj.GetComponentsInChildren<UITexture>(true);		
-		for (i = 0 ; i < allKotoAni.Length ; ++i)
+		UITexture[] allTextures = pRootObj.GetComponentsInChildren<UITexture>(true);		
+		for (i = 0 ; i < allTextures.Length ; ++i)
 		{
-			if (allKotoAni[i].name == "ItemCard" )
+			if (allTextures[i].name == "ItemCard" )
 			{
 				// The card is hidden first and is left hidden if the leader has no character data.
-				allKotoAni[i].gameObject.SetActive(false);	
+				allTextures[i].gameObject.SetActive(false);	
 				CharacterData pHeroData = DataManager.Instance().GetCharacterData(pData.m_LeaderSlot.m_TID);
 				
 				if (pHeroData == null) continue;
@@ -236,8 +236,8 @@ public class ArenaRankingUI : UIBase
 				UITextureInfo uiTex = UIManager.Instance().GetUITex(GetIconPath(pHeroData.iIconID));
 				if (uiTex != null)
 				{
-		            allKotoAni[i].SetCustomTexture(uiTex);
-		            allKotoAni[i].gameObject.SetActive(true);
+		            allTextures[i].SetCustomTexture(uiTex);
+		            allTextures[i].gameObject.SetActive(true);
 				}
 	 		}
 	 	}
