@@ -4111,7 +4111,7 @@ public class UIManager : MonoBehaviour
 			return;
 		}
 
-		Camera[] pliensts = FindObjectsOfType(typeof(Camera)) as Camera[];
+		Camera[] pCameras = FindObjectsOfType(typeof(Camera)) as Camera[];
 
 		CLetterBoxCameraValue pCameValue;
 
@@ -4120,8 +4120,8 @@ public class UIManager : MonoBehaviour
 		foreach(int I32ID in m_pDicCameraRect.Keys)
 		{
 			bool bFind = false;
-			for (int i = 0; i< pliensts.Length ; i++) {
-				if(pliensts[i].GetInstanceID() == I32ID)
+			for (int i = 0; i< pCameras.Length ; i++) {
+				if(pCameras[i].GetInstanceID() == I32ID)
 				{
 					bFind = true;
 					break;
@@ -4142,16 +4142,16 @@ public class UIManager : MonoBehaviour
 		
 
 		
-		for (int i = 0; i< pliensts.Length ; i++)
+		for (int i = 0; i< pCameras.Length ; i++)
 		{
-			if(pliensts[i].name == "CameraTop" || pliensts[i].name == "CameraBottom") continue;
+			if(pCameras[i].name == "CameraTop" || pCameras[i].name == "CameraBottom") continue;
 
 			// The first rect and size of each camera are recorded once, so running this again on
 			// the same camera does not shrink it twice.
-			if(m_pDicCameraRect.TryGetValue(pliensts[i].GetInstanceID(), out pCameValue) == false)
+			if(m_pDicCameraRect.TryGetValue(pCameras[i].GetInstanceID(), out pCameValue) == false)
 			{
-				pCameValue = new CLetterBoxCameraValue(pliensts[i].orthographicSize, pliensts[i].rect);
-				m_pDicCameraRect.Add(pliensts[i].GetInstanceID(), pCameValue);
+				pCameValue = new CLetterBoxCameraValue(pCameras[i].orthographicSize, pCameras[i].rect);
+				m_pDicCameraRect.Add(pCameras[i].GetInstanceID(), pCameValue);
 			}
 
 			// 적용 할(높이를 조정) 비율
@@ -4165,7 +4165,7 @@ public class UIManager : MonoBehaviour
 
 			// Inside combinearenalobbyui, the character camera is scaled by 1/fAspect instead of
 			// being boxed. For example, at 4:3 its size of 0.75 becomes about 1.0.
-			if(pliensts[i].name == "Ch_Camera" && pliensts[i].transform.parent != null && pliensts[i].transform.parent.name == "combinearenalobbyui(Clone)")
+			if(pCameras[i].name == "Ch_Camera" && pCameras[i].transform.parent != null && pCameras[i].transform.parent.name == "combinearenalobbyui(Clone)")
 			{
 				float fOrgSize = 0.75f; // 여기는 기존 ch 카메라 사이즈.
 				float fRatio = 1.0f;
@@ -4179,7 +4179,7 @@ public class UIManager : MonoBehaviour
 					fRatio = 1.0f / fAspect2;
 				}
 				
-				pliensts[i].orthographicSize = fOrgSize * fRatio;
+				pCameras[i].orthographicSize = fOrgSize * fRatio;
 			}
 			else if( fAspect < 1.0f )
 			{
@@ -4188,7 +4188,7 @@ public class UIManager : MonoBehaviour
 				pRectTmp.height = fAspect;
 				pRectTmp.x = 0f;
 				pRectTmp.y = (1f - fAspect) / 2f;
-				pliensts[i].rect = pRectTmp;
+				pCameras[i].rect = pRectTmp;
 			}
 			else
 			{
@@ -4197,7 +4197,7 @@ public class UIManager : MonoBehaviour
 				pRectTmp.height = 1f;
 				pRectTmp.x = (1f - fAspect2) / 2f;
 				pRectTmp.y = 0f;
-				pliensts[i].rect = pRectTmp;
+				pCameras[i].rect = pRectTmp;
 			}
 		}
 	}
