@@ -35,7 +35,7 @@ public class ExploreStartUI : UIBase
         }
 
         UIButton[] ButtonAry = m_pParent.GetComponentsInChildren<UIButton>(true);
-        for (int i = 0; i < (int)ButtonAry.Length; i++)
+        for (int i = 0; i < ButtonAry.Length; i++)
         {
             if (ButtonAry[i].name == "HeroIcon6")
             {

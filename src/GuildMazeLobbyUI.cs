@@ -62,7 +62,7 @@ internal class GuildMazeLobbyUI : UIBase
             }
         }
         UILabel[] componentsInChildren1 = this.m_pParent.GetComponentsInChildren<UILabel>(true);
-        for (num = 0; num < (int) componentsInChildren1.Length; num++)
+        for (num = 0; num < componentsInChildren1.Length; num++)
         {
             if ((((UnityEngine.Object) componentsInChildren1[num]).name != "RewardLordingLabel"))
             {
@@ -225,7 +225,7 @@ internal class GuildMazeLobbyUI : UIBase
         GameObject gameObject = null;
         Transform[] componentsInChildren = obj.GetComponentsInChildren<Transform>(true);
         // No break here, so if several nodes share the name, the last one found wins.
-        for (int j = 0; j < (int)componentsInChildren.Length; j++)
+        for (int j = 0; j < componentsInChildren.Length; j++)
         {
             if ((((UnityEngine.Object)componentsInChildren[j]).name == "LastAttackUser"))
             {
@@ -236,7 +236,7 @@ internal class GuildMazeLobbyUI : UIBase
         {
             GUILD_MAZE_SPECIAL_REWARD_INFO gUILD_MAZE_SPECIAL_REWARD_INFO1 = JCNetworkManager.Instance.m_GuildMazeLobbyInfo.m_SpecialRewardInfo[num];
             Transform[] transformArray = gameObject.GetComponentsInChildren<Transform>(true);
-            for (int i = 0; i < (int)transformArray.Length; i++)
+            for (int i = 0; i < transformArray.Length; i++)
             {
                 string name = ((UnityEngine.Object)transformArray[i]).name;
                 if (name == "ItemIcon")
@@ -250,7 +250,7 @@ internal class GuildMazeLobbyUI : UIBase
                 }
             }
             UILabel[] uILabelArray = gameObject.GetComponentsInChildren<UILabel>(true);
-            for (int i = 0; i < (int)uILabelArray.Length; i++)
+            for (int i = 0; i < uILabelArray.Length; i++)
             {
                 if ((((UnityEngine.Object)uILabelArray[i]).name == "UserLabel"))
                 {
@@ -280,7 +280,7 @@ internal class GuildMazeLobbyUI : UIBase
         }
 
         Transform[] componentsInChildren = this.m_pParent.GetComponentsInChildren<Transform>(true);
-        for (int i = 0; i < (int)componentsInChildren.Length; i++)
+        for (int i = 0; i < componentsInChildren.Length; i++)
         {
             if ((((UnityEngine.Object)componentsInChildren[i]).name != "HeroIcon"))
             {
@@ -369,7 +369,7 @@ internal class GuildMazeLobbyUI : UIBase
             
         }
         UISprite[] uISpriteArray = this.m_pParent.GetComponentsInChildren<UISprite>(true);
-        for (int i = 0; i < (int)uISpriteArray.Length; i++)
+        for (int i = 0; i < uISpriteArray.Length; i++)
         {
             string name = ((UnityEngine.Object)uISpriteArray[i]).name;
             switch (name)
@@ -454,7 +454,7 @@ internal class GuildMazeLobbyUI : UIBase
             }
         }
         UILabel[] nameArray = this.m_pParent.GetComponentsInChildren<UILabel>(true);
-        for (int i = 0; i < (int)nameArray.Length; i++)
+        for (int i = 0; i < nameArray.Length; i++)
         {
             string name = ((UnityEngine.Object) nameArray[i]).name;
             switch (name)
@@ -590,7 +590,7 @@ internal class GuildMazeLobbyUI : UIBase
             }
         }
         UITexture[] mapImg1 = this.m_pParent.GetComponentsInChildren<UITexture>(true);
-        for (int i = 0; i < (int)mapImg1.Length; i++)
+        for (int i = 0; i < mapImg1.Length; i++)
         {
             if ((((UnityEngine.Object)mapImg1[i]).name == "MapImg"))
             {
@@ -658,7 +658,7 @@ internal class GuildMazeLobbyUI : UIBase
             return;
         Transform[] componentsInChildren = Object.GetComponentsInChildren<Transform>(true);
         int i = 0;
-        while (i < (int)componentsInChildren.Length)
+        while (i < componentsInChildren.Length)
         {
             if (!(((UnityEngine.Object) componentsInChildren[i]).name == ("ItemIcon" + Index)))
             {
@@ -717,7 +717,7 @@ internal class GuildMazeLobbyUI : UIBase
     private void RefreshTimeUI()
     {
         UILabel[] componentsInChildren = this.m_pParent.GetComponentsInChildren<UILabel>(true);
-        for (int i = 0; i < (int)componentsInChildren.Length; i++)
+        for (int i = 0; i < componentsInChildren.Length; i++)
         {
             string name = ((UnityEngine.Object)componentsInChildren[i]).name;
             if (name == "AttackTimeLabel")
@@ -774,7 +774,7 @@ internal class GuildMazeLobbyUI : UIBase
             }
         }
         UIButton[] componentsInChildren2 = this.m_pParent.GetComponentsInChildren<UIButton>(true);
-        for (int i = 0; i < (int)componentsInChildren2.Length; i++)
+        for (int i = 0; i < componentsInChildren2.Length; i++)
         {
             if ((((UnityEngine.Object)componentsInChildren2[i]).name == "GuildMazeButton"))
             {
@@ -882,7 +882,7 @@ internal class GuildMazeLobbyUI : UIBase
     public void Set(GameObject Obj)
     {
         Transform[] transformArray = this.m_pParent.GetComponentsInChildren<Transform>(true);
-        for (int i = 0; i < (int)transformArray.Length; i++)
+        for (int i = 0; i < transformArray.Length; i++)
         {
             string name = ((UnityEngine.Object)transformArray[i]).name;
             switch (name)

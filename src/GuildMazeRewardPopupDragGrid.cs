@@ -52,7 +52,7 @@ using UnityEngine;
 				return;
 			}
 			UILabel[] componentsInChildren = Object.GetComponentsInChildren<UILabel>(true);
-			for (int j = 0; j < (int)componentsInChildren.Length; j++)
+			for (int j = 0; j < componentsInChildren.Length; j++)
 			{
 				string name = ((UnityEngine.Object)componentsInChildren[j]).name;
 				if (name == "RewardRankLabel")

@@ -71,7 +71,7 @@ internal class MagicSynthesisUI : UIBase
             return;
         }
         Transform[] componentsInChildren = this.m_pParent.GetComponentsInChildren<Transform>(true);
-        for (int i = 0; i < (int)componentsInChildren.Length; i++)
+        for (int i = 0; i < componentsInChildren.Length; i++)
         {
             string name = componentsInChildren[i].name;
             if (name != null)
@@ -107,7 +107,7 @@ internal class MagicSynthesisUI : UIBase
         }
 
         UICamera[] uICameraArray = this.m_pParent.GetComponentsInChildren<UICamera>(true);
-        for (int j = 0; j < (int)uICameraArray.Length; j++)
+        for (int j = 0; j < uICameraArray.Length; j++)
         {
             string str = uICameraArray[j].name;
             if (str != null)
@@ -143,7 +143,7 @@ internal class MagicSynthesisUI : UIBase
             this.m_pUnit.CreateModelDrawData(this.m_pClientData.iID, 1f);
             Vector3 vector3 = new Vector3();
             Camera[] componentsInChildren1 = this.m_pParent.GetComponentsInChildren<Camera>(true);
-            for (int k = 0; k < (int)componentsInChildren1.Length; k++)
+            for (int k = 0; k < componentsInChildren1.Length; k++)
             {
                 string str1 = componentsInChildren1[k].name;
                 if (str1 != null && str1 == "ChCamera")
@@ -298,7 +298,7 @@ internal class MagicSynthesisUI : UIBase
                 // by the overshoot; later slots then go further negative and receive negative
                 // amounts, which the message loop below and the effect flags both skip.
                 int totalMaterialItemNum = num2 * this.m_Info.GetNeedStoneNum();
-                for (int k = 0; k < (int)this.m_MaterialItemNum.Length; k++)
+                for (int k = 0; k < this.m_MaterialItemNum.Length; k++)
                 {
                     if (this.m_MaterialItemNum[k] <= 0)
                     {
@@ -318,7 +318,7 @@ internal class MagicSynthesisUI : UIBase
                     }
                 }
                 string empty = string.Empty;
-                for (int l = 0; l < (int)materialItemNum.Length; l++)
+                for (int l = 0; l < materialItemNum.Length; l++)
                 {
                     if (materialItemNum[l] > 0)
                     {
@@ -343,7 +343,7 @@ internal class MagicSynthesisUI : UIBase
                         // Remembers which slots really sent material so the combining effect
                         // lights only their item icons; this has to happen before Init clears the
                         // slots.
-                        for (int i = 0; i < (int)materialItemNum.Length; i++)
+                        for (int i = 0; i < materialItemNum.Length; i++)
                         {
                             if (materialItemNum[i] > 0)
                             {
@@ -481,9 +481,9 @@ internal class MagicSynthesisUI : UIBase
                         gameObject.transform.localScale = this.m_pEffect.transform.localScale;
                         gameObject.transform.localPosition = this.m_pEffect.transform.localPosition;
                         Transform[] componentsInChildren = gameObject.GetComponentsInChildren<Transform>(true);
-                        for (int i = 0; i < (int)componentsInChildren.Length; i++)
+                        for (int i = 0; i < componentsInChildren.Length; i++)
                         {
-                            for (int j = 0; j < (int)this.m_MaterialItemNum.Length; j++)
+                            for (int j = 0; j < this.m_MaterialItemNum.Length; j++)
                             {
                                 // Effect children are named item01 to item04 to match slots 1 to
                                 // 4.
@@ -517,7 +517,7 @@ internal class MagicSynthesisUI : UIBase
                         SetActive(this.m_ResultSynthesisIcon1, true);
                         SetActive(this.m_ResultSynthesisIcon2, false);
                         Transform[] componentsInChildren1 = this.m_ResultSynthesisIcon1.GetComponentsInChildren<Transform>(true);
-                        for (int k = 0; k < (int)componentsInChildren1.Length; k++)
+                        for (int k = 0; k < componentsInChildren1.Length; k++)
                         {
                             string name = componentsInChildren1[k].name;
                             if (name != null && name == "Item1")
@@ -532,7 +532,7 @@ internal class MagicSynthesisUI : UIBase
                         SetActive(this.m_ResultSynthesisIcon2, true);
                         SetActive(this.m_ResultSynthesisIcon1, false);
                         Transform[] transformArray = this.m_ResultSynthesisIcon2.GetComponentsInChildren<Transform>(true);
-                        for (int l = 0; l < (int)transformArray.Length; l++)
+                        for (int l = 0; l < transformArray.Length; l++)
                         {
                             string str = transformArray[l].name;
                             if (str != null)
@@ -564,7 +564,7 @@ internal class MagicSynthesisUI : UIBase
     private int GetTotalMaterialItemNum()
     {
         int num = 0;
-        for (int i = 0; i < (int)this.m_MaterialItemNum.Length; i++)
+        for (int i = 0; i < this.m_MaterialItemNum.Length; i++)
         {
             num = num + this.m_MaterialItemNum[i];
         }
@@ -576,7 +576,7 @@ internal class MagicSynthesisUI : UIBase
         // Redraws all slots, labels and the buy button from the current state; call it after any
         // change to the slots or m_Info.
         Transform[] componentsInChildren = this.m_pParent.GetComponentsInChildren<Transform>(true);
-        for (int i = 0; i < (int)componentsInChildren.Length; i++)
+        for (int i = 0; i < componentsInChildren.Length; i++)
         {
             string name = componentsInChildren[i].name;
             if (name != null)
@@ -664,7 +664,7 @@ internal class MagicSynthesisUI : UIBase
         }
 
         UILabel[] uILabelArray = this.m_pParent.GetComponentsInChildren<UILabel>(true);
-        for (int j = 0; j < (int)uILabelArray.Length; j++)
+        for (int j = 0; j < uILabelArray.Length; j++)
         {
             string name1 = uILabelArray[j].name;
             if (name1 != null)
@@ -731,7 +731,7 @@ internal class MagicSynthesisUI : UIBase
         }
 
         UIButton[] uIButtonArray = this.m_pParent.GetComponentsInChildren<UIButton>(true);
-        for (int l = 0; l < (int)uIButtonArray.Length; l++)
+        for (int l = 0; l < uIButtonArray.Length; l++)
         {
             string name2 = uIButtonArray[l].name;
             if (name2 != null && name2 == "BuyButton")
@@ -775,7 +775,7 @@ internal class MagicSynthesisUI : UIBase
     public void EmptySlot(GameObject IconObject)
     {
         Transform[] componentsInChildren = IconObject.GetComponentsInChildren<Transform>(true);
-        for (int i = 0; i < (int)componentsInChildren.Length; i++)
+        for (int i = 0; i < componentsInChildren.Length; i++)
         {
             string name = componentsInChildren[i].name;
             if (name != null)
@@ -794,7 +794,7 @@ internal class MagicSynthesisUI : UIBase
         }
 
         UITip[] uITipArray = IconObject.GetComponentsInChildren<UITip>(true);
-        for (int j = 0; j < (int)uITipArray.Length; j++)
+        for (int j = 0; j < uITipArray.Length; j++)
         {
             uITipArray[j].enabled = false;
         }
@@ -954,7 +954,7 @@ internal class MagicSynthesisUI : UIBase
         this.SetIconUI(ID, Obj, 0, 0, 0, Num, 1, null, 1f, false);
         this.SetIconTip(ID, Obj, 0, 0.5f);
         UITip[] componentsInChildren = Obj.GetComponentsInChildren<UITip>(true);
-        for (int i = 0; i < (int)componentsInChildren.Length; i++)
+        for (int i = 0; i < componentsInChildren.Length; i++)
         {
             componentsInChildren[i].enabled = true;
         }

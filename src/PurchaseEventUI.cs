@@ -55,8 +55,8 @@ public class PurchaseEventUI : UIBase
 
 		// Page count rounds up, e.g. 9 goods give 9 / 4 = 2, plus 1 for the remainder, so 3 pages.
 		// An empty list gives 0 pages.
-		int iPanget = (int)m_pEventList.Count / 4;
-		if((int)m_pEventList.Count % 4 > 0)
+		int iPanget = m_pEventList.Count / 4;
+		if(m_pEventList.Count % 4 > 0)
 			++iPanget;
 
 		m_pEventPanel.ResetUICount(iPanget, true);
@@ -283,8 +283,8 @@ public class PurchaseEventUI : UIBase
 			}
 		}
 
-		int iPanget = (int)m_pEventList.Count / 4;
-		if((int)m_pEventList.Count % 4 != 0)
+		int iPanget = m_pEventList.Count / 4;
+		if(m_pEventList.Count % 4 != 0)
 			++iPanget;
 
 		for(int p = 0; p < iPanget; ++p)

@@ -222,7 +222,7 @@ public class PurchaseGemUI : UIBase {
         base.Create();
         // Includes inactive children so that hidden tabs and panels are still found.
         Transform[] componentsInChildren = this.m_pParent.GetComponentsInChildren<Transform>(true);
-        for (int i = 0; i < (int)componentsInChildren.Length; i++) {
+        for (int i = 0; i < componentsInChildren.Length; i++) {
             if (componentsInChildren[i].name == "PurchasePanel") {
                 this.m_pPurchasePanelParent = componentsInChildren[i].gameObject;
                 break;
@@ -243,7 +243,7 @@ public class PurchaseGemUI : UIBase {
         this.m_pBillingPanel.SettingButtonInfo(3, "ItemButton4");
         int index = 0;
         index = 0;
-        while (index < (int)componentsInChildren.Length) {
+        while (index < componentsInChildren.Length) {
             // The Android notice is always shown and the iOS notice always hidden.
             if (componentsInChildren[index].name == "AndroidNotice") {
                 componentsInChildren[index].gameObject.SetActive(true);
@@ -271,7 +271,7 @@ public class PurchaseGemUI : UIBase {
             index++;
         }
         UILabel[] uILabelArray = this.m_pParent.GetComponentsInChildren<UILabel>(true);
-        for (int j = 0; j < (int)uILabelArray.Length; j++) {
+        for (int j = 0; j < uILabelArray.Length; j++) {
             if (uILabelArray[j].name == "GemPoint") {
                 this.m_PointLabels[0] = uILabelArray[j];
                 this.m_fOriginLabelSize[0] = uILabelArray[j].gameObject.transform.localScale;
@@ -286,7 +286,7 @@ public class PurchaseGemUI : UIBase {
             }
         }
         UISprite[] uISpriteArray = this.m_pParent.GetComponentsInChildren<UISprite>(true);
-        for (int k = 0; k < (int)uISpriteArray.Length; k++) {
+        for (int k = 0; k < uISpriteArray.Length; k++) {
             if (uISpriteArray[k].name == "GemIcon") {
                 this.m_PointSprites[0] = uISpriteArray[k];
             }
@@ -352,7 +352,7 @@ public class PurchaseGemUI : UIBase {
         }
         this.m_pBillingList.Clear();
         long remainTime = (long)0;
-        for (int i = 0; i < (int)billingInfoArray.Length; i++) {
+        for (int i = 0; i < billingInfoArray.Length; i++) {
             if (billingInfoArray[i] != null) {
                 // Products that share a non-zero limit group ID show only the first in display
                 // order.
@@ -437,7 +437,7 @@ public class PurchaseGemUI : UIBase {
         }
         UIButton[] componentsInChildren = this.m_pParent.GetComponentsInChildren<UIButton>(true);
         index = 0;
-        while (index < (int)componentsInChildren.Length) {
+        while (index < componentsInChildren.Length) {
             string name = componentsInChildren[index].name;
             if (name != null) {
                 if (name == "TradingLawInfoButton") {
@@ -477,7 +477,7 @@ public class PurchaseGemUI : UIBase {
             }
         }
         Transform[] componentsInChildren = gs.GetComponentsInChildren<Transform>(true);
-        for (int j = 0; j < (int)componentsInChildren.Length; j++) {
+        for (int j = 0; j < componentsInChildren.Length; j++) {
             Transform gameObject = componentsInChildren[j];
             if (gameObject.parent.gameObject == gs) {
                 string name = gameObject.name;
@@ -578,7 +578,7 @@ public class PurchaseGemUI : UIBase {
                         // Daily reward 3's count for items 2005 and 2011 goes to CountLabel1 and
                         // CountLabel2. If the item is missing, the label keeps its old text.
                         DailyReward reward = DataManager.Instance().GetDailyReward(3);
-                        for (int k = 0; k < (int)reward.iRewardType.Length; k++) {
+                        for (int k = 0; k < reward.iRewardType.Length; k++) {
                             if (reward.iRewardType[k] == 2005) {
                                 component.text = reward.iRewardCount[k].ToString();
                                 break;
@@ -587,7 +587,7 @@ public class PurchaseGemUI : UIBase {
                     }
                     else if (str == "CountLabel2") {
                         DailyReward dailyReward = DataManager.Instance().GetDailyReward(3);
-                        for (int l = 0; l < (int)dailyReward.iRewardType.Length; l++) {
+                        for (int l = 0; l < dailyReward.iRewardType.Length; l++) {
                             if (dailyReward.iRewardType[l] == 2011) {
                                 component.text = dailyReward.iRewardCount[l].ToString();
                                 break;
