@@ -29,7 +29,7 @@ public class DungeonSelUI : UIBase
                 if (("DungeonButton" + (i + 1) == arrComp[j].name))
                 {
                     m_pButtons[i] = arrComp[j];
-                    ((Component)m_pButtons[i]).gameObject.SetActive(false);
+                    m_pButtons[i].gameObject.SetActive(false);
                     break;
                 }
             }
@@ -132,7 +132,7 @@ public class DungeonSelUI : UIBase
             int i = 0;
             for (i = 0; i < MAX_DUNGEON; ++i)
             {
-                if (gs == ((Component)m_pButtons[i]).gameObject)
+                if (gs == m_pButtons[i].gameObject)
                 {
                     JCNetworkManager.Instance.SetSelStage(m_pDungeon[i].m_Index);
                     UIManager.Instance().AddUI("DungeonStartUI", new UICallback(DungeonStartUI_Callback), i);

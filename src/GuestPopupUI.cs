@@ -22,7 +22,7 @@ public class GuestPopupUI : UIBase
 
     public override void OnClick(GameObject gs)
     {
-        switch (((UnityEngine.Object)gs).name)
+        switch (gs.name)
         {
             case "FacebookButton":
                 // The login type is set before the synchronize request, so the request runs under

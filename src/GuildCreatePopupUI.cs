@@ -28,28 +28,28 @@ public class GuildCreatePopupUI : UIBase
         Transform[] componentsInChildren = m_pParent.GetComponentsInChildren<Transform>(true);
         for (int i = 0; i < componentsInChildren.Length; i++)
         {
-            if (((UnityEngine.Object)componentsInChildren[i]).name == "GuildNameButton")
+            if (componentsInChildren[i].name == "GuildNameButton")
             {
                 m_pGuildNameButton = componentsInChildren[i].GetComponent<UIInput>();
                 m_pGuildNameButton.onSubmit = new UIInput.OnSubmit(OnSubmitGuildName);
             }
-            else if (((UnityEngine.Object)componentsInChildren[i]).name == "InfoLabel")
+            else if (componentsInChildren[i].name == "InfoLabel")
             {
                 componentsInChildren[i].GetComponent<UILabel>().text = DataManager.Instance().GetGameText("GuildUI_NameInfo");
             }
-            else if (((UnityEngine.Object)componentsInChildren[i]).name == "Caution")
+            else if (componentsInChildren[i].name == "Caution")
             {
                 componentsInChildren[i].gameObject.SetActive(false);
             }
-            else if (((UnityEngine.Object)componentsInChildren[i]).name == "TitleLabel")
+            else if (componentsInChildren[i].name == "TitleLabel")
             {
                 componentsInChildren[i].GetComponent<UILabel>().text = DataManager.Instance().GetGameText("GuildUI_PopupDoGuildName");
             }
-            else if (((UnityEngine.Object)componentsInChildren[i]).name == "PriceLabel")
+            else if (componentsInChildren[i].name == "PriceLabel")
             {
                 componentsInChildren[i].GetComponent<UILabel>().text = m_pPrice.GetAmount().ToString();
             }
-            else if (((UnityEngine.Object)componentsInChildren[i]).name == "PaymentImg")
+            else if (componentsInChildren[i].name == "PaymentImg")
             {
                 UIBase.SetPaySprite(componentsInChildren[i].GetComponent<UISprite>(), m_pPrice.GetType());
             }
@@ -140,7 +140,7 @@ public class GuildCreatePopupUI : UIBase
 
     public override void OnClick(GameObject gs)
     {
-        switch (((UnityEngine.Object)gs).name)
+        switch (gs.name)
         {
             case "PopupOKButton":
                 if (!PopUpGuilNameError(m_pGuildNameButton.text))

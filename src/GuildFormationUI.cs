@@ -48,7 +48,7 @@ public class GuildFormationUI : UIBase
         Transform[] componentsInChildren = m_pParent.GetComponentsInChildren<Transform>(true);
         for (int i = 0; i < componentsInChildren.Length; i++)
         {
-            if (((UnityEngine.Object)componentsInChildren[i]).name == "Party1")
+            if (componentsInChildren[i].name == "Party1")
             {
                 m_pObjectParty1 = componentsInChildren[i].gameObject;
                 // Each party's child buttons are matched by name, so both parties use the same
@@ -56,72 +56,72 @@ public class GuildFormationUI : UIBase
                 UIButton[] componentsInChildren2 = componentsInChildren[i].gameObject.GetComponentsInChildren<UIButton>(true);
                 for (int j = 0; j < componentsInChildren2.Length; j++)
                 {
-                    if (((UnityEngine.Object)componentsInChildren2[j]).name == "PartyEditButton")
+                    if (componentsInChildren2[j].name == "PartyEditButton")
                     {
                         m_pButtonParty1 = componentsInChildren2[j];
                     }
-                    else if (((UnityEngine.Object)componentsInChildren2[j]).name == "PartyOkButton")
+                    else if (componentsInChildren2[j].name == "PartyOkButton")
                     {
                         m_pButtonOk1 = componentsInChildren2[j];
                         // The confirm button stays hidden until that party's edit button is
                         // pressed.
                         m_pButtonOk1.gameObject.SetActive(false);
                     }
-                    else if (((UnityEngine.Object)componentsInChildren2[j]).name == "HeroIcon1")
+                    else if (componentsInChildren2[j].name == "HeroIcon1")
                     {
                         // HeroIcon1 to HeroIcon5 map to slot indices 0 to 4.
                         m_pModeStart.RefreshSlotGuildWar(componentsInChildren2[j].gameObject, EPlaySlotType.EPlaySlotType_GuildWar1, 0);
                     }
-                    else if (((UnityEngine.Object)componentsInChildren2[j]).name == "HeroIcon2")
+                    else if (componentsInChildren2[j].name == "HeroIcon2")
                     {
                         m_pModeStart.RefreshSlotGuildWar(componentsInChildren2[j].gameObject, EPlaySlotType.EPlaySlotType_GuildWar1, 1);
                     }
-                    else if (((UnityEngine.Object)componentsInChildren2[j]).name == "HeroIcon3")
+                    else if (componentsInChildren2[j].name == "HeroIcon3")
                     {
                         m_pModeStart.RefreshSlotGuildWar(componentsInChildren2[j].gameObject, EPlaySlotType.EPlaySlotType_GuildWar1, 2);
                     }
-                    else if (((UnityEngine.Object)componentsInChildren2[j]).name == "HeroIcon4")
+                    else if (componentsInChildren2[j].name == "HeroIcon4")
                     {
                         m_pModeStart.RefreshSlotGuildWar(componentsInChildren2[j].gameObject, EPlaySlotType.EPlaySlotType_GuildWar1, 3);
                     }
-                    else if (((UnityEngine.Object)componentsInChildren2[j]).name == "HeroIcon5")
+                    else if (componentsInChildren2[j].name == "HeroIcon5")
                     {
                         m_pModeStart.RefreshSlotGuildWar(componentsInChildren2[j].gameObject, EPlaySlotType.EPlaySlotType_GuildWar1, 4);
                     }
                 }
             }
-            else if (((UnityEngine.Object)componentsInChildren[i]).name == "Party2")
+            else if (componentsInChildren[i].name == "Party2")
             {
                 m_pObjectParty2 = componentsInChildren[i].gameObject;
                 UIButton[] componentsInChildren3 = componentsInChildren[i].gameObject.GetComponentsInChildren<UIButton>(true);
                 for (int j = 0; j < componentsInChildren3.Length; j++)
                 {
-                    if (((UnityEngine.Object)componentsInChildren3[j]).name == "PartyEditButton")
+                    if (componentsInChildren3[j].name == "PartyEditButton")
                     {
                         m_pButtonParty2 = componentsInChildren3[j];
                     }
-                    else if (((UnityEngine.Object)componentsInChildren3[j]).name == "PartyOkButton")
+                    else if (componentsInChildren3[j].name == "PartyOkButton")
                     {
                         m_pButtonOk2 = componentsInChildren3[j];
                         m_pButtonOk2.gameObject.SetActive(false);
                     }
-                    else if (((UnityEngine.Object)componentsInChildren3[j]).name == "HeroIcon1")
+                    else if (componentsInChildren3[j].name == "HeroIcon1")
                     {
                         m_pModeStart.RefreshSlotGuildWar(componentsInChildren3[j].gameObject, EPlaySlotType.EPlaySlotType_GuildWar2, 0);
                     }
-                    else if (((UnityEngine.Object)componentsInChildren3[j]).name == "HeroIcon2")
+                    else if (componentsInChildren3[j].name == "HeroIcon2")
                     {
                         m_pModeStart.RefreshSlotGuildWar(componentsInChildren3[j].gameObject, EPlaySlotType.EPlaySlotType_GuildWar2, 1);
                     }
-                    else if (((UnityEngine.Object)componentsInChildren3[j]).name == "HeroIcon3")
+                    else if (componentsInChildren3[j].name == "HeroIcon3")
                     {
                         m_pModeStart.RefreshSlotGuildWar(componentsInChildren3[j].gameObject, EPlaySlotType.EPlaySlotType_GuildWar2, 2);
                     }
-                    else if (((UnityEngine.Object)componentsInChildren3[j]).name == "HeroIcon4")
+                    else if (componentsInChildren3[j].name == "HeroIcon4")
                     {
                         m_pModeStart.RefreshSlotGuildWar(componentsInChildren3[j].gameObject, EPlaySlotType.EPlaySlotType_GuildWar2, 3);
                     }
-                    else if (((UnityEngine.Object)componentsInChildren3[j]).name == "HeroIcon5")
+                    else if (componentsInChildren3[j].name == "HeroIcon5")
                     {
                         m_pModeStart.RefreshSlotGuildWar(componentsInChildren3[j].gameObject, EPlaySlotType.EPlaySlotType_GuildWar2, 4);
                     }
@@ -274,7 +274,7 @@ public class GuildFormationUI : UIBase
         {
             return;
         }
-        if (((UnityEngine.Object)gs).name == "CloseButton")
+        if (gs.name == "CloseButton")
         {
             CloseUI();
         }

@@ -44,27 +44,27 @@ internal class GuildMazeLobbyUI : UIBase
         int num = 0;
         for (num = 0; num < componentsInChildren.Length; num++)
         {
-            if (!(((UnityEngine.Object) componentsInChildren[num]).name == "NomalSeasonInfoPanel"))
+            if (!(componentsInChildren[num].name == "NomalSeasonInfoPanel"))
             {
                 continue;
             }
-            Transform[] transformArray1 = ((Component) componentsInChildren[num]).GetComponentsInChildren<Transform>(true);
+            Transform[] transformArray1 = componentsInChildren[num].GetComponentsInChildren<Transform>(true);
             for (int j = 0; j < transformArray1.Length; j++)
             {
-                if (((UnityEngine.Object) transformArray1[j]).name == "ClearReward")
+                if (transformArray1[j].name == "ClearReward")
                 {
-                    this.ClearRewardUIObject = ((Component) transformArray1[j]).gameObject;
+                    this.ClearRewardUIObject = transformArray1[j].gameObject;
                 }
-                else if (((UnityEngine.Object) transformArray1[j]).name == "RandomReward")
+                else if (transformArray1[j].name == "RandomReward")
                 {
-                    this.RandomRewardUIObject = ((Component) transformArray1[j]).gameObject;
+                    this.RandomRewardUIObject = transformArray1[j].gameObject;
                 }
             }
         }
         UILabel[] componentsInChildren1 = this.m_pParent.GetComponentsInChildren<UILabel>(true);
         for (num = 0; num < componentsInChildren1.Length; num++)
         {
-            if ((((UnityEngine.Object) componentsInChildren1[num]).name != "RewardLordingLabel"))
+            if ((componentsInChildren1[num].name != "RewardLordingLabel"))
             {
                 continue;
             }
@@ -76,20 +76,20 @@ internal class GuildMazeLobbyUI : UIBase
         Transform[] transformArray2 = this.ClearRewardUIObject.GetComponentsInChildren<Transform>(true);
         for (num = 0; num < transformArray2.Length; num++)
         {
-            if (!(((UnityEngine.Object) transformArray2[num]).name == "ItemIcon1") && !(((UnityEngine.Object) transformArray2[num]).name == "ItemIcon2") && !(((UnityEngine.Object) transformArray2[num]).name == "ItemIcon3"))
+            if (!(transformArray2[num].name == "ItemIcon1") && !(transformArray2[num].name == "ItemIcon2") && !(transformArray2[num].name == "ItemIcon3"))
             {
                 continue;
             }
-            ((Component) transformArray2[num]).gameObject.SetActive(false);
+            transformArray2[num].gameObject.SetActive(false);
         }
         Transform[] transformArray3 = this.RandomRewardUIObject.GetComponentsInChildren<Transform>(true);
         for (num = 0; num < transformArray3.Length; num++)
         {
-            if (!(((UnityEngine.Object) transformArray3[num]).name == "ItemIcon1") && !(((UnityEngine.Object) transformArray3[num]).name == "ItemIcon2") && !(((UnityEngine.Object) transformArray3[num]).name == "ItemIcon3"))
+            if (!(transformArray3[num].name == "ItemIcon1") && !(transformArray3[num].name == "ItemIcon2") && !(transformArray3[num].name == "ItemIcon3"))
             {
                 continue;
             }
-            ((Component) transformArray3[num]).gameObject.SetActive(false);
+            transformArray3[num].gameObject.SetActive(false);
         }
         // SetInfo clears m_bRefreshState, so the first Update runs Refresh. The extra Refresh here
         // fills the screen immediately, using whatever lobby info is already cached.
@@ -104,7 +104,7 @@ internal class GuildMazeLobbyUI : UIBase
     /// </summary>
     public override void OnClick(GameObject gs)
     {
-        string name = ((UnityEngine.Object) gs).name;
+        string name = gs.name;
         if (name != "ScriptoriumButton")
         {
             if (name == "GuildMazeButton")
@@ -227,32 +227,32 @@ internal class GuildMazeLobbyUI : UIBase
         // No break here, so if several nodes share the name, the last one found wins.
         for (int j = 0; j < componentsInChildren.Length; j++)
         {
-            if ((((UnityEngine.Object)componentsInChildren[j]).name == "LastAttackUser"))
+            if ((componentsInChildren[j].name == "LastAttackUser"))
             {
-                gameObject = ((Component)componentsInChildren[j]).gameObject;
+                gameObject = componentsInChildren[j].gameObject;
             }
         }
-        if ((num != -1 && !((UnityEngine.Object) gameObject == (UnityEngine.Object) null)))
+        if ((num != -1 && !(gameObject == null)))
         {
             GUILD_MAZE_SPECIAL_REWARD_INFO gUILD_MAZE_SPECIAL_REWARD_INFO1 = JCNetworkManager.Instance.m_GuildMazeLobbyInfo.m_SpecialRewardInfo[num];
             Transform[] transformArray = gameObject.GetComponentsInChildren<Transform>(true);
             for (int i = 0; i < transformArray.Length; i++)
             {
-                string name = ((UnityEngine.Object)transformArray[i]).name;
+                string name = transformArray[i].name;
                 if (name == "ItemIcon")
                 {
-                    this.SetHeroIcon(((Component)transformArray[i]).gameObject, gUILD_MAZE_SPECIAL_REWARD_INFO1.m_CharTID, 0, gUILD_MAZE_SPECIAL_REWARD_INFO1.m_CharRare, 0);
+                    this.SetHeroIcon(transformArray[i].gameObject, gUILD_MAZE_SPECIAL_REWARD_INFO1.m_CharTID, 0, gUILD_MAZE_SPECIAL_REWARD_INFO1.m_CharRare, 0);
                 }
                 else if (name == "ItemIcon1")
                 {
-                    this.SetIconUI(gUILD_MAZE_SPECIAL_REWARD_INFO1.m_RewardTID, ((Component) transformArray[i]).gameObject, 0, 0, 0, 0, 1, null, 1f, false);
-                    this.SetIconTip(gUILD_MAZE_SPECIAL_REWARD_INFO1.m_RewardTID, ((Component) transformArray[i]).gameObject, 0, 0.5f);
+                    this.SetIconUI(gUILD_MAZE_SPECIAL_REWARD_INFO1.m_RewardTID, transformArray[i].gameObject, 0, 0, 0, 0, 1, null, 1f, false);
+                    this.SetIconTip(gUILD_MAZE_SPECIAL_REWARD_INFO1.m_RewardTID, transformArray[i].gameObject, 0, 0.5f);
                 }
             }
             UILabel[] uILabelArray = gameObject.GetComponentsInChildren<UILabel>(true);
             for (int i = 0; i < uILabelArray.Length; i++)
             {
-                if ((((UnityEngine.Object)uILabelArray[i]).name == "UserLabel"))
+                if ((uILabelArray[i].name == "UserLabel"))
                 {
                     uILabelArray[i].text = gUILD_MAZE_SPECIAL_REWARD_INFO1.m_NickName;
                 }
@@ -282,25 +282,25 @@ internal class GuildMazeLobbyUI : UIBase
         Transform[] componentsInChildren = this.m_pParent.GetComponentsInChildren<Transform>(true);
         for (int i = 0; i < componentsInChildren.Length; i++)
         {
-            if ((((UnityEngine.Object)componentsInChildren[i]).name != "HeroIcon"))
+            if ((componentsInChildren[i].name != "HeroIcon"))
             {
-                if ((((UnityEngine.Object)componentsInChildren[i]).name != "Complete"))
+                if ((componentsInChildren[i].name != "Complete"))
                 {
                     // Only a "GuildMazeMap" node whose parent is also named "GuildMazeMap" is
                     // toggled, so the outer node of the same name stays visible.
-                    if ((!(((UnityEngine.Object)componentsInChildren[i]).name == "GuildMazeMap")
-                        || !(((UnityEngine.Object)componentsInChildren[i].parent).name == "GuildMazeMap")))
+                    if ((!(componentsInChildren[i].name == "GuildMazeMap")
+                        || !(componentsInChildren[i].parent.name == "GuildMazeMap")))
                     {
                         continue;
                     }
 
                     if (JCNetworkManager.Instance.m_GuildMazeLobbyInfo.m_CurHP == 0f)
                     {
-                        ((Component)componentsInChildren[i]).gameObject.SetActive(false);
+                        componentsInChildren[i].gameObject.SetActive(false);
                     }
                     else
                     {
-                        ((Component)componentsInChildren[i]).gameObject.SetActive(true);
+                        componentsInChildren[i].gameObject.SetActive(true);
                     }
 
                     continue;
@@ -311,43 +311,43 @@ internal class GuildMazeLobbyUI : UIBase
                 // state.
                 if (JCNetworkManager.Instance.m_GuildMazeLobbyInfo.m_CurHP != 0f)
                 {
-                    ((Component) componentsInChildren[i]).gameObject.SetActive(false);
+                    componentsInChildren[i].gameObject.SetActive(false);
                     continue;
                 }
 
-                ((Component)componentsInChildren[i]).gameObject.SetActive(true);
-                this.SetCompleteSlayerUI(((Component)componentsInChildren[i]).gameObject);
+                componentsInChildren[i].gameObject.SetActive(true);
+                this.SetCompleteSlayerUI(componentsInChildren[i].gameObject);
                 // Grid.Create runs on every Refresh while the boss is cleared, so this can rebuild
                 // the grid on the same parent more than once.
-                this.Grid.Create(((Component)componentsInChildren[i]).gameObject, 1);
+                this.Grid.Create(componentsInChildren[i].gameObject, 1);
                 this.Grid.SetList();
                 this.Grid.Refresh();
                 if ((this.m_RewardLordingLabel != null))
                 {
                     if ((this.Grid.GetDataNum() == 0))
                     {
-                        ((Component) this.m_RewardLordingLabel).gameObject.SetActive(true);
+                        this.m_RewardLordingLabel.gameObject.SetActive(true);
                         // Skips straight to the next node. The hide below runs only when the grid
                         // has entries.
                         continue;
                     }
-                    ((Component) this.m_RewardLordingLabel).gameObject.SetActive(false);
+                    this.m_RewardLordingLabel.gameObject.SetActive(false);
                 }
             }
             else
             {
                 if (componentsInChildren[i].parent != null)
                 {
-                    if ((((UnityEngine.Object)componentsInChildren[i].parent).name == "TopUser"))
+                    if ((componentsInChildren[i].parent.name == "TopUser"))
                     {
                         JCItemCharacter cItemCharacter = JCNetworkManager.Instance.FindSlotCharacter(EPlaySlotType.EPlaySlotType_Leader, 0);
                         if (cItemCharacter != null)
                         {
-                            this.SetHeroIcon(((Component)componentsInChildren[i]).gameObject, cItemCharacter.m_TID,
+                            this.SetHeroIcon(componentsInChildren[i].gameObject, cItemCharacter.m_TID,
                                 cItemCharacter.m_Grade, cItemCharacter.m_Rare, cItemCharacter.m_Rare);
                         }
                     }
-                    else if ((((UnityEngine.Object)componentsInChildren[i].parent).name == "FriendGuildProf"))
+                    else if ((componentsInChildren[i].parent.name == "FriendGuildProf"))
                     {
                         int monsterID = this.GetMonsterID();
                         int num = this.GetFloorIndex();
@@ -360,7 +360,7 @@ internal class GuildMazeLobbyUI : UIBase
                             int itemDisplayID = guildMazeMonsterItem.m_SpawnList[0].m_ItemDisplayID;
                             int itemGrade = guildMazeMonsterItem.m_SpawnList[0].m_ItemGrade;
                             int itemRare = guildMazeMonsterItem.m_SpawnList[0].m_ItemRare;
-                            this.SetEnemySlot(EPlaySlotType.EPlaySlotType_GuildMaze, ((Component)componentsInChildren[i]).gameObject,
+                            this.SetEnemySlot(EPlaySlotType.EPlaySlotType_GuildMaze, componentsInChildren[i].gameObject,
                                 monsterID, boss, itemDisplayID, itemRare, itemGrade, num, 0, 0);
                         }
                     }
@@ -371,7 +371,7 @@ internal class GuildMazeLobbyUI : UIBase
         UISprite[] uISpriteArray = this.m_pParent.GetComponentsInChildren<UISprite>(true);
         for (int i = 0; i < uISpriteArray.Length; i++)
         {
-            string name = ((UnityEngine.Object)uISpriteArray[i]).name;
+            string name = uISpriteArray[i].name;
             switch (name)
             {
                 case "SummonBar":
@@ -389,7 +389,7 @@ internal class GuildMazeLobbyUI : UIBase
                 }
                 case "Frame":
                 {
-                    if ((((UnityEngine.Object)((Component)uISpriteArray[i]).transform.parent).name == "NomalSeasonInfo"))
+                    if ((uISpriteArray[i].transform.parent.name == "NomalSeasonInfo"))
                     {
                         string str = string.Empty;
                         // Each band covers 50 floors, and higher floors get lower frame numbers.
@@ -456,7 +456,7 @@ internal class GuildMazeLobbyUI : UIBase
         UILabel[] nameArray = this.m_pParent.GetComponentsInChildren<UILabel>(true);
         for (int i = 0; i < nameArray.Length; i++)
         {
-            string name = ((UnityEngine.Object) nameArray[i]).name;
+            string name = nameArray[i].name;
             switch (name)
             {
                 case "DamageScoreValueLabel":
@@ -466,7 +466,7 @@ internal class GuildMazeLobbyUI : UIBase
                 {
                     // The "RankingLabel" under "TopUser" shows the player's rank, with 0 shown as
                     // "-". Other labels with this name are left alone.
-                    if ((((UnityEngine.Object)((Component) nameArray[i]).transform.parent).name == "TopUser"))
+                    if ((nameArray[i].transform.parent.name == "TopUser"))
                     {
                         if ((JCNetworkManager.Instance.m_GuildMazeLobbyInfo.m_MyRank == 0))
                         {
@@ -539,22 +539,22 @@ internal class GuildMazeLobbyUI : UIBase
                 {
                     if ((JCNetworkManager.Instance.m_GuildMazeLobbyInfo.m_CurHP == 0f))
                     {
-                        ((Component) nameArray[i]).gameObject.SetActive(false);
+                        nameArray[i].gameObject.SetActive(false);
                         break;
                     }
 
-                    ((Component) nameArray[i]).gameObject.SetActive(true);
+                    nameArray[i].gameObject.SetActive(true);
                     break;
                 }
                 case "GuildWarMapNameLabel":
                 {
                     if ((JCNetworkManager.Instance.m_GuildMazeLobbyInfo.m_CurHP == 0f))
                     {
-                        ((Component) nameArray[i]).gameObject.SetActive(false);
+                        nameArray[i].gameObject.SetActive(false);
                         break;
                     }
 
-                    ((Component) nameArray[i]).gameObject.SetActive(true);
+                    nameArray[i].gameObject.SetActive(true);
                     break;
                 }
                 case "FinalBlowTitleLabel":
@@ -592,7 +592,7 @@ internal class GuildMazeLobbyUI : UIBase
         UITexture[] mapImg1 = this.m_pParent.GetComponentsInChildren<UITexture>(true);
         for (int i = 0; i < mapImg1.Length; i++)
         {
-            if ((((UnityEngine.Object)mapImg1[i]).name == "MapImg"))
+            if ((mapImg1[i].name == "MapImg"))
             {
                 // The texture is fetched again on every Refresh, and only the last handle is kept
                 // for Release.
@@ -654,21 +654,21 @@ internal class GuildMazeLobbyUI : UIBase
     /// </summary>
     private void SetRewardUI(GameObject Object, int Index, int ItemId, int ItemNum)
     {
-        if ((UnityEngine.Object) Object == (UnityEngine.Object) null)
+        if (Object == null)
             return;
         Transform[] componentsInChildren = Object.GetComponentsInChildren<Transform>(true);
         int i = 0;
         while (i < componentsInChildren.Length)
         {
-            if (!(((UnityEngine.Object) componentsInChildren[i]).name == ("ItemIcon" + Index)))
+            if (!(componentsInChildren[i].name == ("ItemIcon" + Index)))
             {
                 i++;
             }
             else
             {
-                ((Component) componentsInChildren[i]).gameObject.SetActive(true);
-                this.SetIconUI(ItemId, ((Component) componentsInChildren[i]).gameObject, 0, 0, 0, ItemNum, 1, (Shader) null, 1f, false);
-                this.SetIconTip(ItemId, ((Component) componentsInChildren[i]).gameObject, ItemNum, 0.5f);
+                componentsInChildren[i].gameObject.SetActive(true);
+                this.SetIconUI(ItemId, componentsInChildren[i].gameObject, 0, 0, 0, ItemNum, 1, (Shader) null, 1f, false);
+                this.SetIconTip(ItemId, componentsInChildren[i].gameObject, ItemNum, 0.5f);
                 break;
             }
         }
@@ -719,7 +719,7 @@ internal class GuildMazeLobbyUI : UIBase
         UILabel[] componentsInChildren = this.m_pParent.GetComponentsInChildren<UILabel>(true);
         for (int i = 0; i < componentsInChildren.Length; i++)
         {
-            string name = ((UnityEngine.Object)componentsInChildren[i]).name;
+            string name = componentsInChildren[i].name;
             if (name == "AttackTimeLabel")
             {
                 if (JCNetworkManager.Instance.m_GuildMazeLobbyInfo.m_PastTimeLastAttack != 0L)
@@ -776,7 +776,7 @@ internal class GuildMazeLobbyUI : UIBase
         UIButton[] componentsInChildren2 = this.m_pParent.GetComponentsInChildren<UIButton>(true);
         for (int i = 0; i < componentsInChildren2.Length; i++)
         {
-            if ((((UnityEngine.Object)componentsInChildren2[i]).name == "GuildMazeButton"))
+            if ((componentsInChildren2[i].name == "GuildMazeButton"))
             {
                 // The start button is disabled while the entry cooldown runs or the boss is dead.
                 if ((DataManager.Instance().GetRemainTime(JCNetworkManager.Instance.m_GuildMazeLobbyInfo.m_NextEnterTime) > 0L || JCNetworkManager.Instance.m_GuildMazeLobbyInfo.m_CurHP == 0L ))
@@ -884,7 +884,7 @@ internal class GuildMazeLobbyUI : UIBase
         Transform[] transformArray = this.m_pParent.GetComponentsInChildren<Transform>(true);
         for (int i = 0; i < transformArray.Length; i++)
         {
-            string name = ((UnityEngine.Object)transformArray[i]).name;
+            string name = transformArray[i].name;
             switch (name)
             {
                     case "RandomReward":

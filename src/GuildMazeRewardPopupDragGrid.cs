@@ -54,7 +54,7 @@ using UnityEngine;
 			UILabel[] componentsInChildren = Object.GetComponentsInChildren<UILabel>(true);
 			for (int j = 0; j < componentsInChildren.Length; j++)
 			{
-				string name = ((UnityEngine.Object)componentsInChildren[j]).name;
+				string name = componentsInChildren[j].name;
 				if (name == "RewardRankLabel")
 				{
 					string str = null;

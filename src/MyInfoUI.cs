@@ -3,7 +3,7 @@ public class MyInfoUI : UIBase {
     }
     public override void Create() {
         base.Create();
-        if ((UnityEngine.Object)m_pParent == (UnityEngine.Object)null) {
+        if (m_pParent == null) {
             return;
         }
         // Only labels active in the hierarchy are found here, so an inactive LevelLabel, NameLabel
@@ -11,11 +11,11 @@ public class MyInfoUI : UIBase {
         UILabel[] tempLabels = m_pParent.GetComponentsInChildren<UILabel>();
         int i = 0;
         for (i = 0; i < tempLabels.Length; i++) {
-            if (((UnityEngine.Object)tempLabels[i]).name == "LevelLabel") {
+            if (tempLabels[i].name == "LevelLabel") {
                 tempLabels[i].text = DataManager.Instance().GetGameText("Word_LV") + JCNetworkManager.Instance.GetLV();
-            } else if (((UnityEngine.Object)tempLabels[i]).name == "NameLabel") {
+            } else if (tempLabels[i].name == "NameLabel") {
                 tempLabels[i].text = JCNetworkManager.Instance.GetNickName();
-            } else if (((UnityEngine.Object)tempLabels[i]).name == "ExpLabel") {
+            } else if (tempLabels[i].name == "ExpLabel") {
                 // The percent is truncated, not rounded: a GetEXPPercent of 0.4567 shows as 45%.
                 tempLabels[i].text = JCNetworkManager.Instance.GetNowLevelExp().ToString() + "/" + JCNetworkManager.Instance.GetNextLevelExp().ToString() + "(" + (int)(JCNetworkManager.Instance.GetEXPPercent() * (float)100) + "%)";
             }
@@ -25,7 +25,7 @@ public class MyInfoUI : UIBase {
             return;
         }
         for (i = 0; i < tempSprites.Length; i++) {
-            if (((UnityEngine.Object)tempSprites[i]).name == "ExpImg") {
+            if (tempSprites[i].name == "ExpImg") {
                 float fPer = JCNetworkManager.Instance.GetEXPPercent();
                 // The bar is scaled from its current width, so calling Create twice on the same
                 // parent shrinks it again; a zero result hides the sprite instead of leaving a
@@ -44,7 +44,7 @@ public class MyInfoUI : UIBase {
     /// when this one opened.
     /// </summary>
     public override void OnClick(UnityEngine.GameObject gs) {
-        if (((UnityEngine.Object)gs).name == "CloseButton") {
+        if (gs.name == "CloseButton") {
             UIManager.Instance().RemoveUI("MyInfoUI");
             LobbyUI uiLobby = UIManager.Instance().GetUI("LobbyUI") as LobbyUI;
             if (uiLobby != null) {

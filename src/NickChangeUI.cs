@@ -9,7 +9,7 @@ public class NickChangeUI : UIBase {
     }
     public override void Create() {
         base.Create();
-        if ((UnityEngine.Object)m_pParent == (UnityEngine.Object)null) {
+        if (m_pParent == null) {
             return;
         }
         UIInput[] tempInput = m_pParent.GetComponentsInChildren<UIInput>();
@@ -18,7 +18,7 @@ public class NickChangeUI : UIBase {
             return;
         }
         for (i = 0; i < tempInput.Length; i++) {
-            if ((UnityEngine.Object)tempInput[i] != (UnityEngine.Object)null && ((UnityEngine.Object)tempInput[i]).name == "NickInput") {
+            if (tempInput[i] != null && tempInput[i].name == "NickInput") {
                 m_pNickUI = tempInput[i];
                 // Caps typing at 12 characters; together with the two-character minimum in OnClick
                 // this gives the allowed name length of 2 to 12.
@@ -30,8 +30,8 @@ public class NickChangeUI : UIBase {
         base.Release();
     }
     public override void OnClick(UnityEngine.GameObject gs) {
-        if (((UnityEngine.Object)gs).name == "PopupOKButton") {
-            if ((UnityEngine.Object)m_pNickUI != (UnityEngine.Object)null) {
+        if (gs.name == "PopupOKButton") {
+            if (m_pNickUI != null) {
                 // Names shorter than two characters are rejected before anything is sent; the
                 // length check runs before the special-text and emoji check.
                 if (string.IsNullOrEmpty(m_pNickUI.text) || m_pNickUI.text.Length < 2) {
@@ -45,7 +45,7 @@ public class NickChangeUI : UIBase {
                     JCNetworkManager.Instance.SendNickNameChangeReq(OnRegisterNIck, m_pNickUI.text);
                 }
             }
-        } else if (((UnityEngine.Object)gs).name == "PopupCancelButton") {
+        } else if (gs.name == "PopupCancelButton") {
             CloseUI();
         }
     }

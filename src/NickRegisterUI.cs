@@ -17,7 +17,7 @@ public class NickRegisterUI : UIBase {
     }
     public override void Create() {
         base.Create();
-        if ((UnityEngine.Object)m_pParent == (UnityEngine.Object)null) {
+        if (m_pParent == null) {
             return;
         }
         UIInput[] tempInput = m_pParent.GetComponentsInChildren<UIInput>();
@@ -26,7 +26,7 @@ public class NickRegisterUI : UIBase {
             return;
         }
         for (i = 0; i < tempInput.Length; i++) {
-            if ((UnityEngine.Object)tempInput[i] != (UnityEngine.Object)null && ((UnityEngine.Object)tempInput[i]).name == "NickInput") {
+            if (tempInput[i] != null && tempInput[i].name == "NickInput") {
                 m_pNickUI = tempInput[i];
                 m_pNickUI.maxChars = 12;
             }
@@ -41,7 +41,7 @@ public class NickRegisterUI : UIBase {
         if (m_bServerWait) {
             return;
         }
-        if (((UnityEngine.Object)gs).name == "PopupOKButton" && (UnityEngine.Object)m_pNickUI != (UnityEngine.Object)null) {
+        if (gs.name == "PopupOKButton" && m_pNickUI != null) {
             if (string.IsNullOrEmpty(m_pNickUI.text) || m_pNickUI.text.Length < 2) {
                 UIManager.Instance().OpenPopup(null, null, DataManager.Instance().GetGameText("EErrorType_AccountIDLength"), ePopupType.ePopup_Basic, ePopupButtonType.eOK);
             } else if (DataManager.Instance().CheckingSpecialText(m_pNickUI.text) || DataManager.Instance().IsInEmojiString(m_pNickUI.text, true)) {

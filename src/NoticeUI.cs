@@ -8,12 +8,12 @@ public class NoticeUI : UIBase {
     }
     public override void Create() {
         base.Create();
-        if ((UnityEngine.Object)m_pParent == (UnityEngine.Object)null) {
+        if (m_pParent == null) {
             return;
         }
         UILabel[] tempLabels = m_pParent.GetComponentsInChildren<UILabel>(true);
         for (int i = 0; i < tempLabels.Length; i++) {
-            if (((UnityEngine.Object)tempLabels[i]).name == "TitleLabel") {
+            if (tempLabels[i].name == "TitleLabel") {
                 m_pLabelTitle = tempLabels[i];
             }
         }
@@ -22,7 +22,7 @@ public class NoticeUI : UIBase {
         return base.Update();
     }
     public override void OnClick(UnityEngine.GameObject gs) {
-        switch (((UnityEngine.Object)gs).name) {
+        switch (gs.name) {
             case "CloseButton":
                 CloseUI();
                 break;

@@ -89,12 +89,12 @@ public class OptionChagneUI : UIBase {
         for (int i = 0; i < componentsInChildren.Length; i++) {
             // The parent name check picks the source effects under FxCamera rather than clones
             // that have the same name.
-            if (((UnityEngine.Object)componentsInChildren[i]).name == "Eff_OptionChange" && ((UnityEngine.Object)componentsInChildren[i].parent).name == "FxCamera") {
-                m_pEffectOptionChange = ((UnityEngine.Component)componentsInChildren[i]).gameObject;
-            } else if (((UnityEngine.Object)componentsInChildren[i]).name == "eff_Light" && ((UnityEngine.Object)componentsInChildren[i].parent).name == "FxCamera") {
-                m_pEffectLight_Big = ((UnityEngine.Component)componentsInChildren[i]).gameObject;
-            } else if (((UnityEngine.Object)componentsInChildren[i]).name == "Eff_Light_Back" && ((UnityEngine.Object)componentsInChildren[i].parent).name == "Anchor - ItemList") {
-                m_pEffectLight_Back = ((UnityEngine.Component)componentsInChildren[i]).gameObject;
+            if (componentsInChildren[i].name == "Eff_OptionChange" && componentsInChildren[i].parent.name == "FxCamera") {
+                m_pEffectOptionChange = componentsInChildren[i].gameObject;
+            } else if (componentsInChildren[i].name == "eff_Light" && componentsInChildren[i].parent.name == "FxCamera") {
+                m_pEffectLight_Big = componentsInChildren[i].gameObject;
+            } else if (componentsInChildren[i].name == "Eff_Light_Back" && componentsInChildren[i].parent.name == "Anchor - ItemList") {
+                m_pEffectLight_Back = componentsInChildren[i].gameObject;
             }
         }
     }
@@ -105,7 +105,7 @@ public class OptionChagneUI : UIBase {
                 // On a repeat reroll the old values are shown at 0.25 s and the reveal starts at
                 // 0.5 s; PlayEvent uses its own fTime, so its steps are not shifted by this delay.
                 if (fDelay >= 0.5f) {
-                    if ((UnityEngine.Object)m_pEffectOptionChangeClone == (UnityEngine.Object)null) {
+                    if (m_pEffectOptionChangeClone == null) {
                         m_pEffectOptionChangeClone = CreateCloneEffect(m_pEffectOptionChange);
                     }
                     PlayEvent();
@@ -228,46 +228,46 @@ public class OptionChagneUI : UIBase {
         UILabel partsLabel = null;
         UITexture[] componentsInChildren = m_pParent.GetComponentsInChildren<UITexture>(true);
         for (int i = 0; i < componentsInChildren.Length; i++) {
-            if (((UnityEngine.Object)componentsInChildren[i]).name == "ItemCard") {
+            if (componentsInChildren[i].name == "ItemCard") {
                 tempTex = componentsInChildren[i];
                 break;
             }
         }
         UISprite[] componentsInChildren2 = m_pParent.GetComponentsInChildren<UISprite>(true);
         for (int i = 0; i < componentsInChildren2.Length; i++) {
-            if (((UnityEngine.Object)componentsInChildren2[i]).name == "BoxSprite") {
+            if (componentsInChildren2[i].name == "BoxSprite") {
                 tempSprite = componentsInChildren2[i];
-            } else if (((UnityEngine.Object)componentsInChildren2[i]).name == "PriceIcon") {
+            } else if (componentsInChildren2[i].name == "PriceIcon") {
                 m_pSpriteTicket = componentsInChildren2[i];
             }
         }
         UILabel[] componentsInChildren3 = m_pParent.GetComponentsInChildren<UILabel>();
         foreach (UILabel childLabel in componentsInChildren3) {
-            if (((UnityEngine.Object)childLabel).name == "ItemNameLabel") {
+            if (childLabel.name == "ItemNameLabel") {
                 tempLabel = childLabel;
-            } else if (((UnityEngine.Object)childLabel).name == "TitleLabel" && ((UnityEngine.Object)((UnityEngine.Component)childLabel).transform.parent).name == "Option1") {
+            } else if (childLabel.name == "TitleLabel" && childLabel.transform.parent.name == "Option1") {
                 m_pLabelNowTitle = childLabel;
-            } else if (((UnityEngine.Object)childLabel).name == "TitleLabel" && ((UnityEngine.Object)((UnityEngine.Component)childLabel).transform.parent).name == "Option2") {
+            } else if (childLabel.name == "TitleLabel" && childLabel.transform.parent.name == "Option2") {
                 m_pLabelNextTitle = childLabel;
-            } else if (((UnityEngine.Object)childLabel).name == "RequiredLevelLabel") {
+            } else if (childLabel.name == "RequiredLevelLabel") {
                 levelLabel = childLabel;
-            } else if (((UnityEngine.Object)childLabel).name == "RequiredClassLabel") {
+            } else if (childLabel.name == "RequiredClassLabel") {
                 jobLabel = childLabel;
-            } else if (((UnityEngine.Object)childLabel).name == "EquipPartsLabel") {
+            } else if (childLabel.name == "EquipPartsLabel") {
                 partsLabel = childLabel;
-            } else if (((UnityEngine.Object)childLabel).name == "PriceLabel ") {
+            } else if (childLabel.name == "PriceLabel ") {
                 m_pLabelPrice = childLabel;
-            } else if (((UnityEngine.Object)childLabel).name == "StatLabel1") {
+            } else if (childLabel.name == "StatLabel1") {
                 m_pLabelStatNow[0] = childLabel;
-            } else if (((UnityEngine.Object)childLabel).name == "StatLabel2") {
+            } else if (childLabel.name == "StatLabel2") {
                 m_pLabelStatNow[1] = childLabel;
-            } else if (((UnityEngine.Object)childLabel).name == "StatLabel3") {
+            } else if (childLabel.name == "StatLabel3") {
                 m_pLabelStatNow[2] = childLabel;
-            } else if (((UnityEngine.Object)childLabel).name == "AfterStatLabel1") {
+            } else if (childLabel.name == "AfterStatLabel1") {
                 m_pLabelStatNew[0] = childLabel;
-            } else if (((UnityEngine.Object)childLabel).name == "AfterStatLabel2") {
+            } else if (childLabel.name == "AfterStatLabel2") {
                 m_pLabelStatNew[1] = childLabel;
-            } else if (((UnityEngine.Object)childLabel).name == "AfterStatLabel3") {
+            } else if (childLabel.name == "AfterStatLabel3") {
                 m_pLabelStatNew[2] = childLabel;
             }
         }
@@ -275,7 +275,7 @@ public class OptionChagneUI : UIBase {
         tempSprite.bMakePixelPerfect = true;
         tempSprite.MakePixelPerfect();
         UITextureInfo pTexInfo = UIManager.Instance().GetUITex("equip/icon_" + $"{pData.iIconID:0000}");
-        if ((UnityEngine.Object)tempTex != (UnityEngine.Object)null && (UnityEngine.Object)tempTex != (UnityEngine.Object)null) {
+        if (tempTex != null && tempTex != null) {
             tempTex.SetCustomTexture(pTexInfo);
         }
         // Levels above zero are added in cyan, for example "+3".
@@ -401,18 +401,18 @@ public class OptionChagneUI : UIBase {
         return true;
     }
     public override void OnClick(UnityEngine.GameObject gs) {
-        if ((UnityEngine.Object)gs == (UnityEngine.Object)null) {
+        if (gs == null) {
             return;
         }
-        if (((UnityEngine.Object)gs).name == "CloseButton") {
+        if (gs.name == "CloseButton") {
             // Closing is blocked while the reveal effect is playing, so the animation's fields
             // stay in use until it ends.
             if (!m_bEvent) {
                 CloseUI();
             }
-        } else if (((UnityEngine.Object)gs).name == "OptionChangeButton") {
+        } else if (gs.name == "OptionChangeButton") {
             RequestOptionChange();
-        } else if (((UnityEngine.Object)gs).name == "ConfirmButton" && !m_bEvent) {
+        } else if (gs.name == "ConfirmButton" && !m_bEvent) {
             CloseUI();
         }
     }
@@ -455,7 +455,7 @@ public class OptionChagneUI : UIBase {
         }
     }
     private UnityEngine.GameObject CreateCloneEffect(UnityEngine.GameObject pOriginal) {
-        if ((UnityEngine.Object)pOriginal == (UnityEngine.Object)null) {
+        if (pOriginal == null) {
             return null;
         }
         // Each clone gets the original's parent, local position and scale so it plays in the same

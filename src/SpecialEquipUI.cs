@@ -24,7 +24,7 @@ public class SpecialEquipUI : UIBase
         Transform[] componentsInChildren = m_pParent.GetComponentsInChildren<Transform>(true);
         for (int i = 0; i < componentsInChildren.Length; i++)
         {
-            switch (((UnityEngine.Object)componentsInChildren[i]).name)
+            switch (componentsInChildren[i].name)
             {
                 case "ItemButton1":
                     // The effect below is placed relative to this parent, so Create depends on an
@@ -125,7 +125,7 @@ public class SpecialEquipUI : UIBase
         Transform[] componentsInChildren = m_pParent.GetComponentsInChildren<Transform>(true);
         for (int i = 0; i < componentsInChildren.Length; i++)
         {
-            switch (((UnityEngine.Object)componentsInChildren[i]).name)
+            switch (componentsInChildren[i].name)
             {
                 case "ItemButton1":
                     SetIconUI(nID, componentsInChildren[i].gameObject, 0, 0, 0, 0, 1, (Shader)null, 1f, false);
