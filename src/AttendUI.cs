@@ -187,7 +187,7 @@ public class AttendUI : UIBase
 				if (reward != null)
 				{
 					// Only the first item of a reward is shown on the calendar card.
-					m_pDragPanel.SetIcon(i, j, reward.m_pItems[0].m_ItemTID, (int)0, (int)0, (int)0, (int)reward.m_pItems[0].m_ItemCount);
+					m_pDragPanel.SetIcon(i, j, reward.m_pItems[0].m_ItemTID, 0, 0, 0, reward.m_pItems[0].m_ItemCount);
 					
 					// The state passed to SetInfo is 0 for days not yet reached, 1 for days
 					// already checked in, and 2 for today. Today is set to 1 first and then

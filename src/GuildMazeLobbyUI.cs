@@ -667,7 +667,7 @@ internal class GuildMazeLobbyUI : UIBase
             else
             {
                 componentsInChildren[i].gameObject.SetActive(true);
-                this.SetIconUI(ItemId, componentsInChildren[i].gameObject, 0, 0, 0, ItemNum, 1, (Shader) null, 1f, false);
+                this.SetIconUI(ItemId, componentsInChildren[i].gameObject, 0, 0, 0, ItemNum, 1, null, 1f, false);
                 this.SetIconTip(ItemId, componentsInChildren[i].gameObject, ItemNum, 0.5f);
                 break;
             }

@@ -64,9 +64,9 @@ using UnityEngine;
 					}
 					else
 					{
-						str = string.Concat((object)guildMazeModiItem.GetMinRanking(), (object)"~", (object)guildMazeModiItem.GetMaxRanking());
+						str = string.Concat(guildMazeModiItem.GetMinRanking(), "~", guildMazeModiItem.GetMaxRanking());
 					}
-					componentsInChildren[j].text = string.Format(DataManager.Instance().GetGameText("Maze_Rank1"), (object)str);
+					componentsInChildren[j].text = string.Format(DataManager.Instance().GetGameText("Maze_Rank1"), str);
 				}
 				else if (name == "Reward1Label")
 				{

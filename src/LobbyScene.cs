@@ -1143,7 +1143,7 @@ public class LobbyScene : SceneBase
             m_pSlotUnits[i] = null;
         }
         m_pSlotUnits = null;
-        m_iSlotCount = (int)0;
+        m_iSlotCount = 0;
     }
 
     /// <summary>

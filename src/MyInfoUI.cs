@@ -30,7 +30,7 @@ public class MyInfoUI : UIBase {
                 // The bar is scaled from its current width, so calling Create twice on the same
                 // parent shrinks it again; a zero result hides the sprite instead of leaving a
                 // zero-width bar.
-                if (tempSprites[i].transform.localScale.x * fPer == (double)0) {
+                if (tempSprites[i].transform.localScale.x * fPer == 0) {
                     tempSprites[i].gameObject.SetActive(value: false);
                 } else {
                     tempSprites[i].gameObject.SetActive(value: true);

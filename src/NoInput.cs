@@ -20,10 +20,10 @@ public class NoInput : UIBase {
             m_fTime = 0f;
             m_bEffectView = true;
         }
-        if (m_fTime > (double)0) {
+        if (m_fTime > 0) {
             m_fTime -= UnityEngine.Time.deltaTime;
             // The effect is made once per activation, when the 2 second timer first crosses zero.
-            if (m_fTime <= (double)0 && m_pEffect == null) {
+            if (m_fTime <= 0 && m_pEffect == null) {
                 m_pEffect = UIManager.Instance().Create2DEffect("FxLoading", true);
                 if (m_pEffect != null) {
                     UnityEngine.Vector3 vOriginPos = m_pParent.transform.localPosition;

@@ -409,7 +409,7 @@ public class RewardUI : UIBase
         ItemBase pItemInfo = DataManager.Instance().GetItemData(iTID);
         if (pItemInfo != null)
         {
-            SetIconUI(pItemInfo, pIconUI, (int)0, 0, 0, iCount, 1, null, 1.0f);
+            SetIconUI(pItemInfo, pIconUI, 0, 0, 0, iCount, 1, null, 1.0f);
 
 			// The tooltip is attached to the icon's parent, so the whole slot responds to it.
 			if(pIconUI.transform.parent != null)
@@ -1059,7 +1059,7 @@ public class RewardUI : UIBase
                 {
                     pChild[iLoop].gameObject.SetActive(true);
 
-                    SetIconUI(pItemInfo, pChild[iLoop].gameObject, (int)0, 0, 0, iCount, 1, null, 1.0f);
+                    SetIconUI(pItemInfo, pChild[iLoop].gameObject, 0, 0, 0, iCount, 1, null, 1.0f);
                 }
                 else
                 {
@@ -1121,7 +1121,7 @@ public class RewardUI : UIBase
                         {
                             pItemButtonList[iItemLoop].gameObject.SetActive(true);
 
-                            SetIconUI(pItemInfo, pItemButtonList[iItemLoop].gameObject, (int)0, 0, 0, iItemCount, 1, null, 1.0f);
+                            SetIconUI(pItemInfo, pItemButtonList[iItemLoop].gameObject, 0, 0, 0, iItemCount, 1, null, 1.0f);
                         }
                         else
                         {
