@@ -256,7 +256,7 @@ public class IntroUI : UIBase
 			// m_iStep still holds its field default here, so this shows page 0 before the step is
 			// reset below.
 			this.m_pObjectIntro[this.m_iStep].SetActive(true);
-			this.m_iIndex = 0;
+			this.m_iIndex = INDEX_INTRO1;
 			this.m_iStep = 0;
 			string strID = "intro_open" + (this.m_iStep + 1);
 			this.m_pListIntro = DataManager.Instance().LoadIntroDS(strID, JCNetworkManager.Instance.m_eCurrStory);
@@ -281,7 +281,7 @@ public class IntroUI : UIBase
 			this.m_bWhiteMode1 = true;
 			this.m_bWhiteMode2 = false;
 			this.m_fFadeTimer = Time.time;
-			this.m_iIndex = 1;
+			this.m_iIndex = INDEX_INTRO2;
 			// Step 3 makes the loaded data id "intro_open4"; m_iEndPageNumber[1] is 5, so only one
 			// more step follows.
 			this.m_iStep = 3;
@@ -306,37 +306,37 @@ public class IntroUI : UIBase
 			switch (theme)
 			{
 			case 2:
-				this.m_iIndex = 2;
+				this.m_iIndex = INDEX_CHAPTER2;
 				break;
 			case 3:
-				this.m_iIndex = 3;
+				this.m_iIndex = INDEX_CHAPTER3;
 				break;
 			case 4:
-				this.m_iIndex = 4;
+				this.m_iIndex = INDEX_CHAPTER4;
 				break;
 			case 5:
-				this.m_iIndex = 5;
+				this.m_iIndex = INDEX_CHAPTER5;
 				break;
 			case 6:
-				this.m_iIndex = 6;
+				this.m_iIndex = INDEX_CHAPTER6;
 				break;
 			case 7:
-				this.m_iIndex = 7;
+				this.m_iIndex = INDEX_CHAPTER7;
 				break;
 			case 8:
-				this.m_iIndex = 8;
+				this.m_iIndex = INDEX_CHAPTER8;
 				break;
 			case 9:
-				this.m_iIndex = 9;
+				this.m_iIndex = INDEX_CHAPTER9;
 				break;
 			case 10:
-				this.m_iIndex = 10;
+				this.m_iIndex = INDEX_CHAPTER10;
 				break;
 			case 11:
-				this.m_iIndex = 11;
+				this.m_iIndex = INDEX_CHAPTER11;
 				break;
 			case 12:
-				this.m_iIndex = 12;
+				this.m_iIndex = INDEX_CHAPTER12;
 				break;
 			}
 			for (int i = 0; i < 6; i++)
@@ -366,7 +366,7 @@ public class IntroUI : UIBase
 		SoundManager.Instance().StopStory();
 		switch (this.m_iIndex)
 		{
-		case 0:
+		case INDEX_INTRO1:
 		{
 			SoundManager.Instance().SetBGMVolume(1f);
 			JCNetworkManager.Instance.m_PlayStageType = EPlaySlotType.EPlaySlotType_Tutorial;
@@ -381,7 +381,7 @@ public class IntroUI : UIBase
 			this.m_iCloseMode = true;
 			break;
 		}
-		case 1:
+		case INDEX_INTRO2:
 			TutorialManager.ExecutePreEvent();
 			UIManager.Instance().m_pReplayInfo.Init();
 			JCNetworkManager.Instance.SetSelStage(-1);
@@ -590,7 +590,7 @@ public class IntroUI : UIBase
 					this.m_iStep++;
 					// Only the two opening sequences have several pages; a chapter intro closes
 					// after its single page.
-					if (this.m_iIndex == 0 || this.m_iIndex == 1)
+					if (this.m_iIndex == INDEX_INTRO1 || this.m_iIndex == INDEX_INTRO2)
 					{
 						if (this.m_iEndPageNumber[this.m_iIndex] <= this.m_iStep)
 						{
@@ -622,7 +622,7 @@ public class IntroUI : UIBase
 	{
 		// Opening pages fade the black cover sprite and their own label; chapter intros use label
 		// slot 5 and the chapter texture.
-		if (this.m_iIndex < 2)
+		if (this.m_iIndex < INDEX_CHAPTER2)
 		{
 			base.SetColor(this.m_pSpriteFade, new Color32(0, 0, 0, (byte)(255 - this.m_iAlphaBack)));
 			base.SetColor(this.m_pLabelText[this.m_iStep], new Color32(255, 255, 255, (byte)this.m_iAlphaText));
@@ -660,7 +660,7 @@ public class IntroUI : UIBase
 			// "[MyName]" in the text is replaced with the player's nickname.
 			gameText = gameText.Replace("[MyName]", JCNetworkManager.Instance.GetNickName());
 		}
-		if (this.m_iIndex < 2)
+		if (this.m_iIndex < INDEX_CHAPTER2)
 		{
 			this.m_pLabelText[this.m_iStep].text = gameText;
 		}
