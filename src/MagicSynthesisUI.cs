@@ -5,11 +5,11 @@ internal class MagicSynthesisUI : UIBase
 {
     private const int SIZE = 4;
 
-    private int[] m_MaterialItemID = new int[4];
+    private int[] m_MaterialItemID = new int[SIZE];
 
-    private int[] m_MaterialItemNum = new int[4];
+    private int[] m_MaterialItemNum = new int[SIZE];
 
-    private bool[] m_MaterialState = new bool[4];
+    private bool[] m_MaterialState = new bool[SIZE];
 
     private int m_SelectIndex = -1;
 
@@ -292,7 +292,7 @@ internal class MagicSynthesisUI : UIBase
                 {
                     return;
                 }
-                int[] materialItemNum = new int[4];
+                int[] materialItemNum = new int[SIZE];
                 // Only whole sets are sent to the server. The slots are walked in order and take
                 // material until this budget runs out, and the first slot to go past it is trimmed
                 // by the overshoot; later slots then go further negative and receive negative
@@ -823,7 +823,7 @@ internal class MagicSynthesisUI : UIBase
         num = itemMaterialInfo.m_Count;
         // A stone goes into the slot that already holds its ID, otherwise into the first empty
         // slot; once all four slots hold other IDs it is dropped.
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < SIZE; i++)
         {
             if (this.m_MaterialItemID[i] == ID)
             {
@@ -850,7 +850,7 @@ internal class MagicSynthesisUI : UIBase
     /// </summary>
     private void Reset()
     {
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < SIZE; i++)
         {
             this.m_MaterialItemID[i] = 0;
             this.m_MaterialItemNum[i] = 0;
@@ -939,7 +939,7 @@ internal class MagicSynthesisUI : UIBase
 
     public void Init()
     {
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < SIZE; i++)
         {
             this.m_MaterialItemID[i] = 0;
             this.m_MaterialItemNum[i] = 0;
