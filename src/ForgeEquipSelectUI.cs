@@ -426,8 +426,7 @@ public class ForgeEquipSelectUI : UIBase
 			this.m_pDragPanel.SettingButtonInfo(5, "ItemButton6");
 		}
 		this.InitializeItemInfo();
-		// Sort type 2 matches SORT_GRADE.
-		this.m_iSortType = 2;
+		this.m_iSortType = SORT_GRADE;
 		this.RefreshEquip(0, true);
 		// With items the first one is selected at once; with none, the choose button stays visible
 		// only while the tutorial runs.

@@ -10,10 +10,6 @@ using System.Collections.Generic;
 /// </summary>
 public class InvenUI : UIBase
 {
-    /// <summary>
-    /// The MENU_ values are also matched as the raw case labels 0 to 3 in UpdateSelectIcon, so
-    /// renumbering them changes which selection sprite is shown.
-    /// </summary>
     public const int       MENU_MATERIAL               = 0;
     public const int       MENU_SUMMON                 = 1;
     public const int       MENU_EQUIP                  = 2;
@@ -542,19 +538,19 @@ public class InvenUI : UIBase
                 switch (m_iMenuIndex)
                 {
                     // The material and other-item tabs share the same cell prefab sprite name.
-                    case 0:
+                    case MENU_MATERIAL:
                         if(pResults[i].name == "SourceSelectSprite")
                             SetActive(pResults[i], true);
                         break;
-                    case 1:
+                    case MENU_SUMMON:
                         if (pResults[i].name == "HeroStoneSelectSprite")
                             SetActive(pResults[i], true);
                         break;
-                    case 2:
+                    case MENU_EQUIP:
                         if (pResults[i].name == "EquipSelectSprite")
                             SetActive(pResults[i], true);
                         break;
-                    case 3:
+                    case MENU_ITEM:
                         if (pResults[i].name == "SourceSelectSprite")
                             SetActive(pResults[i], true);
                         break;
