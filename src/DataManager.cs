@@ -7,7 +7,7 @@ using UnityEngine;
 
 /// <summary>
 /// Singleton on the "Loop" object: game text, table loading, account and server info, local saves
-/// and small helpers. The game tables and their lookups are in DataManager.2.cs.
+/// and small helpers. The game tables and their lookups are in DataManager.Tables.cs.
 /// </summary>
 public partial class DataManager : MonoBehaviour
 {
