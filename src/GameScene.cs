@@ -536,9 +536,9 @@ public class GameScene : SceneBase
 
         m_pTresureBox_Manager.Update();
 
-        // A click on the battlefield (not on the UI, and with no tutorial showing) skips the
-        // skill-event update for this frame.
-        if (Input.GetMouseButtonDown(0) && TutorialManager.IsVisible() == false && UIManager.Instance().IsOverUI() == false)
+        // A click on the UI (with no tutorial showing) skips the skill-event update for this
+        // frame.
+        if (Input.GetMouseButtonDown(0) && TutorialManager.IsVisible() == false && UIManager.Instance().IsNotOverUI() == false)
         {
             return;
         }

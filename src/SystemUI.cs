@@ -114,7 +114,7 @@ public class ChTool : MonoBehaviour
 				
 				m_BeginPos = Input.mousePosition;
 			}
-			else if( !UIManager.Instance().IsOverUI() )
+			else if( !UIManager.Instance().IsNotOverUI() )
 				return;
 			
 			// A drag starts only on the frame the button goes down, so a button that is already

@@ -2598,7 +2598,7 @@ public class UIManager : MonoBehaviour
 	/// <summary>
 	/// This returns true when NGUI is hovering over nothing.
 	/// </summary>
-	public bool IsOverUI()
+	public bool IsNotOverUI()
 	{
 		if(UICamera.hoveredObject == null)
 		{
