@@ -13,8 +13,8 @@ public class FilePatchManager : MonoBehaviour
     private static FilePatchManager m_Instance = null;
 
     /// <summary>
-    /// Counts instances of this component. Every instance after the first destroys itself in Awake,
-    /// which keeps a single persistent manager.
+    /// Counts this instance's Awake calls. The count is per instance, so each new component takes
+    /// over as the manager: TitleUI, LoginScene and FileUpdateUI add a fresh one to run a patch kind.
     /// </summary>
     private int m_iCreateCount = 0;
 
