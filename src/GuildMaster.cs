@@ -714,12 +714,12 @@ public class GuildMaster			// 길드메인
 					switch(m_eActivateSel)		// 활성화된 섹에 따라
 					{
 					case EGuildMaster.E_SortMember:		// 멤버 섹이면
-						if(nButtonIndex == 1)		// 버튼 인덱스가 1이면
+						if(nButtonIndex == 1 || nButtonIndex == 2)		// 버튼 인덱스가 1, 2이면
 						{
 							// In the sub-master layout, button 1 is PurgeButton and goes straight
 							// to a kick confirmation. In the master layout it is
-							// MemberSettingButton and opens the settings UI.
-							if(m_bSubMaster == true)
+							// MemberSettingButton and opens the settings UI, and button 2 is PurgeButton.
+							if(m_bSubMaster == true || nButtonIndex == 2)
 							{
 								string szText = DataManager.Instance().GetGameText("GuildUI_PopupDoKick");					// 길드UI 팝업 도 킥팅 텍스트 넣고
 								if(szText != null)																			// 텍스트가 널이 아니면
@@ -735,17 +735,6 @@ public class GuildMaster			// 길드메인
 							{
 								UIManager.Instance().AddUI("GuildMemberSettingUI", UICallback_GuildMemberSettingUI, 0);		// UI 매니저에 유아이 추가하고UI 콜백에 길드멤버 셋팅 UI 넣고 UI 변수 0 넣는다
 							}
-						}
-						else if(nButtonIndex == 2)	// 버튼 인덱스가 2이면 (마스터 레이아웃의 퍼지버튼)
-						{
-							string szText = DataManager.Instance().GetGameText("GuildUI_PopupDoKick");					// 길드UI 팝업 도 킥팅 텍스트 넣고
-							if(szText != null)																			// 텍스트가 널이 아니면
-							{
-								szId = string.Format(szText, GuildUI.Instance().m_pSelectMember.m_NickName);			// ID 에는 텍스트와 길드UI에 있는 닉네임을 배열로 넣고
-							}
-							UIManager.Instance().OpenPopup( PurgeButton_PopupCallBack, null, szId,						// 팝업 퍼지버튼_팝업 콜백 넣고 아이디는 szId 스트링으로 표시한다
-								ePopupType.ePopup_Basic, ePopupButtonType.eOKCancel,									// 팝업은 기본창 버튼은 예 아니오
-								0, 0, string.Empty);																	// 버튼 변수 0, 머지 스트링은 아무것도 안함
 						}
 						break;
 					case EGuildMaster.E_SortAccept:		// 리시그 섹이면
