@@ -323,17 +323,17 @@ public class DungeonUI : UIBase
             {
                 m_pRemainTimeLabel[iDungeonCount] = initlbl[i];
             }
-            else if (initlbl[i].name == "DungeonNameLabel")
+            else if (initlbl[i].name == "DungeonNameLabel" && pInfo != null)
             {
-                // pInfo is null for groups with no data below m_iDungeonCount. A name label there
-                // would throw.
+                // pInfo is null for groups with no data below m_iDungeonCount; their texts are
+                // left as they are.
                 initlbl[i].text = pInfo.m_Name;
             }
-            else if (initlbl[i].name == "DungeonEnemyLabel")
+            else if (initlbl[i].name == "DungeonEnemyLabel" && pInfo != null)
             {
                 initlbl[i].text = pInfo.m_EnemyDesc;
             }
-            else if (initlbl[i].name == "DungeonInfoLabel")
+            else if (initlbl[i].name == "DungeonInfoLabel" && pInfo != null)
             {
                 initlbl[i].text = pInfo.m_Desc;
             }

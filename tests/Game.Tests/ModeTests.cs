@@ -110,6 +110,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void GroupDungeonListIsBuiltPastAGroupMissingFromItsTable()
+		{
+			// group 0 has levels but no row of its own: its page keeps its texts, the rest is built
+			using (PlayerSession p = new PlayerSession("Hero", PlayerSession.Edit("ds/DungeonGroupInfo.txt",
+				"#columns int\n2\n", "#columns int\n1\n", "0\tGoblin Cave\tGold and forge stones.\tGoblins, weak to magic.\n", "")))
+			{
+				p.LoginToLobby();
+				p.Tap("LobbyUI(Clone)/DungeonButton");
+				p.WaitFor("MaterialDungeonselUI(Clone)/3Windows/AncientDungeon");
+				p.Tap("MaterialDungeonselUI(Clone)/3Windows/AncientDungeon");
+				string strScreen = p.WaitFor("DungeonUI(Clone)/MenuPanel/Scroll/Grid/Item0/Element/ItemButton1/MenuLabel \"Level 1 (Lv.4)\"");
+				Assert.Contains("DungeonInfo1/DungeonInfoActive/PlayCountLabel \"Entries 5/5\"", strScreen);
+				p.Tap("DungeonUI(Clone)/DungeonTab2");
+				p.WaitFor("DungeonInfo2/DungeonNameLabel \"Orc Fort\"");
+			}
+		}
+
+		[Fact]
 		public void WeekdayDungeonIsPlayedFromTheLobbyToItsResult()
 		{
 			using (PlayerSession p = new PlayerSession("Hero", Edit(a => Party(a, EPlaySlotType.EPlaySlotType_DailyDungeon1, 1001, 1002, 1003))))
