@@ -1153,11 +1153,11 @@ public class AchievementUI : UIBase
         // Opens on the Daily tab. All three markers are computed so that tabs not yet opened still
         // show them.
         m_AchievementMainType = EAchievementMainType.EAchievementMainType_Daily;
+        m_bIsAcceptMission = false;
         RefreshList( m_AchievementMainType );
         CheckDailyNew();
         CheckTotalNew();
         CheckGuildNew();
-        m_bIsAcceptMission = false;
 
         LobbyUI pLobbyUI = UIManager.Instance().GetUI( "LobbyUI" ) as LobbyUI;
         // The selection popup opens only over an active lobby and when IsSetView allows it.
