@@ -135,6 +135,16 @@ public class TutorialManager
 	/// </summary>
 	static public bool Open( string sScriptName, UIBase pWorkUI )
 	{
+		// Only one guide may be open at a time. A second request is refused, and the caller sees
+		// false.
+		TutorialUI pUITutorial = (TutorialUI)UIManager.Instance().GetUI("TutorialUI");
+		
+		if( pUITutorial != null )
+		{
+			DataManager.Log( "Tutorial Exist." );
+			return false;
+		}
+
         if (!DataManager.Instance().LoadTutorialFile(sScriptName))
         {
 			return false;
@@ -169,16 +179,6 @@ public class TutorialManager
 		if( pUIAchievement != null )
 		{
 			pUIAchievement.CloseUI();
-		}
-
-		// Only one guide may be open at a time. A second request is refused, and the caller sees
-		// false.
-		TutorialUI pUITutorial = (TutorialUI)UIManager.Instance().GetUI("TutorialUI");
-		
-		if( pUITutorial != null )
-		{
-			DataManager.Log( "Tutorial Exist." );
-			return false;
 		}
 
 		// Other UI is disabled while the guide runs. Close re-enables it with the matching call.
