@@ -1161,7 +1161,8 @@ public partial class DataManager : MonoBehaviour
 
 	/// <summary>
 	/// The first stage of each ten (after the first) opens the chapter intro the first time it is
-	/// played; pCallback gets the intro screen when it opens. Another stage plays its talk
+	/// played, with the stage selected, as the intro takes its chapter from the selected stage;
+	/// pCallback gets the intro screen when it opens. Another stage plays its talk
 	/// (stage_&lt;theme&gt;_&lt;stage&gt;, themes counted as GameScene counts them for the stage's end talk) in
 	/// place of the start screen, which the talk opens when it closes.
 	/// </summary>
@@ -1172,6 +1173,7 @@ public partial class DataManager : MonoBehaviour
 
 		if (pStageInfo.m_Index > 1 && pStageInfo.m_Index % 10 == 1 && pStageInfo.m_Index % 120 > 1)
 		{
+			JCNetworkManager.Instance.SetSelStage(pStageInfo.m_Index);
 			UIManager.Instance().AddUI("IntroUI", pCallback);
 			return true;
 		}

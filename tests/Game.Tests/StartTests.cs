@@ -183,6 +183,26 @@ namespace Game.Tests
 			}
 		}
 
+		/// <summary>J03: a chapter's first stage, picked on the map, opens the chapter intro; skipping it leads to that stage's start screen.</summary>
+		[Fact]
+		public void ChapterIntroLeadsToItsStagesStartScreen()
+		{
+			using (PlayerSession p = new PlayerSession("Hero", PlayerSession.Edit("ds/StageInfo.txt", "#columns int\n9\n", "#columns int\n10\n",
+				"thumb_1_3\t3\t5\n121\t", "thumb_1_3\t3\t5\n11\t1\t2\t6\t2\t0\t700\t0\t100\t200\t2-1 Dark Wood\tChapter 2 Dark Wood\tmap_field\tThe wood is dark.\tthumb_1_3\t3\t5\n121\t")))
+			{
+				p.LoginToLobby();
+				p.Tap("LobbyUI(Clone)/StageButton");
+				p.WaitFor("ContinentUI(Clone)");
+				p.Tap("ContinentUI(Clone)/FernanContinent");
+				p.WaitFor("MapSelUI(Clone)/Camera/Panel/Stage11");
+				p.Tap("MapSelUI(Clone)/Camera/Panel/Stage11");
+				p.WaitFor("IntroUI(Clone)/Panel/SkipButton");
+				p.Tap("IntroUI(Clone)/Panel/SkipButton");
+				Assert.Contains("MapStartUI(Clone)/NameLabel \"2-1 Dark Wood\"", p.WaitFor("MapStartUI(Clone)/StartButton"));
+				Assert.DoesNotContain("GameUI(Clone)", p.Screen());
+			}
+		}
+
 		/// <summary>J05: linking the guest account to a sign-in service: the service answers "not signed in", so nothing is sent and the account stays a guest.</summary>
 		[Fact]
 		public void GuestLinkWithoutASignInShowsTheGuestPopup()
