@@ -153,8 +153,8 @@ public class DailyDungeonUI : UIBase
 	}
 
 	/// <summary>
-	/// The second parameter is the group index, not a count. The group's info is dereferenced for
-	/// m_Desc, so a missing group throws when a "DungeonInfoLabel" is present.
+	/// The second parameter is the group index, not a count. A missing group leaves its
+	/// "DungeonInfoLabel" text as it is.
 	/// </summary>
 	public void SetDailyDungeonInfo(GameObject pUI, int iDailyDungeonCount)
 	{
@@ -207,7 +207,7 @@ public class DailyDungeonUI : UIBase
 			}
 			else
 			{
-				if (componentsInChildren3[num].name == "DungeonInfoLabel")
+				if (componentsInChildren3[num].name == "DungeonInfoLabel" && dailyDungeonGroupInfo != null)
 				{
 					componentsInChildren3[num].text = dailyDungeonGroupInfo.m_Desc;
 				}

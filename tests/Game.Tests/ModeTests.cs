@@ -164,6 +164,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void WeekdayDungeonListIsBuiltPastAGroupMissingFromItsTable()
+		{
+			// group 0 has no row while group 1 has: its button keeps its text, the rest is built
+			using (PlayerSession p = new PlayerSession("Hero", PlayerSession.Edit("ds/DailyDungeonGroupInfo.txt",
+				"#columns int\n2\n", "#columns int\n1\n", "0\tGold Vault\tOpen every day: gold.\tGoblins.\n", "")))
+			{
+				p.LoginToLobby();
+				p.Tap("LobbyUI(Clone)/DailyDungeonButton");
+				string strScreen = p.WaitFor("DailyDungeonUI(Clone)/PlayCountLabel \"Entries 2/2\"");
+				Assert.Contains("DailyDungeonUI(Clone)/ItemButton2/DungeonInfoLabel \"Open every day: gems.\"", strScreen);
+			}
+		}
+
+		[Fact]
 		public void RaidBossIsFoughtFromTheRaidList()
 		{
 			// the first raid's entries are used up
