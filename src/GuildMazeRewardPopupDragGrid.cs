@@ -3,7 +3,7 @@ using UnityEngine;
 
 	 /// <summary>
 	 /// Rank reward list in two columns. Each row is one rank bracket from GuildMazeModify, showing
-	 /// the first two type-1 rewards scaled by that bracket's ratio.
+	 /// the first two type-1 rewards, each scaled by its own ratio of that bracket.
 	 /// </summary>
 	 internal class GuildMazeRewardPopupDragGrid : DragGridUI
 	{
@@ -72,14 +72,14 @@ using UnityEngine;
 				{
 					ItemBase itemData = DataManager.Instance().GetItemData(guildMazeReward.GetItemID());
 					// Ratio is in units of 1/10000. For example, 200 items at ratio 5000 gives
-					// (int)(200 * 0.5) = 100, with the fraction truncated. Both columns use
-					// GetRatio1.
+					// (int)(200 * 0.5) = 100, with the fraction truncated. The first column uses
+					// GetRatio1, the second GetRatio2.
 					componentsInChildren[j].text = itemData.pItemName + (int)((float)guildMazeReward.GetItemNum(this.GetMonstLv()) * ((float)guildMazeModiItem.GetRatio1() / 10000f));
 				}
 				else if (name == "Reward2Label")
 				{
 					ItemBase itemBase = DataManager.Instance().GetItemData(guildMazeReward1.GetItemID());
-					componentsInChildren[j].text = itemBase.pItemName + (int)((float)guildMazeReward1.GetItemNum(this.GetMonstLv()) * ((float)guildMazeModiItem.GetRatio1() / 10000f));
+					componentsInChildren[j].text = itemBase.pItemName + (int)((float)guildMazeReward1.GetItemNum(this.GetMonstLv()) * ((float)guildMazeModiItem.GetRatio2() / 10000f));
 				}
 			}
 		}

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using GameDefine;
 using UnityEngine;
 using Xunit;
@@ -254,11 +255,11 @@ namespace Game.Tests
 
 		// ---- rules
 
-		/// <summary>The tables the guild screens read: guild EXP by level, the passive skills by slot and their value by level, the guild prices (past the last row the last one), the maze boss's team.</summary>
+		/// <summary>The tables the guild screens read: guild EXP by level, the passive skills by slot and their value by level, the guild prices (past the last row the last one), the maze boss's team, the maze rank rewards each by its own ratio.</summary>
 		[Fact]
 		public void GuildTablesGiveLevelExpBuffsPricesAndTheMazeBoss()
 		{
-			DataManager pData = InProcess.Tables("GuildLevelData", "SkillData", "GuildPassive", "BillingInfo", "SpawnData", "GuildMazeMonster", "GuildRewardInfoData");
+			DataManager pData = InProcess.Tables("GuildLevelData", "SkillData", "GuildPassive", "BillingInfo", "SpawnData", "GuildMazeMonster", "GuildRewardInfoData", "GuildMazeReward", "GuildMazeModify", "ItemEtcData");
 
 			Assert.Equal(3000, pData.m_GuildLevelExpDic[2].m_iExpl);
 			Assert.False(pData.m_GuildLevelExpDic.ContainsKey(4));		// the last level has no next one
@@ -279,6 +280,19 @@ namespace Game.Tests
 			Assert.Equal(1503, pBoss.m_SpawnList[0].m_ItemTID);
 			Assert.Equal(1, pBoss.m_SpawnList[0].m_Boss);
 			Assert.Equal(2, pData.GetGuildRewardInfoList().Count);
+
+			// the maze's rank reward list on floor 3: row 1 is ranks 2-10, gold 1200 at its first ratio (1.5), gems 12 at its second (1.2)
+			JPPacketGetGuildMazeLobbyInfoAck pMaze = new JPPacketGetGuildMazeLobbyInfoAck();
+			pMaze.m_MazeLevel = 3;
+			JCNetworkManager.Instance.m_GuildMazeLobbyInfo = new GuildMazeLobbyInfo(pMaze);
+			GameObject pRow = new GameObject("Row");
+			UILabel pGold = new GameObject("Reward1Label").AddComponent<UILabel>();
+			UILabel pGems = new GameObject("Reward2Label").AddComponent<UILabel>();
+			pGold.transform.parent = pRow.transform;
+			pGems.transform.parent = pRow.transform;
+			typeof(GuildMazeRewardPopupDragGrid).GetMethod("SetColumnInfo", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new GuildMazeRewardPopupDragGrid(), new object[] { pRow, 1 });
+			Assert.Equal("Gold1800", pGold.text);
+			Assert.Equal("Gem14", pGems.text);
 		}
 
 		/// <summary>GuildUI.MemberSort: best first by level, by guild points or by the leader's power; the rows are marked to be filled again.</summary>
