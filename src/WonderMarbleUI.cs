@@ -161,7 +161,7 @@ public class WonderMarbleUI : UIBase {
 		m_pMarble.AddPlayer(1, 1, 0);
 		m_pMarble.AddPlayer(2, 2, 0);
 		m_pMarble.AddPlayer(3, 4, 0);
-		m_pMarble.AddPlayer(3, 4, 0);
+		m_pMarble.AddPlayer(4, 3, 0);
 		
 		// Gives the first turn to the first waiting player in the list.
 		m_pMarble.SetNextPlayer();
